@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UITab : MonoBehaviour
+{
+	public Image activeImage;
+	public Image deactiveImage;
+
+	public void OnActive()
+	{
+	}
+}

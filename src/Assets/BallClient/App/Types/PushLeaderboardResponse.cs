@@ -1,0 +1,6 @@
+namespace BallClient
+{
+	public class PushLeaderboardResponse : BallResponse
+    {
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EShoot : MonoBehaviour
+{
+	public EShoot()
+	{
+	}
+}

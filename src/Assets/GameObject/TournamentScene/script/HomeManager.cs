@@ -1,0 +1,15 @@
+using com.ootii.Messages;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace ElbeRix
+{
+    public class HomeManager : MonoBehaviour
+    {
+        public void OnTournamentClick()
+        {
+            SceneManager.LoadScene("Tournament");
+        }
+    }
+}

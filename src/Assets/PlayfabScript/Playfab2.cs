@@ -1,0 +1,4 @@
+public class Set2
+{
+	public int Data;
+}

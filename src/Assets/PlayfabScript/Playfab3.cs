@@ -1,0 +1,4 @@
+public class Set3
+{
+	public int Data;
+}

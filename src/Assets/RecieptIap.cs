@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class RecieptIap
+{
+	public string Store;
+
+	public string TransactionID;
+
+	public string Payload;
+}

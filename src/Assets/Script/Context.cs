@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Context : MonoBehaviour
+{
+    public static int musicSetting;
+    public static int soundSetting;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Flags : MonoBehaviour {
+   
+    public Sprite[] sprites;
+}

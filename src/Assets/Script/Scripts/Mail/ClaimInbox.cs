@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ClaimInbox : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

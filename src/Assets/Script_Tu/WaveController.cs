@@ -1,0 +1,7 @@
+using ABIPlugins;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WaveController : MonoBehaviour
+{
+}

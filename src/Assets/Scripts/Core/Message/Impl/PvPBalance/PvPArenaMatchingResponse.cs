@@ -1,0 +1,6 @@
+namespace BraroTo.Message.Impl.PvPBalance
+{
+    public class PvPArenaMatchingResponse : PvPBalanceTrafficResponse
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace BraroTo.Message
+{
+    public class StorePvPHistoryResponse : BaseResponse {
+
+        public StorePvPHistoryResponse() {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class ApproveClanPvPResponse : ReadClanPvPInfoResponse
+    {
+        public ApproveClanPvPResponse() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class AskJoinClanResponse : ClanBaseResponse
+    {
+        public AskJoinClanResponse() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class BeginClanPvPMatchResponse : ClanBaseResponse
+    {
+        public BeginClanPvPMatchResponse() { }
+    }
+}

@@ -1,0 +1,11 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class CancelSentJoinClanResponse : ClanBaseResponse
+    {
+        public CancelSentJoinClanResponse() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+public class ChannelMsg
+{
+    public ChannelMsg()
+    {
+
+    }
+    public string Sender { get; set; }
+    public string Message { get; set; }
+    public int MsgId { get; set; }
+}

@@ -1,0 +1,13 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class ClanBaseResponse
+    {
+        public ClanBaseResponse() {
+
+        }
+
+        public int status { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class FetchReceivedClanPvPResponse : ClanBaseResponse
+    {
+        public FetchReceivedClanPvPResponse()
+        {
+        }
+
+        public List<ClanPvPReq> records { get; set; }
+
+        public int total { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using GameDevWare.Serialization;
+
+namespace Clan
+{
+    public class JoinClanBossResponse : ReadClanBossUserActiveResponse
+    {
+        public JoinClanBossResponse() : base()
+        {
+
+        }
+    }
+}

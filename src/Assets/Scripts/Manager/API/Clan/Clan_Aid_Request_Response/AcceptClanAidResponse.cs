@@ -1,0 +1,12 @@
+namespace Clan
+{
+	public class AcceptClanAidResponse : ClanBaseResponse
+	{
+		public AcceptClanAidResponse()
+		{
+		}
+
+		public int point;
+		public long delayAcceptMs { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace Clan
+{
+	public class ClaimClanAidResponse : ClanBaseResponse
+	{
+		public ClaimClanAidResponse()
+		{
+		}
+
+		public ClanAidType aidType;
+	}
+}

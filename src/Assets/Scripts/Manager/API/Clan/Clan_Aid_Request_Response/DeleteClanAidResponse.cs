@@ -1,0 +1,9 @@
+namespace Clan
+{
+    public class DeleteClanAidResponse : ClanBaseResponse
+    {
+        public DeleteClanAidResponse()
+        {
+        }
+    }
+}

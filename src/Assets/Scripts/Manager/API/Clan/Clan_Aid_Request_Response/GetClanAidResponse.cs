@@ -1,0 +1,8 @@
+public class GetClanAidResponse : Clan.ClanBaseResponse
+{
+	public GetClanAidResponse()
+	{
+	}
+
+	public ClanAid data;
+}

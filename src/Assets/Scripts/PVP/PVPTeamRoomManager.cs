@@ -1,0 +1,7 @@
+public class PVPTeamRoomManager : RoomManager
+{
+	public override void UpdatePlayerListUI(PvPPlayerData[] listPlayerDatas, DataIn dataPlace)
+	{
+		base.UpdatePlayerListUI(listPlayerDatas, dataPlace);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TxtDiscount : MonoBehaviour {
+    TextMesh mesh;
+
+    public string skuSale;
+}

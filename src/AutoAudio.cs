@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//this is the custom class for audio
+public class AutoAudio : MonoBehaviour
+{
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MGSetBossHealthDistr : MonoBehaviour
+{
+    public bool activate;
+    public MGBossController boss;
+
+    void OnValidate()
+    {
+        if (MGUtils.isOnEditor && gameObject.activeInHierarchy)
+        {
+            if (boss == null)
+            {
+                boss = GetComponent<MGBossController>();
+            }
+            boss.maxHp = boss.hp;
+            boss.DistributeHealth();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDesTroyObject : MonoBehaviour
+{
+    private void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using System;
+using ABIPlugins.Utils;
+
+[Serializable]
+public class UserEngagementRequest: ARBaseRequest
+{
+    public UserEngagementRequest() : base(ARRequestType.USER_ENGAGEMENT)
+    {
+        
+    }
+
+    public string id { get; set; }
+
+    public string os { get; set; }
+
+    public string country { get; set; }
+
+    public string campaign { get; set; }
+
+    public int engageId { get; set; }
+
+    public long delayMs { get; set; }
+}

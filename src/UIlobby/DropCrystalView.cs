@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DropCrystalView : Singleton<DropCrystalView>
+{
+    public Animator anim;
+
+    public void Show()
+    {
+        anim.SetTrigger("Run");
+    }
+}

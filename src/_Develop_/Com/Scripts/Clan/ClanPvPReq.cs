@@ -1,0 +1,24 @@
+using UnityEngine;
+
+namespace Clan
+{
+    public enum JoinClanReqStatus
+    {
+        PENDING,
+        REJECTED
+    }
+
+    public class ClanPvPReq
+    {
+        public string reqId { get; set; }
+        public int clanId { get; set; }
+        public string clanName { get; set; }
+        public int clanAvatar { get; set; }
+        public int clanFlag { get; set; }
+        public int clanAvatarVip { get; set; }
+        public int clanAvatarBorder { get; set; }
+        public int toClanId { get; set; }
+        public long time { get; set; }
+        public JoinClanReqStatus status { get; set; }
+    }
+}

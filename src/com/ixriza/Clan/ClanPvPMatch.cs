@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Clan
+{
+    public class ClanPvPMatch
+    {
+        public string matchId { get; set; }
+        public int opClanId { get; set; }
+        public long beginTime { get; set; }
+        public long endTime { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SuviveRoom : MonoBehaviour {
+	public void GetRoomInfo () {
+	}
+}

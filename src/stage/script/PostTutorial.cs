@@ -1,0 +1,6 @@
+public class PostTutorial
+{
+    public string json; 
+
+    public int type = 270;    
+}
