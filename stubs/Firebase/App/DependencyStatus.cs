@@ -1,0 +1,9 @@
+// Stand-in for Firebase's Firebase.DependencyStatus.
+namespace Firebase
+{
+    public enum DependencyStatus
+    {
+        Available,
+        UnavailableOther
+    }
+}

@@ -1,0 +1,136 @@
+// Stand-in for Unity's UnityEngine.Resources, TextAsset and ScriptableObject: text assets are real files from the game's
+// Assets/Resources folder; art, prefabs and sounds come back as blank placeholders of the asked type.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+
+        public string text
+        {
+            get
+            {
+                int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+            }
+        }
+
+        public byte[] bytes { get { return data; } }
+        public override string ToString() { return text; }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = type.Name;
+            Serialization.InitEmpty(so);
+            return so;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+        static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); } }
+
+        static string FindFile(string path)
+        {
+            string full = Path.Combine(Root, path.Replace('/', Path.DirectorySeparatorChar));
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            string stem = Path.GetFileName(full);
+            return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == stem && !f.EndsWith(".cs") && !f.EndsWith(".meta"));
+        }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.FullName + ":" + path;
+            if (cache.TryGetValue(key, out Object found) && found != null) return found;
+            string file = FindFile(path);
+            Object asset;
+            if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object) && file != null)
+            {
+                if (file == null) return null;
+                asset = new TextAsset(File.ReadAllBytes(file));
+            }
+            else asset = Placeholder(systemTypeInstance);
+            if (asset == null) return null;
+            asset.name = Path.GetFileName(path);
+            cache[key] = asset;
+            return asset;
+        }
+
+        static Object Placeholder(Type type)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject("", true) { autoComponents = true };
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject("", true) { autoComponents = true };
+                return go.GetComponent(type);
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
+            if (type.IsAbstract) return null;
+            return (Object)Activator.CreateInstance(type, true);
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            string dir = Path.Combine(Root, path.Replace('/', Path.DirectorySeparatorChar));
+            if (!Directory.Exists(dir)) return (Object[])Array.CreateInstance(systemTypeInstance, 0);
+            var names = Directory.GetFiles(dir).Where(f => !f.EndsWith(".cs") && !f.EndsWith(".meta"))
+                .Select(f => path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f)).OrderBy(n => n, StringComparer.Ordinal);
+            var list = names.Select(n => Load(n, systemTypeInstance)).Where(o => o != null).ToArray();
+            var result = (Object[])Array.CreateInstance(systemTypeInstance, list.Length);
+            Array.Copy(list, result, list.Length);
+            return result;
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var request = new ResourceRequest { asset = Load(path, type) };
+            request.Complete();
+            return request;
+        }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+    }
+}

@@ -1,0 +1,210 @@
+// Stand-in for Unity's UnityEngine.SceneManagement: scenes are built from the host's scene table (scene name -> root scripts).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public struct Scene
+    {
+        internal int handle;
+
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded { get { return handle != 0 && SceneManager.IsLoaded(handle); } }
+        public bool IsValid() { return handle != 0; }
+        public int rootCount { get { return GetRootGameObjects().Length; } }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            int h = handle;
+            return EngineLoop.SceneObjects().Where(g => g.transform.parent == null && g.sceneHandle == h && !g.keepOnLoad).ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
+        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
+        public override bool Equals(object other) { return other is Scene s && s.handle == handle; }
+        public override int GetHashCode() { return handle; }
+    }
+
+    public static class SceneTable
+    {
+        internal static readonly List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
+
+        public static void Register(string sceneName, params Type[] rootScripts)
+        {
+            scenes.RemoveAll(s => s.Key == sceneName);
+            scenes.Add(new KeyValuePair<string, Type[]>(sceneName, rootScripts));
+        }
+
+        public static void Clear() { scenes.Clear(); }
+
+        internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
+    }
+
+    public static class SceneManager
+    {
+        static readonly List<Scene> loaded = new List<Scene>();
+        static readonly List<KeyValuePair<Scene, AsyncOperation>> pending = new List<KeyValuePair<Scene, AsyncOperation>>();
+        static readonly List<LoadSceneMode> pendingModes = new List<LoadSceneMode>();
+        static Scene active;
+        static int nextHandle = 1;
+        internal static Dictionary<Type, Object> Placeholders = new Dictionary<Type, Object>();
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
+
+        public static int sceneCount { get { return loaded.Count; } }
+        public static int sceneCountInBuildSettings { get { return SceneTable.scenes.Count; } }
+
+        internal static int ActiveHandle
+        {
+            get
+            {
+                if (active.handle == 0)
+                {
+                    active = new Scene { handle = nextHandle++, name = "", buildIndex = -1 };
+                    loaded.Add(active);
+                }
+                return active.handle;
+            }
+        }
+
+        internal static bool IsLoaded(int handle) { return loaded.Any(s => s.handle == handle); }
+
+        internal static Scene SceneOf(GameObject go)
+        {
+            if (go.transform.root.gameObject.keepOnLoad) return new Scene { handle = -1, name = "DontDestroyOnLoad", buildIndex = -1 };
+            int h = go.transform.root.gameObject.sceneHandle;
+            return loaded.FirstOrDefault(s => s.handle == h);
+        }
+
+        public static Scene GetActiveScene()
+        {
+            int h = ActiveHandle;
+            return active;
+        }
+
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!IsLoaded(scene.handle)) return false;
+            Scene old = active;
+            active = scene;
+            activeSceneChanged?.Invoke(old, scene);
+            return true;
+        }
+
+        public static Scene GetSceneByName(string name) { return loaded.FirstOrDefault(s => s.name == name); }
+
+        public static Scene GetSceneAt(int index) { return loaded[index]; }
+
+        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+
+        public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(sceneName, mode); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Queue(sceneName, mode); }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName)
+        {
+            var op = new AsyncOperation();
+            Scene scene = GetSceneByName(sceneName);
+            if (scene.IsValid()) Unload(scene);
+            op.Complete();
+            return op;
+        }
+
+        static string NameOf(int index)
+        {
+            return index >= 0 && index < SceneTable.scenes.Count ? SceneTable.scenes[index].Key : "#" + index;
+        }
+
+        static AsyncOperation Queue(string sceneName, LoadSceneMode mode)
+        {
+            int index = SceneTable.IndexOf(sceneName);
+            if (index < 0)
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                return null;
+            }
+            var op = new AsyncOperation { progress = 0.9f };
+            var scene = new Scene { handle = nextHandle++, name = sceneName, buildIndex = index };
+            pending.Add(new KeyValuePair<Scene, AsyncOperation>(scene, op));
+            pendingModes.Add(mode);
+            return op;
+        }
+
+        internal static void ProcessPending()
+        {
+            for (int i = 0; i < pending.Count; i++)
+            {
+                var p = pending[i];
+                if (!p.Value.allowSceneActivation) continue;
+                LoadSceneMode mode = pendingModes[i];
+                pending.RemoveAt(i);
+                pendingModes.RemoveAt(i);
+                i--;
+                Load(p.Key, mode);
+                p.Value.Complete();
+            }
+        }
+
+        static void Unload(Scene scene)
+        {
+            foreach (GameObject go in scene.GetRootGameObjects()) EngineLoop.DestroyNow(go);
+            loaded.RemoveAll(s => s.handle == scene.handle);
+            sceneUnloaded?.Invoke(scene);
+        }
+
+        static void Load(Scene scene, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (Scene old in loaded.ToArray()) Unload(old);
+                Placeholders = new Dictionary<Type, Object>();
+            }
+            loaded.Add(scene);
+            Scene previous = active;
+            if (mode == LoadSceneMode.Single || active.handle == 0) active = scene;
+            Time.LevelLoaded();
+            var created = new List<GameObject>();
+            int saved = active.handle;
+            active = scene;
+            foreach (Type script in SceneTable.scenes[scene.buildIndex].Value)
+            {
+                var go = new GameObject(script.Name);
+                go.SetActive(false);
+                Component c = go.AddComponent(script);
+                Placeholders[script] = c;
+                created.Add(go);
+            }
+            foreach (GameObject go in created)
+                foreach (Component c in go.components)
+                    Serialization.FillReferences(c, Placeholders);
+            if (mode == LoadSceneMode.Additive) active = loaded.First(s => s.handle == saved);
+            foreach (GameObject go in created) go.SetActive(true);
+            if (previous.handle != active.handle) activeSceneChanged?.Invoke(previous, active);
+            sceneLoaded?.Invoke(scene, mode);
+        }
+
+        internal static void ResetScenes()
+        {
+            loaded.Clear();
+            pending.Clear();
+            pendingModes.Clear();
+            active = default(Scene);
+            Placeholders = new Dictionary<Type, Object>();
+        }
+    }
+}

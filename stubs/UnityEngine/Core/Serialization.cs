@@ -1,0 +1,144 @@
+// Stand-in for what Unity's serializer does to a script's fields: empty arrays, lists and strings, copies on Instantiate,
+// and the blank objects a scene file would have placed in a script's still-empty references.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Serialization
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly Assembly engine = typeof(Object).Assembly;
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(object) && t.Assembly != engine; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Flags)) yield return f;
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+        }
+
+        public static void InitEmpty(object target) { InitEmpty(target, 0); }
+
+        static void InitEmpty(object target, int depth)
+        {
+            if (depth > 6) return;
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                if (!IsSerialized(f) || f.GetValue(target) != null) continue;
+                Type t = f.FieldType;
+                object value = null;
+                if (t == typeof(string)) value = "";
+                else if (t.IsArray && t.GetArrayRank() == 1) value = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
+                else if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false)
+                         && t.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(t))
+                {
+                    value = Activator.CreateInstance(t);
+                    InitEmpty(value, depth + 1);
+                }
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+
+        public static void CopyCollections(Component copy)
+        {
+            for (Type t = copy.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Flags))
+                {
+                    if (f.IsStatic || f.IsInitOnly || f.IsLiteral) continue;
+                    object value = f.GetValue(copy);
+                    if (value == null || value is Object || value is string || value is Delegate || f.FieldType.IsValueType) continue;
+                    if (value is Array a) f.SetValue(copy, a.Clone());
+                    else if (value is IList list && value.GetType().IsGenericType) f.SetValue(copy, Activator.CreateInstance(value.GetType(), list));
+                    else if (value.GetType().Assembly == engine) f.SetValue(copy, CloneHolder(value));
+                }
+        }
+
+        static object CloneHolder(object value)
+        {
+            object copy = memberwiseClone.Invoke(value, null);
+            foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsInitOnly && !(f.GetValue(copy) is IList)) continue;
+                object v = f.GetValue(copy);
+                if (v is Array a) f.SetValue(copy, a.Clone());
+                else if (v is IList list && v.GetType().IsGenericType) f.SetValue(copy, Activator.CreateInstance(v.GetType(), list));
+            }
+            return copy;
+        }
+
+        public static void Remap(Object target, Dictionary<Object, Object> map)
+        {
+            if (target is GameObject) return;
+            for (Type t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Flags))
+                {
+                    if (f.IsStatic || f.IsLiteral) continue;
+                    object value = f.GetValue(target);
+                    if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(target, mapped);
+                    else if (value is IList list && !(value is string))
+                        for (int i = 0; i < list.Count; i++)
+                            if (list[i] is Object e && map.TryGetValue(e, out Object m)) list[i] = m;
+                }
+        }
+
+        public static void FillReferences(object target, Dictionary<Type, Object> placeholders)
+        {
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                if (f.GetValue(target) is Object current && current != null) continue;
+                Object value = Placeholder(f.FieldType, f.Name, placeholders);
+                if (value != null) f.SetValue(target, value);
+            }
+        }
+
+        internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders)
+        {
+            if (placeholders.TryGetValue(type, out Object found) && found != null) return found;
+            if (type.IsAbstract && type != typeof(Object) || type.ContainsGenericParameters) return null;
+            Object made;
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                made = new GameObject(name) { autoComponents = true };
+            }
+            else if (typeof(Transform).IsAssignableFrom(type))
+            {
+                made = new GameObject(name) { autoComponents = true }.transform;
+            }
+            else if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(name) { autoComponents = true };
+                made = go.AddComponent(type, false);
+                placeholders[type] = made;
+                FillReferences(made, placeholders);
+                go.ActivateNew();
+                return made;
+            }
+            else if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                made = ScriptableObject.CreateInstance(type);
+                placeholders[type] = made;
+                FillReferences(made, placeholders);
+                return made;
+            }
+            else
+            {
+                if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+                made = (Object)Activator.CreateInstance(type, true);
+                made.name = name;
+            }
+            placeholders[type] = made;
+            return made;
+        }
+    }
+}
