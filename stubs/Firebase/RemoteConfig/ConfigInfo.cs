@@ -1,4 +1,4 @@
-// Stand-in for Firebase's Firebase.RemoteConfig.ConfigInfo, LastFetchStatus and ValueSource.
+// Stand-in for Firebase's Firebase.RemoteConfig.ConfigInfo and LastFetchStatus.
 using System;
 
 namespace Firebase.RemoteConfig
@@ -20,12 +20,5 @@ namespace Firebase.RemoteConfig
         Success,
         Failure,
         Pending
-    }
-
-    public enum ValueSource
-    {
-        StaticValue,
-        RemoteValue,
-        DefaultValue
     }
 }

@@ -8,9 +8,8 @@ namespace Firebase.RemoteConfig
     {
         private readonly string text;
 
-        internal ConfigValue(object value, ValueSource source)
+        internal ConfigValue(object value)
         {
-            Source = source;
             if (value == null)
             {
                 text = string.Empty;
@@ -24,8 +23,6 @@ namespace Firebase.RemoteConfig
                 text = Convert.ToString(value, CultureInfo.InvariantCulture);
             }
         }
-
-        public ValueSource Source { get; }
 
         public string StringValue
         {

@@ -63,9 +63,9 @@ namespace Firebase.RemoteConfig
                 object value;
                 if (key != null && defaults.TryGetValue(key, out value))
                 {
-                    return new ConfigValue(value, ValueSource.DefaultValue);
+                    return new ConfigValue(value);
                 }
-                return new ConfigValue(null, ValueSource.StaticValue);
+                return new ConfigValue(null);
             }
         }
     }

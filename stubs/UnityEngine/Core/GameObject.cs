@@ -109,7 +109,6 @@ namespace UnityEngine
             if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return m_Transform;
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
-            c.name = name;
             Serialization.InitEmpty(c);
             components.Add(c);
             if (awaken && Live && c is Behaviour b) EngineLoop.Awaken(b);

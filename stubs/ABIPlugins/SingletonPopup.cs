@@ -1,0 +1,55 @@
+// Stand-in for the maker's plug-in kit ABIPlugins: SingletonPopup<T>, a popup that is found in the scene (or created
+// hidden, as its prefab would be) and really shows and hides, calling back when it has.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace ABIPlugins
+{
+    public class SingletonPopup<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        static T instance;
+        Action onHidden;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                    instance = EngineLoop.SceneObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+                if (instance == null)
+                {
+                    var go = new GameObject(typeof(T).Name);
+                    go.SetActive(false);
+                    instance = go.AddComponent<T>();
+                    EngineLoop.FillPlaceholder(instance);
+                }
+                return instance;
+            }
+        }
+
+        public virtual void Show() { Show(null, true, null); }
+
+        public virtual void Show(Action onShown, bool animate = true, Action onHidden = null)
+        {
+            this.onHidden = onHidden;
+            gameObject.SetActive(true);
+            transform.SetAsLastSibling();
+            onShown?.Invoke();
+        }
+
+        public virtual void Hide() { Close(null); }
+
+        public virtual void Hide(Action onHidden) { Close(onHidden); }
+
+        void Close(Action callback)
+        {
+            Action stored = onHidden;
+            onHidden = null;
+            gameObject.SetActive(false);
+            stored?.Invoke();
+            callback?.Invoke();
+        }
+    }
+}

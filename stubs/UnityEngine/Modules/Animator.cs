@@ -1,0 +1,68 @@
+// Stand-in for Unity's UnityEngine.Animator, AnimatorClipInfo and AnimationClip: keeps the state played and the parameters set; nothing animates.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public struct AnimatorClipInfo
+    {
+        internal AnimationClip m_Clip;
+
+        public AnimationClip clip { get { return m_Clip; } }
+        public float weight { get { return m_Clip != null ? 1f : 0f; } }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        Dictionary<string, int> ints = new Dictionary<string, int>();
+        HashSet<string> triggers = new HashSet<string>();
+        Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        string currentState;
+
+        public float speed { get; set; } = 1f;
+
+        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            if (string.IsNullOrEmpty(stateName)) return;
+            int dot = stateName.LastIndexOf('.');
+            currentState = dot >= 0 ? stateName.Substring(dot + 1) : stateName;
+        }
+
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            if (currentState == null || layerIndex != 0) return new AnimatorClipInfo[0];
+            if (!clips.TryGetValue(currentState, out AnimationClip clip))
+            {
+                clip = new AnimationClip { name = currentState };
+                clips[currentState] = clip;
+            }
+            return new[] { new AnimatorClipInfo { m_Clip = clip } };
+        }
+
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+
+        public void SetInteger(string name, int value) { ints[name] = value; }
+        public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
+
+        public void SetTrigger(string name) { triggers.Add(name); }
+
+        internal override Component CloneComponent()
+        {
+            var copy = (Animator)base.CloneComponent();
+            copy.bools = new Dictionary<string, bool>(bools);
+            copy.ints = new Dictionary<string, int>(ints);
+            copy.triggers = new HashSet<string>(triggers);
+            copy.clips = new Dictionary<string, AnimationClip>();
+            return copy;
+        }
+    }
+}
