@@ -5,12 +5,14 @@ namespace Facebook.Unity
 {
     public class AccessToken
     {
-        internal AccessToken(IEnumerable<string> permissions)
+        private AccessToken()
         {
-            Permissions = permissions;
         }
 
-        public static AccessToken CurrentAccessToken { get; internal set; }
+        public static AccessToken CurrentAccessToken
+        {
+            get { return null; }
+        }
 
         public IEnumerable<string> Permissions { get; private set; }
     }

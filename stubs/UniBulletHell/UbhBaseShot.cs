@@ -11,7 +11,7 @@ public class UbhBaseShot : MonoBehaviour
     public float _AccelerationSpeed;
     public float homingMult = 1f;
     [System.NonSerialized]
-    public MonoBehaviour recoilCtrl;
+    public MGRecoilController recoilCtrl;
 
     protected bool _Shooting;
     float speedMult = 1f;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using DentedPixel;
 using ABIPlugins;
 
 public class DialogEndTour : MonoBehaviour

@@ -74,11 +74,13 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         bool m_Done;
-        public bool isDone { get { return m_Done; } }
+        public bool isDone { get { if (!m_Done) Poll(); return m_Done; } }
         public float progress { get; internal set; }
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
+
+        internal virtual void Poll() { }
 
         internal void Complete()
         {

@@ -19,15 +19,15 @@ namespace UnityEngine
                 var members = new List<MemberInfo>();
                 for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
                 {
+                    int at = 0;
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsInitOnly || f.IsNotSerialized || f.Name.Contains("<")) continue;
+                        if (f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null || f.Name.Contains("<")) continue;
                         if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                         if (!Serializable(f.FieldType)) continue;
-                        members.Add(f);
+                        members.Insert(at++, f);
                     }
                 }
-                members.Reverse();
                 return members;
             }
 
@@ -47,7 +47,7 @@ namespace UnityEngine
                 if (typeof(IDictionary).IsAssignableFrom(type) || type.IsInterface || type.IsAbstract) return false;
                 if (type.Namespace == "UnityEngine" && type.IsValueType) return true;
                 if (type.IsGenericType) return false;
-                return type.IsSerializable || type.GetCustomAttribute<SerializableAttribute>() != null;
+                return type.GetCustomAttribute<SerializableAttribute>() != null;
             }
         }
 

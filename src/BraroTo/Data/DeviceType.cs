@@ -1,0 +1,10 @@
+namespace BraroTo.Data
+{
+    public enum DeviceType
+    {
+        FACEBOOK,
+        ANDROID,
+        IOS,
+        WINDOW
+    }
+}

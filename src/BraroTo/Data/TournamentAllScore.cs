@@ -1,0 +1,7 @@
+namespace BraroTo.Data
+{
+    public class TournamentAllScore
+    {
+        public TournamentAllScore() { }
+    }
+}

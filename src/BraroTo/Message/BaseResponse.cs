@@ -1,0 +1,9 @@
+namespace BraroTo.Message
+{
+    public class BaseResponse
+    {
+        public BaseResponse() { }
+
+        public int status { get; set; }
+    }
+}

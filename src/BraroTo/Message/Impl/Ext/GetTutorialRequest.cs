@@ -1,0 +1,7 @@
+namespace BraroTo.Message.Impl.Ext
+{
+    public class GetTutorialRequest : BaseRequest
+    {
+        public GetTutorialRequest() : base(AbiRequestType.GET_TUTORIAL) { }
+    }
+}

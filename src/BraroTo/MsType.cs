@@ -1,0 +1,9 @@
+namespace BraroTo
+{
+    public enum MsType
+    {
+        Http,
+        Udp,
+        Tcp
+    }
+}

@@ -1,0 +1,8 @@
+namespace BraroTo
+{
+    public enum Priority
+    {
+        High,
+        Normal
+    }
+}
