@@ -1,4 +1,5 @@
-// The start: plays the engine's part. It registers the scene table, opens the first scene and runs the frame loop.
+// The start: plays the engine's part. It starts the game-server stand-in on loopback, registers the scene table,
+// opens the first scene and runs the frame loop.
 using System;
 using UnityEngine;
 
@@ -11,7 +12,11 @@ namespace Host
             int frames = 600;
             for (int i = 0; i < args.Length - 1; i++)
                 if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
-            EngineLoop.Run(frames);
+            using (var server = new GameServer.GameServerStandIn())
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+                EngineLoop.Run(frames);
+            }
             Console.WriteLine("Host: ran " + Time.frameCount + " frames.");
             return 0;
         }

@@ -72,6 +72,11 @@ namespace Facebook.Unity
             }
         }
 
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, UnityEngine.WWWForm formData)
+        {
+            API(query, method, callback, (IDictionary<string, string>)null);
+        }
+
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
             Log("AppRequest: cancelled");

@@ -8,7 +8,6 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.UIElements;
 using Application = UnityEngine.Application;
 using Random = UnityEngine.Random;
 using SystemInfo = UnityEngine.Device.SystemInfo;

@@ -4,7 +4,6 @@ using DG.Tweening;
 using Facebook.Unity;
 using Code.Training;
 using Newtonsoft.Json;
-using OneSignalPush.MiniJSON;
 using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.SceneManagement;

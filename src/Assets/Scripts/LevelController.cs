@@ -1,6 +1,5 @@
 using __Begin.__Scripts.__DataE;
 using DG.Tweening;
-using Sfs2X.Entities.Data;
 using UnityEngine;
 using Localization;
 using Newtonsoft.Json;

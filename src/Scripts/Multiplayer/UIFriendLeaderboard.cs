@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using ABIPlugins;
 using System.Collections.Generic;
 using BraroTo;
-using BraroTo.Data.Messages;
 using System;
 using Localization;
 using BraroTo.Data;

@@ -56,6 +56,7 @@ where Res : BaseResponse
        
     }
 
+    public void PostRequest(Req request, BraroTo.MsType msType, BraroTo.Priority priority) { PostRequest(request); }
     public void PostRequest(Req request, int timeout = 3, int tryRequestMax = 1)
     {
 

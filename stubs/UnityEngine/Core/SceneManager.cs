@@ -33,6 +33,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneTable
     {
         internal static readonly List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
+        internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 
         public static void Register(string sceneName, params Type[] rootScripts)
         {
@@ -40,7 +41,17 @@ namespace UnityEngine.SceneManagement
             scenes.Add(new KeyValuePair<string, Type[]>(sceneName, rootScripts));
         }
 
-        public static void Clear() { scenes.Clear(); }
+        public static void Register(string sceneName, Action build)
+        {
+            Register(sceneName, new Type[0]);
+            builders[sceneName] = build;
+        }
+
+        public static void Clear()
+        {
+            scenes.Clear();
+            builders.Clear();
+        }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
     }
@@ -192,6 +203,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in created)
                 foreach (Component c in go.components)
                     Serialization.FillReferences(c, Placeholders);
+            if (SceneTable.builders.TryGetValue(scene.name, out Action build)) build();
             if (mode == LoadSceneMode.Additive) active = loaded.First(s => s.handle == saved);
             foreach (GameObject go in created) go.SetActive(true);
             if (previous.handle != active.handle) activeSceneChanged?.Invoke(previous, active);

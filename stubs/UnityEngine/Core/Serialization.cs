@@ -59,6 +59,7 @@ namespace UnityEngine
                     if (value == null || value is Object || value is string || value is Delegate || f.FieldType.IsValueType) continue;
                     if (value is Array a) f.SetValue(copy, a.Clone());
                     else if (value is IList list && value.GetType().IsGenericType) f.SetValue(copy, Activator.CreateInstance(value.GetType(), list));
+                    else if (value is Events.UnityEventBase) f.SetValue(copy, Activator.CreateInstance(value.GetType(), true));
                     else if (value.GetType().Assembly == engine) f.SetValue(copy, CloneHolder(value));
                 }
         }

@@ -1,8 +1,6 @@
 // Stand-in for Unity's UnityEngine.Networking.UnityWebRequest: real HTTP through HttpClient, finished on the main thread when polled.
 using System;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Web;
 
 namespace UnityEngine.Networking
@@ -100,7 +98,7 @@ namespace UnityEngine.Networking
         internal void Poll()
         {
             if (done || transfer == null) return;
-            WebTransfer.Outcome outcome = transfer.Result;
+            WebTransfer.Outcome outcome = transfer.Pace();
             if (outcome == null) return;
             done = true;
             responseCode = outcome.code;

@@ -1,4 +1,5 @@
-// Stand-in for the native HTTP transport behind Unity's UnityWebRequest and WWW: one shared HttpClient, with the game's own servers sent to GAME_SERVER when it is set.
+// Stand-in for the native HTTP transport behind Unity's UnityWebRequest and WWW: one shared HttpClient, the game's own servers sent to GAME_SERVER when it is set;
+// while a request is in flight a polled frame lasts at least one frame of real time, as frames do in the player.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,12 +25,23 @@ namespace UnityEngine.Networking
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseCookies = false }) { Timeout = Timeout.InfiniteTimeSpan };
         static readonly string[] gameServerDomains = { "game-server.example", "test-server.example" };
 
+        static int pacedFrame = -1;
+
         readonly CancellationTokenSource abort = new CancellationTokenSource();
+        readonly ManualResetEventSlim finished = new ManualResetEventSlim();
         volatile Outcome result;
         long received;
         long length = -1;
 
         internal Outcome Result { get { return result; } }
+
+        internal Outcome Pace()
+        {
+            if (result != null || Time.frameCount == pacedFrame) return result;
+            pacedFrame = Time.frameCount;
+            finished.Wait(TimeSpan.FromSeconds(EngineLoop.FrameTime));
+            return result;
+        }
 
         internal float Progress
         {
@@ -44,7 +56,20 @@ namespace UnityEngine.Networking
         {
             var transfer = new WebTransfer();
             var headerCopy = new List<KeyValuePair<string, string>>(headers);
-            Task.Run(async () => transfer.result = await transfer.Run(url, method, body, headerCopy, timeoutSeconds));
+            Task.Run(async () =>
+            {
+                Outcome outcome;
+                try
+                {
+                    outcome = await transfer.Run(url, method, body, headerCopy, timeoutSeconds);
+                }
+                catch (Exception e)
+                {
+                    outcome = Failure(e.Message);
+                }
+                transfer.result = outcome;
+                transfer.finished.Set();
+            });
             return transfer;
         }
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using BraroTo.Data;
 using System;
 using System.Collections.Generic;
-using Sfs2X.Entities.Data;
 
 /// <summary>
 /// Container chứa quá trình chạy của giải đấu

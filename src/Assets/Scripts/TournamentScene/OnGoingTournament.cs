@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Sfs2X.Entities.Data;
 using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using __Begin.__Scripts.__DataE;
 using TordeFen;
 using Facebook.Unity;
-using Sfs2X.Entities.Data;
 using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.UI;

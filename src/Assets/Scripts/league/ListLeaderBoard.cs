@@ -1,5 +1,4 @@
 using Facebook.Unity;
-using Sfs2X.Entities.Data;
 using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System;
-using Sfs2X.Entities.Data;
 using alnevo.multiplayer.tools;
 using UnityEngine;
 using Object = System.Object;

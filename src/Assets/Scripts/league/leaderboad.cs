@@ -1,7 +1,6 @@
 using System;
 using TordeFen;
 using Facebook.Unity;
-using OneSignalPush.MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

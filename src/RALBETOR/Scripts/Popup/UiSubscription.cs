@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using MiniJSON;
 using Localization;
 public class UiSubscription : ABIPlugins.SingletonPopup<UiSubscription>
 {

@@ -60,7 +60,7 @@ public class ABIAnalyticManager : TSingleton<ABIAnalyticManager>
     {
         if (IsNetworkAvailable)
         {
-            UserRetentionBehaviour.Send(id, os, country, campaign);
+            UserRetentionBehaviour.Send(id, os, country, campaign, r => { });
         }
     }
 
@@ -74,7 +74,7 @@ public class ABIAnalyticManager : TSingleton<ABIAnalyticManager>
             string campaign = null;
             int cycle = 0;
 
-            UserActivityBehaviour.Send(id, os, country, campaign, network, cycle, activityType, amount, currency);
+            UserActivityBehaviour.Send(id, os, country, network, cycle, activityType, amount, r => { });
         }
     }
 

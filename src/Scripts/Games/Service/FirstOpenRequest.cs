@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ABIPlugins.Utils;
 
 [Serializable]
 public class FirstOpenRequest: ARBaseRequest

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ABIPlugins.Utils;
 
 /// <summary>
 /// Session start behaviour.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ABIPlugins.Utils;
 
 /// <summary>
 /// User engagement behaviour.

@@ -1,7 +1,6 @@
 using BraroTo;
 using BraroTo.Message.Impl;
 using DG.Tweening;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using GameDevWare.Serialization.Metadata;
 
 namespace BallClient
 {

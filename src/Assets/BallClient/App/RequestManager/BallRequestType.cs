@@ -1,0 +1,8 @@
+namespace BallClient
+{
+    public enum BallRequestType
+    {
+        PUSH_LEADERBOARD,
+        READ_LEADERBOARD
+    }
+}

@@ -1,0 +1,6 @@
+public enum SyncType
+{
+    FacebookId,
+    Android,
+    IOS
+}

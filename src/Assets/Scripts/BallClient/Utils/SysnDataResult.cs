@@ -1,0 +1,1 @@
+public delegate void SysnDataResult(SyncData data, bool haveError);

@@ -1,0 +1,4 @@
+public class UserShip
+{
+    public UserShip() { }
+}

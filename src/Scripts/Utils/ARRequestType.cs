@@ -1,0 +1,8 @@
+public enum ARRequestType
+{
+    FIRST_OPEN,
+    SESSION_START,
+    USER_ENGAGEMENT,
+    USER_RETENTION,
+    USER_ACTIVITY
+}

@@ -1,0 +1,6 @@
+using Clan;
+
+public class BeginMatchClanTourResponse : ClanBaseResponse
+{
+    public int key;
+}

@@ -1,0 +1,6 @@
+using Clan;
+
+public class BuyGoldClanMarketResponse : ClanBaseResponse
+{
+    public int successAmount;
+}

@@ -1,0 +1,5 @@
+public class ClanTourHistoryUser
+{
+    public int gold;
+    public long time;
+}

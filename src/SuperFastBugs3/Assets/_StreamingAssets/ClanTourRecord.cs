@@ -1,0 +1,8 @@
+public class ClanTourRecord
+{
+    public int clanId;
+    public string name;
+    public int avatar;
+    public int avatarVip;
+    public int winCount;
+}
