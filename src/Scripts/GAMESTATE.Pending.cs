@@ -4,7 +4,6 @@ using Clan;
 public partial class GAMESTATE
 {
 	public static MemberInfo memberInfo = new MemberInfo();
-	public static ReadClanTourConfigResponse clanTourConfig;
 	public static ReadTopClanTourResponse clanTourInfo;
 	public static User Us = new User();
 	public static List<User> USall = new List<User>();

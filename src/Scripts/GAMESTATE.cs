@@ -95,6 +95,7 @@ public partial class GAMESTATE : Singleton<GAMESTATE>
 	public static int freeTurn;
 	public static long mScore;
 	public static int keyGamePlay;
+	public static ReadClanTourConfigResponse clanTourConfig;
 	public static int resetClanMarketRemain;
 	public static string videoClan = string.Empty;
 	public static string videoPvPClan = string.Empty;

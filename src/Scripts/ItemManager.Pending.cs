@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 public partial class ItemManager
 {
@@ -44,5 +45,76 @@ public partial class ItemManager
 	public static void ParsePvPRandomConfig(ref PvPGameConfig config)
 	{
 		pvpRandomShip = TSingleton<PVPRandomModeController>.Instance.IsRandomShipOpening() ? UnityEngine.Random.Range(0, 10) : -1;
+	}
+
+	partial void LoadDecodedData()
+	{
+		vip = DecodeData.Get(GAMESTATE.VIP, 0);
+		UpdateValueBoss();
+	}
+
+	public void UpdateValueBoss()
+	{
+		lvBossSee = DecodeData.Get(GAMESTATE.LEVEL_BOSS, 0);
+		lvBoss = PlayerPrefs.GetInt("LevelBoss", lvBossSee);
+	}
+
+	public void SetVip(int level, int maxVip)
+	{
+		vip = Mathf.Clamp(level, 0, maxVip);
+		DecodeData.Set(GAMESTATE.VIP, vip);
+	}
+
+	public int GetMiniShip(int index)
+	{
+		return DecodeData.Get(GAMESTATE.MINI_SHIP + index, 0);
+	}
+
+	public int GetPowerMiniShip(int index)
+	{
+		return DecodeData.Get(GAMESTATE.POWER_MINI_SHIP + index, 0);
+	}
+
+	public int GetSuperWing(int index)
+	{
+		return index == 1 ? 1 : DecodeData.Get(GAMESTATE.SUPER_WING + index, 0);
+	}
+
+	public void SetSuperWing(int index, int value)
+	{
+		DecodeData.Set(GAMESTATE.SUPER_WING + index, value);
+	}
+
+	public int GetMaxWing()
+	{
+		int max = 1;
+		for (int i = 2; i <= 6; i++)
+		{
+			if (GetSuperWing(i) == 1)
+			{
+				max = i;
+			}
+		}
+		return max;
+	}
+
+	public int GetUserStar()
+	{
+		int star = 0;
+		for (int i = 1; i <= 200; i++)
+		{
+			star += DecodeData.Get(GAMESTATE.PASS_CAMPAIGN + i, 0);
+		}
+		return star;
+	}
+
+	public int GetAllCurrentStar()
+	{
+		int star = GetUserStar();
+		for (int i = 1; i <= 200; i++)
+		{
+			star += GetPassLevelSpecial(i) + GetPassSkinSpecial(i) + GetPassDroneSpecial(i);
+		}
+		return star;
 	}
 }

@@ -162,6 +162,8 @@ public partial class ItemManager : Singleton<ItemManager>
 	private const int MAX_SALE_SHOW = 3;
 	private const int MAX_PACK = 20;
 
+	partial void LoadDecodedData();
+
 	private void Awake()
 	{
 		float aspect = (float)Mathf.Max(Screen.width, Screen.height) / Mathf.Max(1, Mathf.Min(Screen.width, Screen.height));
@@ -172,7 +174,6 @@ public partial class ItemManager : Singleton<ItemManager>
 
 	public void UpdateData()
 	{
-		vip = DecodeData.Get(GAMESTATE.VIP, 0);
 		combatPower = PlayerPrefs.GetInt("CombatPower", 0);
 		numBoom = PlayerPrefs.GetInt("NumBoom", 0);
 		numLife = PlayerPrefs.GetInt("NumLife", 0);
@@ -180,13 +181,7 @@ public partial class ItemManager : Singleton<ItemManager>
 		numShield = PlayerPrefs.GetInt("NumShield", 0);
 		numSuper = PlayerPrefs.GetInt("NumSuper", 0);
 		EnableSkinSuperLeague();
-		UpdateValueBoss();
-	}
-
-	public void UpdateValueBoss()
-	{
-		lvBossSee = DecodeData.Get(GAMESTATE.LEVEL_BOSS, 0);
-		lvBoss = PlayerPrefs.GetInt("LevelBoss", lvBossSee);
+		LoadDecodedData();
 	}
 
 	public void UpdateNumBoom(bool save = true)
@@ -225,22 +220,6 @@ public partial class ItemManager : Singleton<ItemManager>
 		{
 			PlayerPrefs.Save();
 		}
-	}
-
-	public void SetVip(int level, int maxVip)
-	{
-		vip = Mathf.Clamp(level, 0, maxVip);
-		DecodeData.Set(GAMESTATE.VIP, vip);
-	}
-
-	public int GetMiniShip(int index)
-	{
-		return DecodeData.Get(GAMESTATE.MINI_SHIP + index, 0);
-	}
-
-	public int GetPowerMiniShip(int index)
-	{
-		return DecodeData.Get(GAMESTATE.POWER_MINI_SHIP + index, 0);
 	}
 
 	public int GetTicketMiniship()
@@ -318,16 +297,6 @@ public partial class ItemManager : Singleton<ItemManager>
 		PlayerPrefs.SetInt("EpicChest", Mathf.Max(0, GetEpicChest() + value));
 	}
 
-	public int GetSuperWing(int index)
-	{
-		return index == 1 ? 1 : DecodeData.Get(GAMESTATE.SUPER_WING + index, 0);
-	}
-
-	public void SetSuperWing(int index, int value)
-	{
-		DecodeData.Set(GAMESTATE.SUPER_WING + index, value);
-	}
-
 	public int GetSuperWingUsing()
 	{
 		return PlayerPrefs.GetInt("SuperWingUsing", 1);
@@ -336,19 +305,6 @@ public partial class ItemManager : Singleton<ItemManager>
 	public void SetSuperWingUsing(int index)
 	{
 		PlayerPrefs.SetInt("SuperWingUsing", index);
-	}
-
-	public int GetMaxWing()
-	{
-		int max = 1;
-		for (int i = 2; i <= 6; i++)
-		{
-			if (GetSuperWing(i) == 1)
-			{
-				max = i;
-			}
-		}
-		return max;
 	}
 
 	public int GetPassLevelSpecial(int level)
@@ -382,26 +338,6 @@ public partial class ItemManager : Singleton<ItemManager>
 		{
 			PlayerPrefs.SetInt("PassDroneSpecial" + level, mode);
 		}
-	}
-
-	public int GetUserStar()
-	{
-		int star = 0;
-		for (int i = 1; i <= 200; i++)
-		{
-			star += DecodeData.Get(GAMESTATE.PASS_CAMPAIGN + i, 0);
-		}
-		return star;
-	}
-
-	public int GetAllCurrentStar()
-	{
-		int star = GetUserStar();
-		for (int i = 1; i <= 200; i++)
-		{
-			star += GetPassLevelSpecial(i) + GetPassSkinSpecial(i) + GetPassDroneSpecial(i);
-		}
-		return star;
 	}
 
 	public int GetVibrate()

@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using GameDevWare.Serialization;
 using System;
-using GameDataConfig;
-using Event;
 using Localization;
 using UnityEngine.Events;
 
