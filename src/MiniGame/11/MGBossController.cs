@@ -9,12 +9,6 @@ using UnityEngine.Events;
 using Firebase.Analytics;
 using DG.Tweening;
 
-[System.Serializable]
-public class MGArrayInt
-{
-    public int[] array;
-}
-
 public class MGBossController : MGBaseModule
 {
     [HeaderAttribute("[ BOSS CONTROLLER ]")]

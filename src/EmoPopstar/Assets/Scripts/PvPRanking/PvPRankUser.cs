@@ -25,16 +25,6 @@ public class PvPRankUser
     }
 }
 
-public enum PvPBadge
-{
-    None,
-    Bronze,
-    Silver,
-    Gold,
-    Platinum,
-    Diamond
-}
-
 public class PvPBadgeInfo
 {
     public PvPBadge badge;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
-public delegate void OnEmotionEnter(string content);
 
 public class EmotionManager : Singleton<EmotionManager>
 {

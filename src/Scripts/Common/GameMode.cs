@@ -1,0 +1,5 @@
+public enum GameMode
+{
+    Normal = 0,
+    Hard = 1
+}

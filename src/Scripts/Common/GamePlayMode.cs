@@ -1,0 +1,11 @@
+public enum GamePlayMode
+{
+    Campaign,
+    Endless,
+    PVP,
+    Tournament,
+    BossCampaign,
+    Event,
+    BossWorld,
+    ClanBoss
+}

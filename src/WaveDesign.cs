@@ -1,0 +1,8 @@
+public class WaveDesign
+{
+	public int wave;
+	public int typeFlyPath;
+	public int maxEnemyFly;
+	public int maxFlyAttack;
+	public int goGroup;
+}
