@@ -1,7 +1,5 @@
-using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
-using Hellmade.Sound;
 using Localization;
 
 public class UIEndlessManager : MonoBehaviour

@@ -1,10 +1,5 @@
 using System;
-using SolnoVia;
-using SolnoVia.Utility;
-using ExtensionMethods;
-using MaterialUI;
 using Newtonsoft.Json;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

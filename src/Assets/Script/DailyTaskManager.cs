@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Sirenix.OdinInspector;
 
 public class DailyTaskManager : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Utils;
 using Firebase.Messaging;
 using UnityEngine;
 using Firebase.Database;

@@ -1,10 +1,7 @@
-using __Begin.__Scripts.__DataE;
 using TordeFen;
 using DG.Tweening;
 using Facebook.Unity;
-using Code.Training;
 using Newtonsoft.Json;
-using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

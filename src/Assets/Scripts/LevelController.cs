@@ -1,4 +1,3 @@
-using __Begin.__Scripts.__DataE;
 using DG.Tweening;
 using UnityEngine;
 using Localization;

@@ -1,5 +1,4 @@
 using System;
-using Abi.Commons.Attributes;
 using BraroTo.Message.Impl;
 using ABIPlugins;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataLocal;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using Abi.Commons.Attributes;
 using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using BigHeadNinja;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -616,6 +616,11 @@ public class AnalysticManager : Singleton<AnalysticManager>
         FirebaseAnalytics.LogEvent("IapX2Crystal", "Sku", sku);
     }
 
+    public void GratefulClaimSuccess(int group, int reward)
+    {
+        FirebaseAnalytics.LogEvent("GratefulClaimSuccess", new Parameter("Group", group), new Parameter("Reward", reward));
+    }
+
     public void PlayCampaignType(int level, int type)
     {
         var param = new Parameter[]

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Localization;
 using ABIPlugins;
-using AbiPlugins.FireBasePlugin;
 using UnityEngine;
 using JsonFx.Json;
 using BraroTo.Data;

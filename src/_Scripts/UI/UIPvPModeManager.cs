@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
 using Localization;
-using TDTK;
 
 public class UIPvPModeManager : MonoBehaviour
 {

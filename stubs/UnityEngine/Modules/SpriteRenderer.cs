@@ -5,6 +5,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
+        public SpriteMaskInteraction maskInteraction { get; set; }
 
         public override Bounds bounds
         {
@@ -19,4 +20,6 @@ namespace UnityEngine
             }
         }
     }
+
+    public enum SpriteMaskInteraction { None = 0, VisibleInsideMask = 1, VisibleOutsideMask = 2 }
 }

@@ -1,4 +1,3 @@
-using DailyChallenge;
 using System.Collections.Generic;
 using UnityEngine;
 

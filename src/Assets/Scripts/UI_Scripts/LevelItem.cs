@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using __Begin.__Scripts.__DataE;
 using TordeFen;
 using Facebook.Unity;
-using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using Facebook.Unity;
-using alnevo.multiplayer.ui;
 using UnityEngine;
 using UnityEngine.UI;
 

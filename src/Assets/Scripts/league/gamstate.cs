@@ -1,5 +1,4 @@
 using System;
-using alnevo.multiplayer.tools;
 using UnityEngine;
 using Object = System.Object;
 using Random = UnityEngine.Random;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Firebase.Analytics;
-using TDTK;
 
 public class UIEndlessWin : MonoBehaviour
 {

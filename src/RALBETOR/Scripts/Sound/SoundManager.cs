@@ -106,7 +106,7 @@ public class SoundManager : Singleton<SoundManager> {
     }
     #endregion
 #region background music
-    public void PlayMusic(string clipName, bool isLoop)
+    public void PlayMusic(string clipName, bool isLoop = false)
     {
         if (clipName != GAMESTATE.MUSIC_MENU1 && clipName != GAMESTATE.MUSIC_MENU2)
         {

@@ -2,4 +2,7 @@ using UnityEngine;
 
 public class BaseSpawner : MonoBehaviour
 {
+    public virtual void StartSpawn()
+    {
+    }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using AbiApiLib;
 using BraroTo;
 using BraroTo.Data;
 using JsonFx.Json;

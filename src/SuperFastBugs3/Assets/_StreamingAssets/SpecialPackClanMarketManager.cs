@@ -6,7 +6,6 @@
     using ABIPlugins;
     using Clan;
     using Localization;
-    using Stores;
 
 public class SpecialPackClanMarketManager : MonoBehaviour {
 

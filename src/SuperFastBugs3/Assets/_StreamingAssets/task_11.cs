@@ -3,7 +3,6 @@
     using DG.Tweening;
     using Localization;
     using ABIPlugins;
-    using Stores;
     using System;
 
 public  class ClanTourManager : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TDTK;
 public class UpdateTextValue : MonoBehaviour
 {
     public bool isDrag;

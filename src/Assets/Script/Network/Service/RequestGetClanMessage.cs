@@ -3,6 +3,9 @@ namespace Clan
     public enum ClanStt
     {
         OK = 0,
+        Okee = 0,
+        CLAN_STT_OK = 0,
+        SUCCESS = 0,
         ERROR = 1,
         NOK = 999,
 

@@ -537,6 +537,10 @@ public enum LocalizationKey
     txt_no_skins = 340,
     txt_event_day = 341,
     txt_next_pvp_match = 342,
+    msg_you_not_enough_crystal = 343,
+    msg_you_not_enough_gold = 344,
+    warning_not_enough_crystal = 345,
+    warning_not_enough_gold = 346,
 }
 
 public enum PvPRewardType
@@ -614,7 +618,8 @@ public enum LevelCaimpaign
 {
     Medium,
     Hard,
-    Crazy
+    Crazy,
+    HERO
 }
 
 public enum ModePlay

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameSetting;
-using DTAnimation;
 using System;
 using DG.Tweening;
 

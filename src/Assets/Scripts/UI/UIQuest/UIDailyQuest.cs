@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ABIPlugins;
 using UnityEngine.SceneManagement;
-using Stores;
 
 public class UIDailyQuest : MonoBehaviour
 {

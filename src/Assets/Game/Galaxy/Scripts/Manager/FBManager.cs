@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Facebook.MiniJSON;
 using Facebook.Unity;
-using Local;
 using Newtonsoft.Json;
 using SimpleJSON;
 using UnityEngine;

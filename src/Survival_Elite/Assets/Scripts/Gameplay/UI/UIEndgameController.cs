@@ -1,5 +1,4 @@
 using TordeFen;
-using CrossPlatformWork;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

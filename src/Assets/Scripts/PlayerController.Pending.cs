@@ -1,0 +1,4 @@
+public partial class PlayerController
+{
+    public MGShipSkin currentMGShipSkin;
+}

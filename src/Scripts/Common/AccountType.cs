@@ -1,0 +1,7 @@
+public enum AccountType
+{
+    None,
+    Facebook,
+    Google,
+    GameCenter
+}

@@ -1,0 +1,7 @@
+public enum AdShowAction
+{
+    Nothing,
+    AdmobShow,
+    InappPopup,
+    ShowAdsRemain
+}

@@ -1,0 +1,6 @@
+public enum BetType
+{
+    Gold,
+    Crystal,
+    Coin
+}

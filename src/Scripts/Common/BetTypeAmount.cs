@@ -1,0 +1,6 @@
+public enum BetTypeAmount
+{
+    Null,
+    Crystal5,
+    Crystal7
+}

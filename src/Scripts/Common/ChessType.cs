@@ -1,0 +1,5 @@
+public enum ChessType
+{
+    Normal,
+    Epic
+}

@@ -1,0 +1,6 @@
+public enum CollectTicket
+{
+    Quest,
+    Inapp,
+    BestSale
+}

@@ -1,0 +1,5 @@
+public enum DataIn
+{
+    Room,
+    Game
+}

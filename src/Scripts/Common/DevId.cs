@@ -1,0 +1,11 @@
+public enum DevId
+{
+    NONE,
+    Melvovex,
+    Quarelix,
+    Dung,
+    Tan,
+    Syvaza,
+    Thanh,
+    Hiep
+}

@@ -1,0 +1,5 @@
+public enum DialogStoreMode
+{
+    Gold = 0,
+    Crystal = 3
+}

@@ -1,0 +1,7 @@
+public enum EndlessRewardType
+{
+    Gold,
+    Crystal,
+    Normal,
+    Epic
+}

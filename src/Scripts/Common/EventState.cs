@@ -1,0 +1,7 @@
+public enum EventState
+{
+    Coming,
+    OnGoing,
+    OnRewarding,
+    Ended
+}

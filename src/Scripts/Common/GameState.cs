@@ -1,0 +1,5 @@
+public static class GameState
+{
+    public const int Begin = 0;
+    public const int playgame = 1;
+}

@@ -1,0 +1,4 @@
+public enum RewardType
+{
+    NormalChess = 0
+}

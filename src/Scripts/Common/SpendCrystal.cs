@@ -1,0 +1,19 @@
+public enum SpendCrystal
+{
+    ClanMarket,
+    LiveOps,
+    SpaceSkin,
+    DonateClan,
+    CreateClan,
+    Rent,
+    ChangeAvatar,
+    Tournament,
+    BuyShip,
+    UpdateSpaceShip,
+    BuyChest,
+    Relife,
+    ExchangeGold,
+    ExchangeItem,
+    PvP,
+    PvPClan
+}

@@ -1,0 +1,6 @@
+public enum TypeBossMode
+{
+    Easy,
+    Medium,
+    Hard
+}

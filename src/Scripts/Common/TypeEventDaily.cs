@@ -1,0 +1,5 @@
+public enum TypeEventDaily
+{
+    INVITE_FRIEND,
+    SHARE
+}

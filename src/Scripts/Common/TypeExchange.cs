@@ -1,0 +1,5 @@
+public enum TypeExchange
+{
+    GOLD,
+    ITEM
+}

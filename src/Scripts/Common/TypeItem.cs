@@ -1,0 +1,8 @@
+public enum TypeItem
+{
+    POWER,
+    SUPER,
+    HEART,
+    SHIELD,
+    BOMB
+}

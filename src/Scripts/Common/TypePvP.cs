@@ -1,0 +1,5 @@
+public enum TypePvP
+{
+    PVP2,
+    PVP4
+}

@@ -1,0 +1,6 @@
+public enum TypeRecommend
+{
+    SHIP,
+    CARD,
+    SKIN
+}

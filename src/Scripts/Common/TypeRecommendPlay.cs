@@ -1,0 +1,8 @@
+public enum TypeRecommendPlay
+{
+    Multi,
+    Tournament,
+    BossWorld,
+    Clan,
+    Event
+}

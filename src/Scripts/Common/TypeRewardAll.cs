@@ -1,0 +1,5 @@
+public enum TypeRewardAll
+{
+    GOLD = 1,
+    CRYSTAL = 2
+}

@@ -1,0 +1,7 @@
+public enum TypeRewardBoss
+{
+    GOLD,
+    NORMAL,
+    CRYSTAL,
+    EPIC
+}

@@ -1,0 +1,5 @@
+public enum typeIb
+{
+    System,
+    User
+}
