@@ -79,7 +79,7 @@ public class DetailUserPvPHistory : MonoBehaviour
 		User user = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(result.user);
 		SingletonPopup<UIWating>.Instance.Hide(delegate
 		{
-			SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, avatar.sprite, isSameClan: false, result.rankGlobal, result.rankCountry);
+			SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, avatar.sprite, isUser: false, result.rankGlobal, result.rankCountry);
 		});
 	}
 

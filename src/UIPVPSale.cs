@@ -61,7 +61,7 @@ public class UIPVPSale : SingletonPopup<UIPVPSale>
 
         if (InAppManager.Instance.GetPrice(skuCurrent) == null)
         {
-            txtCost.text = costDefault[currentPack];
+            txtCost.text = costDefault[currentPack - 1];
         }
         else
         {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 namespace ABIPlugins
 {
-    public class SingletonPopup<T> : MonoBehaviour where T : MonoBehaviour
+    public class SingletonPopup<T> : BasePopup where T : MonoBehaviour
     {
         static T instance;
         Action onHidden;
@@ -36,10 +36,11 @@ namespace ABIPlugins
             this.onHidden = onHidden;
             gameObject.SetActive(true);
             transform.SetAsLastSibling();
+            PopupManager.Instance.Push(this);
             onShown?.Invoke();
         }
 
-        public virtual void Hide() { Close(null); }
+        public override void Hide() { Close(null); }
 
         public virtual void Hide(Action onHidden) { Close(onHidden); }
 
@@ -47,6 +48,7 @@ namespace ABIPlugins
         {
             Action stored = onHidden;
             onHidden = null;
+            PopupManager.Instance.Remove(this);
             gameObject.SetActive(false);
             stored?.Invoke();
             callback?.Invoke();

@@ -1,5 +1,5 @@
 // Stand-in for TordeFen, the maker's plug-in kit under another name: it hands on to ABIPlugins, so
-// TordeFen.SingletonPopup<X>.Instance and TordeFen.Singleton<X>.Instance are the ABIPlugins ones.
+// TordeFen.SingletonPopup<X>.Instance, TordeFen.Singleton<X>.Instance and TordeFen.PopupManager.Instance are the ABIPlugins ones.
 namespace TordeFen
 {
     public class Singleton<T> : ABIPlugins.Singleton<T> where T : UnityEngine.MonoBehaviour { }
@@ -7,4 +7,9 @@ namespace TordeFen
     public class SingletonPopup<T> : ABIPlugins.SingletonPopup<T> where T : UnityEngine.MonoBehaviour { }
 
     public class CrossAdsManager : ABIPlugins.CrossAdsManager { }
+
+    public class PopupManager : ABIPlugins.PopupManager
+    {
+        public static new ABIPlugins.PopupManager Instance { get { return ABIPlugins.PopupManager.Instance; } }
+    }
 }

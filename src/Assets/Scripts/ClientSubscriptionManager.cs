@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class ClientSubscriptionManager : Singleton<ClientSubscriptionManager>
+public class SubscriptionManager : Singleton<SubscriptionManager>
 {
     public int[] oneTimeGold = { 20000, 20000, 20000 };
     public int[] dailyGold = { 3000, 8000, 10000 };

@@ -114,6 +114,7 @@ public class TournamentDetail
     public int players;
     public int rewards;
     public PlayerInfo[] playerInfos;
+    public List<BraroTo.Data.TournamentUserScore> records;
 
     public TournamentDetail()
     {

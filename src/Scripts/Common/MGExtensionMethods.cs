@@ -191,4 +191,13 @@ public static class MGExtensionMethods
     {
         return float.Parse(data.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
     }
+
+    public static bool HasParameter(this Animator animator, string paramName)
+    {
+        foreach (AnimatorControllerParameter param in animator.parameters)
+        {
+            if (param.name == paramName) return true;
+        }
+        return false;
+    }
 }

@@ -1,5 +1,5 @@
 public enum TypeEventDaily
 {
-    INVITE_FRIEND,
-    SHARE
+    INVITE_FRIEND = 36,
+    SHARE = 40
 }

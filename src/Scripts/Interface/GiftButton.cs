@@ -35,7 +35,7 @@ public class Giftcontrol : Singleton<Giftcontrol>
             {
                 btnMessage.gameObject.SetActive(true);
             }
-            else if (SubscriptionManager.showSubscription != UiSubscriptionPosition.None)
+            else if (SubscriptionManager.showSubscription != SubscriptionState.Nothing)
             {
                 btnSubscription.image.sprite = listSubs[(int)(SubscriptionManager.showSubscription - 1)];
                 btnSubscription.image.SetNativeSize();

@@ -192,6 +192,7 @@ public class GameManager : PvPGameMonoBehaviour
 								Die,
 								Lose4PvP,
 								Win4Pvp,
+								Lose, Ready, Idle,
 				}
 
 				public UIGameplay uiGameplayController;

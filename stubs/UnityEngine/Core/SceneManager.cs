@@ -203,7 +203,17 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in created)
                 foreach (Component c in go.components)
                     Serialization.FillReferences(c, Placeholders);
-            if (SceneTable.builders.TryGetValue(scene.name, out Action build)) build();
+            if (SceneTable.builders.TryGetValue(scene.name, out Action build))
+            {
+                var before = new HashSet<GameObject>(EngineLoop.SceneObjects());
+                build();
+                foreach (GameObject go in EngineLoop.SceneObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToArray())
+                {
+                    foreach (Component c in go.GetComponentsInChildren<Component>(true))
+                        if (!(c is Transform)) Serialization.FillReferences(c, Placeholders);
+                    created.Add(go);
+                }
+            }
             if (mode == LoadSceneMode.Additive) active = loaded.First(s => s.handle == saved);
             foreach (GameObject go in created) go.SetActive(true);
             if (previous.handle != active.handle) activeSceneChanged?.Invoke(previous, active);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Animator, AnimatorClipInfo and AnimationClip: keeps the state played and the parameters set; nothing animates.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -25,6 +26,17 @@ namespace UnityEngine
         string currentState;
 
         public float speed { get; set; } = 1f;
+
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                var names = new List<string>(bools.Keys);
+                names.AddRange(ints.Keys);
+                names.AddRange(triggers);
+                return names.Distinct().Select(n => new AnimatorControllerParameter { name = n }).ToArray();
+            }
+        }
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
         public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
@@ -64,5 +76,10 @@ namespace UnityEngine
             copy.clips = new Dictionary<string, AnimationClip>();
             return copy;
         }
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
     }
 }

@@ -241,7 +241,7 @@ public class UIChooseLevel : MonoBehaviour
 	void InitTournament()
 	{
 		string user_id = string.Empty;
-		AlriRelPvPLeaderBoard.GetOrRandomUserId(out user_id);
+		AlriRelPvPLeaderBoard.GetOrRandomUserId(ref user_id);
 		string user_name = PlayerPrefs.GetString("NameUser", "NoName");
 
 		TSingleton<TournamentHandler>.Instance.Init(user_id, GAMESTATE.user_id, user_name, (LeagueType)ItemManager.tournamentLeague, false);

@@ -62,6 +62,8 @@ public class HomeController : Singleton<HomeController>
     public Image imgShipSale;
     public List<Sprite> listShipSale;
     public Sprite sprShipDefault;
+    public Button btnGrateful;
+    public GameObject btnMail;
 
     private void Start()
     {
@@ -413,6 +415,13 @@ public class HomeController : Singleton<HomeController>
                 CheckNotifiQuest();
             }
         }
+    }
+
+    public void CheckGrateful()
+    {
+        bool isGrateful = DecodeData.Get(GAMESTATE.FIRST_BUY_INAPP, 0) == 1;
+        btnGrateful.gameObject.SetActive(isGrateful);
+        btnMail.SetActive(!isGrateful);
     }
 
     private void ShowUpdate(bool needUpdate, string message)

@@ -77,7 +77,7 @@ public class UiSubscription : ABIPlugins.SingletonPopup<UiSubscription>
 		{
 			InitLegendary();
 		}
-		else if (SubscriptionManager.showSubscription == SubscriptionState.None)
+		else if (SubscriptionManager.showSubscription == SubscriptionState.Nothing)
 		{
 			this.Hide();
 		}

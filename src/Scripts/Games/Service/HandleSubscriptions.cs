@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 public enum SubscriptionState
 {
+    Nothing,
     GoldenSubscription,
     CrystalSubcription,
     LegendarySubscription,

@@ -27,6 +27,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public static ProfileBehaviour mProfileBehaviour { get { return Get<ProfileBehaviour>(); } }
     public static PushClanTourResult mPushClanTourResult { get { return Get<PushClanTourResult>(); } }
     public static PushUserPvPHistory mPushUserPvPHistory { get { return Get<PushUserPvPHistory>(); } }
+    public static ReadClanPvPHistory mReadClanPvPHistory { get { return Get<ReadClanPvPHistory>(); } }
     public static ReadClanTourConfig mReadClanTourConfig { get { return Get<ReadClanTourConfig>(); } }
     public static ReadClanTourHistory mReadClanTourHistory { get { return Get<ReadClanTourHistory>(); } }
     public static ReadFullClanInfor mReadFullClanInfor { get { return Get<ReadFullClanInfor>(); } }
@@ -37,6 +38,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public static ResetClanMarket mResetClanMarket { get { return Get<ResetClanMarket>(); } }
     public static SendClanPvP mSendClanPvP { get { return Get<SendClanPvP>(); } }
     public static SendInbox mSendInbox { get { return Get<SendInbox>(); } }
+    public static StoreClanPvPHistory mStoreClanPvPHistory { get { return Get<StoreClanPvPHistory>(); } }
     public static TranferAcount mTranferAcount { get { return Get<TranferAcount>(); } }
 
     private static readonly int[] clanAidAmounts = { 1, 1, 1, 10000, 2000, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
@@ -145,6 +147,22 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
         return user;
     }
 
+    public ClanAidData ConvertToClanAidData(ClanAid aid)
+    {
+        ClanAidData data = new ClanAidData();
+        data.aidId = aid.aidId;
+        data.clanId = aid.clanId;
+        data.userId = aid.userId;
+        data.name = aid.name;
+        data.aidType = aid.aidType;
+        data.time = aid.time;
+        data.approved = aid.approved;
+        data.aidedUserId = aid.aidedUserId;
+        data.aidedName = aid.aidedName;
+        data.aidedTime = aid.aidedTime;
+        return data;
+    }
+
     public long SumLongArray(long[] values)
     {
         long sum = 0;
@@ -198,6 +216,15 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
                 Singleton<WaitScene>.Instance.LoadScene("ClanHome");
             }
         }, ShowError);
+    }
+
+    public void ContributeClanPoint(ClanPointSupply supply, int point)
+    {
+        if (point <= 0 || GAMESTATE.clanInfo == null || GAMESTATE.clanInfo.clanId == 0 || string.IsNullOrEmpty(GAMESTATE.user_id))
+        {
+            return;
+        }
+        Get<ContributeClanPoint>().Request(supply, point, result => { }, error => { });
     }
 
     public void VipBenefitClan(int vip)

@@ -43,7 +43,8 @@ public enum IapStatus
     Event,
     Subscription,
     BestSale,
-    PVPSale
+    PVPSale,
+    SaleDaily
 }
 public enum InboxItem
 {

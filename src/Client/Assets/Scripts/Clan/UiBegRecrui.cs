@@ -2,6 +2,7 @@ using ABIPlugins;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Clan;
 
 public class UiBegClan : MonoBehaviour
 {

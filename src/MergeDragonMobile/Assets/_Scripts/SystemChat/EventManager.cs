@@ -14,6 +14,7 @@ public enum EventName
     UpdateFriendsDataEvent = 8,
     EventReceiveUserGiftEvent = 10,
     EventRoomMessage = 11,
+    FriendStatusUpdateEvent, UnfriendEvent, AddFriendEvent, AddFriendSuccessEvent, AcceptFriendRequestEvent, AcceptFriendRequestSucessEvent, DenyFriendRequestEvent, ChatClickEvent, DeleteChatConversationEvent, ActivePrivateChannel, JointPWMEvent,
 }
 
 [System.Serializable]

@@ -4,6 +4,7 @@ using ABIPlugins;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using Clan;
 
 public class PopupClanAid : SingletonPopup<PopupClanAid>
 {

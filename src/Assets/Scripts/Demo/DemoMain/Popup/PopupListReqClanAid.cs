@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;
+using Clan;
 
 public class PopupListReqClanAid : SingletonPopup<PopupListReqClanAid>
 {

@@ -6,6 +6,7 @@ using Firebase.Analytics;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using Clan;
 
 public class UiAidPack : MonoBehaviour
 {
@@ -168,7 +169,7 @@ public class UiAidPack : MonoBehaviour
         User user = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(result.user);
         SingletonPopup<UIWating>.Instance.Hide(() =>
         {
-            SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, avatar.sprite, rankGlobal: result.rankGlobal, rankCountry: result.rankCountry);
+            SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, avatar.sprite, false, rankGlobal: result.rankGlobal, rankCountry: result.rankCountry);
         });
     }
 

@@ -1,6 +1,7 @@
 using TordeFen;
 using UnityEngine;
 using UnityEngine.UI;
+using Clan;
 
 public class PopupPvPClan : PopupClan
 {

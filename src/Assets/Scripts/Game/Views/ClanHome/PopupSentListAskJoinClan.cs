@@ -38,7 +38,7 @@ public class PopupSentListAskJoinClan : PopupClan
         int feeRefun = 0;
         for (int i = 0; i < reqMax; i++)
         {
-            if (joinClanReqs[i].status == Clan.JoinClanReq.Status.SENT)
+            if (joinClanReqs[i].status == JoinClanReqStatus.PENDING)
             {
                 this.listJoinClanRequest[i].gameObject.SetActive(true);
                 this.listJoinClanRequest[i].ShowInfor(joinClanReqs[i]);

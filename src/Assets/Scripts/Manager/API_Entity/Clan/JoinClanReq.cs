@@ -17,6 +17,6 @@ namespace Clan
         public int clanAvatarBorder { get; set; }
         public long time { get; set; }
         public int fee { get; set; }
-        public JoinClanReqStatus status { get; set; }
+        public global::JoinClanReqStatus status { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using JsonFx.Json;
 using UnityEngine;
+using Clan;
 
 public class ClanAidData : ClanAid
 {

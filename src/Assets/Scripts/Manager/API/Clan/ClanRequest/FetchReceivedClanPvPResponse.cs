@@ -9,7 +9,7 @@ namespace Clan
         {
         }
 
-        public List<ClanPvPReq> records { get; set; }
+        public List<global::ClanPvPReq> records { get; set; }
 
         public int total { get; set; }
     }

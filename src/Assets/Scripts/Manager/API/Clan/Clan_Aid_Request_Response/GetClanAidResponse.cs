@@ -1,3 +1,4 @@
+using Clan;
 public class GetClanAidResponse : Clan.ClanBaseResponse
 {
 	public GetClanAidResponse()

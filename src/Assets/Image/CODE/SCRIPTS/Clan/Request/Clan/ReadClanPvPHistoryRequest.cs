@@ -20,7 +20,7 @@ namespace Clan
         {
         }
 
-        public List<ClanPvPHistory> records { get; set; }
+        public List<global::ClanPvPHistory> records { get; set; }
         public int total { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Clan
             : base(ClanRequestType.STORE_CLAN_PVP_HISTORY)
         {
         }
-        public ClanPvPHistory data { get; set; }
+        public global::ClanPvPHistory data { get; set; }
     }
 
     public class StoreClanPvPHistoryResponse : ClanBaseResponse

@@ -1,0 +1,5 @@
+public class ChatterItem
+{
+    public string nickName;
+    public string onlineStatus;
+}

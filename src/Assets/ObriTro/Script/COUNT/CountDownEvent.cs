@@ -1,0 +1,1 @@
+public delegate void CountDownEvent(int seconds);

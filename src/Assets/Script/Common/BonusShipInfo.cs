@@ -1,0 +1,7 @@
+public class BonusShipInfo
+{
+    public int id;
+    public float percentBonus;
+    public float percent;
+    public bool isOwned;
+}

@@ -1,0 +1,6 @@
+public class PurchaseCallBack
+{
+    public bool success;
+    public bool cancel;
+    public int vipPoint;
+}

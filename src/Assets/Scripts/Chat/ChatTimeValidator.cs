@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ChatTimeValidator
+{
+    public float minSecondsBetweenMsg = 3f;
+    private float mLastSendTime = float.MinValue;
+
+    public int WaitingTimeForNextMsg
+    {
+        get { return Mathf.Max(0, Mathf.CeilToInt(mLastSendTime + minSecondsBetweenMsg - Time.realtimeSinceStartup)); }
+    }
+
+    public bool IsCanSendNextMsg()
+    {
+        if (mLastSendTime != float.MinValue && Time.realtimeSinceStartup - mLastSendTime < minSecondsBetweenMsg)
+        {
+            return false;
+        }
+        mLastSendTime = Time.realtimeSinceStartup;
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public enum eBonusType
+{
+    SHIP,
+    POWER,
+    SUPER,
+    BOSS
+}

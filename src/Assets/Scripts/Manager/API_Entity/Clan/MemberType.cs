@@ -1,0 +1,6 @@
+namespace Clan
+{
+    public enum MemberType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BulletDrone8 : MonoBehaviour
+{
+    public float damage;
+}

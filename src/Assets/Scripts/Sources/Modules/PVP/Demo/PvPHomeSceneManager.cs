@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Game.UI
+{
+    public class PvPHomeSceneManager : MonoBehaviour
+    {
+        public enum PvPModeType
+        {
+            Medium = 2
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ElbeRix
+{
+    public class BaseRankItem : MonoBehaviour
+    {
+    }
+}

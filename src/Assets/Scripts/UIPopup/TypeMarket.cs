@@ -1,0 +1,7 @@
+public enum TypeMarket
+{
+    Special,
+    Skin,
+    Card,
+    Other
+}

@@ -1,0 +1,5 @@
+public enum ScreenLocate
+{
+    Home,
+    Clan,
+}

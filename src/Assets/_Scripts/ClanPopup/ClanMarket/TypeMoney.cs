@@ -1,0 +1,5 @@
+public enum TypeMoney
+{
+    Gold,
+    Crystal
+}

@@ -1,0 +1,4 @@
+public enum TypePrivateMessage
+{
+    SendRequest = 0,
+}

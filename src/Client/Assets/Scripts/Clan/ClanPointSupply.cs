@@ -1,0 +1,7 @@
+public enum ClanPointSupply
+{
+    DailyQuest,
+    WeeklyQuest,
+    PvP,
+    BossWorld
+}

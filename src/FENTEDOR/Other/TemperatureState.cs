@@ -1,0 +1,7 @@
+public enum TemperatureState
+{
+    normal,
+    burned,
+    chilled,
+    frozen
+}

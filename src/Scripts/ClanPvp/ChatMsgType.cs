@@ -1,0 +1,5 @@
+public static class ChatMsgType
+{
+    public const int AcceptMatch = 1;
+    public const int RefuseMatch = 2;
+}
