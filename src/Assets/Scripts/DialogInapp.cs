@@ -8,7 +8,7 @@ public class DialogInapp : SingletonPopup<DialogInapp>
 	public List<GameObject> listTab;
 	public int currentTab;
 
-	public void Show(int tab, bool animate = true)
+	public void Show(int tab, bool istab = true)
 	{
 		currentTab = tab;
 		for (int i = 0; i < listTab.Count; i++)
@@ -16,7 +16,7 @@ public class DialogInapp : SingletonPopup<DialogInapp>
 			listTab[i].SetActive(i == tab);
 		}
 		ItemManager.isDialogInappShow = true;
-		Show(null, animate, null);
+		Show(null, istab, null);
 	}
 
 	public override void Hide()

@@ -7,7 +7,7 @@ public class ChatTimeValidator
 
     public int WaitingTimeForNextMsg
     {
-        get { return Mathf.Max(0, Mathf.CeilToInt(mLastSendTime + minSecondsBetweenMsg - Time.realtimeSinceStartup)); }
+        get { return Mathf.Max(0, Mathf.CeilToInt(minSecondsBetweenMsg - (Time.realtimeSinceStartup - mLastSendTime))); }
     }
 
     public bool IsCanSendNextMsg()

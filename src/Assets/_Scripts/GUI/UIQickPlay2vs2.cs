@@ -21,12 +21,12 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
     }
     private void ClickClose()
     {
-        Singleton<SoundManager>.Instance.PlaySoundUI(Config.GAMESTATE.SOUND_CLICK);
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         Hide();
     }
     private void ClickGoldQuickPlay(int gold, int index)
     {
-        Singleton<SoundManager>.Instance.PlaySoundUI(Config.GAMESTATE.SOUND_CLICK);
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         if (!UIQuickPlay1vs1.CheckPlayCondition(8, 70000))
         {
             return;
@@ -54,7 +54,7 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
     }
     private void ClickOnlineCrystal(int crystal)
     {
-        Singleton<SoundManager>.Instance.PlaySoundUI(Config.GAMESTATE.SOUND_CLICK);
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         if (!UIQuickPlay1vs1.CheckPlayCondition(8))
         {
             return;
@@ -77,7 +77,7 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
                 return;
             }
             GameManager.difficultLevelCampaign = 0;
-            PVPType pvpType = crystal == 7 ? PVPType.PvPCrazy2vs2 : PVPType.PvP2vs2;
+            PVPType pvpType = crystal == 7 ? PVPType.PvP2vs2Super : PVPType.PvP2vs2;
             PvPGameConfig config = PvPGameConfig.CreateGameConfig(4, crystal, BetType.Crystal, string.Empty, pvpType);
             Hide(delegate ()
             {
@@ -100,14 +100,14 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
 
     private void ClickHelpPvPCrazy()
     {
-        Singleton<SoundManager>.Instance.PlaySoundUI(Config.GAMESTATE.SOUND_CLICK);
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         groupHelp.SetActive(true);
         groupButton.SetActive(false);
     }
 
     public void OnClickHelpOK()
     {
-        Singleton<SoundManager>.Instance.PlaySoundUI(Config.GAMESTATE.SOUND_CLICK);
+        Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         groupHelp.SetActive(false);
         groupButton.SetActive(true);
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using TSingleton;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
