@@ -76,7 +76,7 @@ public class UiShowUserTourInfor : MonoBehaviour
 		User user = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(result.user);
 		SingletonPopup<UIWating>.Instance.Hide(delegate
 		{
-			SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, imgAvatar.sprite, isSameClan: false, result.rankGlobal, result.rankCountry);
+			SingletonPopup<UIFriendLeaderboard>.Instance.Show(user, imgAvatar.sprite, isUser: false, result.rankGlobal, result.rankCountry);
 		});
 	}
 

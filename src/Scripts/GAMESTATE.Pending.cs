@@ -10,6 +10,8 @@ public partial class GAMESTATE
 	public static List<User> USfr = new List<User>();
 	public static List<User> UScontry = new List<User>();
 	public static List<User> friend = new List<User>();
+	public static Award award = new Award();
+	public static Award awardevent;
 
 	public List<User> GetFriendByLevel(int level)
 	{

@@ -11,6 +11,8 @@ public static class PoolUtils
 		return comp;
 	}
 
+    public static T Spawn<T>(string prefapName, Vector3 position) where T : Component => Spawn<T>(prefapName, position, Quaternion.identity);
+
     public static T Spawn<T>(string prefapName, Vector3 position, Quaternion rotation, string poolkey = null) where T : Component
     {
         if (poolkey != null)

@@ -35,6 +35,17 @@ public static class MGExtensionMethods
         transform.eulerAngles = new Vector3(angles.x, angles.y, z);
     }
 
+    public static void SetLocalPositionY(this Transform transform, float y)
+    {
+        Vector3 position = transform.localPosition;
+        transform.localPosition = new Vector3(position.x, y, position.z);
+    }
+
+    public static int GetChildCount(this Transform transform)
+    {
+        return transform.childCount;
+    }
+
     public static void LookAt2D(this Transform transform, Transform target)
     {
         Vector3 gap = target.position - transform.position;

@@ -71,10 +71,10 @@ public class SyncGameManager : Singleton<SyncGameManager>
             SingletonGame<FBManager>.Instance.Logout();
             break;
         case AccountType.Google:
-            google.Logout(IsCalledByUser: true);
+            google.Logout(true);
             break;
         case AccountType.GameCenter:
-            gameCenter.Logout(IsCalledByUser: true);
+            gameCenter.Logout(true);
             break;
         }
     }
@@ -86,13 +86,13 @@ public class SyncGameManager : Singleton<SyncGameManager>
         switch (GetLoggedInAccount())
         {
         case AccountType.Facebook:
-            facebook.Logout(IsCalledByUser: false);
+            facebook.Logout(false);
             break;
         case AccountType.Google:
-            google.Logout(IsCalledByUser: false);
+            google.Logout(false);
             break;
         case AccountType.GameCenter:
-            gameCenter.Logout(IsCalledByUser: false);
+            gameCenter.Logout(false);
             break;
         }
         PlayerPrefs.DeleteAll();

@@ -433,10 +433,10 @@ public class EnemyFly : MonoBehaviour
     {
         if (GAMESTATE.listSwappEne.TryGetValue(pathsIDSwap[currentSwapp], out Vector3 posSwap))
         {
-            (transform.DOLocalMove(posSwap, durationSwap).OnComplete(() =>
+            transform.DOLocalMove(posSwap, durationSwap).OnComplete(() =>
             {
                 Invoke("DoSwappEnemy", 1);
-            }));
+            });
         }
         currentSwapp++;
         if (currentSwapp >= totalPointSwapp)
@@ -455,10 +455,10 @@ public class EnemyFly : MonoBehaviour
         rote.x = 0;
         rote.y = 0;
 
-        (transform.DORotateQuaternion(rote, 0.5f).OnComplete(() =>
+        transform.DORotateQuaternion(rote, 0.5f).OnComplete(() =>
         {
             MoveSquid(tem);
-        }));
+        });
     }
 
     void MoveSquid(Vector3 tem)

@@ -1,14 +1,13 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class ImageChange : MonoBehaviour
 {
-	public List<Sprite> listSprite;
+	public Sprite[] listSprite;
 
 	public void ChangeImage(int index)
 	{
-		if (index < 0 || index >= listSprite.Count)
+		if (index < 0 || index >= listSprite.Length)
 		{
 			return;
 		}
@@ -28,7 +27,7 @@ public class ImageChange : MonoBehaviour
 	public void ChangeImageUI(int index, bool nativeSize = false)
 	{
 		Image image = GetComponent<Image>();
-		if (image == null || index < 0 || index >= listSprite.Count)
+		if (image == null || index < 0 || index >= listSprite.Length)
 		{
 			return;
 		}

@@ -118,7 +118,7 @@ public class FBManager : SingletonGame<FBManager>
         return Convert2to10(bitData);
     }
 
-    public void OnLoginClick(Action<bool> actionOnClick)
+    public void OnLoginClick(Action<bool> actionOnClick = null)
     {
         Debug.Log("vai ca null");
         this.actionOnClick = actionOnClick;

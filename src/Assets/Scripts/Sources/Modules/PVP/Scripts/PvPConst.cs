@@ -58,4 +58,5 @@ public class PvPConst
     public const string KEY_AVATAR_CLAN_VIP = "ar";
     public const string KEY_CLAN_NAME = "as";
     public const string KEY_WIN_POINT = "at";
+    public const string KEY_SUPER_WING_PVP = "au";
 }

@@ -41,6 +41,7 @@ public class PvPPlayerData : UserBase
     public int clanAvatarVip;
     public string clanName;
     public int winPoint;
+    public bool isSuperWingPVP;
 
     public static PvPPlayerData Parse(ExitGames.Client.Photon.Hashtable hashtable)
     {
@@ -141,6 +142,10 @@ public class PvPPlayerData : UserBase
         {
             data.winPoint = (int)hashtable[PvPConst.KEY_WIN_POINT];
         }
+        if (hashtable.ContainsKey(PvPConst.KEY_SUPER_WING_PVP)) 
+        {
+            data.isSuperWingPVP = (bool)hashtable[PvPConst.KEY_SUPER_WING_PVP];
+        }
 
         return data;
     }
@@ -180,6 +185,7 @@ public class PvPPlayerData : UserBase
         hashtable.Add(PvPConst.KEY_AVATAR_CLAN_VIP, playerData.clanAvatarVip);
         hashtable.Add(PvPConst.KEY_CLAN_NAME, playerData.clanName);
         hashtable.Add(PvPConst.KEY_WIN_POINT, playerData.winPoint);
+        hashtable.Add(PvPConst.KEY_SUPER_WING_PVP, playerData.isSuperWingPVP);
         
         
         return hashtable;

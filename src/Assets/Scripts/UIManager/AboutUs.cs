@@ -1,0 +1,5 @@
+using ABIPlugins;
+
+public class AboutUs : SingletonPopup<AboutUs>
+{
+}

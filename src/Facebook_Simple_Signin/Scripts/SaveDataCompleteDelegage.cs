@@ -1,0 +1,1 @@
+public delegate void SaveDataCompleteDelegage(bool success, bool accepted, string newData, int newVersion, bool firstReinstall);

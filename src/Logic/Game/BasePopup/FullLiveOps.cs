@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FullLiveOps
+{
+    public string _name;
+    public GameObject _obj;
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SkinSpaceShip
+{
+    public Sprite defaultSkin;
+    public Sprite Skin1;
+    public Sprite Skin2;
+    public Sprite Skin3;
+}
