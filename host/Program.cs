@@ -2,6 +2,7 @@
 // opens the first scene and runs the frame loop.
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Host
 {
@@ -15,6 +16,8 @@ namespace Host
             using (var server = new GameServer.GameServerStandIn())
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+                Scenes.Register();
+                SceneManager.LoadScene(Scenes.First);
                 EngineLoop.Run(frames);
             }
             Console.WriteLine("Host: ran " + Time.frameCount + " frames.");

@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         protected EngineTest() { EngineLoop.Reset(); }
 
-        public void Dispose() { EngineLoop.Reset(); }
+        public virtual void Dispose() { EngineLoop.Reset(); }
 
         protected static T Attach<T>(string name = null) where T : Component
         {

@@ -1,6 +1,7 @@
 // Stand-in for the game's own servers (/api1/as, robin, bs and mihawk packs): an HttpListener on loopback that answers each MessagePack request with a well-formed response of the game's matching class.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -21,7 +22,10 @@ namespace GameServer
         static readonly MessagePackSerializerOptions Options = ContractlessStandardResolver.Options;
 
         readonly Dictionary<string, MessageCatalog> catalogs = new Dictionary<string, MessageCatalog>(StringComparer.OrdinalIgnoreCase);
+        readonly ConcurrentQueue<string> log = new ConcurrentQueue<string>();
         HttpListener listener;
+
+        public string[] Served { get { return log.ToArray(); } }
 
         public GameServerStandIn() : this(Assembly.Load("Game")) { }
 
@@ -122,7 +126,9 @@ namespace GameServer
                 }
                 var body = new MemoryStream();
                 context.Request.InputStream.CopyTo(body);
-                byte[] answer = Answer(catalog, body.ToArray());
+                string served;
+                byte[] answer = Answer(catalog, body.ToArray(), out served);
+                log.Enqueue(context.Request.Url.AbsolutePath + " " + served);
                 context.Response.StatusCode = 200;
                 context.Response.ContentType = "application/octet-stream";
                 context.Response.ContentLength64 = answer.Length;
@@ -141,8 +147,9 @@ namespace GameServer
             }
         }
 
-        byte[] Answer(MessageCatalog catalog, byte[] body)
+        byte[] Answer(MessageCatalog catalog, byte[] body, out string served)
         {
+            served = "unknown";
             IDictionary request = Decode(body);
             object rawType = request != null && request.Contains("type") ? request["type"] : null;
             Type requestClass, responseClass;
@@ -151,6 +158,7 @@ namespace GameServer
 
             object response = Create(responseClass);
             if (response == null) return Failure(catalog);
+            served = requestClass.Name;
             foreach (Members member in Members.Writable(responseClass))
             {
                 if (member.Name == "status") continue;

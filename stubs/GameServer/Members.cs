@@ -66,9 +66,24 @@ namespace GameServer
             return false;
         }
 
-        internal static object Empty(Type type)
+        internal static object Empty(Type type) { return Empty(type, 0); }
+
+        static object Empty(Type type, int depth)
         {
-            if (type == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(type)) return null;
+            if (type == typeof(string)) return null;
+            if (!typeof(IEnumerable).IsAssignableFrom(type))
+            {
+                if (!type.IsClass || type.IsAbstract || depth > 2 || type.Assembly == typeof(object).Assembly
+                    || typeof(Delegate).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+                object record = Activator.CreateInstance(type);
+                foreach (Members m in Writable(type))
+                {
+                    if (m.Read(record) != null) continue;
+                    object value = Empty(m.Type, depth + 1);
+                    if (value != null) m.Write(record, value);
+                }
+                return record;
+            }
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsInterface && type.IsGenericType)
             {

@@ -8,10 +8,18 @@ using UnityEngine;
 public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
 {
     public static AcceptClanAid mAcceptClanAid { get { return Get<AcceptClanAid>(); } }
+    public static ApproveClanPvP mApproveClanPvP { get { return Get<ApproveClanPvP>(); } }
     public static ApproveJoinClan mApproveJoinClan { get { return Get<ApproveJoinClan>(); } }
     public static AskClanAid mAskClanAid { get { return Get<AskClanAid>(); } }
     public static BeginClanTour mBeginClanTour { get { return Get<BeginClanTour>(); } }
     public static BuyClanGold mBuyClanGold { get { return Get<BuyClanGold>(); } }
+    public static CancelSentClanPvP mCancelSentClanPvP { get { return Get<CancelSentClanPvP>(); } }
+    public static CancelSentJoin mCancelSentJoin { get { return Get<CancelSentJoin>(); } }
+    public static CheckClaimAccum mCheckClaimAccum { get { return Get<CheckClaimAccum>(); } }
+    public static CheckVersionUpdate mCheckVersionUpdate { get { return Get<CheckVersionUpdate>(); } }
+    public static ClaimAccumClan mClaimAccumClan { get { return Get<ClaimAccumClan>(); } }
+    public static ClaimClanAid mClaimClanAid { get { return Get<ClaimClanAid>(); } }
+    public static ClamAwardEvent clamAwardEvent { get { return Get<ClamAwardEvent>(); } }
     public static ConsumeClanGold mConsumeClanGold { get { return Get<ConsumeClanGold>(); } }
     public static CountUnreadInbox mCountUnreadInbox { get { return Get<CountUnreadInbox>(); } }
     public static DameClanBosss mDameClanBosss { get { return Get<DameClanBosss>(); } }
@@ -22,14 +30,21 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public static FetchGlobalInbox mFetchGlobalInbox { get { return Get<FetchGlobalInbox>(); } }
     public static FetchReceivedInbox mFetchReceivedInbox { get { return Get<FetchReceivedInbox>(); } }
     public static FetchSentClanAid mFetchSentClanAid { get { return Get<FetchSentClanAid>(); } }
+    public static GetAwardEvent mGetAwardEvent { get { return Get<GetAwardEvent>(); } }
     public static GetClanAidInfo mGetClanAidInfo { get { return Get<GetClanAidInfo>(); } }
+    public static GetInforEvent mGetInforEvent { get { return Get<GetInforEvent>(); } }
+    public static GetTopEvent mGetTopEvent { get { return Get<GetTopEvent>(); } }
+    public static GiftCodeRequest mGiftCodeRequest { get { return Get<GiftCodeRequest>(); } }
     public static KichMember mKichMember { get { return Get<KichMember>(); } }
     public static ProfileBehaviour mProfileBehaviour { get { return Get<ProfileBehaviour>(); } }
     public static PushClanTourResult mPushClanTourResult { get { return Get<PushClanTourResult>(); } }
+    public static PushDameUser mPushDameUser { get { return Get<PushDameUser>(); } }
+    public static PushEvent mPushEvent { get { return Get<PushEvent>(); } }
     public static PushUserPvPHistory mPushUserPvPHistory { get { return Get<PushUserPvPHistory>(); } }
     public static ReadClanPvPHistory mReadClanPvPHistory { get { return Get<ReadClanPvPHistory>(); } }
     public static ReadClanTourConfig mReadClanTourConfig { get { return Get<ReadClanTourConfig>(); } }
     public static ReadClanTourHistory mReadClanTourHistory { get { return Get<ReadClanTourHistory>(); } }
+    public static ReadDataBossWorld mReadDataBossWorld { get { return Get<ReadDataBossWorld>(); } }
     public static ReadFullClanInfor mReadFullClanInfor { get { return Get<ReadFullClanInfor>(); } }
     public static ReadInbox mReadInbox { get { return Get<ReadInbox>(); } }
     public static ReadTopClanTour mReadTopClanTour { get { return Get<ReadTopClanTour>(); } }
@@ -40,6 +55,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public static SendInbox mSendInbox { get { return Get<SendInbox>(); } }
     public static StoreClanPvPHistory mStoreClanPvPHistory { get { return Get<StoreClanPvPHistory>(); } }
     public static TranferAcount mTranferAcount { get { return Get<TranferAcount>(); } }
+    public static ValidateIAPGoogle mValidateIAPGoogle { get { return Get<ValidateIAPGoogle>(); } }
 
     private static readonly int[] clanAidAmounts = { 1, 1, 1, 10000, 2000, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 

@@ -1,0 +1,8 @@
+using BraroTo.Message;
+
+public class ClaimEventAwardResponse : BaseResponse
+{
+    public ClaimEventAwardResponse()
+    {
+    }
+}

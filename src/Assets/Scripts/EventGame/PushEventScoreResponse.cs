@@ -1,0 +1,8 @@
+using BraroTo.Message;
+
+public class PushEventScoreResponse : BaseResponse
+{
+    public PushEventScoreResponse()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using BraroTo.Message;
+
+public class UseGiftCodeResponse : BaseResponse
+{
+    public UseGiftCodeResponse()
+    {
+    }
+
+    public Award award { get; set; }
+}
