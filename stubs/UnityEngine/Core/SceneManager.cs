@@ -194,7 +194,7 @@ namespace UnityEngine.SceneManagement
             active = scene;
             foreach (Type script in SceneTable.scenes[scene.buildIndex].Value)
             {
-                var go = new GameObject(script.Name);
+                var go = new GameObject(script.Name) { autoComponents = true };
                 go.SetActive(false);
                 Component c = go.AddComponent(script);
                 Placeholders[script] = c;
@@ -209,6 +209,7 @@ namespace UnityEngine.SceneManagement
                 build();
                 foreach (GameObject go in EngineLoop.SceneObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToArray())
                 {
+                    go.autoComponents = true;
                     foreach (Component c in go.GetComponentsInChildren<Component>(true))
                         if (!(c is Transform)) Serialization.FillReferences(c, Placeholders);
                     created.Add(go);
