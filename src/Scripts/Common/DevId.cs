@@ -6,6 +6,6 @@ public enum DevId
     Dung,
     Tan,
     Syvaza,
-    Thanh,
-    Hiep
+    Thanh = Syvaza,
+    Hiep = Quarelix
 }
