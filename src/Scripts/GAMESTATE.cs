@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Clan;
 using UnityEngine;
 
-public partial class GAMESTATE : Singleton<GAMESTATE>
+public class GAMESTATE : Singleton<GAMESTATE>
 {
 	public const string GOLD = "GoldDC";
 	public const string CRYSTAl = "TotalCrystalDC";
@@ -138,6 +138,16 @@ public partial class GAMESTATE : Singleton<GAMESTATE>
 	public static bool isPushNotification;
 	public static bool isCheckUpdate;
 
+	public static MemberInfo memberInfo = new MemberInfo();
+	public static ReadTopClanTourResponse clanTourInfo;
+	public static User Us = new User();
+	public static List<User> USall = new List<User>();
+	public static List<User> USfr = new List<User>();
+	public static List<User> UScontry = new List<User>();
+	public static List<User> friend = new List<User>();
+	public static Award award = new Award();
+	public static Award awardevent;
+
 	public Sprite[] listAvatarClan;
 	public Sprite[] listAvatarClanVip;
 
@@ -149,6 +159,12 @@ public partial class GAMESTATE : Singleton<GAMESTATE>
 			return null;
 		}
 		return list[Mathf.Clamp(avatar, 0, list.Length - 1)];
+	}
+
+	public List<User> GetFriendByLevel(int level)
+	{
+		List<User> result = friend.FindAll(user => user.c == level);
+		return result.Count > 0 ? result : null;
 	}
 
 	private static string[] NewUrls()

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public partial class ItemManager : Singleton<ItemManager>
+public class ItemManager : Singleton<ItemManager>
 {
 	public enum TypeAds
 	{
@@ -41,6 +41,12 @@ public partial class ItemManager : Singleton<ItemManager>
 	public static bool fromChat;
 	public static bool testReplay;
 	public static bool forceWinTest;
+
+	public static CPRange activeTourCP;
+	public static SalePackType showedPack;
+	public static GamePlayMode PlayMode;
+	public static PWMData pwmData;
+	public static ChannelData pwmChannelInfo;
 
 	public static int levelSpecial;
 	public static bool isSpecialMode;
@@ -162,8 +168,6 @@ public partial class ItemManager : Singleton<ItemManager>
 	private const int MAX_SALE_SHOW = 3;
 	private const int MAX_PACK = 20;
 
-	partial void LoadDecodedData();
-
 	private void Awake()
 	{
 		float aspect = (float)Mathf.Max(Screen.width, Screen.height) / Mathf.Max(1, Mathf.Min(Screen.width, Screen.height));
@@ -182,6 +186,18 @@ public partial class ItemManager : Singleton<ItemManager>
 		numSuper = PlayerPrefs.GetInt("NumSuper", 0);
 		EnableSkinSuperLeague();
 		LoadDecodedData();
+	}
+
+	private void LoadDecodedData()
+	{
+		vip = DecodeData.Get(GAMESTATE.VIP, 0);
+		UpdateValueBoss();
+	}
+
+	public void UpdateValueBoss()
+	{
+		lvBossSee = DecodeData.Get(GAMESTATE.LEVEL_BOSS, 0);
+		lvBoss = PlayerPrefs.GetInt("LevelBoss", lvBossSee);
 	}
 
 	public void UpdateNumBoom(bool save = true)
@@ -292,9 +308,60 @@ public partial class ItemManager : Singleton<ItemManager>
 		PlayerPrefs.SetInt("NormalChest", Mathf.Max(0, GetNormalChest() + value));
 	}
 
+	public void AddNormalChest(int value, CollectChest from)
+	{
+		AddNormalChest(value);
+		Singleton<AnalysticManager>.Instance.CollectNormalChest(from);
+	}
+
 	public void AddEpicChest(int value)
 	{
 		PlayerPrefs.SetInt("EpicChest", Mathf.Max(0, GetEpicChest() + value));
+	}
+
+	public void AddEpicChest(int value, CollectChest from)
+	{
+		AddEpicChest(value);
+		Singleton<AnalysticManager>.Instance.CollectEpicChest(from);
+	}
+
+	public void SetVip(int level, int maxVip)
+	{
+		vip = Mathf.Clamp(level, 0, maxVip);
+		DecodeData.Set(GAMESTATE.VIP, vip);
+	}
+
+	public int GetMiniShip(int index)
+	{
+		return DecodeData.Get(GAMESTATE.MINI_SHIP + index, 0);
+	}
+
+	public int GetPowerMiniShip(int index)
+	{
+		return DecodeData.Get(GAMESTATE.POWER_MINI_SHIP + index, 0);
+	}
+
+	public int GetSuperWing(int index)
+	{
+		return index == 1 ? 1 : DecodeData.Get(GAMESTATE.SUPER_WING + index, 0);
+	}
+
+	public void SetSuperWing(int index, int value)
+	{
+		DecodeData.Set(GAMESTATE.SUPER_WING + index, value);
+	}
+
+	public int GetMaxWing()
+	{
+		int max = 1;
+		for (int i = 2; i <= 6; i++)
+		{
+			if (GetSuperWing(i) == 1)
+			{
+				max = i;
+			}
+		}
+		return max;
 	}
 
 	public int GetSuperWingUsing()
@@ -338,6 +405,32 @@ public partial class ItemManager : Singleton<ItemManager>
 		{
 			PlayerPrefs.SetInt("PassDroneSpecial" + level, mode);
 		}
+	}
+
+	public int GetUserStar()
+	{
+		int star = 0;
+		for (int i = 1; i <= 200; i++)
+		{
+			star += DecodeData.Get(GAMESTATE.PASS_CAMPAIGN + i, 0);
+		}
+		return star;
+	}
+
+	public int GetAllCurrentStar()
+	{
+		int star = GetUserStar();
+		for (int i = 1; i <= 200; i++)
+		{
+			star += GetPassLevelSpecial(i) + GetPassSkinSpecial(i) + GetPassDroneSpecial(i);
+		}
+		return star;
+	}
+
+	public void UpdateCP()
+	{
+		combatPower = new CombatPowerManager().CalculateTotalCP();
+		UnityEngine.PlayerPrefs.SetInt("CombatPower", combatPower);
 	}
 
 	public int GetVibrate()
@@ -429,6 +522,21 @@ public partial class ItemManager : Singleton<ItemManager>
 	public void SetCountSaleShow(int pack)
 	{
 		PlayerPrefs.SetInt("CountSaleShow" + pack, GetCountSaleShow(pack) + 1);
+	}
+
+	public SalePackType GetSalePackRandom()
+	{
+		Array packs = Enum.GetValues(typeof(SalePackType));
+		int start = UnityEngine.Random.Range(0, packs.Length);
+		for (int i = 0; i < packs.Length; i++)
+		{
+			SalePackType pack = (SalePackType)packs.GetValue((start + i) % packs.Length);
+			if (GetCountSaleShow((int)pack) < MAX_SALE_SHOW)
+			{
+				return pack;
+			}
+		}
+		return (SalePackType)packs.GetValue(start);
 	}
 
 	public int GetCountNotSaleShow(int pack)
@@ -590,6 +698,11 @@ public partial class ItemManager : Singleton<ItemManager>
 	public static bool IsPVPRandomShip()
 	{
 		return pvpRandomShip >= 0;
+	}
+
+	public static void ParsePvPRandomConfig(ref PvPGameConfig config)
+	{
+		pvpRandomShip = TSingleton<PVPRandomModeController>.Instance.IsRandomShipOpening() ? UnityEngine.Random.Range(0, 10) : -1;
 	}
 
 	public static void CheckResetPVPRandomShip()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class PlayerController : MonoBehaviour
+public class PlayerController : MonoBehaviour
 {
     public static PlayerController Instance;
 
@@ -18,6 +18,7 @@ public partial class PlayerController : MonoBehaviour
 
     public Transform TransformPref;
     public MGShield frontShield;
+    public MGShipSkin currentMGShipSkin;
 
     public bool hasEBomb;
     public ParticleSystem psEBomb;

@@ -4,13 +4,19 @@ using UnityEngine;
 
 namespace BraroTo
 {
-    public partial class RequestMananger : Singleton<RequestMananger>
+    public class RequestMananger : Singleton<RequestMananger>
     {
         public StorePvPHistoryBehaviour StorePvPHistoryBehaviour { get { return Get<StorePvPHistoryBehaviour>(); } }
         public ReadPvPRandomInfoBehaviour ReadPvPRandomInfoBehaviour { get { return Get<ReadPvPRandomInfoBehaviour>(); } }
         public ValidatePvPPrivilegeBehaviour ValidatePvPPrivilegeBehaviour { get { return Get<ValidatePvPPrivilegeBehaviour>(); } }
         public SyncLoadGameBehaviour SyncLoadGame { get { return Get<SyncLoadGameBehaviour>(); } }
         public SyncSaveGameBehaviour SyncSaveGame { get { return Get<SyncSaveGameBehaviour>(); } }
+        public ReadTournamentConfigBehaviour ReadTournamentConfig { get { return Get<ReadTournamentConfigBehaviour>(); } }
+        public ReadTournamentDetailBehaviour ReadTournamentDetail { get { return Get<ReadTournamentDetailBehaviour>(); } }
+        public ReadTopAllTournamentBehaviour ReadTopAllTournament { get { return Get<ReadTopAllTournamentBehaviour>(); } }
+        public UpdateTopAllTournamentBehaviour UpdateTopAllTournament { get { return Get<UpdateTopAllTournamentBehaviour>(); } }
+        public PlayTournamentBehaviour PlayTournament { get { return Get<PlayTournamentBehaviour>(); } }
+        public UpdateTopTournamentBehaviour UpdateTopTournament { get { return Get<UpdateTopTournamentBehaviour>(); } }
 
         private void Awake()
         {

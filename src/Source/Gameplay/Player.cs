@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class Player : MonoBehaviour
+public class Player : MonoBehaviour
 {
     public const string PREF_FIRST_TUTORIAL_PASS = "FirstTutorialPass";
 

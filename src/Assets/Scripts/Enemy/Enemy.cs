@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class Enemy : MonoBehaviour
+public class Enemy : MonoBehaviour
 {
     [Header("[ HEALTH ]")]
     public float hp;
@@ -622,9 +622,47 @@ public partial class Enemy : MonoBehaviour
         }
     }
 
-    partial void RegisterAlive(bool alive);
+    void RegisterAlive(bool alive)
+    {
+        if (alive)
+        {
+            if (!GameManager.aliveEnemies.Contains(this))
+            {
+                GameManager.aliveEnemies.Add(this);
+            }
+        }
+        else
+        {
+            GameManager.aliveEnemies.Remove(this);
+        }
+    }
 
-    partial void OnKilled();
+    void OnKilled()
+    {
+        GameManager.aliveEnemies.Remove(this);
+        if (GameManager.Instance != null && (GameManager.Instance.endless || GameManager.Instance.isEvent || GameManager.Instance.isTournament))
+        {
+            if (UIGameplay.instance != null && UIGameplay.instance.scoreController != null)
+            {
+                UIGameplay.instance.scoreController.AddPoint(pointForDie);
+            }
+        }
+        if (dropBonus && !boss && PlayerController.Instance != null && !ItemManager.IsPVPRandomShip())
+        {
+            int randomType = BonusController.GetRandomType(PlayerController.Instance.typeBull, PlayerController.Instance.levelBull);
+            if (randomType != -1 && BonusController.IsDropBonusTimePass(randomType))
+            {
+                BonusController bonusController = PoolUtils.Spawn<BonusController>("Bonus", mTransform.position, Quaternion.identity);
+                bonusController.SetType(randomType);
+            }
+        }
+    }
 
-    partial void OnGoneFromWave();
+    void OnGoneFromWave()
+    {
+        if (!boss && !enemyOld && !dontDestroy && (countedInWave || name.StartsWith("MiniEnemy")))
+        {
+            SpawnEnemy.count--;
+        }
+    }
 }

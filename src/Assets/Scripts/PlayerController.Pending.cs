@@ -1,4 +1,0 @@
-public partial class PlayerController
-{
-    public MGShipSkin currentMGShipSkin;
-}
