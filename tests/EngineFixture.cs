@@ -6,10 +6,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Each test starts from an empty engine: no objects, clock at zero, PlayerPrefs reloaded.
+    // Each test starts from an empty engine (no objects, clock at zero) and a new player (no PlayerPrefs).
     public abstract class EngineTest : IDisposable
     {
-        protected EngineTest() { EngineLoop.Reset(); }
+        protected EngineTest()
+        {
+            EngineLoop.Reset();
+            PlayerPrefs.DeleteAll();
+        }
 
         public virtual void Dispose() { EngineLoop.Reset(); }
 
