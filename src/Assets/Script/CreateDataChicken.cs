@@ -33,7 +33,7 @@ public class CreateDataChicken : MonoBehaviour
             pair["speedBullet"] = enemy.speedBullet;
             pair["typeEnemy"] = enemy.typeEnemy;
             pair["isShield"] = enemy.isShield;
-            pair["delayTimeShield"] = enemy.delayTimeShield;
+            pair["timeDelayShield"] = enemy.delayTimeShield;
             pair["isFrozenAttack"] = enemy.isFrozenAttack;
             parsed.Add(pair);
         }

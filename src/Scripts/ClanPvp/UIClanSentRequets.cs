@@ -17,7 +17,7 @@ public class ShowListSendClanPvPReq : MonoBehaviour
     public void Show(ClanPvPReq data)
     {
         thisData = data;
-        avatar.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(data.toClanAvatar, data.toClanAvatar);
+        avatar.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(data.toClanAvatar, data.toClanAvatarVip);
         name.text = data.toClanName;
     }
 

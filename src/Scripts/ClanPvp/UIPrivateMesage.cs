@@ -38,7 +38,7 @@ public class UiPrivateMessage : MonoBehaviour
         btnCancel.onClick.AddListener(Cancel);
 
         btnLeave.onClick.AddListener(Leave);
-        mAvatarClan.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(GAMESTATE.clanInfo.clanId, GAMESTATE.clanInfo.avatarVip);
+        mAvatarClan.sprite = Singleton<GAMESTATE>.Instance.GetAvatarClan(GAMESTATE.clanInfo.avatar, GAMESTATE.clanInfo.avatarVip);
         Singleton<FBAvatarDownloader>.Instance.DownloadAvatar(mAvatar, GAMESTATE.user_id);
         mName.text = GAMESTATE.name;
         mNameClan.text = GAMESTATE.clanInfo.name;
