@@ -17,7 +17,7 @@ namespace ABIPlugins
             get
             {
                 if (instance == null)
-                    instance = EngineLoop.SceneObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+                    instance = EngineLoop.SceneObjects().SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
                 if (instance == null)
                 {
                     var go = new GameObject(typeof(T).Name);

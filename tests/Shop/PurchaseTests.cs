@@ -1,0 +1,98 @@
+using System;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Shop
+{
+    public class PurchaseTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public PurchaseTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        // The best-sale shop screen with its reward panel and popups, and the store product list that the scene sets.
+        static InappBestSale OpenBestSale(int pack, string sku)
+        {
+            InappBestSale screen = null;
+            SceneTable.Register("Shop", () =>
+            {
+                var confirm = Inactive<DialogConfirm>();
+                var vip = Inactive<DialogGetVipPoint>();
+                var canvas = new GameObject("Canvas").transform;
+                confirm.transform.SetParent(canvas, false);
+                vip.transform.SetParent(canvas, false);
+                confirm.textContent = Label("content");
+                vip.txtVipPoint = Label("vip");
+                Inactive<SoundManager>();
+                Inactive<InAppManager>().skuListAndroid.AddRange(new[] { "item199", sku });
+                var reward = Inactive<UIRewardAll>();
+                reward.sprItem.AddRange(new[] { Resources.Load<Sprite>("gold"), Resources.Load<Sprite>("crystal") });
+                var item = new GameObject("ItemRewardAll").AddComponent<ItemRewardAll>();
+                item.txtValue = Label("value");
+                reward.itemReward.Add(item);
+                screen = Inactive<InappBestSale>();
+                screen.sku = screen.skuSale = sku;
+                screen.type = pack;
+            });
+            Assert.NotNull(Localization.LocalizationManager.Instance);
+            Frames(1);
+            SceneManager.LoadScene("Shop");
+            EngineLoop.RunUntil(() => screen != null && UIRewardAll.instance != null);
+            Frames(2);
+            return screen;
+        }
+
+        static Text Label(string name) { return new GameObject(name).AddComponent<Text>(); }
+
+        static T Inactive<T>() where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            return go.AddComponent<T>();
+        }
+
+        static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }
+
+        [Fact]
+        public void UnpaidPurchaseCreditsNothingAndTellsThePlayerThePaymentFailed()
+        {
+            InappBestSale screen = OpenBestSale(5, "bestsale5");
+            screen.btnBuy.onClick.Invoke();
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(1));
+            Assert.True(Shown<DialogConfirm>());
+            Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail),
+                DialogConfirm.Instance.textContent.text);
+            Assert.False(Shown<DialogGetVipPoint>());
+            Assert.DoesNotContain(server.Served, s => s.EndsWith("ValidateIAPGoogleRequest"));
+        }
+
+        [Fact]
+        public void PaidGoldPackCreditsGoldShowsTheRewardAndVipPointsAndValidatesTheReceipt()
+        {
+            InappBestSale screen = OpenBestSale(5, "bestsale5");
+            TestStore.PayNextPurchase();
+            screen.btnBuy.onClick.Invoke();
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(200000));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(200001));
+            Assert.Equal(200000.ToString("n0"), UIRewardAll.instance.itemReward[0].txtValue.text);
+            Assert.True(Shown<DialogGetVipPoint>());
+            Assert.Equal("+20", DialogGetVipPoint.Instance.txtVipPoint.text);
+            Assert.Equal(20, DecodeData.Get(GAMESTATE.VIP_POINT));
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("ValidateIAPGoogleRequest"))));
+        }
+    }
+}
