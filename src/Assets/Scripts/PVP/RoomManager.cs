@@ -13,6 +13,11 @@ public class RoomManager : PvPRoomMonoBehaviour
 
     public PvPPlayerProfile[] playerProfiles;
 
+    void Start()
+    {
+        TSingleton<PvPGameFlowHandler>.Instance.FireGameEvent(PvPSyncDataCode.LoadRoomCompleted);
+    }
+
     public static string[] LeagueName()
     {
         string[] names = new string[5];

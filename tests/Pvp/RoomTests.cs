@@ -1,0 +1,76 @@
+using ABIPlugins;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.Pvp
+{
+    public class RoomTests : EngineTest
+    {
+        public override void Dispose()
+        {
+            PhotonNetwork.Disconnect();
+            base.Dispose();
+        }
+
+        static PvPGameFlowHandler Flow()
+        {
+            Scenes.Register();
+            Localization.LocalizationManager words = Localization.LocalizationManager.Instance; // started by the first scene in the game
+            PvPGameFlowHandler flow = TSingleton<PvPGameFlowHandler>.Instance;
+            flow.SetPhotoEventCallback(PVPMode.PVPSingle);
+            return flow;
+        }
+
+        // The waiting room's RoomManager tells the flow that the room scene is loaded.
+        static void EnterWaitingRoom()
+        {
+            SceneManager.LoadScene("RoomPVP2");
+            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "RoomPVP2");
+        }
+
+        [Fact]
+        public void QuickPlayWithNoOpenRoomCreatesAFilteredRoomWithTheLocalPlayer()
+        {
+            PvPGameFlowHandler flow = Flow();
+            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold);
+            UIQuickPlay1vs1.GetQuickRoomFilter(config, ItemManager.combatPower, filter =>
+            {
+                ItemManager.ParsePvPRandomConfig(ref config);
+                config.roomFilters = filter;
+                flow.QuickPlay(config);
+            });
+            EnterWaitingRoom();
+
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null));
+            Assert.Equal(config.roomFilters[0], PhotonNetwork.room.CustomProperties["a2"]);
+            Assert.Equal(1, PhotonNetwork.room.PlayerCount);
+            Assert.True(PhotonNetwork.isMasterClient);
+        }
+
+        [Fact]
+        public void ARoomCreatedByCodeHoldsThePlayerAndAnUnknownCodeFailsWithTheGamesDialog()
+        {
+            PvPGameFlowHandler flow = Flow();
+            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold, "123456", PVPType.PvP1vs1Chat);
+            config.roomFilters = UIQuickPlay1vs1.GetCreateRoomFilter();
+            flow.CreateRoomWithCode(config);
+            EnterWaitingRoom();
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null));
+            Assert.True(PhotonNetwork.isMasterClient);
+
+            bool left = false;
+            flow.LeaveRoom(() => left = true);
+            Assert.True(EngineLoop.RunUntil(() => left));
+
+            PvPGameConfig join = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold, "999999");
+            join.roomFilters = UIQuickPlay1vs1.GetCreateRoomFilter();
+            flow.JoinRoomWithCode(join);
+            EnterWaitingRoom();
+            Assert.True(EngineLoop.RunUntil(() => join.password == ""));
+            Assert.Same(SingletonPopup<DialogConfirm>.Instance, PopupManager.Instance.popupStacks.Peek());
+            Assert.Null(PhotonNetwork.room);
+        }
+    }
+}
