@@ -166,7 +166,6 @@ public class ItemManager : Singleton<ItemManager>
 	private const int WEEK_QUEST_COUNT = 4;
 	private const int MAX_WEEKY_QUEST = 12;
 	private const int MAX_SALE_SHOW = 3;
-	private const int MAX_PACK = 20;
 
 	private void Awake()
 	{

@@ -35,21 +35,9 @@ namespace DG.Tweening
 
         internal Sequence Join(Tween t) { return Insert(lastInsertTime, t); }
 
-        internal Sequence Prepend(Tween t)
-        {
-            Shift(t.delay + (float)(t.loops < 0 ? t.duration : t.FullDuration));
-            return Insert(0f, t);
-        }
-
         internal Sequence AppendInterval(float interval)
         {
             duration += interval;
-            return this;
-        }
-
-        internal Sequence PrependInterval(float interval)
-        {
-            Shift(interval);
             return this;
         }
 
@@ -60,17 +48,6 @@ namespace DG.Tweening
             entries.Add(new Entry { position = atPosition, callback = callback });
             duration = Math.Max(duration, atPosition);
             return this;
-        }
-
-        void Shift(float by)
-        {
-            foreach (Entry e in entries)
-            {
-                e.position += by;
-                if (e.tween != null) e.tween.sequencedPosition += by;
-            }
-            duration += by;
-            lastInsertTime += by;
         }
 
         internal override void Startup() { }

@@ -42,8 +42,6 @@ namespace DG.Tweening
 
         internal abstract void Render(float time, bool newLoop);
 
-        internal virtual void Rewind() { }
-
         internal void Advance(float dt)
         {
             if (!active || !isPlaying || isComplete) return;

@@ -18,11 +18,6 @@ public static class MGExtensionMethods
         return component;
     }
 
-    public static T GetOrAddComponent<T>(this Component owner) where T : Component
-    {
-        return owner.gameObject.GetOrAddComponent<T>();
-    }
-
     public static void SetLocalEulerAnglesZ(this Transform transform, float z)
     {
         Vector3 angles = transform.localEulerAngles;
@@ -128,11 +123,6 @@ public static class MGExtensionMethods
             callback(value);
         });
         trigger.triggers.Add(entry);
-    }
-
-    public static bool IsOfType<T>(this object obj)
-    {
-        return obj is T;
     }
 
     public static bool In<T>(this T value, params T[] candidates)

@@ -42,11 +42,6 @@ namespace Firebase.Analytics
             LogEvent(name, new Parameter(parameterName, parameterValue));
         }
 
-        public static void LogEvent(string name, string parameterName, long parameterValue)
-        {
-            LogEvent(name, new Parameter(parameterName, parameterValue));
-        }
-
         public static void LogEvent(string name, string parameterName, double parameterValue)
         {
             LogEvent(name, new Parameter(parameterName, parameterValue));

@@ -56,25 +56,17 @@ namespace UnityEngine
 
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static string version { get { return "1.0.0"; } }
         public static string identifier { get { return "com.games.spaceshooter"; } }
         public static string productName { get { return "Space Shooter"; } }
-        public static string companyName { get { return "Games"; } }
-        public static string unityVersion { get { return "2019.4.0f1"; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
         public static void Quit() { EngineLoop.Quit(); }
-
-        public static void Quit(int exitCode) { EngineLoop.Quit(); }
     }
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
         bool m_Done;
         public bool isDone { get { if (!m_Done) Poll(); return m_Done; } }
         public float progress { get; internal set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 

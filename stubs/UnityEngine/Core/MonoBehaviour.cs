@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new System.NullReferenceException("routine is null");
@@ -18,28 +16,12 @@ namespace UnityEngine
             return EngineLoop.StartRoutine(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = EngineLoop.CallByName(this, methodName, value);
-            if (!(result is IEnumerator routine)) return null;
-            if (gameObject == null || !gameObject.activeInHierarchy) return null;
-            return EngineLoop.StartRoutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopRoutines(this, c => c.root == routine); }
         public void StopCoroutine(Coroutine routine) { EngineLoop.StopRoutines(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { EngineLoop.StopRoutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { EngineLoop.StopRoutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineLoop.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

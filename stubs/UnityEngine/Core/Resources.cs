@@ -25,7 +25,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 
@@ -38,13 +37,6 @@ namespace UnityEngine
             Serialization.InitEmpty(so);
             return so;
         }
-
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public static class Resources
@@ -95,42 +87,6 @@ namespace UnityEngine
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
             if (type.IsAbstract) return null;
             return (Object)Activator.CreateInstance(type, true);
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            string dir = Path.Combine(Root, path.Replace('/', Path.DirectorySeparatorChar));
-            if (!Directory.Exists(dir)) return (Object[])Array.CreateInstance(systemTypeInstance, 0);
-            var names = Directory.GetFiles(dir).Where(f => !f.EndsWith(".cs") && !f.EndsWith(".meta"))
-                .Select(f => path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f)).OrderBy(n => n, StringComparer.Ordinal);
-            var list = names.Select(n => Load(n, systemTypeInstance)).Where(o => o != null).ToArray();
-            var result = (Object[])Array.CreateInstance(systemTypeInstance, list.Length);
-            Array.Copy(list, result, list.Length);
-            return result;
-        }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var request = new ResourceRequest { asset = Load(path, type) };
-            request.Complete();
-            return request;
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
         }
     }
 }

@@ -14,9 +14,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return handle != 0 && SceneManager.IsLoaded(handle); } }
-        public bool IsValid() { return handle != 0; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -24,8 +21,6 @@ namespace UnityEngine.SceneManagement
             return EngineLoop.SceneObjects().Where(g => g.transform.parent == null && g.sceneHandle == h && !g.keepOnLoad).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object other) { return other is Scene s && s.handle == handle; }
         public override int GetHashCode() { return handle; }
     }
@@ -69,9 +64,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount { get { return loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return SceneTable.scenes.Count; } }
-
         internal static int ActiveHandle
         {
             get
@@ -85,61 +77,19 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        internal static bool IsLoaded(int handle) { return loaded.Any(s => s.handle == handle); }
-
-        internal static Scene SceneOf(GameObject go)
-        {
-            if (go.transform.root.gameObject.keepOnLoad) return new Scene { handle = -1, name = "DontDestroyOnLoad", buildIndex = -1 };
-            int h = go.transform.root.gameObject.sceneHandle;
-            return loaded.FirstOrDefault(s => s.handle == h);
-        }
-
         public static Scene GetActiveScene()
         {
             int h = ActiveHandle;
             return active;
         }
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!IsLoaded(scene.handle)) return false;
-            Scene old = active;
-            active = scene;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-
-        public static Scene GetSceneByName(string name) { return loaded.FirstOrDefault(s => s.name == name); }
-
-        public static Scene GetSceneAt(int index) { return loaded[index]; }
-
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(sceneName, mode); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Queue(sceneName, mode); }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            Scene scene = GetSceneByName(sceneName);
-            if (scene.IsValid()) Unload(scene);
-            op.Complete();
-            return op;
-        }
-
-        static string NameOf(int index)
-        {
-            return index >= 0 && index < SceneTable.scenes.Count ? SceneTable.scenes[index].Key : "#" + index;
-        }
 
         static AsyncOperation Queue(string sceneName, LoadSceneMode mode)
         {

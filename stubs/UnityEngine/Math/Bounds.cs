@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Bounds.
 using System;
-using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
@@ -18,21 +17,6 @@ namespace UnityEngine
 
         public Vector3 center { get => m_Center; set => m_Center = value; }
         public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-        [IgnoreDataMember]
-        public Vector3 extents { get => m_Extents; set => m_Extents = value; }
-        [IgnoreDataMember]
-        public Vector3 min => m_Center - m_Extents;
-        [IgnoreDataMember]
-        public Vector3 max => m_Center + m_Extents;
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public static bool operator ==(Bounds a, Bounds b) => a.m_Center == b.m_Center && a.m_Extents == b.m_Extents;
-        public static bool operator !=(Bounds a, Bounds b) => !(a == b);
 
         public bool Equals(Bounds other) => m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
         public override bool Equals(object other) => other is Bounds b && Equals(b);

@@ -48,14 +48,6 @@ namespace UnityEngine
             return -1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= names.Length)
-                return "";
-            lock (names)
-                return names[layer] ?? "";
-        }
-
         public static int GetMask(params string[] layerNames)
         {
             if (layerNames == null)

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public float length { get; internal set; }
     }
 
     public struct AnimatorClipInfo
@@ -14,7 +13,6 @@ namespace UnityEngine
         internal AnimationClip m_Clip;
 
         public AnimationClip clip { get { return m_Clip; } }
-        public float weight { get { return m_Clip != null ? 1f : 0f; } }
     }
 
     public sealed class Animator : Behaviour
@@ -39,7 +37,6 @@ namespace UnityEngine
         }
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
@@ -60,10 +57,8 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 
         public void SetTrigger(string name) { triggers.Add(name); }
 

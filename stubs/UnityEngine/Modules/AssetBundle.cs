@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         readonly ulong u0, u1;
 
-        public Hash128(ulong u64_0, ulong u64_1) { u0 = u64_0; u1 = u64_1; }
-
         public bool Equals(Hash128 other) { return u0 == other.u0 && u1 == other.u1; }
         public override bool Equals(object obj) { return obj is Hash128 h && Equals(h); }
         public override int GetHashCode() { return u0.GetHashCode() ^ u1.GetHashCode(); }
@@ -22,12 +20,6 @@ namespace UnityEngine
         static readonly List<AssetBundle> loaded = new List<AssetBundle>();
 
         AssetBundle() { }
-
-        internal AssetBundle(string name)
-        {
-            this.name = name;
-            loaded.Add(this);
-        }
 
         public static AssetBundle LoadFromFile(string path) { return null; }
 

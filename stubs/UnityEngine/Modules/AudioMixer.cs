@@ -17,8 +17,6 @@ namespace UnityEngine.Audio
             return true;
         }
 
-        public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
-
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
             if (groups.Count == 0) groups.Add(new AudioMixerGroup(this, "Master"));

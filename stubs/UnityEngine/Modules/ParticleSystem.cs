@@ -15,10 +15,7 @@ namespace UnityEngine
             float m_Max;
 
             public MinMaxCurve(float constant) { m_Min = constant; m_Max = constant; }
-            public MinMaxCurve(float min, float max) { m_Min = min; m_Max = max; }
 
-            public float constant { get { return m_Max; } set { m_Min = value; m_Max = value; } }
-            public float constantMin { get { return m_Min; } set { m_Min = value; } }
             public float constantMax { get { return m_Max; } set { m_Max = value; } }
 
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }

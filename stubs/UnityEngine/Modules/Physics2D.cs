@@ -43,7 +43,6 @@ namespace UnityEngine
     public struct ContactPoint2D
     {
         public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
     }
 
     public class Collision2D

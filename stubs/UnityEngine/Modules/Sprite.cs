@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public Rect rect { get { return m_Rect; } }
         public Rect textureRect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
 
         public Bounds bounds
         {

@@ -28,6 +28,5 @@ namespace UnityEngine.Device
 {
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get { return UnityEngine.SystemInfo.deviceUniqueIdentifier; } }
     }
 }

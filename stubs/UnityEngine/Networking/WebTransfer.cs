@@ -33,8 +33,6 @@ namespace UnityEngine.Networking
         long received;
         long length = -1;
 
-        internal Outcome Result { get { return result; } }
-
         internal Outcome Pace()
         {
             if (result != null || Time.frameCount == pacedFrame) return result;
