@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using BraroTo;
+using BraroTo.Data;
+using BraroTo.Message.Impl;
+using Facebook.Unity;
+using Game.Tests.Net;
+using GameServer;
+using JsonFx.Json;
+using Localization;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Social
+{
+    public class CloudSaveTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public CloudSaveTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+            Singleton<GoldInapp>.Instance.UpdateGold(500, CollectGold.Campaign);
+            Words = LocalizationManager.Instance; // started by the first scene in the game
+            Frames(1);
+        }
+
+        readonly LocalizationManager Words;
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static DialogConfirm DialogWithItsOwnText()
+        {
+            var dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
+            dialog.textContent = new GameObject("content").AddComponent<UnityEngine.UI.Text>();
+            return dialog;
+        }
+
+        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
+
+        int Count(string served) { return server.Served.Count(s => s == served); }
+
+        static byte[] Packed(object response)
+        {
+            var body = new MemoryStream();
+            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
+            return body.ToArray();
+        }
+
+        static string ProgressWithGold(int gold)
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(gold - Gold, CollectGold.Campaign);
+            string json = JsonWriter.Serialize(SyncDataUtil.GetAllPlayerPrefData());
+            Singleton<GoldInapp>.Instance.UpdateGold(500 - gold, SpendGold.UpgradeSpaceship);
+            return json;
+        }
+
+        [Fact]
+        public void TheFirstSyncAfterInstallSendsTheProgressOnceAndNewerServerProgressReplacesIt()
+        {
+            const string save = "/api1/as/pack SaveGameVersionedRequest";
+            var sync = Singleton<SyncGameManager>.Instance;
+            sync.SyncOnReinstall();
+            Assert.True(EngineLoop.RunUntil(() => PlayerPrefs.HasKey("lastSyncId")));
+            sync.SyncOnReinstall();
+            Frames(120);
+            Assert.Equal(1, Count(save));
+            Assert.Equal(500, Gold);
+
+            string newer = ProgressWithGold(900);
+            DialogConfirm dialog = DialogWithItsOwnText();
+            using (var ahead = new ScriptedServer(200, Packed(new SaveGameVersionedResponse { accepted = false, data = newer, version = 7 })))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", ahead.Url);
+                sync.SaveData();
+                Assert.True(EngineLoop.RunUntil(() => Gold == 900));
+            }
+            Assert.Equal(7, SyncUtils.GetVersionByID(SyncUtils.GetDeviceId()));
+            Assert.True(EngineLoop.RunUntil(() => ABIPlugins.PopupManager.Instance.popupStacks.Contains(dialog)));
+            Assert.Equal(Words.GetLocalizedValue("txt_msg_sync_device_success"), dialog.textContent.text);
+        }
+
+        [Fact]
+        public void LoadingAnEmptyAnswerChangesNothingAndAnotherDevicesProgressIsAppliedOnlyIfThePlayerAgrees()
+        {
+            (SyncData data, bool found)? answer = null;
+            Action<bool> agree = null;
+            SysnFacebookDataEvent ask = (data, found, callback) => { answer = (data, found); agree = callback; };
+            SavedGameManager.Instance.SyncOnReinstall(ask);
+            Assert.True(EngineLoop.RunUntil(() => answer != null));
+            Assert.False(answer.Value.found);
+            Assert.Contains("/api1/as/pack LoadGameRequest", server.Served);
+            Assert.Equal(500, Gold);
+
+            string other = ProgressWithGold(900).Replace(SyncUtils.GetDeviceId(), "other-phone");
+            using (var cloud = new ScriptedServer(200, Packed(new LoadGameResponse { data = new SavedData { id = "x", data = other } })))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", cloud.Url);
+                PlayerPrefs.SetInt("firstOpen", 1);
+                answer = null;
+                SavedGameManager.Instance.SyncOnReinstall(ask);
+                Assert.True(EngineLoop.RunUntil(() => answer != null));
+            }
+            Assert.True(answer.Value.found);
+            Assert.Equal(500, Gold);
+            agree(true);
+            Assert.Equal(900, Gold);
+        }
+
+        [Fact]
+        public void ACancelledFacebookSignInLeavesThePlayerSignedOutAndUnlinked()
+        {
+            bool? reported = null;
+            DialogConfirm dialog = DialogWithItsOwnText();
+            var fb = SingletonGame<FBManager>.Instance;
+            fb.OnLoginClick(ok => reported = ok);
+            var sync = Singleton<SyncGameManager>.Instance;
+            sync.facebook.LogIn();
+            Frames(120);
+
+            Assert.False(FB.IsLoggedIn);
+            Assert.False(fb.isLogin);
+            Assert.Null(reported);
+            Assert.Equal(AccountType.None, sync.GetLoggedInAccount());
+            Assert.Same(dialog, ABIPlugins.PopupManager.Instance.popupStacks.Peek());
+            Assert.Equal(Words.GetLocalizedValue("txt_login_faild"), dialog.textContent.text);
+            Assert.DoesNotContain(server.Served, s => s.Contains("LinkDeviceToSocialRequest"));
+        }
+    }
+}
