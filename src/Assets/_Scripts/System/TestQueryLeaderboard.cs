@@ -6,14 +6,21 @@ public class TestQueryLeaderboard : RequestBehaviour<QueryLeaderboardRequest, Qu
 {
     private Action<bool> result;
     private Action<string> error;
+    private bool global;
 
     public void RequestLeaderBoardGlobal(Action<bool> result, Action<string> error)
     {
+        Query(true, result, error);
+    }
+
+    protected void Query(bool global, Action<bool> result, Action<string> error)
+    {
+        this.global = global;
         this.result = result;
         this.error = error;
         QueryLeaderboardRequest request = new QueryLeaderboardRequest();
         request.id = GAMESTATE.user_id;
-        request.global = true;
+        request.global = global;
         request.idCountry = TSingleton<FlagManager>.Instance.GetMyContryCode();
         request.size = 30;
 
@@ -38,10 +45,18 @@ public class TestQueryLeaderboard : RequestBehaviour<QueryLeaderboardRequest, Qu
             {
                 users.Add(Singleton<DungRequestBehaviour>.Instance.ConvertToUser(data.records[i]));
             }
-            GAMESTATE.USall = users;
+            if (global)
+            {
+                GAMESTATE.USall = users;
+            }
+            else
+            {
+                GAMESTATE.UScontry = users;
+            }
             if (!string.IsNullOrEmpty(data.rank))
             {
-                GAMESTATE.rankGlobal = data.rank;
+                if (global) GAMESTATE.rankGlobal = data.rank;
+                else GAMESTATE.rankCountry = data.rank;
             }
             if (result != null)
             {
