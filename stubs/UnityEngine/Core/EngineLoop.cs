@@ -393,6 +393,10 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void FillPlaceholder(Component c) { Serialization.FillReferences(c, SceneManagement.SceneManager.Placeholders); }
+        internal static void FillPlaceholder(Component c)
+        {
+            Serialization.FillReferences(c, SceneManagement.SceneManager.Placeholders);
+            Serialization.ApplyLayout(c, SceneManagement.SceneManager.Placeholders);
+        }
     }
 }

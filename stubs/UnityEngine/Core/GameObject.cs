@@ -117,7 +117,7 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c)) return c;
-            if (autoComponents && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            if (autoComponents && type.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
             {
                 Component added = AddComponent(type, false);
                 EngineLoop.FillPlaceholder(added);

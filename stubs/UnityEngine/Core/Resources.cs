@@ -82,7 +82,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject("", true) { autoComponents = true };
-                return go.GetComponent(type);
+                return go.GetComponent(type) ?? go.AddComponent(type, false);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
             if (type.IsAbstract) return null;

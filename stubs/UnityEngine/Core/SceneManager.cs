@@ -42,10 +42,20 @@ namespace UnityEngine.SceneManagement
             builders[sceneName] = build;
         }
 
+        // The layout table: the count of a serialized list (or a transform's children) that a scene or prefab sets on a
+        // script, filled with blank objects when the script is created by a scene, as a popup or as a placeholder.
+        internal static readonly List<KeyValuePair<Type, KeyValuePair<string, int>>> counts = new List<KeyValuePair<Type, KeyValuePair<string, int>>>();
+
+        public static void Count(Type script, string field, int count)
+        {
+            counts.Add(new KeyValuePair<Type, KeyValuePair<string, int>>(script, new KeyValuePair<string, int>(field, count)));
+        }
+
         public static void Clear()
         {
             scenes.Clear();
             builders.Clear();
+            counts.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
@@ -152,7 +162,7 @@ namespace UnityEngine.SceneManagement
             }
             foreach (GameObject go in created)
                 foreach (Component c in go.components)
-                    Serialization.FillReferences(c, Placeholders);
+                    EngineLoop.FillPlaceholder(c);
             if (SceneTable.builders.TryGetValue(scene.name, out Action build))
             {
                 var before = new HashSet<GameObject>(EngineLoop.SceneObjects());
@@ -161,7 +171,7 @@ namespace UnityEngine.SceneManagement
                 {
                     go.autoComponents = true;
                     foreach (Component c in go.GetComponentsInChildren<Component>(true))
-                        if (!(c is Transform)) Serialization.FillReferences(c, Placeholders);
+                        if (!(c is Transform)) EngineLoop.FillPlaceholder(c);
                     created.Add(go);
                 }
             }

@@ -103,9 +103,64 @@ namespace UnityEngine
             }
         }
 
+        public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders)
+        {
+            foreach (var row in SceneManagement.SceneTable.counts)
+            {
+                if (!row.Key.IsInstanceOfType(target)) continue;
+                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
+                int count = row.Value.Value;
+                object value = f.GetValue(target);
+                if (value is Transform parent)
+                {
+                    while (parent.childCount < count) new GameObject(f.Name + parent.childCount).transform.SetParent(parent, false);
+                    continue;
+                }
+                Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                var list = new List<object>(((IEnumerable)value).Cast<object>());
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, target.transform, placeholders));
+                if (f.FieldType.IsArray)
+                {
+                    Array array = Array.CreateInstance(element, count);
+                    for (int i = 0; i < count; i++) array.SetValue(list[i], i);
+                    f.SetValue(target, array);
+                }
+                else
+                {
+                    var l = (IList)value;
+                    for (int i = l.Count; i < count; i++) l.Add(list[i]);
+                }
+            }
+        }
+
+        // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
+        static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders)
+        {
+            if (!typeof(Object).IsAssignableFrom(type))
+            {
+                object value = type == typeof(string) ? "" : Activator.CreateInstance(type);
+                if (!type.IsValueType && type != typeof(string)) InitEmpty(value);
+                return value;
+            }
+            if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && type != typeof(Object))
+                return Placeholder(type, name, new Dictionary<Type, Object>());
+            var go = new GameObject(name) { autoComponents = true };
+            go.SetActive(false);
+            go.transform.SetParent(owner, false);
+            Object made = go;
+            if (typeof(Transform).IsAssignableFrom(type)) made = go.transform;
+            else if (typeof(Component).IsAssignableFrom(type)) made = go.AddComponent(type, false);
+            if (type.Assembly != engine) EngineLoop.FillPlaceholder((Component)made);
+            go.SetActive(true);
+            return made;
+        }
+
+        // A field of an engine type gets a blank object of its own, as a scene file gives each field its own object; a field
+        // of one of the game's scripts shares one per scene, so that FindObjectOfType and the fields agree.
         internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders)
         {
-            if (placeholders.TryGetValue(type, out Object found) && found != null) return found;
+            if (type.Assembly == engine) placeholders = new Dictionary<Type, Object>(placeholders);
+            else if (placeholders.TryGetValue(type, out Object found) && found != null) return found;
             if (type.IsAbstract && type != typeof(Object) || type.ContainsGenericParameters) return null;
             Object made;
             if (type == typeof(GameObject) || type == typeof(Object))
@@ -122,6 +177,7 @@ namespace UnityEngine
                 made = go.AddComponent(type, false);
                 placeholders[type] = made;
                 FillReferences(made, placeholders);
+                ApplyLayout((Component)made, placeholders);
                 go.ActivateNew();
                 return made;
             }
