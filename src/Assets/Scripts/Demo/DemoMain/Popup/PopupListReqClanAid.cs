@@ -33,7 +33,7 @@ public class PopupListReqClanAid : SingletonPopup<PopupListReqClanAid>
             noReq.SetActive(true);
             hasReq.SetActive(false);
         }
-        Show(null, true);
+        base.Show(null, true);
     }
 
     void Close()
