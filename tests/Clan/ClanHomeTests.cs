@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ABIPlugins;
@@ -61,6 +62,22 @@ namespace Game.Tests.Clan
             return popup;
         }
 
+        // A server that answers the next requests with one response of the game.
+        static ScriptedServer Answer(object response)
+        {
+            var body = new MemoryStream();
+            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
+            var scripted = new ScriptedServer(200, body.ToArray());
+            Environment.SetEnvironmentVariable("GAME_SERVER", scripted.Url);
+            return scripted;
+        }
+
+        static bool Balance(int gold, int crystal)
+        {
+            GoldInapp wallet = Singleton<GoldInapp>.Instance;
+            return wallet.CheckGold(gold) && !wallet.CheckGold(gold + 1) && wallet.CheckCrystal(crystal) && !wallet.CheckCrystal(crystal + 1);
+        }
+
         [Fact]
         public void AClanIsCreatedFromClanHomeButNotWithAnEmptyName()
         {
@@ -74,6 +91,49 @@ namespace Game.Tests.Clan
             create.btnCreat.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => server.Served.Count(s => s.EndsWith(" ReadClanInfoRequest")) == 2));
             Assert.Contains("/api1/mihawk/pack CreateClanRequest", server.Served);
+        }
+    
+        [Fact]
+        public void ADonationPaysGoldAndACrystalAndShowsTheClansNewGold()
+        {
+            EnterClanHome();
+            var donate = Open<PopupDonate>();
+            using (Answer(new DonateClanResponse { clan = new ClanInfo { name = "Stars", clanGold = 30000 } }))
+            {
+                donate.Donate.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => Dialog == "Success"));
+            }
+            Assert.True(Balance(140000, 29));
+            Assert.Equal(30000.ToString("N0"), Object.FindObjectOfType<ClanHomeManager>().txtClanGold.text);
+        }
+
+        [Fact]
+        public void ExpandingTheClanAsksTheServerAndReloadsClanHome()
+        {
+            EnterClanHome();
+            Open<PopupExpandClan>().btnExpand.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Count(s => s.EndsWith(" ReadClanInfoRequest")) == 2));
+            Assert.Contains("/api1/mihawk/pack ExpandClanSizeRequest", server.Served);
+        }
+
+        [Fact]
+        public void TheTopClansAndTheClansMembersAreListed()
+        {
+            EnterClanHome();
+            using (Answer(new ReadTopClanResponse { clans = new List<ClanInfo> { new ClanInfo { name = "Stars", maxSize = 30 }, new ClanInfo { name = "Comets" } } }))
+            {
+                var top = Open<PopupTopClan>();
+                Assert.True(EngineLoop.RunUntil(() => top.listClan.listClan[1].gameObject.activeSelf));
+                Assert.Equal("Stars", top.listClan.listClan[0].name.text);
+                Assert.False(top.listClan.listClan[2].gameObject.activeSelf);
+                Assert.Contains(top.gameObject, ClanHomeManager.popup);
+            }
+            using (Answer(new ReadTopMemberResponse { members = new List<MemberInfo> { new MemberInfo { userId = "player-1", name = "Ace" } } }))
+            {
+                var members = Open<PopupTopMember>();
+                Assert.True(EngineLoop.RunUntil(() => members.listMember.listMember[0].gameObject.activeSelf));
+                Assert.Equal("Ace", members.listMember.listMember[0].name.text);
+            }
         }
     }
 }

@@ -6,6 +6,11 @@ public class PopupListAskJoinClan : PopupClan
     public GameObject noReq;
     public List<ShowRequestJoinClan> listMember;
 
+    public override void Show()
+    {
+        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FetchJoinClan>().Request(result => { }, error => TordeFen.SingletonPopup<UIWating>.Instance.Hide(error), Show);
+    }
+
     public void Show(List<Clan.JoinClanReq> joinClanReqs)
     {
         int listMax = this.listMember.Count;

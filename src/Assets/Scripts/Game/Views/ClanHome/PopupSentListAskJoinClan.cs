@@ -16,6 +16,11 @@ public class PopupSentListAskJoinClan : PopupClan
         }
     }
 
+    public override void Show()
+    {
+        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FethSentJoinClan>().Request(result => { }, error => TordeFen.SingletonPopup<UIWating>.Instance.Hide(error), Show);
+    }
+
     public void Show(List<Clan.JoinClanReq> joinClanReqs)
     {
         int listMax = this.listJoinClanRequest.Count;
