@@ -135,5 +135,60 @@ namespace Game.Tests.Clan
                 Assert.Equal("Ace", members.listMember.listMember[0].name.text);
             }
         }
+    
+        [Fact]
+        public void TheClanBossIsJoinedFoughtInClanBossPlayAndItsDamageIsReportedOnTheWayBack()
+        {
+            EnterClanHome();
+            Open<PopupClanFeature>().btnClanBoss.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanBossPlay"));
+            Frames(3);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
+            Assert.Contains("/api1/mihawk/pack JoinClanBossRequest", server.Served);
+            GameManager game = GameManager.Instance;
+            Assert.True(game.isClanBoss && game.clanBoss.activeSelf);
+
+            // The boss as its prefab holds it: one module, hit for 250 before the player falls.
+            var module = new GameObject("Core").AddComponent<MGBaseModule>();
+            module.transform.SetParent(game.clanBossController.transform, false);
+            module.boss = true;
+            module.hp = 1000f;
+            module.parentBossController = game.clanBossController;
+            game.clanBossController.childModules = new[] { module };
+            module.TakeDame(250);
+            Player.Instance.TakeHit();
+
+            UiLoseClanBoss lose = null;
+            Assert.True(EngineLoop.RunUntil(() => (lose = Object.FindObjectOfType<UiLoseClanBoss>()) != null && lose.txtTotalDame.text != ""));
+            Assert.Equal(250.ToString("N0"), lose.txtTotalDame.text);
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack DamageClanBossRequest")));
+            lose.Home.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
+        }
+
+        [Fact]
+        public void TheClanTourOpensWithTheConfigReadOnTheWayIn()
+        {
+            long inAnHour = (long)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            using (Answer(new Dictionary<string, object>
+            {
+                { "status", 0 }, { "enable", true }, { "ontime", true }, { "tillEndMs", inAnHour }, { "goldCost", 5000 },
+                { "clan", new Dictionary<string, object> { { "clanId", 7 }, { "name", "Stars" } } },
+                { "member", new Dictionary<string, object> { { "clanId", 7 }, { "userId", "player-1" } } },
+                { "mine", new Dictionary<string, object> { { "winCount", 3 } } },
+            }))
+            {
+                EnterClanHome();
+                var feature = Open<PopupClanFeature>();
+                Assert.Equal("Ongoing", feature.txtTitle.text);
+                feature.btnClanTour.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanTour"));
+                Frames(2);
+            }
+            var tour = Object.FindObjectOfType<ClanTourManager>();
+            Assert.Equal("Ongoing", tour.txtTitle.text);
+            Assert.Equal(5000.ToString("N0"), tour.txtPrice.text);
+            Assert.Equal("3", tour.txtUserWin.text);
+        }
     }
 }

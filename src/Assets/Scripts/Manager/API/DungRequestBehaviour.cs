@@ -200,6 +200,7 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public void InitClan()
     {
         Singleton<WaitScene>.Instance.ShowLoading();
+        mReadClanTourConfig.Request();
         Get<ReadClanInfor>().Request(result =>
         {
             if (result)
@@ -225,11 +226,16 @@ public class DungRequestBehaviour : Singleton<DungRequestBehaviour>
     public void InitClanBoss()
     {
         Singleton<WaitScene>.Instance.ShowLoading();
+        bool join = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "ClanHome";
         Get<ReadConfigBoss>().Request(result =>
         {
             if (result)
             {
-                Singleton<WaitScene>.Instance.LoadScene("ClanHome");
+                if (join)
+                {
+                    Get<JoinClanBoss>().Request();
+                }
+                Singleton<WaitScene>.Instance.LoadScene(join ? "ClanBossPlay" : "ClanHome");
             }
         }, ShowError);
     }

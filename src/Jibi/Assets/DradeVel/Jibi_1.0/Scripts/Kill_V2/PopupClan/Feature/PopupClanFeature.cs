@@ -31,6 +31,7 @@ public class PopupClanFeature : PopupClan
 	private void Start()
 	{
 		btnClanTour.onClick.AddListener(ClickClanTour);
+		btnClanBoss.onClick.AddListener(ClickClanBoss);
 
 		btnDonate.onClick.AddListener(ClickDonate);
 		btnEditClan.onClick.AddListener(ClickEditClan);
