@@ -23,6 +23,7 @@ namespace ABIPlugins
                     var go = new GameObject(typeof(T).Name);
                     go.SetActive(false);
                     instance = go.AddComponent<T>();
+                    SceneManager.Placeholders[typeof(T)] = instance;
                     EngineLoop.FillPlaceholder(instance);
                 }
                 return instance;

@@ -190,5 +190,35 @@ namespace Game.Tests.Clan
             Assert.Equal(5000.ToString("N0"), tour.txtPrice.text);
             Assert.Equal("3", tour.txtUserWin.text);
         }
+    
+        [Fact]
+        public void AnAidIsAskedThenTheClansAidsAreListedAndOneIsGiven()
+        {
+            EnterClanHome();
+            var aid = SingletonPopup<PopupClanAid>.Instance;
+            for (int i = 0; i < aid.listBegClan.Count; i++) aid.listBegClan[i].type = (ClanAidType)(i + 1);
+            aid.Show(0, 0);
+            Frames(2);
+            aid.listBegClan[4].btnBeg.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == "Want done"));
+            Assert.Contains("/api1/mihawk/pack AskClanAidRequest", server.Served);
+
+            var answer = new Dictionary<string, object>
+            {
+                { "status", 0 }, { "point", 5 },
+                { "records", new[] { new Dictionary<string, object> { { "aidId", "aid-9" }, { "userId", "friend-2" }, { "name", "Bo" }, { "aidType", (int)ClanAidType._1000_GOLD } } } },
+            };
+            using (Answer(answer))
+            {
+                aid.btnListAid.onClick.Invoke();
+                var list = SingletonPopup<PopupListReqClanAid>.Instance;
+                Assert.True(EngineLoop.RunUntil(() => list.gameObject.activeSelf && list.listAidPack[0].gameObject.activeSelf));
+                Assert.Equal("Bo", list.listAidPack[0].name.text);
+                Frames(1);
+                list.listAidPack[0].btnAccept.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => Dialog == "Give done 5"));
+            }
+            Assert.True(Balance(148000, 30));
+        }
     }
 }
