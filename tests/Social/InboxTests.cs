@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ABIPlugins;
+using Clan;
+using Game.Tests.Net;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Social
+{
+    public class InboxTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public InboxTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static string Dialog { get { return SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf ? SingletonPopup<DialogConfirm>.Instance.textContent.text : null; } }
+
+        static ScriptedServer Answer(object response)
+        {
+            var body = new MemoryStream();
+            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
+            var scripted = new ScriptedServer(200, body.ToArray());
+            Environment.SetEnvironmentVariable("GAME_SERVER", scripted.Url);
+            return scripted;
+        }
+
+        static MailHome ComeHome()
+        {
+            Player.PassFirstToutorial();
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
+            Frames(2);
+            return Object.FindObjectOfType<MailHome>();
+        }
+
+        [Fact]
+        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsAMailThatIsReadAndDeleted()
+        {
+            GAMESTATE.user_id = null;
+            MailHome mail = ComeHome();
+            mail.btnOpenMail.onClick.Invoke();
+            var input = SingletonPopup<UIInputName>.Instance;
+            Assert.True(input.gameObject.activeSelf);
+            input.inputName.text = "Ace1";
+            Frames(1);
+            input.btnOk.onClick.Invoke();
+            Assert.False(string.IsNullOrEmpty(GAMESTATE.user_id));
+
+            var answer = new Dictionary<string, object>
+            {
+                { "status", 0 },
+                { "records", new[] { new Dictionary<string, object> { { "ibId", "ib-1" }, { "name", "Bo" }, { "title", "Hi" }, { "text", "Team up?" } } } },
+            };
+            var box = SingletonPopup<PopupBoxInbox>.Instance;
+            using (Answer(answer))
+            {
+                mail.btnOpenMail.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf && box.listMessage[0].gameObject.activeSelf));
+                OverViewMessage row = box.listMessage[0];
+                Assert.Equal("Bo", row.from.text);
+                Assert.False(box.listMessage[1].gameObject.activeSelf);
+                Frames(1);
+
+                row.btnDetail.onClick.Invoke();
+                var open = SingletonPopup<PopupOpenMail>.Instance;
+                Assert.True(EngineLoop.RunUntil(() => open.gameObject.activeSelf));
+                Assert.Equal("Team up?", open.txtContent.text);
+
+                row.btnDel.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
+            }
+        }
+
+        // A profile's mail button opens the mail form addressed to that player.
+        [Fact]
+        public void AMailIsSentButNotEmptyNorToAnUnknownPlayer()
+        {
+            GAMESTATE.user_id = "player-1";
+            ComeHome();
+            var send = SingletonPopup<PopupSentMail>.Instance;
+            send.Show("Bo", "friend-2");
+            Assert.True(send.gameObject.activeSelf);
+            Assert.Equal("Bo", send.txtTo.text);
+            Frames(1);
+
+            send.btnSend.onClick.Invoke();
+            Frames(5);
+            Assert.DoesNotContain("/api1/mihawk/pack SendInboxRequest", server.Served);
+
+            send.inputContent.text = "Team up?";
+            send.btnSend.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == "Success"));
+            Assert.Contains("/api1/mihawk/pack SendInboxRequest", server.Served);
+
+            send.Show("Nobody", "no-such-player");
+            send.inputContent.text = "Still there?";
+            using (Answer(new SendInboxResponse { status = (int)ClanStt.USER_NOT_FOUND }))
+            {
+                send.btnSend.onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => Dialog == "Player not found"));
+            }
+        }
+    }
+}
