@@ -41,7 +41,7 @@ namespace Game.Tests.Clan
             DecodeData.Set(GAMESTATE.LEVEL, 30);
             PlayerPrefs.SetString("currentID", "player-1");
             PlayerPrefs.SetString("NameUser", "Ace");
-            GAMESTATE.isClan = true;
+            GAMESTATE.isClan = true; // the switch that opens the clan
             Singleton<GoldInapp>.Instance.UpdateGold(150000, CollectGold.Campaign);
             Singleton<GoldInapp>.Instance.UpdateCrystal(30, CollectCrystal.Achievement);
             Scenes.Register();
