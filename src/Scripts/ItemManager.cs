@@ -178,6 +178,7 @@ public class ItemManager : Singleton<ItemManager>
 	public void UpdateData()
 	{
 		combatPower = PlayerPrefs.GetInt("CombatPower", 0);
+		tournamentLeague = (int)RoomManager.CalcCPRange();
 		numBoom = PlayerPrefs.GetInt("NumBoom", 0);
 		numLife = PlayerPrefs.GetInt("NumLife", 0);
 		numPower = PlayerPrefs.GetInt("NumPower", 0);
@@ -429,6 +430,7 @@ public class ItemManager : Singleton<ItemManager>
 	public void UpdateCP()
 	{
 		combatPower = new CombatPowerManager().CalculateTotalCP();
+		tournamentLeague = (int)RoomManager.CalcCPRange();
 		UnityEngine.PlayerPrefs.SetInt("CombatPower", combatPower);
 	}
 
