@@ -41,6 +41,8 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
                 {
                     ItemManager.ParsePvPRandomConfig(ref config);
                     config.roomFilters = roomFilter;
+                    ItemManager.maxPlayer = 4;
+                    PvPGameFlowHandler.Instance.SetPhotoEventCallback(PVPMode.PVPTeam);
                     PvPGameFlowHandler.Instance.QuickPlay(config);
                     Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.PvPTeam);
                 });
@@ -85,6 +87,8 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
                 {
                     ItemManager.ParsePvPRandomConfig(ref config);
                     config.roomFilters = roomFilter;
+                    ItemManager.maxPlayer = 4;
+                    PvPGameFlowHandler.Instance.SetPhotoEventCallback(PVPMode.PVPTeam);
                     PvPGameFlowHandler.Instance.QuickPlay(config);
                     Singleton<AnalysticManager>.Instance.PlayMode(ModePlay.PvPTeam);
                 });
