@@ -26,6 +26,7 @@ internal sealed class PhotonHandler : UnityEngine.MonoBehaviour
 
     void Update()
     {
+        PhotonNetwork.PlaceWaitingPlayers();
         Action[] due = queue.ToArray();
         queue.Clear();
         foreach (Action action in due)

@@ -1,4 +1,4 @@
-// Stand-in for PUN classic's PhotonNetwork: a local, offline-style network where connecting succeeds, rooms live in this process and hold the local player, and every result and callback arrives through the frame loop.
+// Stand-in for PUN classic's PhotonNetwork: a local, offline-style network where connecting succeeds, rooms live in this process and hold the local player (and, in a room open to random matchmaking, the other players the server puts there), and every result and callback arrives through the frame loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -242,6 +242,22 @@ public static class PhotonNetwork
             else EnterRoom(match, false, 0);
         });
         return true;
+    }
+
+    // The matchmaking server: other players looking for a random room with the same lobby properties are put, one a
+    // second, into the open, listed room the local player is in until it is full. They send nothing by themselves.
+    internal static void PlaceWaitingPlayers()
+    {
+        Room target = room;
+        if (target == null || state != ClientState.Joined || !target.isOpen || !target.isVisible || target.IsFull
+            || target.propertiesListedInLobby.Length == 0) return;
+        if (target.nextPlacement == 0f) target.nextPlacement = Time.realtimeSinceStartup + 1f;
+        if (Time.realtimeSinceStartup < target.nextPlacement) return;
+        target.nextPlacement = Time.realtimeSinceStartup + 1f;
+        var other = new PhotonPlayer();
+        other.actorId = ++target.lastActorId;
+        target.players.Add(other);
+        Send("OnPhotonPlayerConnected", other);
     }
 
     static void EnterRoom(Room target, bool created, int actorId)

@@ -14,6 +14,7 @@ public class RoomInfo
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
     internal int masterClientId;
     internal int lastActorId;
+    internal float nextPlacement;
     readonly Hashtable customProperties = new Hashtable();
 
     public Hashtable CustomProperties { get { return customProperties; } }
