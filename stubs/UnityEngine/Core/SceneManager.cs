@@ -51,11 +51,21 @@ namespace UnityEngine.SceneManagement
             counts.Add(new KeyValuePair<Type, KeyValuePair<string, int>>(script, new KeyValuePair<string, int>(field, count)));
         }
 
+        // A row for one scene only, where the same script holds a list of another length in another scene.
+        internal static readonly List<KeyValuePair<string, KeyValuePair<Type, KeyValuePair<string, int>>>> sceneCounts = new List<KeyValuePair<string, KeyValuePair<Type, KeyValuePair<string, int>>>>();
+
+        public static void Count(string sceneName, Type script, string field, int count)
+        {
+            sceneCounts.Add(new KeyValuePair<string, KeyValuePair<Type, KeyValuePair<string, int>>>(sceneName,
+                new KeyValuePair<Type, KeyValuePair<string, int>>(script, new KeyValuePair<string, int>(field, count))));
+        }
+
         public static void Clear()
         {
             scenes.Clear();
             builders.Clear();
             counts.Clear();
+            sceneCounts.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

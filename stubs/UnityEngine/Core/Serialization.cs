@@ -105,7 +105,8 @@ namespace UnityEngine
 
         public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders)
         {
-            foreach (var row in SceneManagement.SceneTable.counts)
+            string scene = SceneManagement.SceneManager.GetActiveScene().name;
+            foreach (var row in SceneManagement.SceneTable.counts.Concat(SceneManagement.SceneTable.sceneCounts.Where(r => r.Key == scene).Select(r => r.Value)))
             {
                 if (!row.Key.IsInstanceOfType(target)) continue;
                 FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
