@@ -146,6 +146,20 @@ public class RoomManager : PvPRoomMonoBehaviour
         }
     }
 
+    public override void OnSubOrAddBetEvent(int betAmount, BetType betType)
+    {
+        if (betType == BetType.Crystal)
+        {
+            if (betAmount > 0) Singleton<GoldInapp>.Instance.UpdateCrystal(betAmount, CollectCrystal.PvP);
+            else Singleton<GoldInapp>.Instance.UpdateCrystal(betAmount, SpendCrystal.PvP);
+        }
+        else
+        {
+            if (betAmount > 0) Singleton<GoldInapp>.Instance.UpdateGold(betAmount, CollectGold.PvP);
+            else Singleton<GoldInapp>.Instance.UpdateGold(betAmount, SpendGold.PvP);
+        }
+    }
+
     public virtual void UpdatePlayerListUI(PvPPlayerData[] listPlayerDatas, DataIn dataPlace)
     {
         if (listPlayerDatas == null)
