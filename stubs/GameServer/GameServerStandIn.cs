@@ -170,6 +170,7 @@ namespace GameServer
                 if (value != null) member.Write(response, value);
             }
             Members.Set(response, "status", 0);
+            Members.Set(response, "ok", true); // a response's own success flag goes with status 0
             return Encode(response);
         }
 
