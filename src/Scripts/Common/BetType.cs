@@ -2,5 +2,5 @@ public enum BetType
 {
     Gold,
     Crystal,
-    Coin
+    Coin = Gold
 }
