@@ -45,8 +45,22 @@ namespace Game.Tests.Pvp
             Assert.Equal("Fly League", UnityEngine.Object.FindObjectOfType<UIPvPModeManager>().status.text);
         }
 
+        // The match scene loads, no opponent reports its match loaded, and the game's own waiting timeout ends the match:
+        // the bet comes back and the game's dialog offers another opponent or the way back to the PvP home.
+        static void MatchEndsByTheWaitingTimeout(string matchScene, int bet)
+        {
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == matchScene, 1800));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(bet));
+            DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Count > 0, 1800));
+            Assert.Equal("Wait one player timeout find.", dialog.textContent.text);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(bet));
+            dialog.OnClickNo();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+        }
+
         [Fact]
-        public void OneVersusOneQuickPlayReachesItsRoomThenTheMatchWhichTheWaitingTimeoutEnds()
+        public void OneVersusOneQuickPlayWaitsInItsRoomThenTheMatchEndsByTheWaitingTimeout()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
             OpenPvPHome();
@@ -61,26 +75,68 @@ namespace Game.Tests.Pvp
                 flow.QuickPlay(config);
             });
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPVP2"));
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "MultiPlayerGame", 1800));
-            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(1000));
-            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Count > 0, 1800));
-            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(1000));
-            System.Console.WriteLine(string.Join("\n", server.Served));
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 2));
+            MatchEndsByTheWaitingTimeout("MultiPlayerGame", 1000);
         }
 
-        [Fact]
-        public void TwoVersusTwoQuickPlayReachesTheTeamRoomThenTheMatch()
+        static void TapTwoVersusTwoGold()
         {
             DecodeData.Set(GAMESTATE.LEVEL, 8);
-            Singleton<GoldInapp>.Instance.UpdateGold(20000, CollectGold.Campaign);
             OpenPvPHome();
             ItemManager.combatPower = 70000;
             UIQickPlay2vs2 popup = SingletonPopup<UIQickPlay2vs2>.Instance;
             popup.Show();
             popup.btnGold20000.onClick.Invoke();
+        }
+
+        [Fact]
+        public void TwoVersusTwoQuickPlayWaitsInTheTeamRoomThenTheTeamMatchEndsByTheWaitingTimeout()
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(20000, CollectGold.Campaign);
+            TapTwoVersusTwoGold();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPvPTeam"));
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "4PlayerTeamGame", 1800));
-            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Count > 0, 1800));
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 4));
+            MatchEndsByTheWaitingTimeout("4PlayerTeamGame", 20000);
+        }
+
+        [Fact]
+        public void TwoVersusTwoGoldQuickPlayWithoutTheGoldIsRefused()
+        {
+            TapTwoVersusTwoGold();
+            Assert.Equal("You not enough gold.", SingletonPopup<DialogConfirm>.Instance.textContent.text);
+            Frames(60);
+            Assert.Equal("EndLessChose", ActiveScene);
+            Assert.Null(PhotonNetwork.room);
+        }
+
+        [Fact]
+        public void PlayWithMeFromChatIsRefusedBelowLevelFiveAndRaisesTheChallengeAtLevelFive()
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
+            Scenes.Register();
+            Player.PassFirstToutorial();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            ChatPanelManager panel = ChatPanelManager.Instance;
+            panel.showButton.onClick.Invoke();
+            UIChatChannel world = UnityEngine.Object.FindObjectOfType<UIChannelManager>().publicChannels[0];
+            Assert.True(EngineLoop.RunUntil(() => world.channelInfo != null));
+
+            world.pwmButton.onClick.Invoke();
+            Frames(1);
+            SingletonPopup<PWMModePopup>.Instance.button1k.onClick.Invoke();
+            DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
+            Assert.Equal("Pass 4 lv campaign first.", dialog.textContent.text);
+            dialog.OnClickOk();
+            Assert.Empty(PopupManager.Instance.popupStacks);
+            Assert.DoesNotContain("/api1/as/pack ValidatePvPPrivilegeRequest", server.Served);
+
+            DecodeData.Set(GAMESTATE.LEVEL, 5);
+            world.pwmButton.onClick.Invoke();
+            Frames(1);
+            SingletonPopup<PWMModePopup>.Instance.button1k.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ItemManager.pwmData != null && ItemManager.pwmData.bet == 1000));
+            Assert.Contains("/api1/as/pack ValidatePvPPrivilegeRequest", server.Served);
         }
     }
 }
