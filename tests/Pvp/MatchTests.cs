@@ -40,9 +40,10 @@ namespace Game.Tests.Pvp
         [Fact]
         public void MultiplayerFromHomeOpensThePvPHomeWithThePlayersLeague()
         {
+            PlayerPrefs.SetInt("CombatPower", 100000);
             OpenPvPHome();
             Frames(2);
-            Assert.Equal("Fly League", UnityEngine.Object.FindObjectOfType<UIPvPModeManager>().status.text);
+            Assert.Equal("Owl League", UnityEngine.Object.FindObjectOfType<UIPvPModeManager>().status.text);
         }
 
         // The match scene loads, no opponent reports its match loaded, and the game's own waiting timeout ends the match:
