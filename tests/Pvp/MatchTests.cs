@@ -1,0 +1,143 @@
+using System;
+using ABIPlugins;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.Pvp
+{
+    public class MatchTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public MatchTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            PhotonNetwork.Disconnect();
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        static void OpenPvPHome()
+        {
+            Scenes.Register();
+            Player.PassFirstToutorial();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Singleton<WaitScene>.Instance.LoadScene("EndLessChose"); // what Home's multiplayer button loads (HomeController.ClickMultiplayer)
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+        }
+
+        [Fact]
+        public void MultiplayerFromHomeOpensThePvPHomeWithThePlayersLeague()
+        {
+            PlayerPrefs.SetInt("CombatPower", 100000);
+            OpenPvPHome();
+            Frames(2);
+            Assert.Equal("Owl League", UnityEngine.Object.FindObjectOfType<UIPvPModeManager>().status.text);
+        }
+
+        // The match scene loads, no opponent reports its match loaded, and the game's own waiting timeout ends the match:
+        // the bet comes back and the game's dialog offers another opponent or the way back to the PvP home.
+        static void MatchEndsByTheWaitingTimeout(string matchScene, int bet)
+        {
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == matchScene, 1800));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(bet));
+            DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Count > 0, 1800));
+            Assert.Equal("Wait one player timeout find.", dialog.textContent.text);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(bet));
+            dialog.OnClickNo();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+        }
+
+        [Fact]
+        public void OneVersusOneQuickPlayWaitsInItsRoomThenTheMatchEndsByTheWaitingTimeout()
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
+            OpenPvPHome();
+            ItemManager.maxPlayer = 2;
+            PvPGameFlowHandler flow = TSingleton<PvPGameFlowHandler>.Instance;
+            flow.SetPhotoEventCallback(PVPMode.PVPSingle);
+            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold);
+            UIQuickPlay1vs1.GetQuickRoomFilter(config, ItemManager.combatPower, filter =>
+            {
+                ItemManager.ParsePvPRandomConfig(ref config);
+                config.roomFilters = filter;
+                flow.QuickPlay(config);
+            });
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPVP2"));
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 2));
+            MatchEndsByTheWaitingTimeout("MultiPlayerGame", 1000);
+        }
+
+        static void TapTwoVersusTwoGold()
+        {
+            DecodeData.Set(GAMESTATE.LEVEL, 8);
+            OpenPvPHome();
+            ItemManager.combatPower = 70000;
+            UIQickPlay2vs2 popup = SingletonPopup<UIQickPlay2vs2>.Instance;
+            popup.Show();
+            popup.btnGold20000.onClick.Invoke();
+        }
+
+        [Fact]
+        public void TwoVersusTwoQuickPlayWaitsInTheTeamRoomThenTheTeamMatchEndsByTheWaitingTimeout()
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(20000, CollectGold.Campaign);
+            TapTwoVersusTwoGold();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPvPTeam"));
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 4));
+            MatchEndsByTheWaitingTimeout("4PlayerTeamGame", 20000);
+        }
+
+        [Fact]
+        public void TwoVersusTwoGoldQuickPlayWithoutTheGoldIsRefused()
+        {
+            TapTwoVersusTwoGold();
+            Assert.Equal("You not enough gold.", SingletonPopup<DialogConfirm>.Instance.textContent.text);
+            Frames(60);
+            Assert.Equal("EndLessChose", ActiveScene);
+            Assert.Null(PhotonNetwork.room);
+        }
+
+        [Fact]
+        public void PlayWithMeFromChatIsRefusedBelowLevelFiveAndRaisesTheChallengeAtLevelFive()
+        {
+            Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
+            Scenes.Register();
+            Player.PassFirstToutorial();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            ChatPanelManager panel = ChatPanelManager.Instance;
+            panel.showButton.onClick.Invoke();
+            UIChatChannel world = UnityEngine.Object.FindObjectOfType<UIChannelManager>().publicChannels[0];
+            Assert.True(EngineLoop.RunUntil(() => world.channelInfo != null));
+
+            world.pwmButton.onClick.Invoke();
+            Frames(1);
+            SingletonPopup<PWMModePopup>.Instance.button1k.onClick.Invoke();
+            DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
+            Assert.Equal("Pass 4 lv campaign first.", dialog.textContent.text);
+            dialog.OnClickOk();
+            Assert.Empty(PopupManager.Instance.popupStacks);
+            Assert.DoesNotContain("/api1/as/pack ValidatePvPPrivilegeRequest", server.Served);
+
+            DecodeData.Set(GAMESTATE.LEVEL, 5);
+            world.pwmButton.onClick.Invoke();
+            Frames(1);
+            SingletonPopup<PWMModePopup>.Instance.button1k.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ItemManager.pwmData != null && ItemManager.pwmData.bet == 1000));
+            Assert.Contains("/api1/as/pack ValidatePvPPrivilegeRequest", server.Served);
+        }
+    }
+}
