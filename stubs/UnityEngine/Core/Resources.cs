@@ -69,16 +69,22 @@ namespace UnityEngine
                 if (file == null) return null;
                 asset = new TextAsset(File.ReadAllBytes(file));
             }
-            else asset = Placeholder(systemTypeInstance);
+            else asset = Placeholder(systemTypeInstance, path);
             if (asset == null) return null;
             asset.name = Path.GetFileName(path);
             cache[key] = asset;
             return asset;
         }
 
-        static Object Placeholder(Type type)
+        static Object Placeholder(Type type, string path)
         {
-            if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject("", true) { autoComponents = true };
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                var prefab = new GameObject("", true) { autoComponents = true };
+                if (SceneManagement.SceneTable.prefabs.TryGetValue(path, out Type[] scripts))
+                    foreach (Type script in scripts) EngineLoop.FillPlaceholder(prefab.AddComponent(script, false));
+                return prefab;
+            }
             if (typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject("", true) { autoComponents = true };

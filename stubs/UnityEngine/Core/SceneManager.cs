@@ -44,18 +44,29 @@ namespace UnityEngine.SceneManagement
 
         // The layout table: the count of a serialized list (or a transform's children) that a scene or prefab sets on a
         // script, filled with blank objects when the script is created by a scene, as a popup or as a placeholder.
-        internal static readonly List<KeyValuePair<Type, KeyValuePair<string, int>>> counts = new List<KeyValuePair<Type, KeyValuePair<string, int>>>();
+        internal sealed class Row { internal Type script; internal string field; internal int count; internal Type child; }
 
-        public static void Count(Type script, string field, int count)
+        internal static readonly List<Row> counts = new List<Row>();
+
+        public static void Count(Type script, string field, int count) { Count(script, field, count, null); }
+
+        // A transform field's children each hold the script `child`, as the rows of a list in a scene do.
+        public static void Count(Type script, string field, int count, Type child)
         {
-            counts.Add(new KeyValuePair<Type, KeyValuePair<string, int>>(script, new KeyValuePair<string, int>(field, count)));
+            counts.Add(new Row { script = script, field = field, count = count, child = child });
         }
+
+        // The game's scripts that a prefab loaded by its Resources path holds (a blank prefab makes up none of them).
+        internal static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
+
+        public static void Prefab(string path, params Type[] scripts) { prefabs[path] = scripts; }
 
         public static void Clear()
         {
             scenes.Clear();
             builders.Clear();
             counts.Clear();
+            prefabs.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

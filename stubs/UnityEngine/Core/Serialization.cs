@@ -103,22 +103,26 @@ namespace UnityEngine
             }
         }
 
-        public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders)
+        public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders) { ApplyLayout(target, target.transform, placeholders); }
+
+        static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
             foreach (var row in SceneManagement.SceneTable.counts)
             {
-                if (!row.Key.IsInstanceOfType(target)) continue;
-                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
-                int count = row.Value.Value;
+                if (!row.script.IsInstanceOfType(target)) continue;
+                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.field);
+                int count = row.count;
                 object value = f.GetValue(target);
                 if (value is Transform parent)
                 {
-                    while (parent.childCount < count) new GameObject(f.Name + parent.childCount).transform.SetParent(parent, false);
+                    while (parent.childCount < count)
+                        Blank(row.child ?? typeof(Transform), f.Name + parent.childCount, parent, placeholders);
                     continue;
                 }
                 Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                 var list = new List<object>(((IEnumerable)value).Cast<object>());
-                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, target.transform, placeholders));
+                if (list.Count >= count) continue;
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, owner, placeholders));
                 if (f.FieldType.IsArray)
                 {
                     Array array = Array.CreateInstance(element, count);
@@ -139,7 +143,11 @@ namespace UnityEngine
             if (!typeof(Object).IsAssignableFrom(type))
             {
                 object value = type == typeof(string) ? "" : Activator.CreateInstance(type);
-                if (!type.IsValueType && type != typeof(string)) InitEmpty(value);
+                if (!type.IsValueType && type != typeof(string))
+                {
+                    InitEmpty(value);
+                    ApplyLayout(value, owner, placeholders);
+                }
                 return value;
             }
             if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && type != typeof(Object))
