@@ -31,6 +31,7 @@ namespace Game.Tests.Social
             {
                 var bubble = Inactive<UIMessageItem>();
                 bubble.chatMessage = Inactive<Text>(bubble.transform);
+                bubble.gameObject.AddComponent<ContentScaler>();
                 world = Channel(bubble);
                 Inactive<UIChannelManager>().publicChannels = new[] { world, Channel(bubble) };
                 Inactive<UIFriendManager>();
