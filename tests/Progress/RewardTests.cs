@@ -35,40 +35,11 @@ namespace Game.Tests.Progress
             PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
             PlayerPrefs.SetInt("YearNew", yesterday.Year);
             PlayerPrefs.SetInt("DayReturn", lastDay);
-            UIDailyGiftNew gift = null;
             Scenes.Register();
-            SceneTable.Register("Home", () =>
-            {
-                Root<HomeController>();
-                var reward = Root<UIRewardAll>();
-                reward.sprItem.AddRange(new[] { Resources.Load<Sprite>("gold"), Resources.Load<Sprite>("crystal"), Resources.Load<Sprite>("power") });
-                reward.imgItem.Add(new GameObject("item").AddComponent<Image>());
-                var item = new GameObject("ItemRewardAll").AddComponent<ItemRewardAll>();
-                item.imgItem = new GameObject("icon").AddComponent<Image>();
-                item.txtValue = new GameObject("value").AddComponent<Text>();
-                reward.itemReward.Add(item);
-                var canvas = new GameObject("Canvas").transform;
-                gift = new GameObject("UIDailyGiftNew").AddComponent<UIDailyGiftNew>();
-                gift.gameObject.SetActive(false);
-                gift.transform.SetParent(canvas, false);
-                gift.listDayBg = new Image[28];
-                for (int day = 0; day < 28; day++)
-                {
-                    var board = new GameObject("day" + (day + 1));
-                    board.transform.SetParent(gift.transform, false);
-                    board.AddComponent<Button>();
-                    board.AddComponent<Animator>();
-                    gift.listDayBg[day] = board.AddComponent<Image>();
-                    var black = new GameObject("black");
-                    black.SetActive(false);
-                    black.transform.SetParent(board.transform, false);
-                    gift.listBgBlack.Add(black);
-                }
-            });
             SceneManager.LoadScene(Scenes.First);
-            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home" && gift != null);
+            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home");
             Frames(5);
-            return gift;
+            return ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance;
         }
 
         static T Root<T>() where T : Component
@@ -128,19 +99,6 @@ namespace Game.Tests.Progress
             {
                 Root<SoundManager>();
                 vip = Root<VipController>();
-                vip.txtVipNumber = Label(vip, "vip");
-                vip.requied = Label(vip, "required");
-                vip.txtProgress = Label(vip, "progress");
-                vip.progressVip = new GameObject("bar").AddComponent<Image>();
-                vip.listSprVip = new Sprite[13];
-                vip._contentVip = new GameObject[13];
-                vip.listReward = new GameObject[13];
-                for (int i = 0; i < 13; i++)
-                {
-                    vip.listSprVip[i] = Resources.Load<Sprite>("vip" + i);
-                    vip._contentVip[i] = new GameObject("content" + i);
-                    vip.listReward[i] = new GameObject("reward" + i);
-                }
             });
             Assert.NotNull(Localization.LocalizationManager.Instance);
             Frames(1);
@@ -156,13 +114,6 @@ namespace Game.Tests.Progress
             Frames(1);
             Assert.Equal("7 / 6", vip.txtProgress.text);
             Assert.Equal(1f, vip.progressVip.fillAmount);
-        }
-
-        static Text Label(Component parent, string name)
-        {
-            var label = new GameObject(name);
-            label.transform.SetParent(parent.transform, false);
-            return label.AddComponent<Text>();
         }
     }
 }

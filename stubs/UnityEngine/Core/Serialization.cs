@@ -155,6 +155,7 @@ namespace UnityEngine
             var go = new GameObject(name) { autoComponents = true };
             go.SetActive(false);
             go.transform.SetParent(owner, false);
+            if (type == typeof(GameObject) || type == typeof(Object)) return go; // off, as the marks and panels such lists hold are until the code turns one on
             Object made = go;
             if (typeof(Transform).IsAssignableFrom(type)) made = go.transform;
             else if (typeof(Component).IsAssignableFrom(type)) made = go.AddComponent(type, false);
