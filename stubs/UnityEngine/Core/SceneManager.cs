@@ -61,12 +61,21 @@ namespace UnityEngine.SceneManagement
 
         public static void Prefab(string path, params Type[] scripts) { prefabs[path] = scripts; }
 
+        // The same for a prefab that a script's field names.
+        internal static readonly List<KeyValuePair<Row, Type[]>> fieldPrefabs = new List<KeyValuePair<Row, Type[]>>();
+
+        public static void Prefab(Type script, string field, params Type[] scripts)
+        {
+            fieldPrefabs.Add(new KeyValuePair<Row, Type[]>(new Row { script = script, field = field }, scripts));
+        }
+
         public static void Clear()
         {
             scenes.Clear();
             builders.Clear();
             counts.Clear();
             prefabs.Clear();
+            fieldPrefabs.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

@@ -107,6 +107,13 @@ namespace UnityEngine
 
         static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
+            foreach (var prefab in SceneManagement.SceneTable.fieldPrefabs)
+            {
+                if (!prefab.Key.script.IsInstanceOfType(target)) continue;
+                var go = (GameObject)Fields(target.GetType()).First(x => x.Name == prefab.Key.field).GetValue(target);
+                foreach (Type script in prefab.Value)
+                    if (go.GetComponent(script) == null) EngineLoop.FillPlaceholder(go.AddComponent(script, false));
+            }
             foreach (var row in SceneManagement.SceneTable.counts)
             {
                 if (!row.script.IsInstanceOfType(target)) continue;
