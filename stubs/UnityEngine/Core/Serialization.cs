@@ -182,6 +182,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object))
             {
                 made = new GameObject(name) { autoComponents = true };
+                ((GameObject)made).SetActive(false);
             }
             else if (typeof(Transform).IsAssignableFrom(type))
             {
