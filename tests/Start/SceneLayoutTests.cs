@@ -65,7 +65,7 @@ namespace Game.Tests.Start
             SceneManager.LoadScene("Level");
             LevelManager levels = null;
             EngineLoop.RunUntil(() => (levels = Object.FindObjectOfType<LevelManager>()) != null);
-            levels.level = 1;
+            levels.level = 1; // the level and wave count the play scene gives its LevelManager
             levels.waveLength = 2;
 
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1-1(Clone)") != null));
