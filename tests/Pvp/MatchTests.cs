@@ -53,7 +53,7 @@ namespace Game.Tests.Pvp
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == matchScene, 1800));
             Assert.False(Singleton<GoldInapp>.Instance.CheckGold(bet));
             DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
-            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Count > 0, 1800));
+            Assert.True(EngineLoop.RunUntil(() => dialog.gameObject.activeSelf, 1800));
             Assert.Equal("Wait one player timeout find.", dialog.textContent.text);
             Assert.True(Singleton<GoldInapp>.Instance.CheckGold(bet));
             dialog.OnClickNo();

@@ -103,23 +103,34 @@ namespace UnityEngine
             }
         }
 
-        public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders)
+        public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders) { ApplyLayout(target, target.transform, placeholders); }
+
+        static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
-            string scene = SceneManagement.SceneManager.GetActiveScene().name;
-            foreach (var row in SceneManagement.SceneTable.counts.Concat(SceneManagement.SceneTable.sceneCounts.Where(r => r.Key == scene).Select(r => r.Value)))
+            foreach (var prefab in SceneManagement.SceneTable.fieldPrefabs)
             {
-                if (!row.Key.IsInstanceOfType(target)) continue;
-                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
-                int count = row.Value.Value;
+                if (!prefab.Key.script.IsInstanceOfType(target)) continue;
+                var go = (GameObject)Fields(target.GetType()).First(x => x.Name == prefab.Key.field).GetValue(target);
+                foreach (Type script in prefab.Value)
+                    if (go.GetComponent(script) == null) EngineLoop.FillPlaceholder(go.AddComponent(script, false));
+            }
+            string scene = SceneManagement.SceneManager.GetActiveScene().name;
+            foreach (var row in SceneManagement.SceneTable.counts.Where(r => r.scene == null || r.scene == scene))
+            {
+                if (!row.script.IsInstanceOfType(target)) continue;
+                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.field);
+                int count = row.count;
                 object value = f.GetValue(target);
                 if (value is Transform parent)
                 {
-                    while (parent.childCount < count) new GameObject(f.Name + parent.childCount).transform.SetParent(parent, false);
+                    while (parent.childCount < count)
+                        Blank(row.child ?? typeof(Transform), f.Name + parent.childCount, parent, placeholders);
                     continue;
                 }
                 Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                 var list = new List<object>(((IEnumerable)value).Cast<object>());
-                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, target.transform, placeholders));
+                if (list.Count >= count) continue;
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, owner, placeholders));
                 if (f.FieldType.IsArray)
                 {
                     Array array = Array.CreateInstance(element, count);
@@ -140,7 +151,11 @@ namespace UnityEngine
             if (!typeof(Object).IsAssignableFrom(type))
             {
                 object value = type == typeof(string) ? "" : Activator.CreateInstance(type);
-                if (!type.IsValueType && type != typeof(string)) InitEmpty(value);
+                if (!type.IsValueType && type != typeof(string))
+                {
+                    InitEmpty(value);
+                    ApplyLayout(value, owner, placeholders);
+                }
                 return value;
             }
             if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject) && type != typeof(Object))
@@ -148,6 +163,7 @@ namespace UnityEngine
             var go = new GameObject(name) { autoComponents = true };
             go.SetActive(false);
             go.transform.SetParent(owner, false);
+            if (type == typeof(GameObject) || type == typeof(Object)) return go; // off, as the marks and panels such lists hold are until the code turns one on
             Object made = go;
             if (typeof(Transform).IsAssignableFrom(type)) made = go.transform;
             else if (typeof(Component).IsAssignableFrom(type)) made = go.AddComponent(type, false);
@@ -167,6 +183,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object))
             {
                 made = new GameObject(name) { autoComponents = true };
+                ((GameObject)made).SetActive(false);
             }
             else if (typeof(Transform).IsAssignableFrom(type))
             {
