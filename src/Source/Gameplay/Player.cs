@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 public class Player : MonoBehaviour
@@ -96,6 +97,17 @@ public class Player : MonoBehaviour
         {
             safeZone.SetActive(ItemManager.life);
         }
+        if (GameManager.Instance != null)
+        {
+            Entry();
+        }
+    }
+
+    void Entry()
+    {
+        GameManager.Instance.countMove = 1;
+        transform.localPosition = startPosition + Vector3.down * 8f;
+        transform.DOLocalMove(startPosition, 1.5f).OnComplete(() => GameManager.Instance.countMove = 2);
     }
 
     public int GetTypeShip()

@@ -39,6 +39,10 @@ public class LevelManager : SingletonGame<LevelManager> {
 
     void Awake() {
         mPlayMode = GameManager.Instance.GetGameMode();
+        if (mPlayMode == GamePlayMode.Campaign || mPlayMode == GamePlayMode.BossCampaign) {
+            level = ItemManager.isSpecialMode ? ItemManager.levelSpecial : GameManager.levelScene;
+            waveLength = LoadLevelDesign.instance.listLevel[level - 1].listWave.Count;
+        }
         StartCoroutine(PreloadLevel(mPlayMode, 0, OnLoadDone));
     }
 
