@@ -109,8 +109,18 @@ namespace UnityEngine
             c.m_GameObject = this;
             Serialization.InitEmpty(c);
             components.Add(c);
+            if (awaken && Live && OnDemand(componentType)) { autoComponents = true; EngineLoop.FillPlaceholder(c); }
             if (awaken && Live && c is Behaviour b) EngineLoop.Awaken(b);
             return c;
+        }
+
+        // A script that the game's global Singleton<T> creates on demand stands for the scene object that held it: its
+        // serialized references are filled as a popup's are.
+        static bool OnDemand(Type type)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+                if (t.IsGenericType && t.Namespace == null && t.Name == "Singleton`1") return true;
+            return false;
         }
 
         internal Component Find(Type type)

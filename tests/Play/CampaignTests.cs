@@ -1,0 +1,161 @@
+using System.Linq;
+using ABIPlugins;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.Play
+{
+    public class CampaignTests : EngineTest
+    {
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
+
+        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold: the ship's bullet, and
+        // in each wave one enemy whose death takes its wave with it.
+        static void Prefabs(string wavePrefix, int waves)
+        {
+            GameObject bull = Resources.Load<GameObject>("BullPlayer");
+            if (bull.GetComponent<BulletController>() == null)
+            {
+                bull.tag = "bull";
+                bull.AddComponent<BoxCollider2D>();
+                bull.AddComponent<BulletController>();
+            }
+            for (int i = 1; i <= waves; i++)
+            {
+                var wave = (GameObject)Resources.Load(wavePrefix + i);
+                if (wave.transform.childCount > 0) continue;
+                var enemy = new GameObject("Enemy");
+                enemy.transform.SetParent(wave.transform, false);
+                enemy.AddComponent<Enemy>().boss = true;
+                enemy.GetComponent<Enemy>().hp = 10f;
+            }
+        }
+
+        // A returning player at the given campaign level goes from the first scene to Home, then to ChoseLevel.
+        static void ChoseLevel(int level)
+        {
+            Player.PassFirstToutorial();
+            if (level > 1) DecodeData.Set(GAMESTATE.LEVEL, level);
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && Object.FindObjectOfType<HomeController>() != null));
+            Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
+            Frames(2);
+        }
+
+        // The level's button, the ship-and-items popup's Play, and the ship's entry into the level.
+        static void Play(int level)
+        {
+            UIChooseLevel.instance.listLevel[level - 1].btnLevel.onClick.Invoke();
+            SingletonPopup<UICustomItem>.Instance.PlayCampaign();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+        }
+
+        // The ship's own bullets reach the enemies on screen (the physics stand-in raises no collisions by itself).
+        static bool Fight(System.Func<bool> until)
+        {
+            return EngineLoop.RunUntil(() =>
+            {
+                BulletController bullet = Object.FindObjectsOfType<BulletController>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
+                if (bullet != null)
+                    foreach (Enemy enemy in GameManager.aliveEnemies.ToArray())
+                        enemy.SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
+                return until();
+            }, 60 * 120);
+        }
+
+        static void HitTheShip()
+        {
+            var shot = new GameObject("EBull");
+            shot.AddComponent<EBull>();
+            Player.Instance.SendMessage("OnTriggerEnter2D", shot.AddComponent<BoxCollider2D>());
+            Object.Destroy(shot);
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogSaveMe.activeSelf));
+            Frames(1);
+        }
+
+        [Fact]
+        public void LevelOneIsPlayedWithTheShipFiringItsWavesPassAndTheWinPaysGoldAndOpensLevelTwo()
+        {
+            Prefabs("Level1-", 5);
+            ChoseLevel(1);
+            Play(1);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
+            Assert.True(EngineLoop.RunUntil(() => Object.FindObjectsOfType<BulletController>().Any(b => b.gameObject.activeInHierarchy)));
+
+            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
+            Assert.True(UIGameplay.instance.dialogWin.activeSelf);
+            Assert.Equal(new EndGameGoldManager().TotalCampainGoldReward(1, GameManager.difficultLevelCampaign, 1, ItemManager.vip), Gold);
+            Assert.True(Gold > 0);
+            Assert.Equal(2, DecodeData.Get(GAMESTATE.LEVEL, 0));
+        }
+
+        [Fact]
+        public void ALockedLevelIsRefused()
+        {
+            ChoseLevel(1);
+            UIChooseLevel.instance.listLevel[1].btnLevel.onClick.Invoke();
+            Frames(2);
+            Assert.False(SingletonPopup<UICustomItem>.Instance.gameObject.activeSelf);
+            Assert.Equal(1, GameManager.levelScene);
+        }
+
+        [Fact]
+        public void AHitAtLevelOneBringsTheSaveMeDialogAndTheFreeReviveResumesPlay()
+        {
+            ChoseLevel(1);
+            Play(1);
+            HitTheShip();
+            Assert.True(UISaveMe.instance.btnRelifeFree.gameObject.activeSelf);
+
+            UISaveMe.instance.btnRelifeFree.onClick.Invoke();
+            SingletonPopup<DialogPauseAds>.Instance.ClickResume();
+            Frames(2);
+            Assert.False(UIGameplay.instance.dialogSaveMe.activeSelf);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
+            Assert.False(Player.Instance.IsDeath);
+            Assert.True(Player.Instance.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AtAHigherLevelTheGoldReviveTakesGoldAndIsRefusedWithout()
+        {
+            ChoseLevel(3);
+            Play(3);
+            HitTheShip();
+            int cost = UISaveMe.instance.GoldCost;
+            Assert.True(cost > 0);
+            Assert.Equal(cost.ToString("n0"), UISaveMe.instance.txtGold.text);
+
+            UISaveMe.instance.btnRelifeGold.onClick.Invoke();
+            Assert.True(SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf);
+            Assert.True(UIGameplay.instance.dialogSaveMe.activeSelf);
+
+            Singleton<GoldInapp>.Instance.UpdateGold(cost + 5, CollectGold.Campaign);
+            UISaveMe.instance.btnRelifeGold.onClick.Invoke();
+            Assert.Equal(5, Gold);
+            SingletonPopup<DialogPauseAds>.Instance.ClickResume();
+            Frames(2);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
+            Assert.False(Player.Instance.IsDeath);
+        }
+
+        [Fact]
+        public void DecliningTheReviveEndsInTheLoseDialog()
+        {
+            ChoseLevel(1);
+            Play(1);
+            HitTheShip();
+            UISaveMe.instance.btnSkip.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogLose.activeSelf));
+            Assert.False(UIGameplay.instance.dialogWin.activeSelf);
+            Assert.Equal(1, DecodeData.Get(GAMESTATE.LEVEL, 1));
+        }
+    }
+}
