@@ -13,9 +13,9 @@ namespace Game.Tests.Play
 
         static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
-        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold: the ship's bullet, and
-        // in each wave one enemy whose death takes its wave with it.
-        static void Prefabs(string wavePrefix, int waves)
+        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold: the ship's bullet, and in
+        // each wave one enemy whose death takes its wave with it.
+        static void Prefabs(params string[] waves)
         {
             GameObject bull = Resources.Load<GameObject>("BullPlayer");
             if (bull.GetComponent<BulletController>() == null)
@@ -24,9 +24,9 @@ namespace Game.Tests.Play
                 bull.AddComponent<BoxCollider2D>();
                 bull.AddComponent<BulletController>();
             }
-            for (int i = 1; i <= waves; i++)
+            foreach (string path in waves)
             {
-                var wave = (GameObject)Resources.Load(wavePrefix + i);
+                var wave = (GameObject)Resources.Load(path);
                 if (wave.transform.childCount > 0) continue;
                 var enemy = new GameObject("Enemy");
                 enemy.transform.SetParent(wave.transform, false);
@@ -82,7 +82,7 @@ namespace Game.Tests.Play
         [Fact]
         public void LevelOneIsPlayedWithTheShipFiringItsWavesPassAndTheWinPaysGoldAndOpensLevelTwo()
         {
-            Prefabs("Level1-", 5);
+            Prefabs("Level1-1", "Level1-2", "Level1-3", "Level1-4", "Level1-5");
             ChoseLevel(1);
             Play(1);
             Assert.Equal(GameManager.State.Playing, GameManager.state);
@@ -100,10 +100,12 @@ namespace Game.Tests.Play
         public void ALockedLevelIsRefused()
         {
             ChoseLevel(1);
+            int chosen = GameManager.levelScene;
             UIChooseLevel.instance.listLevel[1].btnLevel.onClick.Invoke();
             Frames(2);
             Assert.False(SingletonPopup<UICustomItem>.Instance.gameObject.activeSelf);
-            Assert.Equal(1, GameManager.levelScene);
+            Assert.Equal(chosen, GameManager.levelScene);
+            Assert.Equal("ChoseLevel", ActiveScene);
         }
 
         [Fact]
@@ -156,6 +158,27 @@ namespace Game.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogLose.activeSelf));
             Assert.False(UIGameplay.instance.dialogWin.activeSelf);
             Assert.Equal(1, DecodeData.Get(GAMESTATE.LEVEL, 1));
+        }
+
+        [Fact]
+        public void ABossLevelChosenFromTheBossTabWinsWhenItsBossDies()
+        {
+            Prefabs("DataBossCampaign/LevelBoss4-1");
+            DecodeData.Set(GAMESTATE.LEVEL_BOSS, 4);
+            ChoseLevel(5);
+            UIChooseLevel.instance.btnBoss.onClick.Invoke();
+            Assert.True(UIChooseLevel.instance.groupBoss.activeSelf);
+            Assert.Equal("1", OnlyBossTypeManager.instance.txtLevelBoss.text);
+
+            UIChooseBoss.instance.btnEasy.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossCampaign" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.True(EngineLoop.RunUntil(() => NameBossView.Instance.nameBoss.text != ""));
+            Assert.EndsWith(" - I", NameBossView.Instance.nameBoss.text);
+            Assert.Equal(1, NameBossView.Instance.levelBossNow);
+
+            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.True(UIGameplay.instance.dialogWin.activeSelf);
+            Assert.Equal(1, SingletonGame<LevelManager>.Instance.GetWave());
         }
     }
 }

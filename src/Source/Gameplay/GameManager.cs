@@ -459,7 +459,7 @@ public class GameManager : PvPGameMonoBehaviour
 
 				void _LoadBossLevel(GameObject prefab)
 				{
-								Instantiate(prefab, Vector3.zero, Quaternion.identity);
+								SingletonGame<LevelManager>.Instance._HandleLoadLevel(prefab.name, true, prefab);
 								AnalysticManager.Instance.PlayMode(ModePlay.BossMode);
 				}
 

@@ -41,7 +41,7 @@ public class LevelManager : SingletonGame<LevelManager> {
         mPlayMode = GameManager.Instance.GetGameMode();
         if (mPlayMode == GamePlayMode.Campaign || mPlayMode == GamePlayMode.BossCampaign) {
             level = ItemManager.isSpecialMode ? ItemManager.levelSpecial : GameManager.levelScene;
-            waveLength = LoadLevelDesign.instance.listLevel[level - 1].listWave.Count;
+            waveLength = mPlayMode == GamePlayMode.BossCampaign ? 1 : LoadLevelDesign.instance.listLevel[level - 1].listWave.Count;
         }
         StartCoroutine(PreloadLevel(mPlayMode, 0, OnLoadDone));
     }
@@ -481,7 +481,7 @@ public class LevelManager : SingletonGame<LevelManager> {
         }
     }
 
-    void _HandleLoadLevel(string levelPaths, bool isBossLevel, GameObject prefab) {
+    public void _HandleLoadLevel(string levelPaths, bool isBossLevel, GameObject prefab) {
         GameObject _wave = (GameObject)Instantiate(prefab, Vector3.zero, prefab.transform.rotation);
         _wave.SetActive(true);
         levelWaveObjs.Add(_wave);
