@@ -180,5 +180,31 @@ namespace Game.Tests.Play
             Assert.True(UIGameplay.instance.dialogWin.activeSelf);
             Assert.Equal(1, SingletonGame<LevelManager>.Instance.GetWave());
         }
+
+        [Fact]
+        public void ASpecialLevelWinsAndShowsTheSpecialResult()
+        {
+            Prefabs("LevelSpecial1-1", "LevelSpecial1-2", "LevelSpecial1-3", "LevelSpecial1-4", "LevelSpecial1-5");
+            DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(1), 1);
+            ChoseLevel(7);
+            var special = SingletonPopup<UILevelSpecial>.Instance;
+            special.disableShip.SetActive(false);
+            special.Show(1);
+            Frames(1);
+            special.btnStart.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+
+            try
+            {
+                Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+                Assert.True(GameManager.Instance.isWinSpecialMode);
+                Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
+                Assert.False(UIGameplay.instance.dialogWin.activeSelf);
+            }
+            finally
+            {
+                ItemManager.isSpecialMode = false;
+            }
+        }
     }
 }
