@@ -49,11 +49,11 @@ namespace Game.Tests.Play
         }
 
         // The level's button, the ship-and-items popup's Play, and the ship's entry into the level.
-        static void Play(int level)
+        static void Play(int level, int countMove = 2)
         {
             UIChooseLevel.instance.listLevel[level - 1].btnLevel.onClick.Invoke();
             SingletonPopup<UICustomItem>.Instance.PlayCampaign();
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == countMove));
         }
 
         // The ship's own bullets reach the enemies on screen (the physics stand-in raises no collisions by itself).
@@ -94,6 +94,22 @@ namespace Game.Tests.Play
             Assert.Equal(new EndGameGoldManager().TotalCampainGoldReward(1, GameManager.difficultLevelCampaign, 1, ItemManager.vip), Gold);
             Assert.True(Gold > 0);
             Assert.Equal(2, DecodeData.Get(GAMESTATE.LEVEL, 0));
+        }
+
+        [Fact]
+        public void PauseIsRefusedWhileTheShipEntersAndOpensOnceItHasEntered()
+        {
+            ChoseLevel(1);
+            Play(1, 1);
+            UIGameplay.instance.btnPause.onClick.Invoke();
+            Assert.False(SingletonPopup<UIPause>.Instance.gameObject.activeSelf);
+
+            Assert.True(EngineLoop.RunUntil(() => GameManager.Instance.countMove == 2));
+            UIGameplay.instance.btnPause.onClick.Invoke();
+            Assert.True(SingletonPopup<UIPause>.Instance.gameObject.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            SingletonPopup<UIPause>.Instance.ClickResume();
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
