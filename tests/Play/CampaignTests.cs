@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using ABIPlugins;
 using Host;
@@ -13,37 +14,45 @@ namespace Game.Tests.Play
 
         static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
-        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold: the ship's bullet, and in
-        // each wave one enemy whose death takes its wave with it.
-        static void Prefabs(params string[] waves)
+        // The level, bullet and flag-list prefabs are blank; a test gives them what the game's prefabs hold (the ship's
+        // bullet; in each wave one enemy whose death takes its wave with it; Home's flag list) and takes it back after.
+        readonly List<Object> added = new List<Object>();
+
+        public override void Dispose()
+        {
+            foreach (Object part in added) Object.DestroyImmediate(part);
+            Resources.Load<GameObject>("BullPlayer").tag = "Untagged";
+            base.Dispose();
+        }
+
+        void Prefabs(params string[] waves)
         {
             GameObject bull = Resources.Load<GameObject>("BullPlayer");
-            if (bull.GetComponent<BulletController>() == null)
-            {
-                bull.tag = "bull";
-                bull.AddComponent<BoxCollider2D>();
-                bull.AddComponent<BulletController>();
-            }
+            bull.tag = "bull";
+            added.Add(bull.AddComponent<BoxCollider2D>());
+            added.Add(bull.AddComponent<BulletController>());
             foreach (string path in waves)
             {
-                var wave = (GameObject)Resources.Load(path);
-                if (wave.transform.childCount > 0) continue;
                 var enemy = new GameObject("Enemy");
-                enemy.transform.SetParent(wave.transform, false);
+                enemy.transform.SetParent(((GameObject)Resources.Load(path)).transform, false);
                 enemy.AddComponent<Enemy>().boss = true;
                 enemy.GetComponent<Enemy>().hp = 10f;
+                added.Add(enemy);
             }
         }
 
-        // A returning player at the given campaign level goes from the first scene to Home, then to ChoseLevel.
-        static void ChoseLevel(int level)
+        // A returning player at the given campaign level goes from the first scene to Home, then through Home's
+        // single-player button to ChoseLevel.
+        void ChoseLevel(int level)
         {
+            added.Add(((GameObject)Resources.Load("flags")).AddComponent<Flags>());
             Player.PassFirstToutorial();
             if (level > 1) DecodeData.Set(GAMESTATE.LEVEL, level);
             Scenes.Register();
             SceneManager.LoadScene(Scenes.First);
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && Object.FindObjectOfType<HomeController>() != null));
-            Singleton<WaitScene>.Instance.LoadScene("ChoseLevel");
+            Frames(2);
+            Object.FindObjectOfType<HomeController>().btnSingleplayer.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
             Frames(2);
         }
