@@ -22,6 +22,7 @@ namespace Game.Tests.Play
         {
             foreach (Object part in added) Object.DestroyImmediate(part);
             Resources.Load<GameObject>("BullPlayer").tag = "Untagged";
+            ItemManager.isSpecialMode = false;
             base.Dispose();
         }
 
@@ -100,8 +101,8 @@ namespace Game.Tests.Play
             Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
             Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
             Assert.True(UIGameplay.instance.dialogWin.activeSelf);
-            Assert.Equal(new EndGameGoldManager().TotalCampainGoldReward(1, GameManager.difficultLevelCampaign, 1, ItemManager.vip), Gold);
             Assert.True(Gold > 0);
+            Assert.Equal(new EndGameGoldManager().TotalCampainGoldReward(1, GameManager.difficultLevelCampaign, 1, ItemManager.vip), Gold);
             Assert.Equal(2, DecodeData.Get(GAMESTATE.LEVEL, 0));
         }
 
@@ -213,23 +214,16 @@ namespace Game.Tests.Play
             DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(1), 1);
             ChoseLevel(7);
             var special = SingletonPopup<UILevelSpecial>.Instance;
-            special.disableShip.SetActive(false);
+            special.disableShip.SetActive(false); // the popup's "ship missing" cover starts hidden, as in its prefab
             special.Show(1);
             Frames(1);
             special.btnStart.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
 
-            try
-            {
-                Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
-                Assert.True(GameManager.Instance.isWinSpecialMode);
-                Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
-                Assert.False(UIGameplay.instance.dialogWin.activeSelf);
-            }
-            finally
-            {
-                ItemManager.isSpecialMode = false;
-            }
+            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.True(GameManager.Instance.isWinSpecialMode);
+            Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
+            Assert.False(UIGameplay.instance.dialogWin.activeSelf);
         }
     }
 }
