@@ -30,7 +30,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 	{
 		Hide(() =>
 		{
-			Singleton<WaitScene>.Instance.LoadScene("Loading");
+			Singleton<WaitScene>.Instance.LoadScene(isEndless ? "LoadingEndLess" : "Loading");
 		});
 	}
 }

@@ -167,7 +167,11 @@ namespace UnityEngine.SceneManagement
             {
                 var before = new HashSet<GameObject>(EngineLoop.SceneObjects());
                 build();
-                foreach (GameObject go in EngineLoop.SceneObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToArray())
+                GameObject[] built = EngineLoop.SceneObjects().Where(g => !before.Contains(g) && g.transform.parent == null).ToArray();
+                foreach (GameObject go in built)
+                    foreach (Component c in go.GetComponentsInChildren<Component>(true))
+                        if (!(c is Transform) && !Placeholders.ContainsKey(c.GetType())) Placeholders[c.GetType()] = c;
+                foreach (GameObject go in built)
                 {
                     go.autoComponents = true;
                     foreach (Component c in go.GetComponentsInChildren<Component>(true))
