@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using BraroTo.Message.Impl.WorldBoss;
+using Game.Tests.Net;
+using GameDevWare.Serialization;
 using GameServer;
 using Host;
 using UnityEngine;
@@ -73,6 +77,46 @@ namespace Game.Tests.Events
             Assert.True(win.groupReward[(int)EndlessRewardType.Gold].activeSelf);
             Assert.Equal("x5,000", win.rewardQualityTexts[(int)EndlessRewardType.Gold].text);
             Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
+        }
+
+        // A server that answers the world boss read with a boss that is on.
+        static ScriptedServer BossOn()
+        {
+            var response = new ReadWorldBossConfigResponse();
+            response.boss = new WorldBossConfig { id = 7, startHp = 1000000, currHp = 900000 };
+            var body = new MemoryStream();
+            MsgPack.Serialize(response, body, SerializationOptions.SuppressTypeInformation);
+            return new ScriptedServer(200, body.ToArray());
+        }
+
+        [Fact]
+        public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
+        {
+            Open("Home");
+            GAMESTATE.user_id = "u1";
+            using (ScriptedServer boss = BossOn())
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", boss.Url);
+                BossWorldHomeController.instance.AddActionBtn();
+                Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
+                Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
+            }
+            Assert.True(GAMESTATE.isBossWorldGoing);
+            Assert.True(GameManagerBossWord.instance.btnPlay.gameObject.activeSelf);
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.BaseUrl);
+
+            GameManagerBossWord.instance.btnPlay.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldPlay" && UIGameplay.instance != null));
+            Frames(60);
+            Assert.False(UIGameplay.instance.dialogOutOfTime.activeSelf);
+
+            // The fight's last ten seconds (of its ten minutes), with the damage the player has dealt.
+            GameManager.Instance.timeController.timebonus = 590;
+            ItemManager.totalDameInTurn = 1234;
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogOutOfTime.activeSelf, 1200));
+            Assert.True(GameManager.Instance.timeController.timebonus >= 600);
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
+            Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
         }
     }
 }
