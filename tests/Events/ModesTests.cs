@@ -1,7 +1,19 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using BraroTo;
+using BraroTo.Data;
+using BraroTo.Message;
+using BraroTo.Message.Impl.Tournament;
+using ElbeRix;
+using MessagePack;
+using MessagePack.Resolvers;
 using BraroTo.Message.Impl.WorldBoss;
-using Game.Tests.Net;
 using GameDevWare.Serialization;
 using GameServer;
 using Host;
@@ -15,15 +27,18 @@ namespace Game.Tests.Events
     public class ModesTests : EngineTest
     {
         readonly GameServerStandIn server = new GameServerStandIn();
+        readonly Answers answers;
 
         public ModesTests()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+            answers = new Answers(server.Start());
+            Environment.SetEnvironmentVariable("GAME_SERVER", answers.Url);
         }
 
         public override void Dispose()
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            answers.Dispose();
             server.Dispose();
             base.Dispose();
         }
@@ -79,31 +94,19 @@ namespace Game.Tests.Events
             Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
         }
 
-        // A server that answers the world boss read with a boss that is on.
-        static ScriptedServer BossOn()
-        {
-            var response = new ReadWorldBossConfigResponse();
-            response.boss = new WorldBossConfig { id = 7, startHp = 1000000, currHp = 900000 };
-            var body = new MemoryStream();
-            MsgPack.Serialize(response, body, SerializationOptions.SuppressTypeInformation);
-            return new ScriptedServer(200, body.ToArray());
-        }
-
         [Fact]
         public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
         {
             Open("Home");
             GAMESTATE.user_id = "u1";
-            using (ScriptedServer boss = BossOn())
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER", boss.Url);
-                BossWorldHomeController.instance.AddActionBtn();
-                Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
-                Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
-            }
+            var response = new ReadWorldBossConfigResponse();
+            response.boss = new WorldBossConfig { id = 7, startHp = 1000000, currHp = 900000 };
+            answers.Answer(AbiRequestType.READ_WORLD_BOSS_CONFIG, response);
+            BossWorldHomeController.instance.AddActionBtn();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
+            Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
             Assert.True(GAMESTATE.isBossWorldGoing);
             Assert.True(GameManagerBossWord.instance.btnPlay.gameObject.activeSelf);
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.BaseUrl);
 
             GameManagerBossWord.instance.btnPlay.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldPlay" && UIGameplay.instance != null));
@@ -117,6 +120,149 @@ namespace Game.Tests.Events
             Assert.True(GameManager.Instance.timeController.timebonus >= 600);
             Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
             Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
+        }
+
+        // A tournament of the player's league that is on: it started 55 s ago, its play time ends in 5 s.
+        void TournamentOn(int entryGold)
+        {
+            DateTime now = AsynDateTime.Now;
+            var config = new ReadTournamentConfigResponse();
+            config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = now.ToString("yyyy/MM/dd"),
+                numTour = 1, startTime = now.AddSeconds(-55).ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
+            config.rankRewards = new List<TournamentReward> { new TournamentReward { rewards = new List<Reward>() } };
+            answers.Answer(AbiRequestType.READ_TOURNAMENT_CONFIG, config);
+            var detail = new ReadTournamentDetailResponse();
+            detail.detail = new TournamentDetail { players = 12, rewards = 6000, records = new List<TournamentUserScore>() };
+            answers.Answer(AbiRequestType.READ_TOURNAMENT_DETAIL, detail);
+            ItemManager.tournamentLeague = (int)RoomManager.CalcCPRange();
+            ItemManager.activeTourCP = RoomManager.CalcCPRange();
+        }
+
+        static OnGoingTournament OpenTournament()
+        {
+            Open("ChoseLevel");
+            Singleton<WaitScene>.Instance.LoadScene("Tournament");
+            OnGoingTournament panel = null;
+            Assert.True(EngineLoop.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.playButton.activeSelf));
+            return panel;
+        }
+
+        [Fact]
+        public void TournamentIsReadJoinedForItsEntryPlayedAndItsScoreUploaded()
+        {
+            TournamentOn(500);
+            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
+            OnGoingTournament panel = OpenTournament();
+            Assert.Equal("12", panel.players.text);
+            Assert.Equal("6,000", panel.rewards.text);
+            Assert.Equal("500", panel.playButtonText.text);
+
+            panel.OnPlayNowButtonClick();
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament" && UIGameplay.instance != null));
+            Assert.Equal(GamePlayMode.Tournament, ItemManager.PlayMode);
+            Assert.Contains("/api1/as/pack PlayTournamentRequest", server.Served);
+
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack UpdateTopTournamentRequest") >= 0, 900));
+            Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_TOURNAMENT));
+            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
+            DialogConfirm.Instance.OnClickOk();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament"));
+        }
+
+        [Fact]
+        public void AFailedScoreUploadStillCallsTheGameBack()
+        {
+            TournamentOn(500);
+            var refused = new UpdateTopTournamentResponse();
+            refused.status = GameServerStandIn.ErrorStatus;
+            answers.Answer(AbiRequestType.UPDATE_TOP_TOURNAMENT, refused);
+            Open("ChoseLevel");
+            Assert.True(EngineLoop.RunUntil(() => answers.WasAnswered(AbiRequestType.READ_TOURNAMENT_DETAIL)));
+            Frames(5);
+            bool called = false;
+            TournamentHandler.Instance.SendUserMatchInfo(12, "01:05", () => called = true);
+            Assert.True(EngineLoop.RunUntil(() => called));
+            Assert.Equal(12, PlayerPrefs.GetInt("wave"));
+        }
+
+        [Fact]
+        public void TournamentEntryIsRefusedWithoutTheGold()
+        {
+            TournamentOn(500);
+            Singleton<GoldInapp>.Instance.UpdateGold(499, CollectGold.Campaign);
+            OnGoingTournament panel = OpenTournament();
+            panel.OnPlayNowButtonClick();
+            Frames(5);
+            Assert.Equal("Tournament", ActiveScene);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(499));
+            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
+            Assert.DoesNotContain("/api1/as/pack PlayTournamentRequest", server.Served);
+        }
+    }
+
+    // A loopback server in front of the game-server stand-in: it answers the request types given to it with the
+    // responses given, and hands every other request on to the stand-in.
+    sealed class Answers : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        readonly HttpClient client = new HttpClient();
+        readonly Dictionary<long, byte[]> answers = new Dictionary<long, byte[]>();
+
+        public Answers(string standIn)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(Url + "/");
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = await listener.GetContextAsync(); }
+                    catch (Exception) { return; }
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    var request = MessagePackSerializer.Deserialize<object>(body.ToArray(), ContractlessStandardResolver.Options) as IDictionary;
+                    byte[] answer;
+                    long type = context.Request.Url.AbsolutePath == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
+                    lock (answers)
+                        if (answers.TryGetValue(type, out answer)) answered.Add(type);
+                    if (answer == null)
+                    {
+                        HttpResponseMessage forwarded = await client.PostAsync(standIn + context.Request.Url.AbsolutePath, new ByteArrayContent(body.ToArray()));
+                        answer = await forwarded.Content.ReadAsByteArrayAsync();
+                    }
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+        }
+
+        public string Url { get; }
+
+        readonly HashSet<long> answered = new HashSet<long>();
+
+        public bool WasAnswered(AbiRequestType type)
+        {
+            lock (answers) return answered.Contains((long)type);
+        }
+
+        public void Answer(AbiRequestType type, object response)
+        {
+            var body = new MemoryStream();
+            MsgPack.Serialize(response, body, SerializationOptions.SuppressTypeInformation);
+            lock (answers) answers[(long)type] = body.ToArray();
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+            client.Dispose();
         }
     }
 }

@@ -114,6 +114,10 @@ public class TournamentHandler : TSingleton<TournamentHandler>
             tournamentUserScore,
             delegate (TournamentDetail tourDetail)
             {
+                if (tourDetail == null)
+                {
+                    tourDetail = mTourDetail;
+                }
                 mTourDetail.rewards = tourDetail.rewards;
                 mTourDetail.players = tourDetail.players;//player trong group
                 if (tourDetail.records!= null)

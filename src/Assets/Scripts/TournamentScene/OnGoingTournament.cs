@@ -38,11 +38,28 @@ namespace ElbeRix
         void OnEnable()
         {
             TournamentHandler.Instance.onRewardTimeTickEvent += onTick;
+            TournamentHandler.Instance.OnTournamentStateChange += OnTournamentStateChange;
         }
 
         void OnDisable()
         {
             TournamentHandler.Instance.onRewardTimeTickEvent -= onTick;
+            TournamentHandler.Instance.OnTournamentStateChange -= OnTournamentStateChange;
+        }
+
+        void Start()
+        {
+            string user_id = string.Empty;
+            AlriRelPvPLeaderBoard.GetOrRandomUserId(ref user_id);
+            TournamentHandler.Instance.Init(user_id, GAMESTATE.user_id, PlayerPrefs.GetString("NameUser", "NoName"), (LeagueType)ItemManager.tournamentLeague, false);
+        }
+
+        void OnTournamentStateChange(EventState state, UITourInfo info)
+        {
+            if (state == EventState.OnGoing)
+            {
+                Show(info);
+            }
         }
 
         public void Show(UITourInfo tourInfo)

@@ -23,13 +23,20 @@ namespace BraroTo
 
         public override void OnError(string OnError)
         {
+            if (this.callback != null)
+            {
+                this.callback(null);
+            }
         }
 
         public override void Process(UpdateTopTournamentResponse data)
         {
-            if (this.callback != null && data != null && data.status == 0 && data.detail != null)
+            if (this.callback != null)
             {
-                this.callback(data.detail);
+                if (data != null && data.status == 0 && data.detail != null)
+                    this.callback(data.detail);
+                else
+                    this.callback(null);
             }
         }
     }
