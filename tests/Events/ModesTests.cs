@@ -40,6 +40,9 @@ namespace Game.Tests.Events
             Environment.SetEnvironmentVariable("GAME_SERVER", null);
             answers.Dispose();
             server.Dispose();
+            GAMESTATE.nameEvent = string.Empty;
+            GAMESTATE.EV = new List<UserEndless>();
+            GAMESTATE.user_id = string.Empty;
             base.Dispose();
         }
 
@@ -199,6 +202,105 @@ namespace Game.Tests.Events
             Assert.True(Singleton<GoldInapp>.Instance.CheckGold(499));
             Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
             Assert.DoesNotContain("/api1/as/pack PlayTournamentRequest", server.Served);
+        }
+
+        static string At(double hoursFromNow) { return AsynDateTime.Now.AddHours(hoursFromNow).ToString("yyyy-MM-dd HH:mm:ss"); }
+
+        // The event schedule that the first scene holds, set to the given times from now.
+        static void Schedule(double start, double end, double rewardEnd)
+        {
+            TimeEvent schedule = UnityEngine.Object.FindObjectOfType<Localization.StartupLanguageLoader>().timeEvent;
+            schedule.startTime = At(start);
+            schedule.endTime = At(end);
+            schedule.rewardEndTime = At(rewardEnd);
+            Frames(2);
+        }
+
+        [Fact]
+        public void AnEventThatIsOnShowsItsButtonOnHome()
+        {
+            Open("Home");
+            Schedule(-24, 10 * 24 + 1, 12 * 24);
+            EventController home = EventController.instance;
+            Assert.True(home.btnEvent.gameObject.activeSelf);
+            Assert.Same(home.Eventstart, home.btnEvent.GetComponent<Image>().sprite);
+            Assert.Equal("10Event day", home.txtDay.text);
+
+            Schedule(-48, -24, -1);
+            Assert.False(home.btnEvent.gameObject.activeSelf);
+        }
+
+        // The event button's way in once signed in: the event's info (name, top list) and award are read, then the
+        // Event scene opens.
+        Manager OpenEvent(int coins, double start, double end, double rewardEnd)
+        {
+            var info = new ReadEventInfoResponse();
+            info.name = "Xmas";
+            info.running = true;
+            info.records = new List<UserEndless> { new UserEndless { id = "a", name = "Ann", score = 900 }, new UserEndless { id = "b", name = "Bob", score = 700 } };
+            answers.Answer(AbiRequestType.READ_EVENT_INFO, info);
+            GAMESTATE.user_id = "u1";
+            Open("Home");
+            Schedule(start, end, rewardEnd);
+            bool read = false;
+            DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(ok => DungRequestBehaviour.mGetAwardEvent.RequestAwardEvent(award =>
+            {
+                GAMESTATE.CheckClamGive = award;
+                read = ok;
+            }));
+            Assert.True(EngineLoop.RunUntil(() => read));
+            DecodeData.Set("coin" + GAMESTATE.nameEvent, coins);
+            Singleton<WaitScene>.Instance.LoadScene("Event");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Event" && UIRewardAll.instance != null));
+            Frames(2);
+            return Manager.Instance;
+        }
+
+        [Fact]
+        public void EventExchangeTradesCoinsForAnItemItsTopListShowsAndItsLevelPlays()
+        {
+            Manager manager = OpenEvent(1500, -24, 48, 72);
+            Assert.Equal("Xmas", GAMESTATE.nameEvent);
+            Assert.Equal("1500", manager.framecoin.text);
+
+            ExchangeAward offer = manager.exchange[0];
+            offer.acoinexchange = 1000;
+            offer.task = 1;
+            manager.ButtonExchange();
+            int power = ItemManager.numPower;
+            offer.ClickExchange();
+            DialogConfirm.Instance.OnClickYes();
+            Assert.Equal(500, DecodeData.Get("coinXmas", 0));
+            Assert.Equal("500", manager.framecoin.text);
+            Assert.Equal(power + 1, ItemManager.numPower);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(1000));
+
+            manager.ButtonLeaderBoard();
+            Assert.Equal("Ann", manager.topeventleader[0].Name.text);
+            Assert.Equal("700", manager.topeventleader[1].Acoin.text);
+
+            manager.StartEventGame();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "LevelEvent" && UIGameplay.instance != null));
+            Assert.Equal(GamePlayMode.Event, ItemManager.PlayMode);
+            Assert.True(GameManager.Instance.isEvent);
+            Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
+        }
+
+        [Fact]
+        public void AfterTheEventItsAwardForTheServersRankIsShownAndClaimed()
+        {
+            var award = new ReadEventAwardResponse();
+            award.rank = 3;
+            answers.Answer(AbiRequestType.READ_EVENT_AWARD, award);
+            Manager manager = OpenEvent(0, -72, -1, 48);
+            Assert.Equal(GetAwardEvent.CanClaim, GAMESTATE.CheckClamGive);
+            Assert.True(manager.GiveGift.activeSelf);
+            Assert.Equal("30000", manager.GiftCoin.text);
+
+            manager.ClamGiveEvent();
+            Assert.Equal(30000, DecodeData.Get(GAMESTATE.GOLD, 0));
+            Assert.Equal(2, GAMESTATE.CheckClamGive);
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack ClaimEventAwardRequest") >= 0));
         }
     }
 
