@@ -10,13 +10,13 @@ using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message;
 using BraroTo.Message.Impl.Tournament;
-using ElbeRix;
-using MessagePack;
-using MessagePack.Resolvers;
 using BraroTo.Message.Impl.WorldBoss;
+using ElbeRix;
 using GameDevWare.Serialization;
 using GameServer;
 using Host;
+using MessagePack;
+using MessagePack.Resolvers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -43,6 +43,11 @@ namespace Game.Tests.Events
             GAMESTATE.nameEvent = string.Empty;
             GAMESTATE.EV = new List<UserEndless>();
             GAMESTATE.user_id = string.Empty;
+            GAMESTATE.bossWorld = new WorldBossConfig();
+            GAMESTATE.isBossWorldGoing = false;
+            GAMESTATE.CheckClamGive = GAMESTATE.rank = 0;
+            ItemManager.tournamentLeague = 0;
+            ItemManager.activeTourCP = 0;
             base.Dispose();
         }
 
@@ -128,10 +133,10 @@ namespace Game.Tests.Events
         // A tournament of the player's league that is on: it started 55 s ago, its play time ends in 5 s.
         void TournamentOn(int entryGold)
         {
-            DateTime now = AsynDateTime.Now;
+            DateTime start = AsynDateTime.Now.AddSeconds(-55);
             var config = new ReadTournamentConfigResponse();
-            config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = now.ToString("yyyy/MM/dd"),
-                numTour = 1, startTime = now.AddSeconds(-55).ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
+            config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = start.ToString("yyyy/MM/dd"),
+                numTour = 1, startTime = start.ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
             config.rankRewards = new List<TournamentReward> { new TournamentReward { rewards = new List<Reward>() } };
             answers.Answer(AbiRequestType.READ_TOURNAMENT_CONFIG, config);
             var detail = new ReadTournamentDetailResponse();
