@@ -1,0 +1,375 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using BraroTo;
+using BraroTo.Data;
+using BraroTo.Message;
+using BraroTo.Message.Impl.Tournament;
+using BraroTo.Message.Impl.WorldBoss;
+using ElbeRix;
+using GameDevWare.Serialization;
+using GameServer;
+using Host;
+using MessagePack;
+using MessagePack.Resolvers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Events
+{
+    public class ModesTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+        readonly Answers answers;
+
+        public ModesTests()
+        {
+            answers = new Answers(server.Start());
+            Environment.SetEnvironmentVariable("GAME_SERVER", answers.Url);
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            answers.Dispose();
+            server.Dispose();
+            GAMESTATE.nameEvent = string.Empty;
+            GAMESTATE.EV = new List<UserEndless>();
+            GAMESTATE.user_id = string.Empty;
+            GAMESTATE.bossWorld = new WorldBossConfig();
+            GAMESTATE.isBossWorldGoing = false;
+            GAMESTATE.CheckClamGive = GAMESTATE.rank = 0;
+            ItemManager.tournamentLeague = 0;
+            ItemManager.activeTourCP = 0;
+            base.Dispose();
+        }
+
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        // A player past the tutorial at the given level comes from the first scene to Home, then opens the asked scene.
+        static void Open(string scene, int level = 20)
+        {
+            Player.PassFirstToutorial();
+            DecodeData.Set(GAMESTATE.LEVEL, level);
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(2);
+            Singleton<WaitScene>.Instance.LoadScene(scene);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == scene));
+            Frames(2);
+        }
+
+        // The player clears the wave on screen: its object goes, as a spawner's wave goes when its last enemy is gone.
+        static int ClearWave()
+        {
+            Transform wave = null;
+            EngineLoop.RunUntil(() => (wave = Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("(Clone)") && t.parent == null)) != null, 600);
+            if (wave == null) return 0;
+            UnityEngine.Object.Destroy(wave.gameObject);
+            Frames(1);
+            return 1;
+        }
+
+        [Fact]
+        public void EndlessRunStartsThroughLoadingEndLessWithGeneratedWavesAndItsWinShowsTheMilestone()
+        {
+            Open("ChoseLevel");
+            UIChooseLevel choose = UIChooseLevel.instance;
+            choose.btnEndless.onClick.Invoke();
+            choose.btnPlayEndless.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.PlayCampaign();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "LoadingEndLess"));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLess"));
+            Assert.True(EngineLoop.RunUntil(() => EndlessLevelGenerator.Instance.levels.Count > 0));
+            Assert.Equal(10, EndlessLevelGenerator.Instance.levels.Count);
+
+            int cleared = 0;
+            while (GameManager.state != GameManager.State.Win && cleared < 12) cleared += ClearWave();
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogWin.activeSelf));
+            Assert.Equal(10, cleared);
+            Assert.Equal(2, EndlessLevelGenerator.GetSaveMileStone);
+            var win = UIGameplay.instance.dialogWin.GetComponent<UIEndlessWin>();
+            Assert.True(win.groupReward[(int)EndlessRewardType.Gold].activeSelf);
+            Assert.Equal("x5,000", win.rewardQualityTexts[(int)EndlessRewardType.Gold].text);
+            Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
+        }
+
+        [Fact]
+        public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
+        {
+            Open("Home");
+            GAMESTATE.user_id = "u1";
+            var response = new ReadWorldBossConfigResponse();
+            response.boss = new WorldBossConfig { id = 7, startHp = 1000000, currHp = 900000 };
+            answers.Answer(AbiRequestType.READ_WORLD_BOSS_CONFIG, response);
+            BossWorldHomeController.instance.AddActionBtn();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
+            Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
+            Assert.True(GAMESTATE.isBossWorldGoing);
+            Assert.True(GameManagerBossWord.instance.btnPlay.gameObject.activeSelf);
+
+            GameManagerBossWord.instance.btnPlay.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldPlay" && UIGameplay.instance != null));
+            Frames(60);
+            Assert.False(UIGameplay.instance.dialogOutOfTime.activeSelf);
+
+            // The fight's last ten seconds (of its ten minutes), with the damage the player has dealt.
+            GameManager.Instance.timeController.timebonus = 590;
+            ItemManager.totalDameInTurn = 1234;
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogOutOfTime.activeSelf, 1200));
+            Assert.True(GameManager.Instance.timeController.timebonus >= 600);
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
+            Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
+        }
+
+        // A tournament of the player's league that is on: it started 55 s ago, its play time ends in 5 s.
+        void TournamentOn(int entryGold)
+        {
+            DateTime start = AsynDateTime.Now.AddSeconds(-55);
+            var config = new ReadTournamentConfigResponse();
+            config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = start.ToString("yyyy/MM/dd"),
+                numTour = 1, startTime = start.ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
+            config.rankRewards = new List<TournamentReward> { new TournamentReward { rewards = new List<Reward>() } };
+            answers.Answer(AbiRequestType.READ_TOURNAMENT_CONFIG, config);
+            var detail = new ReadTournamentDetailResponse();
+            detail.detail = new TournamentDetail { players = 12, rewards = 6000, records = new List<TournamentUserScore>() };
+            answers.Answer(AbiRequestType.READ_TOURNAMENT_DETAIL, detail);
+            ItemManager.tournamentLeague = (int)RoomManager.CalcCPRange();
+            ItemManager.activeTourCP = RoomManager.CalcCPRange();
+        }
+
+        static OnGoingTournament OpenTournament()
+        {
+            Open("ChoseLevel");
+            Singleton<WaitScene>.Instance.LoadScene("Tournament");
+            OnGoingTournament panel = null;
+            Assert.True(EngineLoop.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.playButton.activeSelf));
+            return panel;
+        }
+
+        [Fact]
+        public void TournamentIsReadJoinedForItsEntryPlayedAndItsScoreUploaded()
+        {
+            TournamentOn(500);
+            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
+            OnGoingTournament panel = OpenTournament();
+            Assert.Equal("12", panel.players.text);
+            Assert.Equal("6,000", panel.rewards.text);
+            Assert.Equal("500", panel.playButtonText.text);
+
+            panel.OnPlayNowButtonClick();
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament" && UIGameplay.instance != null));
+            Assert.Equal(GamePlayMode.Tournament, ItemManager.PlayMode);
+            Assert.Contains("/api1/as/pack PlayTournamentRequest", server.Served);
+
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack UpdateTopTournamentRequest") >= 0, 900));
+            Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_TOURNAMENT));
+            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
+            DialogConfirm.Instance.OnClickOk();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament"));
+        }
+
+        [Fact]
+        public void AFailedScoreUploadStillCallsTheGameBack()
+        {
+            TournamentOn(500);
+            var refused = new UpdateTopTournamentResponse();
+            refused.status = GameServerStandIn.ErrorStatus;
+            answers.Answer(AbiRequestType.UPDATE_TOP_TOURNAMENT, refused);
+            Open("ChoseLevel");
+            Assert.True(EngineLoop.RunUntil(() => answers.WasAnswered(AbiRequestType.READ_TOURNAMENT_DETAIL)));
+            Frames(5);
+            bool called = false;
+            TournamentHandler.Instance.SendUserMatchInfo(12, "01:05", () => called = true);
+            Assert.True(EngineLoop.RunUntil(() => called));
+            Assert.Equal(12, PlayerPrefs.GetInt("wave"));
+        }
+
+        [Fact]
+        public void TournamentEntryIsRefusedWithoutTheGold()
+        {
+            TournamentOn(500);
+            Singleton<GoldInapp>.Instance.UpdateGold(499, CollectGold.Campaign);
+            OnGoingTournament panel = OpenTournament();
+            panel.OnPlayNowButtonClick();
+            Frames(5);
+            Assert.Equal("Tournament", ActiveScene);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(499));
+            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
+            Assert.DoesNotContain("/api1/as/pack PlayTournamentRequest", server.Served);
+        }
+
+        static string At(double hoursFromNow) { return AsynDateTime.Now.AddHours(hoursFromNow).ToString("yyyy-MM-dd HH:mm:ss"); }
+
+        // The event schedule that the first scene holds, set to the given times from now.
+        static void Schedule(double start, double end, double rewardEnd)
+        {
+            TimeEvent schedule = UnityEngine.Object.FindObjectOfType<Localization.StartupLanguageLoader>().timeEvent;
+            schedule.startTime = At(start);
+            schedule.endTime = At(end);
+            schedule.rewardEndTime = At(rewardEnd);
+            Frames(2);
+        }
+
+        [Fact]
+        public void AnEventThatIsOnShowsItsButtonOnHome()
+        {
+            Open("Home");
+            Schedule(-24, 10 * 24 + 1, 12 * 24);
+            EventController home = EventController.instance;
+            Assert.True(home.btnEvent.gameObject.activeSelf);
+            Assert.Same(home.Eventstart, home.btnEvent.GetComponent<Image>().sprite);
+            Assert.Equal("10Event day", home.txtDay.text);
+
+            Schedule(-48, -24, -1);
+            Assert.False(home.btnEvent.gameObject.activeSelf);
+        }
+
+        // The event button's way in once signed in: the event's info (name, top list) and award are read, then the
+        // Event scene opens.
+        Manager OpenEvent(int coins, double start, double end, double rewardEnd)
+        {
+            var info = new ReadEventInfoResponse();
+            info.name = "Xmas";
+            info.running = true;
+            info.records = new List<UserEndless> { new UserEndless { id = "a", name = "Ann", score = 900 }, new UserEndless { id = "b", name = "Bob", score = 700 } };
+            answers.Answer(AbiRequestType.READ_EVENT_INFO, info);
+            GAMESTATE.user_id = "u1";
+            Open("Home");
+            Schedule(start, end, rewardEnd);
+            bool read = false;
+            DungRequestBehaviour.mGetInforEvent.RequestEventInfoRequest(ok => DungRequestBehaviour.mGetAwardEvent.RequestAwardEvent(award =>
+            {
+                GAMESTATE.CheckClamGive = award;
+                read = ok;
+            }));
+            Assert.True(EngineLoop.RunUntil(() => read));
+            DecodeData.Set("coin" + GAMESTATE.nameEvent, coins);
+            Singleton<WaitScene>.Instance.LoadScene("Event");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Event" && UIRewardAll.instance != null));
+            Frames(2);
+            return Manager.Instance;
+        }
+
+        [Fact]
+        public void EventExchangeTradesCoinsForAnItemItsTopListShowsAndItsLevelPlays()
+        {
+            Manager manager = OpenEvent(1500, -24, 48, 72);
+            Assert.Equal("Xmas", GAMESTATE.nameEvent);
+            Assert.Equal("1500", manager.framecoin.text);
+
+            ExchangeAward offer = manager.exchange[0];
+            offer.acoinexchange = 1000;
+            offer.task = 1;
+            manager.ButtonExchange();
+            int power = ItemManager.numPower;
+            offer.ClickExchange();
+            DialogConfirm.Instance.OnClickYes();
+            Assert.Equal(500, DecodeData.Get("coinXmas", 0));
+            Assert.Equal("500", manager.framecoin.text);
+            Assert.Equal(power + 1, ItemManager.numPower);
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(1000));
+
+            manager.ButtonLeaderBoard();
+            Assert.Equal("Ann", manager.topeventleader[0].Name.text);
+            Assert.Equal("700", manager.topeventleader[1].Acoin.text);
+
+            manager.StartEventGame();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "LevelEvent" && UIGameplay.instance != null));
+            Assert.Equal(GamePlayMode.Event, ItemManager.PlayMode);
+            Assert.True(GameManager.Instance.isEvent);
+            Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
+        }
+
+        [Fact]
+        public void AfterTheEventItsAwardForTheServersRankIsShownAndClaimed()
+        {
+            var award = new ReadEventAwardResponse();
+            award.rank = 3;
+            answers.Answer(AbiRequestType.READ_EVENT_AWARD, award);
+            Manager manager = OpenEvent(0, -72, -1, 48);
+            Assert.Equal(GetAwardEvent.CanClaim, GAMESTATE.CheckClamGive);
+            Assert.True(manager.GiveGift.activeSelf);
+            Assert.Equal("30000", manager.GiftCoin.text);
+
+            manager.ClamGiveEvent();
+            Assert.Equal(30000, DecodeData.Get(GAMESTATE.GOLD, 0));
+            Assert.Equal(2, GAMESTATE.CheckClamGive);
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack ClaimEventAwardRequest") >= 0));
+        }
+    }
+
+    // A loopback server in front of the game-server stand-in: it answers the request types given to it with the
+    // responses given, and hands every other request on to the stand-in.
+    sealed class Answers : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        readonly HttpClient client = new HttpClient();
+        readonly Dictionary<long, byte[]> answers = new Dictionary<long, byte[]>();
+
+        public Answers(string standIn)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add(Url + "/");
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = await listener.GetContextAsync(); }
+                    catch (Exception) { return; }
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    var request = MessagePackSerializer.Deserialize<object>(body.ToArray(), ContractlessStandardResolver.Options) as IDictionary;
+                    byte[] answer;
+                    long type = context.Request.Url.AbsolutePath == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
+                    lock (answers)
+                        if (answers.TryGetValue(type, out answer)) answered.Add(type);
+                    if (answer == null)
+                    {
+                        HttpResponseMessage forwarded = await client.PostAsync(standIn + context.Request.Url.AbsolutePath, new ByteArrayContent(body.ToArray()));
+                        answer = await forwarded.Content.ReadAsByteArrayAsync();
+                    }
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            });
+        }
+
+        public string Url { get; }
+
+        readonly HashSet<long> answered = new HashSet<long>();
+
+        public bool WasAnswered(AbiRequestType type)
+        {
+            lock (answers) return answered.Contains((long)type);
+        }
+
+        public void Answer(AbiRequestType type, object response)
+        {
+            var body = new MemoryStream();
+            MsgPack.Serialize(response, body, SerializationOptions.SuppressTypeInformation);
+            lock (answers) answers[(long)type] = body.ToArray();
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+            client.Dispose();
+        }
+    }
+}
