@@ -1,0 +1,77 @@
+using System;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Progress
+{
+    public class RewardsFlowTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public RewardsFlowTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
+
+        // A player past the tutorial comes through the first scene to Home.
+        static HomeController ComeHome()
+        {
+            Player.PassFirstToutorial();
+            DecodeData.Set(GAMESTATE.LEVEL, 10);
+            ((GameObject)Resources.Load("flags")).AddComponent<Flags>();
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            HomeController home = null;
+            EngineLoop.RunUntil(() => ActiveScene == "Home" && (home = UnityEngine.Object.FindObjectOfType<HomeController>()) != null);
+            Frames(5);
+            return home;
+        }
+
+        static T Open<T>(string scene) where T : Component
+        {
+            T root = null;
+            EngineLoop.RunUntil(() => ActiveScene == scene && (root = UnityEngine.Object.FindObjectOfType<T>()) != null);
+            Frames(5);
+            return root;
+        }
+
+        [Fact]
+        public void ADailyQuestCompletedBySpinningIsClaimedOnceInDailyTask()
+        {
+            PlayerPrefs.SetInt("NumSpin", 1);
+            HomeController home = ComeHome();
+            PlayerPrefs.SetInt("other_Quest", 30);
+            DailyQuestManager.GetCurrentValue();
+            home.btnSpin.onClick.Invoke();
+            Frames(2);
+            SpinController spin = ABIPlugins.SingletonPopup<SpinController>.Instance;
+            spin.btnSpin.onClick.Invoke();
+            EngineLoop.RunUntil(() => !home.isSpinning);
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + 5));
+
+            home.btnDailyTask.onClick.Invoke();
+            UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
+            int gold = Gold;
+            Assert.Equal("Claim", quests.listQuest[4].txtClaim.text);
+            quests.ClickClaimItemQuest(5);
+            quests.ClickClaimItemQuest(5);
+            Assert.Equal(gold + 500, Gold);
+            Assert.Equal("Done", quests.listQuest[4].txtClaim.text);
+        }
+    }
+}
