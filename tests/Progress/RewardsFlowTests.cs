@@ -73,5 +73,25 @@ namespace Game.Tests.Progress
             Assert.Equal(gold + 500, Gold);
             Assert.Equal("Done", quests.listQuest[4].txtClaim.text);
         }
+    
+        [Fact]
+        public void AWeeklyQuestIsClaimedOnceAndTheNextOneBecomesCurrent()
+        {
+            HomeController home = ComeHome();
+            Singleton<ItemManager>.Instance.UpdateTimeWeekyQuest();
+            Singleton<ItemManager>.Instance.SetItemWeekyQuest(5);
+            home.btnSingleplayer.onClick.Invoke();
+            UIChooseLevel choose = Open<UIChooseLevel>("ChoseLevel");
+            Assert.Equal("5/5", choose.txtQuest.text);
+            Assert.True(choose.rewardQuest.activeSelf);
+            int gold = Gold;
+
+            choose.btnClaimQuest.onClick.Invoke();
+            Frames(2);
+            Assert.Equal(gold + 1000, Gold);
+            Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
+            Assert.Equal("0/10", choose.txtQuest.text);
+            Assert.False(choose.rewardQuest.activeSelf);
+        }
     }
 }
