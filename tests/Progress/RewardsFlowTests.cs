@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using Game.Tests.Net;
 using GameServer;
 using Host;
 using UnityEngine;
@@ -92,6 +94,31 @@ namespace Game.Tests.Progress
             Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
             Assert.Equal("0/10", choose.txtQuest.text);
             Assert.False(choose.rewardQuest.activeSelf);
+        }
+    
+        [Fact]
+        public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
+        {
+            var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
+            var body = new MemoryStream();
+            GameDevWare.Serialization.MsgPack.Serialize(new UseGiftCodeResponse { award = award }, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
+            HomeController home = ComeHome();
+            int gold = Gold;
+            home.btnService.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
+            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+            dialog._InputFiled.text = "SPACE2026";
+            using (var giving = new ScriptedServer(200, body.ToArray()))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", giving.Url);
+                dialog.checkcode();
+                ManagerGift gift = Open<ManagerGift>("Gift");
+                Assert.Equal("Welcome", gift.Tit.text);
+                Assert.Equal("5000", gift.data1[0].text);
+            }
+            Frames(30);
+            Assert.Equal(gold + 5000, Gold);
         }
     }
 }

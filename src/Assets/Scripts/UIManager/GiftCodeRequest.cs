@@ -26,6 +26,7 @@ public class GiftCodeRequest : RequestBehaviour<UseGiftCodeRequest, UseGiftCodeR
         if (award != null && !string.IsNullOrEmpty(award.Set1) && !string.IsNullOrEmpty(award.Set2) && !string.IsNullOrEmpty(award.Set3))
         {
             GAMESTATE.award = award;
+            HandleAward.Instance.OK_Start();
             callback(true);
         }
         else
