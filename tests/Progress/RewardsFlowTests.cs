@@ -28,6 +28,8 @@ namespace Game.Tests.Progress
 
         static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 
+        static string Words(string key) { return Localization.LocalizationManager.Instance.GetLocalizedValue(key); }
+
         static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
         // A player past the tutorial comes through the first scene to Home.
@@ -69,11 +71,11 @@ namespace Game.Tests.Progress
             home.btnDailyTask.onClick.Invoke();
             UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
             int gold = Gold;
-            Assert.Equal("Claim", quests.listQuest[4].txtClaim.text);
+            Assert.Equal(Words("btn_claim"), quests.listQuest[4].txtClaim.text);
             quests.ClickClaimItemQuest(5);
             quests.ClickClaimItemQuest(5);
             Assert.Equal(gold + 500, Gold);
-            Assert.Equal("Done", quests.listQuest[4].txtClaim.text);
+            Assert.Equal(Words("btn_done"), quests.listQuest[4].txtClaim.text);
         }
     
         [Fact]
@@ -119,6 +121,31 @@ namespace Game.Tests.Progress
             }
             Frames(30);
             Assert.Equal(gold + 5000, Gold);
+        }
+    
+        [Fact]
+        public void TheShipAndSkinChosenInUpgradeAreTheOnesTheNextLevelPlays()
+        {
+            DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(4), 1);
+            DecodeData.Set(GAMESTATE.SKIN + 4 + 2, 1);
+            HomeController home = ComeHome();
+            home.btnUpgrade.onClick.Invoke();
+            IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
+            upgrade.spaceship4.onClick.Invoke();
+            upgrade.btnSkin.onClick.Invoke();
+            SkinController skins = upgrade.skin4.GetComponent<SkinController>();
+            Assert.True(skins.isActiveAndEnabled);
+            skins.next.onClick.Invoke();
+            skins.next.onClick.Invoke();
+            Assert.Equal(Words("title_equip"), skins.txtBuy.text);
+            skins.btnBuy.onClick.Invoke();
+            Assert.Equal(Words("title_inuse"), skins.txtBuy.text);
+            Assert.Equal(2, PlayerPrefs.GetInt("SkinActive4"));
+
+            skins.tryNow.onClick.Invoke();
+            Player player = Open<Player>("Level");
+            Assert.Equal(3, player.GetTypeShip());
+            Assert.Equal(2, ItemManager.indexSkinSpaceship4);
         }
     }
 }
