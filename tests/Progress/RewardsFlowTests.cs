@@ -147,5 +147,28 @@ namespace Game.Tests.Progress
             Assert.Equal(3, player.GetTypeShip());
             Assert.Equal(2, ItemManager.indexSkinSpaceship4);
         }
+    
+        [Fact]
+        public void AShipCardWonOnTheSpinRaisesThatShipsCountAndIsSpentToPickItForALevel()
+        {
+            PlayerPrefs.SetInt("NumSpin", 1);
+            HomeController home = ComeHome();
+            home.btnSpin.onClick.Invoke();
+            Frames(2);
+            UnityEngine.Random.InitState(3);
+            ABIPlugins.SingletonPopup<SpinController>.Instance.btnSpin.onClick.Invoke();
+            EngineLoop.RunUntil(() => !home.isSpinning);
+            Assert.Equal("x1", UIRewardAll.instance.itemReward[0].txtValue.text);
+
+            UIChooseSpaceship chooser = TordeFen.SingletonPopup<UIChooseSpaceship>.Instance;
+            chooser.Show();
+            Frames(2);
+            int won = Array.FindIndex(chooser.txtCountSpaceship, t => t.text == "x1");
+            Assert.True(won >= 0);
+            Assert.Single(chooser.txtCountSpaceship, t => t.text != "x0");
+            chooser.btnSpaceship[won].onClick.Invoke();
+            Assert.Equal("x0", chooser.txtCountSpaceship[won].text);
+            Assert.Equal(won + 1, ItemManager.startShip);
+        }
     }
 }
