@@ -74,8 +74,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (go.m_Transform.parentInternal == null) DestroyNow(go);
+            for (int pass = 0; pass < 2; pass++)
+                foreach (GameObject go in objects.ToArray())
+                    if (go.m_Transform.parentInternal == null) DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
