@@ -5,7 +5,6 @@ using GameServer;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Progress
@@ -59,7 +58,7 @@ namespace Game.Tests.Progress
         {
             PlayerPrefs.SetInt("NumSpin", 1);
             HomeController home = ComeHome();
-            PlayerPrefs.SetInt("other_Quest", 30);
+            PlayerPrefs.SetInt("other_Quest", 30); // today's quest of the "other" kind is "spin once"
             DailyQuestManager.GetCurrentValue();
             home.btnSpin.onClick.Invoke();
             Frames(2);
@@ -77,7 +76,7 @@ namespace Game.Tests.Progress
             Assert.Equal(gold + 500, Gold);
             Assert.Equal(Words("btn_done"), quests.listQuest[4].txtClaim.text);
         }
-    
+
         [Fact]
         public void AWeeklyQuestIsClaimedOnceAndTheNextOneBecomesCurrent()
         {
@@ -97,7 +96,7 @@ namespace Game.Tests.Progress
             Assert.Equal("0/10", choose.txtQuest.text);
             Assert.False(choose.rewardQuest.activeSelf);
         }
-    
+
         [Fact]
         public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
         {
@@ -122,7 +121,7 @@ namespace Game.Tests.Progress
             Frames(30);
             Assert.Equal(gold + 5000, Gold);
         }
-    
+
         [Fact]
         public void TheShipAndSkinChosenInUpgradeAreTheOnesTheNextLevelPlays()
         {
@@ -147,7 +146,7 @@ namespace Game.Tests.Progress
             Assert.Equal(3, player.GetTypeShip());
             Assert.Equal(2, ItemManager.indexSkinSpaceship4);
         }
-    
+
         [Fact]
         public void AShipCardWonOnTheSpinRaisesThatShipsCountAndIsSpentToPickItForALevel()
         {
