@@ -169,5 +169,36 @@ namespace Game.Tests.Progress
             Assert.Equal("x0", chooser.txtCountSpaceship[won].text);
             Assert.Equal(won + 1, ItemManager.startShip);
         }
+    
+        [Fact]
+        public void AnUnfinishedDailyQuestsButtonLeadsToItsScreenAndPaysNothing()
+        {
+            HomeController home = ComeHome();
+            home.btnDailyTask.onClick.Invoke();
+            UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
+            int gold = Gold;
+            Assert.Equal(Words("msg_go"), quests.listQuest[0].txtClaim.text);
+            quests.ClickClaimItemQuest(1);
+            Assert.NotNull(Open<UIChooseLevel>("ChoseLevel"));
+            Assert.Equal(gold, Gold);
+            Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + 1));
+        }
+
+        [Fact]
+        public void AGiftCodeWithoutAnAwardShowsTheErrorAndCreditsNothing()
+        {
+            HomeController home = ComeHome();
+            int gold = Gold;
+            home.btnService.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
+            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+            dialog._InputFiled.text = "SPACE2026";
+            dialog.checkcode();
+            Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
+            Frames(30);
+            Assert.Equal("Home", ActiveScene);
+            Assert.Equal(gold, Gold);
+        }
     }
 }
