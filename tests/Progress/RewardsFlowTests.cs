@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using Game.Tests.Net;
+using GameServer;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.Progress
+{
+    public class RewardsFlowTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+        Flags flags;
+
+        public RewardsFlowTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            if (flags != null) UnityEngine.Object.DestroyImmediate(flags);
+            base.Dispose();
+        }
+
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        static string Words(string key) { return Localization.LocalizationManager.Instance.GetLocalizedValue(key); }
+
+        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
+
+        // A player past the tutorial comes through the first scene to Home. The flags prefab holds the Flags list that
+        // Home's start reads; a blank prefab makes up no game script, so the test gives it one for its own run.
+        HomeController ComeHome()
+        {
+            Player.PassFirstToutorial();
+            DecodeData.Set(GAMESTATE.LEVEL, 10);
+            flags = ((GameObject)Resources.Load("flags")).AddComponent<Flags>();
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            HomeController home = null;
+            EngineLoop.RunUntil(() => ActiveScene == "Home" && (home = UnityEngine.Object.FindObjectOfType<HomeController>()) != null);
+            Frames(5);
+            return home;
+        }
+
+        static T Open<T>(string scene) where T : Component
+        {
+            T root = null;
+            EngineLoop.RunUntil(() => ActiveScene == scene && (root = UnityEngine.Object.FindObjectOfType<T>()) != null);
+            Frames(5);
+            return root;
+        }
+
+        [Fact]
+        public void ADailyQuestCompletedBySpinningIsClaimedOnceInDailyTask()
+        {
+            PlayerPrefs.SetInt("NumSpin", 1);
+            HomeController home = ComeHome();
+            PlayerPrefs.SetInt("other_Quest", 30); // today's quest of the "other" kind is "spin once"
+            DailyQuestManager.GetCurrentValue();
+            home.btnSpin.onClick.Invoke();
+            Frames(2);
+            SpinController spin = ABIPlugins.SingletonPopup<SpinController>.Instance;
+            spin.btnSpin.onClick.Invoke();
+            EngineLoop.RunUntil(() => !home.isSpinning);
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + 5));
+
+            home.btnDailyTask.onClick.Invoke();
+            UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
+            int gold = Gold;
+            Assert.Equal(Words("btn_claim"), quests.listQuest[4].txtClaim.text);
+            quests.ClickClaimItemQuest(5);
+            quests.ClickClaimItemQuest(5);
+            Assert.Equal(gold + 500, Gold);
+            Assert.Equal(Words("btn_done"), quests.listQuest[4].txtClaim.text);
+        }
+
+        [Fact]
+        public void AWeeklyQuestIsClaimedOnceAndTheNextOneBecomesCurrent()
+        {
+            HomeController home = ComeHome();
+            Singleton<ItemManager>.Instance.UpdateTimeWeekyQuest();
+            Singleton<ItemManager>.Instance.SetItemWeekyQuest(5);
+            home.btnSingleplayer.onClick.Invoke();
+            UIChooseLevel choose = Open<UIChooseLevel>("ChoseLevel");
+            Assert.Equal("5/5", choose.txtQuest.text);
+            Assert.True(choose.rewardQuest.activeSelf);
+            int gold = Gold;
+
+            choose.btnClaimQuest.onClick.Invoke();
+            Frames(2);
+            Assert.Equal(gold + 1000, Gold);
+            Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
+            Assert.Equal("0/10", choose.txtQuest.text);
+            Assert.False(choose.rewardQuest.activeSelf);
+        }
+
+        [Fact]
+        public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
+        {
+            var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
+            var body = new MemoryStream();
+            GameDevWare.Serialization.MsgPack.Serialize(new UseGiftCodeResponse { award = award }, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
+            HomeController home = ComeHome();
+            int gold = Gold;
+            home.btnService.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
+            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+            dialog._InputFiled.text = "SPACE2026";
+            using (var giving = new ScriptedServer(200, body.ToArray()))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER", giving.Url);
+                dialog.checkcode();
+                ManagerGift gift = Open<ManagerGift>("Gift");
+                Assert.Equal("Welcome", gift.Tit.text);
+                Assert.Equal("5000", gift.data1[0].text);
+            }
+            Frames(30);
+            Assert.Equal(gold + 5000, Gold);
+        }
+
+        [Fact]
+        public void TheShipAndSkinChosenInUpgradeAreTheOnesTheNextLevelPlays()
+        {
+            DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(4), 1);
+            DecodeData.Set(GAMESTATE.SKIN + 4 + 2, 1);
+            HomeController home = ComeHome();
+            home.btnUpgrade.onClick.Invoke();
+            IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
+            upgrade.spaceship4.onClick.Invoke();
+            upgrade.btnSkin.onClick.Invoke();
+            SkinController skins = upgrade.skin4.GetComponent<SkinController>();
+            Assert.True(skins.isActiveAndEnabled);
+            skins.next.onClick.Invoke();
+            skins.next.onClick.Invoke();
+            Assert.Equal(Words("title_equip"), skins.txtBuy.text);
+            skins.btnBuy.onClick.Invoke();
+            Assert.Equal(Words("title_inuse"), skins.txtBuy.text);
+            Assert.Equal(2, PlayerPrefs.GetInt("SkinActive4"));
+
+            skins.tryNow.onClick.Invoke();
+            Player player = Open<Player>("Level");
+            Assert.Equal(3, player.GetTypeShip());
+            Assert.Equal(2, ItemManager.indexSkinSpaceship4);
+        }
+
+        [Fact]
+        public void AShipCardWonOnTheSpinRaisesThatShipsCountAndIsSpentToPickItForALevel()
+        {
+            PlayerPrefs.SetInt("NumSpin", 1);
+            HomeController home = ComeHome();
+            home.btnSpin.onClick.Invoke();
+            Frames(2);
+            UnityEngine.Random.InitState(3);
+            ABIPlugins.SingletonPopup<SpinController>.Instance.btnSpin.onClick.Invoke();
+            EngineLoop.RunUntil(() => !home.isSpinning);
+            Assert.Equal("x1", UIRewardAll.instance.itemReward[0].txtValue.text);
+
+            UIChooseSpaceship chooser = TordeFen.SingletonPopup<UIChooseSpaceship>.Instance;
+            chooser.Show();
+            Frames(2);
+            int won = Array.FindIndex(chooser.txtCountSpaceship, t => t.text == "x1");
+            Assert.True(won >= 0);
+            Assert.Single(chooser.txtCountSpaceship, t => t.text != "x0");
+            chooser.btnSpaceship[won].onClick.Invoke();
+            Assert.Equal("x0", chooser.txtCountSpaceship[won].text);
+            Assert.Equal(won + 1, ItemManager.startShip);
+        }
+    
+        [Fact]
+        public void AnUnfinishedDailyQuestsButtonLeadsToItsScreenAndPaysNothing()
+        {
+            HomeController home = ComeHome();
+            home.btnDailyTask.onClick.Invoke();
+            UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
+            int gold = Gold;
+            Assert.Equal(Words("msg_go"), quests.listQuest[0].txtClaim.text);
+            quests.ClickClaimItemQuest(1);
+            Assert.NotNull(Open<UIChooseLevel>("ChoseLevel"));
+            Assert.Equal(gold, Gold);
+            Assert.Equal(0, PlayerPrefs.GetInt(GAMESTATE.PREF_CLAIM_ITEM_QUEST + 1));
+        }
+
+        [Fact]
+        public void AGiftCodeWithoutAnAwardShowsTheErrorAndCreditsNothing()
+        {
+            HomeController home = ComeHome();
+            int gold = Gold;
+            home.btnService.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
+            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+            dialog._InputFiled.text = "SPACE2026";
+            dialog.checkcode();
+            Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
+            Frames(30);
+            Assert.Equal("Home", ActiveScene);
+            Assert.Equal(gold, Gold);
+        }
+    }
+}
