@@ -10,11 +10,8 @@ namespace GooglePlayGames
         private static readonly object sync = new object();
         private static PlayGamesPlatform instance;
 
-        private readonly PlayGamesClientConfiguration configuration;
-
-        private PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+        private PlayGamesPlatform()
         {
-            this.configuration = configuration;
         }
 
         public static bool DebugLogEnabled { get; set; }
@@ -27,7 +24,7 @@ namespace GooglePlayGames
                 {
                     if (instance == null)
                     {
-                        instance = new PlayGamesPlatform(PlayGamesClientConfiguration.DefaultConfiguration);
+                        instance = new PlayGamesPlatform();
                     }
                     return instance;
                 }
@@ -38,7 +35,7 @@ namespace GooglePlayGames
         {
             lock (sync)
             {
-                instance = new PlayGamesPlatform(configuration);
+                instance = new PlayGamesPlatform();
             }
             Log("InitializeInstance");
         }
