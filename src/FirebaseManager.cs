@@ -31,6 +31,10 @@ public class FirebaseManager : MonoBehaviour
 		{
 			Debug.LogError("Could not resolve all Firebase dependencies");
 		}
+		else
+		{
+			TSingleton<FBRemoteConfigManager>.Instance.InitRemoteConfig(1, null);
+		}
 	}
 
 	public void Gettop30scorebylive(Action<bool> callback)
