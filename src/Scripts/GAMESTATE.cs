@@ -87,7 +87,7 @@ public class GAMESTATE : Singleton<GAMESTATE>
 	public static int expandCost;
 	public static int remainDonateClan;
 	public static bool inFirst27Day;
-	public static bool isClan;
+	public static bool isClan = true;
 	public static ClanPvPMatch clanPvPMatch;
 	public static global::ClanPvPHistory dataEndClanPvP = new global::ClanPvPHistory();
 	public static int turnPlayClanPvP;
@@ -135,7 +135,7 @@ public class GAMESTATE : Singleton<GAMESTATE>
 	public static bool isBestSale;
 	public static DateTime timeStartBestSaleInDevice = DateTime.UtcNow;
 	public static bool isPauseAds;
-	public static bool isPushNotification;
+	public static bool isPushNotification = true;
 	public static bool isCheckUpdate;
 
 	public static MemberInfo memberInfo = new MemberInfo();
