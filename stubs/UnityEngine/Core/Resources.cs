@@ -70,6 +70,8 @@ namespace UnityEngine
                 asset = new TextAsset(File.ReadAllBytes(file));
             }
             else asset = Placeholder(systemTypeInstance);
+            if (asset is GameObject prefab && SceneManagement.SceneTable.prefabs.TryGetValue(path, out Type[] scripts))
+                foreach (Type script in scripts) prefab.AddComponent(script, false);
             if (asset == null) return null;
             asset.name = Path.GetFileName(path);
             cache[key] = asset;

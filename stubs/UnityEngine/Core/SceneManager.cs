@@ -51,11 +51,26 @@ namespace UnityEngine.SceneManagement
             counts.Add(new KeyValuePair<Type, KeyValuePair<string, int>>(script, new KeyValuePair<string, int>(field, count)));
         }
 
+        // The values of a serialized list of data (strings, numbers) that a scene or prefab sets on a script, applied as the counts are.
+        internal static readonly List<KeyValuePair<Type, KeyValuePair<string, object[]>>> values = new List<KeyValuePair<Type, KeyValuePair<string, object[]>>>();
+
+        public static void Set(Type script, string field, params object[] items)
+        {
+            values.Add(new KeyValuePair<Type, KeyValuePair<string, object[]>>(script, new KeyValuePair<string, object[]>(field, items)));
+        }
+
+        // The game's scripts that a prefab under Resources holds, put on the blank prefab that an untyped Resources.Load gives for that path.
+        internal static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>();
+
+        public static void Prefab(string path, params Type[] scripts) { prefabs[path] = scripts; }
+
         public static void Clear()
         {
             scenes.Clear();
             builders.Clear();
             counts.Clear();
+            values.Clear();
+            prefabs.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

@@ -131,6 +131,13 @@ namespace UnityEngine
                     for (int i = l.Count; i < count; i++) l.Add(list[i]);
                 }
             }
+            foreach (var row in SceneManagement.SceneTable.values)
+            {
+                if (!row.Key.IsInstanceOfType(target)) continue;
+                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
+                var l = (IList)f.GetValue(target);
+                if (l.Count == 0) foreach (object item in row.Value.Value) l.Add(item);
+            }
         }
 
         // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
