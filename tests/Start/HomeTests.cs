@@ -1,0 +1,142 @@
+using System;
+using ABIPlugins;
+using GameServer;
+using Host;
+using Localization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    public class HomeTests : EngineTest
+    {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public HomeTests()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+        static BasePopup Shown { get { return PopupManager.Instance.popupStacks.Count == 0 ? null : PopupManager.Instance.popupStacks.Peek(); } }
+
+        // A player past the tutorial comes from the first scene to Home.
+        static HomeController GoHome(int level = 0)
+        {
+            Player.PassFirstToutorial();
+            DecodeData.Set(GAMESTATE.LEVEL, level);
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(2);
+            return UnityEngine.Object.FindObjectOfType<HomeController>();
+        }
+
+        [Fact]
+        public void MailAsksTheServerForTheUnreadCountAndHidesTheBadgeWhenThereIsNone()
+        {
+            GoHome();
+            MailHome mail = UnityEngine.Object.FindObjectOfType<MailHome>();
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/mihawk/pack CountUnreadInboxRequest") >= 0));
+            Assert.True(EngineLoop.RunUntil(() => !mail.ojNoti.activeSelf));
+        }
+
+        [Fact]
+        public void GiftOpensTheGiftScene()
+        {
+            GoHome();
+            UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnGift.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Gift"));
+        }
+
+        [Fact]
+        public void EventDuringTheEventAsksASignedOutPlayerToSignIn()
+        {
+            GoHome();
+            TimeEvent clock = UnityEngine.Object.FindObjectOfType<TimeEvent>();
+            Assert.NotNull(clock);
+            clock.startTime = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            clock.endTime = DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
+            Frames(2);
+            EventController.instance.btnEvent.onClick.Invoke();
+            Assert.Same(SingletonPopup<PopupLoginFB>.Instance, Shown);
+        }
+
+        [Fact]
+        public void WorldBossOpensBossWorldLoopy()
+        {
+            GoHome();
+            BossWorldHomeController.instance.AddActionBtn();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
+        }
+
+        [Fact]
+        public void OpeningANormalChestUsesItAndPaysThreeItems()
+        {
+            Singleton<ItemManager>.Instance.AddNormalChest(1);
+            GoHome();
+            UIChestController chests = UnityEngine.Object.FindObjectOfType<UIChestController>();
+            chests.btnOpenNormal.onClick.Invoke();
+            Assert.Equal(0, Singleton<ItemManager>.Instance.GetNormalChest());
+            Assert.True(EngineLoop.RunUntil(() => chests.listItemNormal[2].txtNumber.text != ""));
+            Assert.True(chests.dialogItemNormal.activeSelf);
+        }
+
+        [Fact]
+        public void AStartPackBuyEndsInThePaymentFailedMessage()
+        {
+            HomeController home = GoHome();
+            home.btnFirsttime.onClick.Invoke();
+            var pack = SingletonPopup<UIRecommendStartpack>.Instance;
+            Assert.Same(pack, Shown);
+            pack.btnBuy.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Shown == SingletonPopup<DialogConfirm>.Instance));
+            Assert.Equal(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), SingletonPopup<DialogConfirm>.Instance.textContent.text);
+        }
+
+        [Fact]
+        public void TheSubscriptionOfferStaysShown()
+        {
+            GoHome(5);
+            UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnSubscription.onClick.Invoke();
+            Frames(5);
+            Assert.Same(SingletonPopup<UiSubscription>.Instance, Shown);
+            Assert.Equal(SubscriptionState.GoldenSubscription, SubscriptionManager.showSubscription);
+        }
+
+        [Fact]
+        public void HomeReadsTheRemoteConfigDefaultsAndSchedulesNotifications()
+        {
+            GAMESTATE.isPushNotification = true; // the switch a new run starts with; an earlier test's Home has used it
+            LocalNotification.ClearNotifications();
+            GoHome();
+            Assert.Equal(new[] { 100, 2, 600, 4, 1 }, new[] { ItemManager.rateRecommendPopup, ItemManager.day_starterpack,
+                ItemManager.cooldown_Popup_Inapp, ItemManager.typeStarterPack1, ItemManager.check_vip_for_starterpack });
+            Assert.Equal(9, LocalNotification.scheduled.Count);
+            Assert.False(GAMESTATE.isPushNotification);
+        }
+
+        [Fact]
+        public void ClanOpensClanHomeFromLevelTwentyAndAsksToPlayOnBelow()
+        {
+            HomeController home = GoHome(19);
+            home.btnClan.onClick.Invoke();
+            Assert.Same(SingletonPopup<DialogConfirm>.Instance, Shown);
+            Assert.Equal("Home", ActiveScene);
+
+            DecodeData.Set(GAMESTATE.LEVEL, 20);
+            PlayerPrefs.SetString("currentID", "player-1");
+            home.btnClan.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
+        }
+    }
+}
