@@ -8,41 +8,17 @@ namespace Game.Tests.Social
 {
     public class ChatTests : EngineTest
     {
-        static T Inactive<T>(Transform parent = null) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
-
-        static UIChatChannel Channel(UIMessageItem bubble)
-        {
-            var channel = Inactive<UIChatChannel>();
-            channel.InputFieldChat = Inactive<InputField>(channel.transform);
-            channel.myChatMessage = channel.optChatMessage = bubble;
-            return channel;
-        }
-
         static UIChatChannel OpenChatAndGetWorldTab()
         {
-            UIChatChannel world = null;
-            SceneTable.Register("Chat", () =>
-            {
-                var bubble = Inactive<UIMessageItem>();
-                bubble.chatMessage = Inactive<Text>(bubble.transform);
-                world = Channel(bubble);
-                Inactive<UIChannelManager>().publicChannels = new[] { world, Channel(bubble) };
-                Inactive<UIFriendManager>();
-                Inactive<ChatPanelManager>().showButton = Inactive<Button>();
-            });
-            SceneManager.LoadScene("Chat");
-            Localization.LocalizationManager words = Localization.LocalizationManager.Instance; // started by the first scene in the game
-            ChatPanelManager panel = null;
-            EngineLoop.RunUntil(() => (panel = Object.FindObjectOfType<ChatPanelManager>()) != null);
+            Player.PassFirstToutorial();
+            Host.Scenes.Register();
+            SceneManager.LoadScene(Host.Scenes.First);
+            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home");
+            Frames(2);
+            ChatPanelManager panel = Object.FindObjectOfType<ChatPanelManager>();
             panel.showButton.onClick.Invoke();
             Assert.True(panel.isShowed);
-            return world;
+            return Object.FindObjectOfType<UIChannelManager>().publicChannels[0];
         }
 
         static void Type(UIChatChannel channel, string text)

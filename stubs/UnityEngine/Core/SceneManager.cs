@@ -64,6 +64,11 @@ namespace UnityEngine.SceneManagement
 
         public static void Prefab(string path, params Type[] scripts) { prefabs[path] = scripts; }
 
+        // The game's scripts that sit beside a script on its object in a scene or prefab, added when that script is laid out.
+        internal static readonly List<KeyValuePair<Type, Type[]>> companions = new List<KeyValuePair<Type, Type[]>>();
+
+        public static void With(Type script, params Type[] scripts) { companions.Add(new KeyValuePair<Type, Type[]>(script, scripts)); }
+
         public static void Clear()
         {
             scenes.Clear();
@@ -71,6 +76,7 @@ namespace UnityEngine.SceneManagement
             counts.Clear();
             values.Clear();
             prefabs.Clear();
+            companions.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

@@ -105,6 +105,15 @@ namespace UnityEngine
 
         public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders)
         {
+            foreach (var row in SceneManagement.SceneTable.companions)
+                if (row.Key.IsInstanceOfType(target))
+                    foreach (Type script in row.Value)
+                        if (target.gameObject.GetComponent(script) == null)
+                        {
+                            Component beside = target.gameObject.AddComponent(script, false);
+                            FillReferences(beside, placeholders);
+                            ApplyLayout(beside, placeholders);
+                        }
             foreach (var row in SceneManagement.SceneTable.counts)
             {
                 if (!row.Key.IsInstanceOfType(target)) continue;
