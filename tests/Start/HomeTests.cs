@@ -126,6 +126,17 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void LeavingHomeWithTheSpinPopupOpenTakesNoHomeControllerAlong()
+        {
+            HomeController home = GoHome();
+            home.btnSpin.onClick.Invoke();
+            home.btnDailyTask.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "DailyTask"));
+            Frames(2);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<HomeController>());
+        }
+
+        [Fact]
         public void ClanOpensClanHomeFromLevelTwentyAndAsksToPlayOnBelow()
         {
             HomeController home = GoHome(19);
@@ -137,6 +148,8 @@ namespace Game.Tests.Start
             PlayerPrefs.SetString("currentID", "player-1");
             home.btnClan.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
+            Frames(1);
+            Assert.Equal(ScreenLocate.Clan, ChatPanelManager.Instance.screenLocate);
         }
     }
 }

@@ -154,7 +154,8 @@ namespace UnityEngine.SceneManagement
 
         static void Unload(Scene scene)
         {
-            foreach (GameObject go in scene.GetRootGameObjects()) EngineLoop.DestroyNow(go);
+            for (GameObject[] roots; (roots = scene.GetRootGameObjects()).Length > 0;)
+                foreach (GameObject go in roots) EngineLoop.DestroyNow(go);
             loaded.RemoveAll(s => s.handle == scene.handle);
             sceneUnloaded?.Invoke(scene);
         }
