@@ -1,13 +1,27 @@
 using ABIPlugins;
+using GameServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Social
 {
     public class ChatTests : EngineTest
     {
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public ChatTests()
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
+        }
+
+        public override void Dispose()
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
         static UIChatChannel OpenChatAndGetWorldTab()
         {
             Player.PassFirstToutorial();
