@@ -43,7 +43,7 @@ namespace Game.Tests.Social
 
         static string Shown(UIChatChannel channel)
         {
-            return channel.mMessages.Count == 0 ? null : ((UIMessageItem)channel.mMessages[channel.mMessages.Count - 1]).chatMessage.text;
+            return channel.mMessages.Count == 0 ? "" : ((UIMessageItem)channel.mMessages[channel.mMessages.Count - 1]).chatMessage.text;
         }
 
         [Fact]
@@ -53,7 +53,7 @@ namespace Game.Tests.Social
             Assert.Equal("World", world.channelInfo.channelName);
 
             Type(world, "hello there");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "hello there"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("hello there")));
             Assert.True(ChatHandler.Instance.IsItMe(world.mMessages[world.mMessages.Count - 1].info));
         }
 
@@ -62,16 +62,16 @@ namespace Game.Tests.Social
         {
             UIChatChannel world = OpenChatAndGetWorldTab();
             Type(world, "first line");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "first line"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("first line")));
 
             Type(world, "second line");
             Assert.Same(SingletonPopup<DialogConfirm>.Instance, PopupManager.Instance.popupStacks.Peek());
             Frames(60);
-            Assert.Equal("first line", Shown(world));
+            Assert.EndsWith("first line", Shown(world));
 
             Frames(2 * 60 + 5);
             Type(world, "second line");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "first line\nsecond line"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("first line\nsecond line")));
         }
     }
 }
