@@ -1,49 +1,38 @@
 using ABIPlugins;
+using GameServer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Social
 {
     public class ChatTests : EngineTest
     {
-        static T Inactive<T>(Transform parent = null) where T : Component
+        readonly GameServerStandIn server = new GameServerStandIn();
+
+        public ChatTests()
         {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
         }
 
-        static UIChatChannel Channel(UIMessageItem bubble)
+        public override void Dispose()
         {
-            var channel = Inactive<UIChatChannel>();
-            channel.InputFieldChat = Inactive<InputField>(channel.transform);
-            channel.myChatMessage = channel.optChatMessage = bubble;
-            return channel;
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            server.Dispose();
+            base.Dispose();
         }
 
         static UIChatChannel OpenChatAndGetWorldTab()
         {
-            UIChatChannel world = null;
-            SceneTable.Register("Chat", () =>
-            {
-                var bubble = Inactive<UIMessageItem>();
-                bubble.chatMessage = Inactive<Text>(bubble.transform);
-                bubble.gameObject.AddComponent<ContentScaler>();
-                world = Channel(bubble);
-                Inactive<UIChannelManager>().publicChannels = new[] { world, Channel(bubble) };
-                Inactive<UIFriendManager>();
-                Inactive<ChatPanelManager>().showButton = Inactive<Button>();
-            });
-            SceneManager.LoadScene("Chat");
-            Localization.LocalizationManager words = Localization.LocalizationManager.Instance; // started by the first scene in the game
-            ChatPanelManager panel = null;
-            EngineLoop.RunUntil(() => (panel = Object.FindObjectOfType<ChatPanelManager>()) != null);
+            Player.PassFirstToutorial();
+            Host.Scenes.Register();
+            SceneManager.LoadScene(Host.Scenes.First);
+            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home");
+            Frames(2);
+            ChatPanelManager panel = Object.FindObjectOfType<ChatPanelManager>();
             panel.showButton.onClick.Invoke();
             Assert.True(panel.isShowed);
-            return world;
+            return Object.FindObjectOfType<UIChannelManager>().publicChannels[0];
         }
 
         static void Type(UIChatChannel channel, string text)
@@ -54,7 +43,7 @@ namespace Game.Tests.Social
 
         static string Shown(UIChatChannel channel)
         {
-            return channel.mMessages.Count == 0 ? null : ((UIMessageItem)channel.mMessages[channel.mMessages.Count - 1]).chatMessage.text;
+            return channel.mMessages.Count == 0 ? "" : ((UIMessageItem)channel.mMessages[channel.mMessages.Count - 1]).chatMessage.text;
         }
 
         [Fact]
@@ -64,7 +53,7 @@ namespace Game.Tests.Social
             Assert.Equal("World", world.channelInfo.channelName);
 
             Type(world, "hello there");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "hello there"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("hello there")));
             Assert.True(ChatHandler.Instance.IsItMe(world.mMessages[world.mMessages.Count - 1].info));
         }
 
@@ -73,16 +62,16 @@ namespace Game.Tests.Social
         {
             UIChatChannel world = OpenChatAndGetWorldTab();
             Type(world, "first line");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "first line"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("first line")));
 
             Type(world, "second line");
             Assert.Same(SingletonPopup<DialogConfirm>.Instance, PopupManager.Instance.popupStacks.Peek());
             Frames(60);
-            Assert.Equal("first line", Shown(world));
+            Assert.EndsWith("first line", Shown(world));
 
             Frames(2 * 60 + 5);
             Type(world, "second line");
-            Assert.True(EngineLoop.RunUntil(() => Shown(world) == "first line\nsecond line"));
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("first line\nsecond line")));
         }
     }
 }

@@ -75,6 +75,19 @@ namespace UnityEngine.SceneManagement
             counts.Add(new Row { script = script, field = field, count = count, scene = sceneName });
         }
 
+        // The values of a serialized list of data (strings, numbers) that a scene or prefab sets on a script, applied as the counts are.
+        internal static readonly List<KeyValuePair<Type, KeyValuePair<string, object[]>>> values = new List<KeyValuePair<Type, KeyValuePair<string, object[]>>>();
+
+        public static void Set(Type script, string field, params object[] items)
+        {
+            values.Add(new KeyValuePair<Type, KeyValuePair<string, object[]>>(script, new KeyValuePair<string, object[]>(field, items)));
+        }
+
+        // The game's scripts that sit beside a script on its object in a scene or prefab, added when that script is laid out.
+        internal static readonly List<KeyValuePair<Type, Type[]>> companions = new List<KeyValuePair<Type, Type[]>>();
+
+        public static void With(Type script, params Type[] scripts) { companions.Add(new KeyValuePair<Type, Type[]>(script, scripts)); }
+
         public static void Clear()
         {
             scenes.Clear();
@@ -82,6 +95,8 @@ namespace UnityEngine.SceneManagement
             counts.Clear();
             prefabs.Clear();
             fieldPrefabs.Clear();
+            values.Clear();
+            companions.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }
@@ -159,7 +174,8 @@ namespace UnityEngine.SceneManagement
 
         static void Unload(Scene scene)
         {
-            foreach (GameObject go in scene.GetRootGameObjects()) EngineLoop.DestroyNow(go);
+            for (GameObject[] roots; (roots = scene.GetRootGameObjects()).Length > 0;)
+                foreach (GameObject go in roots) EngineLoop.DestroyNow(go);
             loaded.RemoveAll(s => s.handle == scene.handle);
             sceneUnloaded?.Invoke(scene);
         }

@@ -107,6 +107,16 @@ namespace UnityEngine
 
         static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
+            if (target is Component component)
+                foreach (var row in SceneManagement.SceneTable.companions)
+                    if (row.Key.IsInstanceOfType(component))
+                        foreach (Type script in row.Value)
+                            if (component.gameObject.GetComponent(script) == null)
+                            {
+                                Component beside = component.gameObject.AddComponent(script, false);
+                                FillReferences(beside, placeholders);
+                                ApplyLayout(beside, placeholders);
+                            }
             foreach (var prefab in SceneManagement.SceneTable.fieldPrefabs)
             {
                 if (!prefab.Key.script.IsInstanceOfType(target)) continue;
@@ -142,6 +152,13 @@ namespace UnityEngine
                     var l = (IList)value;
                     for (int i = l.Count; i < count; i++) l.Add(list[i]);
                 }
+            }
+            foreach (var row in SceneManagement.SceneTable.values)
+            {
+                if (!row.Key.IsInstanceOfType(target)) continue;
+                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
+                var l = (IList)f.GetValue(target);
+                if (l.Count == 0) foreach (object item in row.Value.Value) l.Add(item);
             }
         }
 
