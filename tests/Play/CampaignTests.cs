@@ -14,8 +14,8 @@ namespace Game.Tests.Play
 
         static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
-        // The level, bullet and flag-list prefabs are blank; a test gives them what the game's prefabs hold (the ship's
-        // bullet; in each wave one enemy whose death takes its wave with it; Home's flag list) and takes it back after.
+        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold (the ship's bullet; in
+        // each wave one enemy whose death takes its wave with it) and takes it back after.
         readonly List<Object> added = new List<Object>();
 
         public override void Dispose()
@@ -46,7 +46,6 @@ namespace Game.Tests.Play
         // single-player button to ChoseLevel.
         void ChoseLevel(int level)
         {
-            added.Add(((GameObject)Resources.Load("flags")).AddComponent<Flags>());
             Player.PassFirstToutorial();
             if (level > 1) DecodeData.Set(GAMESTATE.LEVEL, level);
             Scenes.Register();

@@ -12,7 +12,6 @@ namespace Game.Tests.Progress
     public class RewardsFlowTests : EngineTest
     {
         readonly GameServerStandIn server = new GameServerStandIn();
-        Flags flags;
 
         public RewardsFlowTests()
         {
@@ -23,7 +22,6 @@ namespace Game.Tests.Progress
         {
             Environment.SetEnvironmentVariable("GAME_SERVER", null);
             server.Dispose();
-            if (flags != null) UnityEngine.Object.DestroyImmediate(flags);
             base.Dispose();
         }
 
@@ -33,13 +31,11 @@ namespace Game.Tests.Progress
 
         static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
-        // A player past the tutorial comes through the first scene to Home. The flags prefab holds the Flags list that
-        // Home's start reads; a blank prefab makes up no game script, so the test gives it one for its own run.
+        // A player past the tutorial comes through the first scene to Home.
         HomeController ComeHome()
         {
             Player.PassFirstToutorial();
             DecodeData.Set(GAMESTATE.LEVEL, 10);
-            flags = ((GameObject)Resources.Load("flags")).AddComponent<Flags>();
             Scenes.Register();
             SceneManager.LoadScene(Scenes.First);
             HomeController home = null;

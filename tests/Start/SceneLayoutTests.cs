@@ -62,11 +62,8 @@ namespace Game.Tests.Start
             Player.PassFirstToutorial();
             Scenes.Register();
             ComeHome();
+            GameManager.levelScene = 1; // the level ChoseLevel's first level item gives the play scene
             SceneManager.LoadScene("Level");
-            LevelManager levels = null;
-            EngineLoop.RunUntil(() => (levels = Object.FindObjectOfType<LevelManager>()) != null);
-            levels.level = 1; // the level and wave count the play scene gives its LevelManager
-            levels.waveLength = 2;
 
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1-1(Clone)") != null));
             GameObject wave = GameObject.Find("Level1-1(Clone)");

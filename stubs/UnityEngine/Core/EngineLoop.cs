@@ -86,6 +86,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.ResetScenes();
             Time.ResetClock();
             PlayerPrefs.Reload();
+            Resources.ResetCache();
         }
 
         public static void ApplicationPause(bool paused)

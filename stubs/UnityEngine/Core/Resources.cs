@@ -43,6 +43,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
+        internal static void ResetCache() { cache.Clear(); }
+
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); } }
 
         static string FindFile(string path)
