@@ -1,53 +1,24 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ABIPlugins;
 using Clan;
-using Game.Tests.Net;
-using GameServer;
-using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Clan
 {
-    public class ClanHomeTests : EngineTest
+    public class ClanHomeTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public ClanHomeTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
-        static string Dialog { get { return SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf ? SingletonPopup<DialogConfirm>.Instance.textContent.text : null; } }
-
         // A player past level 20 with an id taps Home's clan button and comes to ClanHome.
         static void EnterClanHome()
         {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, 30);
             PlayerPrefs.SetString("currentID", "player-1");
             PlayerPrefs.SetString("NameUser", "Ace");
-            GAMESTATE.isClan = true; // the switch that opens the clan
             Singleton<GoldInapp>.Instance.UpdateGold(150000, CollectGold.Campaign);
             Singleton<GoldInapp>.Instance.UpdateCrystal(30, CollectCrystal.Achievement);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
-            Object.FindObjectOfType<HomeController>().ClickClan();
+            ComeHome(30).ClickClan();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
             Frames(2);
         }
@@ -60,22 +31,6 @@ namespace Game.Tests.Clan
             popup.Show();
             Frames(2);
             return popup;
-        }
-
-        // A server that answers the next requests with one response of the game.
-        static ScriptedServer Answer(object response)
-        {
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            var scripted = new ScriptedServer(200, body.ToArray());
-            Environment.SetEnvironmentVariable("GAME_SERVER", scripted.Url);
-            return scripted;
-        }
-
-        static bool Balance(int gold, int crystal)
-        {
-            GoldInapp wallet = Singleton<GoldInapp>.Instance;
-            return wallet.CheckGold(gold) && !wallet.CheckGold(gold + 1) && wallet.CheckCrystal(crystal) && !wallet.CheckCrystal(crystal + 1);
         }
 
         [Fact]

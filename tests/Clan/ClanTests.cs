@@ -1,29 +1,15 @@
-using System;
-using System.IO;
 using Clan;
-using Game.Tests.Net;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Clan
 {
-    public class ClanTests : EngineTest
+    public class ClanTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
         public ClanTests()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
             Singleton<GoldInapp>.Instance.UpdateGold(150000, CollectGold.Campaign);
             Singleton<GoldInapp>.Instance.UpdateCrystal(30, CollectCrystal.Achievement);
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
         }
 
         static (bool? ok, string error) CreateClan(int avatarVip)
@@ -34,12 +20,6 @@ namespace Game.Tests.Clan
             creator.Request(new ClanInfo { name = "Stars", avatarVip = avatarVip }, r => ok = r, e => error = e);
             EngineLoop.RunUntil(() => ok != null);
             return (ok, error);
-        }
-
-        static bool Balance(int gold, int crystal)
-        {
-            GoldInapp wallet = Singleton<GoldInapp>.Instance;
-            return wallet.CheckGold(gold) && !wallet.CheckGold(gold + 1) && wallet.CheckCrystal(crystal) && !wallet.CheckCrystal(crystal + 1);
         }
 
         [Fact]
@@ -55,12 +35,8 @@ namespace Game.Tests.Clan
         [Fact]
         public void AServerClanStatusIsReportedAsItsTextAndNothingIsCharged()
         {
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(new CreateClanResponse { status = (int)ClanStt.CLAN_EXISTED }, body,
-                GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            using (var refusing = new ScriptedServer(200, body.ToArray()))
+            using (Answer(new CreateClanResponse { status = (int)ClanStt.CLAN_EXISTED }))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", refusing.Url);
                 var (ok, error) = CreateClan(0);
                 Assert.False(ok);
                 Assert.Equal("This clan name already exists", error);

@@ -14,19 +14,16 @@ using BraroTo.Message.Impl.WorldBoss;
 using ElbeRix;
 using GameDevWare.Serialization;
 using GameServer;
-using Host;
 using MessagePack;
 using MessagePack.Resolvers;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Events
 {
-    public class ModesTests : EngineTest
+    public class ModesTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
         readonly Answers answers;
 
         public ModesTests()
@@ -37,9 +34,7 @@ namespace Game.Tests.Events
 
         public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
             answers.Dispose();
-            server.Dispose();
             GAMESTATE.nameEvent = string.Empty;
             GAMESTATE.EV = new List<UserEndless>();
             GAMESTATE.user_id = string.Empty;
@@ -51,17 +46,10 @@ namespace Game.Tests.Events
             base.Dispose();
         }
 
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
         // A player past the tutorial at the given level comes from the first scene to Home, then opens the asked scene.
         static void Open(string scene, int level = 20)
         {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, level);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
-            Frames(2);
+            ComeHome(level);
             Singleton<WaitScene>.Instance.LoadScene(scene);
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == scene));
             Frames(2);
@@ -222,16 +210,28 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void AnEventThatIsOnShowsItsButtonOnHome()
+        public void EventButtonFollowsTheScheduleBeforeDuringRewardingAndAfterTheEvent()
         {
             Open("Home");
-            Schedule(-24, 10 * 24 + 1, 12 * 24);
             EventController home = EventController.instance;
+            Image image = home.btnEvent.GetComponent<Image>();
+            Schedule(1, 50, 60);
+            Assert.Equal(1, TimeEvent.status);
+            Assert.Same(home.BeforeEvent, image.sprite);
+            Assert.Equal("00:59", home.txtMinute.text);
+
+            Schedule(-24, 10 * 24 + 1, 12 * 24);
+            Assert.Equal(2, TimeEvent.status);
             Assert.True(home.btnEvent.gameObject.activeSelf);
-            Assert.Same(home.Eventstart, home.btnEvent.GetComponent<Image>().sprite);
+            Assert.Same(home.Eventstart, image.sprite);
             Assert.Equal("10Event day", home.txtDay.text);
 
+            Schedule(-48, -0.5, 10);
+            Assert.Same(home.AfterEvent, image.sprite);
+            Assert.True(home.btnEvent.gameObject.activeSelf);
+
             Schedule(-48, -24, -1);
+            Assert.Equal(0, TimeEvent.status);
             Assert.False(home.btnEvent.gameObject.activeSelf);
         }
 
@@ -279,6 +279,10 @@ namespace Game.Tests.Events
             Assert.Equal("500", manager.framecoin.text);
             Assert.Equal(power + 1, ItemManager.numPower);
             Assert.True(Singleton<GoldInapp>.Instance.CheckGold(1000));
+            Assert.Equal("x1", UIRewardAll.instance.itemReward[1].txtValue.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("PackEventXmas1000"));
+            Assert.True(offer.exchageDone.activeSelf);
+            Assert.False(offer.gameObject.activeSelf);
 
             manager.ButtonLeaderBoard();
             Assert.Equal("Ann", manager.topeventleader[0].Name.text);
@@ -289,6 +293,20 @@ namespace Game.Tests.Events
             Assert.Equal(GamePlayMode.Event, ItemManager.PlayMode);
             Assert.True(GameManager.Instance.isEvent);
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
+        }
+
+        [Fact]
+        public void ExchangeIsRefusedWithoutEnoughEventCoins()
+        {
+            Manager manager = OpenEvent(999, -24, 48, 72);
+            ExchangeAward offer = manager.exchange[0];
+            offer.acoinexchange = 1000;
+            manager.ButtonExchange();
+            Assert.True(offer.deactive.activeSelf);
+            offer.ClickExchange();
+            Assert.False(DialogConfirm.Instance.gameObject.activeSelf);
+            Assert.Equal(999, DecodeData.Get("coinXmas", 0));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(1));
         }
 
         [Fact]

@@ -3,29 +3,24 @@ using System.IO;
 using System.Linq;
 using BraroTo;
 using BraroTo.Message.Impl;
-using GameServer;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Net
 {
-    public class RequestTests : EngineTest
+    public class RequestTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
         readonly StringWriter log = new StringWriter();
         readonly TextWriter console = Console.Out;
 
         public RequestTests()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
             Console.SetOut(log);
         }
 
         public override void Dispose()
         {
             Console.SetOut(console);
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
             base.Dispose();
         }
 

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 namespace Game.Tests.Net
 {
     // A loopback server that answers every request with one fixed status and body, for the error paths.
-    sealed class ScriptedServer : IDisposable
+    public sealed class ScriptedServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
 

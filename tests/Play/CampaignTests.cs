@@ -1,19 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using ABIPlugins;
-using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Play
 {
     public class CampaignTests : EngineTest
     {
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
-
         // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold (the ship's bullet; in
         // each wave one enemy whose death takes its wave with it) and takes it back after.
         readonly List<Object> added = new List<Object>();
@@ -46,13 +40,7 @@ namespace Game.Tests.Play
         // single-player button to ChoseLevel.
         void ChoseLevel(int level)
         {
-            Player.PassFirstToutorial();
-            if (level > 1) DecodeData.Set(GAMESTATE.LEVEL, level);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && Object.FindObjectOfType<HomeController>() != null));
-            Frames(2);
-            Object.FindObjectOfType<HomeController>().btnSingleplayer.onClick.Invoke();
+            ComeHome(level).btnSingleplayer.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
             Frames(2);
         }

@@ -1,6 +1,4 @@
 using System;
-using GameServer;
-using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,48 +6,21 @@ using Xunit;
 
 namespace Game.Tests.Progress
 {
-    public class RewardTests : EngineTest
+    public class RewardTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public RewardTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
         // A returning player (past the tutorial) whose last visit was yesterday comes through the first scene to Home,
         // which holds the daily gift board (28 days) and the reward panel.
         static UIDailyGiftNew ComeBackHome(int lastDay)
         {
             DateTime yesterday = DateTime.Now.AddDays(-1);
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
             PlayerPrefs.SetInt("ResetTimeFukUser2702", 1);
             PlayerPrefs.SetInt("DayNew", yesterday.DayOfYear);
             PlayerPrefs.SetInt("YearNew", yesterday.Year);
             PlayerPrefs.SetInt("DayReturn", lastDay);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home");
-            Frames(5);
+            ComeHome(10);
+            Frames(3);
             return ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance;
         }
-
-        static T Root<T>() where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            return go.AddComponent<T>();
-        }
-
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
         [Fact]
         public void FirstDaysGiftIsOfferedOnArrivalAndCreditsItsGoldOnce()
@@ -82,7 +53,7 @@ namespace Game.Tests.Progress
             Assert.Equal("x3", UIRewardAll.instance.itemReward[0].txtValue.text);
 
             SceneManager.LoadScene("Home");
-            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home" && UnityEngine.Object.FindObjectOfType<HomeController>() != null);
+            EngineLoop.RunUntil(() => ActiveScene == "Home" && UnityEngine.Object.FindObjectOfType<HomeController>() != null);
             Frames(5);
             Assert.False(ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance.gameObject.activeSelf);
             Assert.Equal(2, PlayerPrefs.GetInt("DayReturn"));
@@ -94,16 +65,9 @@ namespace Game.Tests.Progress
         {
             DecodeData.Set(GAMESTATE.VIP, 2);
             DecodeData.Set(GAMESTATE.VIP_POINT, 4);
+            ComeHome(10).btnVip.onClick.Invoke();
             VipController vip = null;
-            SceneTable.Register("Vip", () =>
-            {
-                Root<SoundManager>();
-                vip = Root<VipController>();
-            });
-            Assert.NotNull(Localization.LocalizationManager.Instance);
-            Frames(1);
-            SceneManager.LoadScene("Vip");
-            EngineLoop.RunUntil(() => vip != null && vip.gameObject.activeInHierarchy);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Vip" && (vip = UnityEngine.Object.FindObjectOfType<VipController>()) != null));
             Frames(2);
             Assert.Equal("VIP 2", vip.txtVipNumber.text);
             Assert.Equal("4 / 6", vip.txtProgress.text);

@@ -1,48 +1,12 @@
 using System;
-using System.IO;
-using Game.Tests.Net;
-using GameServer;
-using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Progress
 {
-    public class RewardsFlowTests : EngineTest
+    public class RewardsFlowTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public RewardsFlowTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
         static string Words(string key) { return Localization.LocalizationManager.Instance.GetLocalizedValue(key); }
-
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
-
-        // A player past the tutorial comes through the first scene to Home.
-        HomeController ComeHome()
-        {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            HomeController home = null;
-            EngineLoop.RunUntil(() => ActiveScene == "Home" && (home = UnityEngine.Object.FindObjectOfType<HomeController>()) != null);
-            Frames(5);
-            return home;
-        }
 
         static T Open<T>(string scene) where T : Component
         {
@@ -56,7 +20,7 @@ namespace Game.Tests.Progress
         public void ADailyQuestCompletedBySpinningIsClaimedOnceInDailyTask()
         {
             PlayerPrefs.SetInt("NumSpin", 1);
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             PlayerPrefs.SetInt("other_Quest", 30); // today's quest of the "other" kind is "spin once"
             DailyQuestManager.GetCurrentValue();
             home.btnSpin.onClick.Invoke();
@@ -79,7 +43,7 @@ namespace Game.Tests.Progress
         [Fact]
         public void AWeeklyQuestIsClaimedOnceAndTheNextOneBecomesCurrent()
         {
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             Singleton<ItemManager>.Instance.UpdateTimeWeekyQuest();
             Singleton<ItemManager>.Instance.SetItemWeekyQuest(5);
             home.btnSingleplayer.onClick.Invoke();
@@ -100,18 +64,15 @@ namespace Game.Tests.Progress
         public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
         {
             var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(new UseGiftCodeResponse { award = award }, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             int gold = Gold;
             home.btnService.onClick.Invoke();
             ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
             ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
             UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
             dialog._InputFiled.text = "SPACE2026";
-            using (var giving = new ScriptedServer(200, body.ToArray()))
+            using (Answer(new UseGiftCodeResponse { award = award }))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", giving.Url);
                 dialog.checkcode();
                 ManagerGift gift = Open<ManagerGift>("Gift");
                 Assert.Equal("Welcome", gift.Tit.text);
@@ -126,7 +87,7 @@ namespace Game.Tests.Progress
         {
             DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(4), 1);
             DecodeData.Set(GAMESTATE.SKIN + 4 + 2, 1);
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             home.btnUpgrade.onClick.Invoke();
             IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
             upgrade.spaceship4.onClick.Invoke();
@@ -150,7 +111,7 @@ namespace Game.Tests.Progress
         public void AShipCardWonOnTheSpinRaisesThatShipsCountAndIsSpentToPickItForALevel()
         {
             PlayerPrefs.SetInt("NumSpin", 1);
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             home.btnSpin.onClick.Invoke();
             Frames(2);
             UnityEngine.Random.InitState(3);
@@ -172,7 +133,7 @@ namespace Game.Tests.Progress
         [Fact]
         public void AnUnfinishedDailyQuestsButtonLeadsToItsScreenAndPaysNothing()
         {
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             home.btnDailyTask.onClick.Invoke();
             UIDailyQuest quests = Open<UIDailyQuest>("DailyTask");
             int gold = Gold;
@@ -186,7 +147,7 @@ namespace Game.Tests.Progress
         [Fact]
         public void AGiftCodeWithoutAnAwardShowsTheErrorAndCreditsNothing()
         {
-            HomeController home = ComeHome();
+            HomeController home = ComeHome(10);
             int gold = Gold;
             home.btnService.onClick.Invoke();
             ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();

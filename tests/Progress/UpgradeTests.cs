@@ -32,10 +32,6 @@ namespace Game.Tests.Progress
                 screen.skin6 = screen.skin7 = screen.skin8 = screen.skin9 = screen.skin10 = closed;
                 for (int ship = 1; ship <= 10; ship++)
                 {
-                    screen.listCostUnlock.Add(50000);
-                    screen.listNotiGun.Add(new GameObject("noti"));
-                    screen.listNotiNewGun.Add(new GameObject("new"));
-                    screen.listNotiUnlock.Add(new GameObject("unlock"));
                     screen.upgradePower.Add(Panel(screen, ship, false));
                     screen.upgradeLimit.Add(Panel(screen, ship, true));
                 }
@@ -68,15 +64,6 @@ namespace Game.Tests.Progress
             wp.txtCoin = new GameObject("coin").AddComponent<Text>();
             return wp;
         }
-
-        static T Inactive<T>() where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            return go.AddComponent<T>();
-        }
-
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
         static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }
 

@@ -1,38 +1,20 @@
-using System;
 using ABIPlugins;
-using GameServer;
-using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Pvp
 {
-    public class MatchTests : EngineTest
+    public class MatchTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public MatchTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
         public override void Dispose()
         {
             PhotonNetwork.Disconnect();
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
             base.Dispose();
         }
 
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
-        static void OpenPvPHome()
+        static void OpenPvPHome(int level = 0)
         {
-            Scenes.Register();
-            Player.PassFirstToutorial();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            ComeHome(level);
             Singleton<WaitScene>.Instance.LoadScene("EndLessChose"); // what Home's multiplayer button loads (HomeController.ClickMultiplayer)
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
         }
@@ -82,8 +64,7 @@ namespace Game.Tests.Pvp
 
         static void TapTwoVersusTwoGold()
         {
-            DecodeData.Set(GAMESTATE.LEVEL, 8);
-            OpenPvPHome();
+            OpenPvPHome(8);
             ItemManager.combatPower = 70000;
             UIQickPlay2vs2 popup = SingletonPopup<UIQickPlay2vs2>.Instance;
             popup.Show();
@@ -114,10 +95,7 @@ namespace Game.Tests.Pvp
         public void PlayWithMeFromChatIsRefusedBelowLevelFiveAndRaisesTheChallengeAtLevelFive()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
-            Scenes.Register();
-            Player.PassFirstToutorial();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            ComeHome();
             ChatPanelManager panel = ChatPanelManager.Instance;
             panel.showButton.onClick.Invoke();
             UIChatChannel world = UnityEngine.Object.FindObjectOfType<UIChannelManager>().publicChannels[0];

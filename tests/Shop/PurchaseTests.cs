@@ -1,29 +1,13 @@
 using System;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Shop
 {
-    public class PurchaseTests : EngineTest
+    public class PurchaseTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public PurchaseTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
         // The best-sale shop screen with its reward panel and popups, and the store product list that the scene sets.
         static InappBestSale OpenBestSale(int pack, string sku)
         {
@@ -35,15 +19,9 @@ namespace Game.Tests.Shop
                 var canvas = new GameObject("Canvas").transform;
                 confirm.transform.SetParent(canvas, false);
                 vip.transform.SetParent(canvas, false);
-                confirm.textContent = Label("content");
-                vip.txtVipPoint = Label("vip");
                 Inactive<SoundManager>();
                 Inactive<InAppManager>().skuListAndroid.AddRange(new[] { "item199", sku });
-                var reward = Inactive<UIRewardAll>();
-                reward.sprItem.AddRange(new[] { Resources.Load<Sprite>("gold"), Resources.Load<Sprite>("crystal") });
-                var item = new GameObject("ItemRewardAll").AddComponent<ItemRewardAll>();
-                item.txtValue = Label("value");
-                reward.itemReward.Add(item);
+                Inactive<UIRewardAll>();
                 screen = Inactive<InappBestSale>();
                 screen.sku = screen.skuSale = sku;
                 screen.type = pack;
@@ -54,15 +32,6 @@ namespace Game.Tests.Shop
             EngineLoop.RunUntil(() => screen != null && UIRewardAll.instance != null);
             Frames(2);
             return screen;
-        }
-
-        static Text Label(string name) { return new GameObject(name).AddComponent<Text>(); }
-
-        static T Inactive<T>() where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            return go.AddComponent<T>();
         }
 
         static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }

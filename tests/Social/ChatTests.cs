@@ -1,34 +1,14 @@
 using ABIPlugins;
-using GameServer;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Social
 {
-    public class ChatTests : EngineTest
+    public class ChatTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public ChatTests()
-        {
-            System.Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            System.Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
         static UIChatChannel OpenChatAndGetWorldTab()
         {
-            Player.PassFirstToutorial();
-            Host.Scenes.Register();
-            SceneManager.LoadScene(Host.Scenes.First);
-            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home");
-            Frames(2);
+            ComeHome();
             ChatPanelManager panel = Object.FindObjectOfType<ChatPanelManager>();
             panel.showButton.onClick.Invoke();
             Assert.True(panel.isShowed);

@@ -1,12 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message.Impl;
 using Facebook.Unity;
-using Game.Tests.Net;
-using GameServer;
 using JsonFx.Json;
 using Localization;
 using UnityEngine;
@@ -14,26 +11,16 @@ using Xunit;
 
 namespace Game.Tests.Social
 {
-    public class CloudSaveTests : EngineTest
+    public class CloudSaveTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
         public CloudSaveTests()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
             Singleton<GoldInapp>.Instance.UpdateGold(500, CollectGold.Campaign);
             Words = LocalizationManager.Instance; // started by the first scene in the game
             Frames(1);
         }
 
         readonly LocalizationManager Words;
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
 
         static DialogConfirm DialogWithItsOwnText()
         {
@@ -42,16 +29,7 @@ namespace Game.Tests.Social
             return dialog;
         }
 
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
-
         int Count(string served) { return server.Served.Count(s => s == served); }
-
-        static byte[] Packed(object response)
-        {
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            return body.ToArray();
-        }
 
         static string ProgressWithGold(int gold)
         {
@@ -75,9 +53,8 @@ namespace Game.Tests.Social
 
             string newer = ProgressWithGold(900);
             DialogConfirm dialog = DialogWithItsOwnText();
-            using (var ahead = new ScriptedServer(200, Packed(new SaveGameVersionedResponse { accepted = false, data = newer, version = 7 })))
+            using (Answer(new SaveGameVersionedResponse { accepted = false, data = newer, version = 7 }))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", ahead.Url);
                 sync.SaveData();
                 Assert.True(EngineLoop.RunUntil(() => Gold == 900));
             }
@@ -99,9 +76,8 @@ namespace Game.Tests.Social
             Assert.Equal(500, Gold);
 
             string other = ProgressWithGold(900).Replace(SyncUtils.GetDeviceId(), "other-phone");
-            using (var cloud = new ScriptedServer(200, Packed(new LoadGameResponse { data = new SavedData { id = "x", data = other } })))
+            using (Answer(new LoadGameResponse { data = new SavedData { id = "x", data = other } }))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", cloud.Url);
                 PlayerPrefs.SetInt("firstOpen", 1);
                 answer = null;
                 SavedGameManager.Instance.SyncOnReinstall(ask);

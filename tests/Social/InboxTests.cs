@@ -1,60 +1,20 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using ABIPlugins;
 using Clan;
-using Game.Tests.Net;
-using GameServer;
-using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Social
 {
-    public class InboxTests : EngineTest
+    public class InboxTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public InboxTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
-        static string Dialog { get { return SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf ? SingletonPopup<DialogConfirm>.Instance.textContent.text : null; } }
-
-        static ScriptedServer Answer(object response)
-        {
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(response, body, GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            var scripted = new ScriptedServer(200, body.ToArray());
-            Environment.SetEnvironmentVariable("GAME_SERVER", scripted.Url);
-            return scripted;
-        }
-
-        static MailHome ComeHome()
-        {
-            Player.PassFirstToutorial();
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Home"));
-            Frames(2);
-            return Object.FindObjectOfType<MailHome>();
-        }
-
         [Fact]
         public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsAMailThatIsReadAndDeleted()
         {
             GAMESTATE.user_id = null;
-            MailHome mail = ComeHome();
+            ComeHome();
+            MailHome mail = Object.FindObjectOfType<MailHome>();
             mail.btnOpenMail.onClick.Invoke();
             var input = SingletonPopup<UIInputName>.Instance;
             Assert.True(input.gameObject.activeSelf);

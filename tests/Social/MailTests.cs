@@ -1,38 +1,10 @@
-using System;
-using System.IO;
-using Game.Tests.Net;
-using GameServer;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Social
 {
-    public class MailTests : EngineTest
+    public class MailTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public MailTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
-        static MailHome OpenMailHome()
-        {
-            var home = Attach<MailHome>();
-            home.btnOpenMail = new GameObject("open").AddComponent<Button>();
-            home.countMailUnRead = new GameObject("count").AddComponent<Text>();
-            home.ojNoti = new GameObject("badge");
-            return home;
-        }
-
         [Fact]
         public void ASentMailReachesTheServerAndTheSenderIsToldItWorked()
         {
@@ -49,20 +21,17 @@ namespace Game.Tests.Social
         [Fact]
         public void TheUnreadBadgeIsHiddenWithNothingUnreadAndShows99PlusAboveNinetyNine()
         {
-            MailHome home = OpenMailHome();
+            ComeHome();
+            MailHome home = Object.FindObjectOfType<MailHome>();
             Assert.True(EngineLoop.RunUntil(() => !home.ojNoti.activeSelf));
             Assert.Contains("/api1/mihawk/pack CountUnreadInboxRequest", server.Served);
 
-            var body = new MemoryStream();
-            GameDevWare.Serialization.MsgPack.Serialize(new CountUnreadInboxResponse { unreadInbox = 80, unreadGlobal = 25 }, body,
-                GameDevWare.Serialization.SerializationOptions.SuppressTypeInformation);
-            using (var busy = new ScriptedServer(200, body.ToArray()))
+            using (Answer(new CountUnreadInboxResponse { unreadInbox = 80, unreadGlobal = 25 }))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", busy.Url);
-                MailHome other = OpenMailHome();
-                other.ojNoti.SetActive(false);
-                Assert.True(EngineLoop.RunUntil(() => other.ojNoti.activeSelf));
-                Assert.Equal("99+", other.countMailUnRead.text);
+                UnityEngine.SceneManagement.SceneManager.LoadScene("Home");
+                MailHome other = null;
+                Assert.True(EngineLoop.RunUntil(() => (other = Object.FindObjectOfType<MailHome>()) != null && other.countMailUnRead.text == "99+"));
+                Assert.True(other.ojNoti.activeSelf);
             }
         }
     }

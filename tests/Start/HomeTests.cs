@@ -1,59 +1,19 @@
 using System;
 using ABIPlugins;
-using GameServer;
-using Host;
 using Localization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Start
 {
-    public class HomeTests : EngineTest
+    public class HomeTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
-
-        public HomeTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Start());
-        }
-
-        public override void Dispose()
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
-            server.Dispose();
-            base.Dispose();
-        }
-
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
         static BasePopup Shown { get { return PopupManager.Instance.popupStacks.Count == 0 ? null : PopupManager.Instance.popupStacks.Peek(); } }
-
-        // A player past the tutorial comes from the first scene to Home.
-        static HomeController GoHome(int level = 0)
-        {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, level);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
-            Frames(2);
-            return UnityEngine.Object.FindObjectOfType<HomeController>();
-        }
-
-        [Fact]
-        public void MailAsksTheServerForTheUnreadCountAndHidesTheBadgeWhenThereIsNone()
-        {
-            GoHome();
-            MailHome mail = UnityEngine.Object.FindObjectOfType<MailHome>();
-            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/mihawk/pack CountUnreadInboxRequest") >= 0));
-            Assert.True(EngineLoop.RunUntil(() => !mail.ojNoti.activeSelf));
-        }
 
         [Fact]
         public void GiftOpensTheGiftScene()
         {
-            GoHome();
+            ComeHome();
             UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnGift.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Gift"));
         }
@@ -61,7 +21,7 @@ namespace Game.Tests.Start
         [Fact]
         public void EventDuringTheEventAsksASignedOutPlayerToSignIn()
         {
-            GoHome();
+            ComeHome();
             TimeEvent clock = UnityEngine.Object.FindObjectOfType<TimeEvent>();
             Assert.NotNull(clock);
             clock.startTime = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
@@ -72,18 +32,10 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void WorldBossOpensBossWorldLoopy()
-        {
-            GoHome();
-            BossWorldHomeController.instance.AddActionBtn();
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
-        }
-
-        [Fact]
         public void OpeningANormalChestUsesItAndPaysThreeItems()
         {
             Singleton<ItemManager>.Instance.AddNormalChest(1);
-            GoHome();
+            ComeHome();
             UIChestController chests = UnityEngine.Object.FindObjectOfType<UIChestController>();
             chests.btnOpenNormal.onClick.Invoke();
             Assert.Equal(0, Singleton<ItemManager>.Instance.GetNormalChest());
@@ -94,7 +46,7 @@ namespace Game.Tests.Start
         [Fact]
         public void AStartPackBuyEndsInThePaymentFailedMessage()
         {
-            HomeController home = GoHome();
+            HomeController home = ComeHome();
             home.btnFirsttime.onClick.Invoke();
             var pack = SingletonPopup<UIRecommendStartpack>.Instance;
             Assert.Same(pack, Shown);
@@ -106,7 +58,7 @@ namespace Game.Tests.Start
         [Fact]
         public void TheSubscriptionOfferStaysShown()
         {
-            GoHome(5);
+            ComeHome(5);
             UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnSubscription.onClick.Invoke();
             Frames(5);
             Assert.Same(SingletonPopup<UiSubscription>.Instance, Shown);
@@ -118,7 +70,7 @@ namespace Game.Tests.Start
         {
             GAMESTATE.isPushNotification = true; // the switch a new run starts with; an earlier test's Home has used it
             LocalNotification.ClearNotifications();
-            GoHome();
+            ComeHome();
             Assert.Equal(new[] { 100, 2, 600, 4, 1 }, new[] { ItemManager.rateRecommendPopup, ItemManager.day_starterpack,
                 ItemManager.cooldown_Popup_Inapp, ItemManager.typeStarterPack1, ItemManager.check_vip_for_starterpack });
             Assert.Equal(9, LocalNotification.scheduled.Count);
@@ -128,7 +80,7 @@ namespace Game.Tests.Start
         [Fact]
         public void LeavingHomeWithTheSpinPopupOpenTakesNoHomeControllerAlong()
         {
-            HomeController home = GoHome();
+            HomeController home = ComeHome();
             home.btnSpin.onClick.Invoke();
             home.btnDailyTask.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "DailyTask"));
@@ -139,7 +91,7 @@ namespace Game.Tests.Start
         [Fact]
         public void ClanOpensClanHomeFromLevelTwentyAndAsksToPlayOnBelow()
         {
-            HomeController home = GoHome(19);
+            HomeController home = ComeHome(19);
             home.btnClan.onClick.Invoke();
             Assert.Same(SingletonPopup<DialogConfirm>.Instance, Shown);
             Assert.Equal("Home", ActiveScene);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -26,30 +25,16 @@ namespace Game.Tests.Start
             if (type == LogType.Exception) exceptions.Add(message);
         }
 
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
-        static HomeController ComeHome()
-        {
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
-            Frames(5);
-            return Object.FindObjectOfType<HomeController>();
-        }
-
         [Fact]
         public void EachHomeButtonRunsOnlyItsOwnHandler()
         {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
-            Scenes.Register();
-
-            ComeHome().btnVip.onClick.Invoke();
+            ComeHome(10).btnVip.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Vip"));
             Frames(5);
             Assert.Equal("Vip", ActiveScene);
             Assert.Equal("VIP 0", Object.FindObjectOfType<VipController>().txtVipNumber.text);
 
-            ComeHome().btnCard.onClick.Invoke();
+            ComeHome(10).btnCard.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Card"));
             Frames(5);
             Assert.Equal("Card", ActiveScene);
@@ -59,8 +44,6 @@ namespace Game.Tests.Start
         [Fact]
         public void ABlankWavePrefabPassesThroughTheLevelAsAnEmptyWave()
         {
-            Player.PassFirstToutorial();
-            Scenes.Register();
             ComeHome();
             GameManager.levelScene = 1; // the level ChoseLevel's first level item gives the play scene
             SceneManager.LoadScene("Level");

@@ -9,8 +9,6 @@ namespace Game.Tests.Start
 {
     public class StartTests : EngineTest
     {
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
         [Fact]
         public void FirstSceneWaitsForTheLanguageThenSwitchesTheManagersOnAndOpensTutorialOrHome()
         {
@@ -44,7 +42,6 @@ namespace Game.Tests.Start
             Assert.True(EngineLoop.RunUntil(() => text.text == "Yes"));
 
             var chooser = ABIPlugins.SingletonPopup<UIChooseLanguage>.Instance;
-            for (int i = 0; i < 14; i++) chooser.listImgSelect.Add(new GameObject("selected" + i));
             chooser.ClickLanguage((int)LanguageSetting.French + 1);
             Assert.Equal("Oui", text.text);
             Assert.True(chooser.listImgSelect[(int)LanguageSetting.French].activeSelf);
