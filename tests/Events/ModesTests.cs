@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message;
@@ -13,6 +10,7 @@ using BraroTo.Message.Impl.Tournament;
 using BraroTo.Message.Impl.WorldBoss;
 using ElbeRix;
 using GameDevWare.Serialization;
+using Game.Tests.Net;
 using GameServer;
 using MessagePack;
 using MessagePack.Resolvers;
@@ -331,44 +329,26 @@ namespace Game.Tests.Events
     // responses given, and hands every other request on to the stand-in.
     sealed class Answers : IDisposable
     {
-        readonly HttpListener listener = new HttpListener();
         readonly HttpClient client = new HttpClient();
         readonly Dictionary<long, byte[]> answers = new Dictionary<long, byte[]>();
+        readonly ScriptedServer front;
 
         public Answers(string standIn)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            listener.Prefixes.Add(Url + "/");
-            listener.Start();
-            Task.Run(async () =>
+            front = new ScriptedServer(200, async (path, body) =>
             {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = await listener.GetContextAsync(); }
-                    catch (Exception) { return; }
-                    var body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    var request = MessagePackSerializer.Deserialize<object>(body.ToArray(), ContractlessStandardResolver.Options) as IDictionary;
-                    byte[] answer;
-                    long type = context.Request.Url.AbsolutePath == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
-                    lock (answers)
-                        if (answers.TryGetValue(type, out answer)) answered.Add(type);
-                    if (answer == null)
-                    {
-                        HttpResponseMessage forwarded = await client.PostAsync(standIn + context.Request.Url.AbsolutePath, new ByteArrayContent(body.ToArray()));
-                        answer = await forwarded.Content.ReadAsByteArrayAsync();
-                    }
-                    context.Response.OutputStream.Write(answer, 0, answer.Length);
-                    context.Response.Close();
-                }
+                var request = MessagePackSerializer.Deserialize<object>(body, ContractlessStandardResolver.Options) as IDictionary;
+                byte[] answer;
+                long type = path == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
+                lock (answers)
+                    if (answers.TryGetValue(type, out answer)) answered.Add(type);
+                if (answer != null) return answer;
+                HttpResponseMessage forwarded = await client.PostAsync(standIn + path, new ByteArrayContent(body));
+                return await forwarded.Content.ReadAsByteArrayAsync();
             });
         }
 
-        public string Url { get; }
+        public string Url { get { return front.Url; } }
 
         readonly HashSet<long> answered = new HashSet<long>();
 
@@ -386,7 +366,7 @@ namespace Game.Tests.Events
 
         public void Dispose()
         {
-            listener.Close();
+            front.Dispose();
             client.Dispose();
         }
     }

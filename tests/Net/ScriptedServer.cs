@@ -1,16 +1,20 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 
 namespace Game.Tests.Net
 {
-    // A loopback server that answers every request with one fixed status and body, for the error paths.
+    // A loopback server that answers every request with one fixed status and body, for the error paths, or with what
+    // its answer gives for the request's path and body.
     public sealed class ScriptedServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
 
-        public ScriptedServer(int status, byte[] body)
+        public ScriptedServer(int status, byte[] body) : this(status, (path, request) => Task.FromResult(body)) { }
+
+        public ScriptedServer(int status, Func<string, byte[], Task<byte[]>> answer)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -25,6 +29,9 @@ namespace Game.Tests.Net
                     HttpListenerContext context;
                     try { context = await listener.GetContextAsync(); }
                     catch (Exception) { return; }
+                    var request = new MemoryStream();
+                    context.Request.InputStream.CopyTo(request);
+                    byte[] body = await answer(context.Request.Url.AbsolutePath, request.ToArray());
                     context.Response.StatusCode = status;
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();

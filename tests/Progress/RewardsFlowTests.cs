@@ -16,6 +16,17 @@ namespace Game.Tests.Progress
             return root;
         }
 
+        // Home's service button, the gift button of the service popup, and a code typed into the gift-code dialog.
+        static UIDialogGiftCode EnterGiftCode()
+        {
+            ComeHome(10).btnService.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
+            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
+            dialog._InputFiled.text = "SPACE2026";
+            return dialog;
+        }
+
         [Fact]
         public void ADailyQuestCompletedBySpinningIsClaimedOnceInDailyTask()
         {
@@ -64,13 +75,8 @@ namespace Game.Tests.Progress
         public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
         {
             var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
-            HomeController home = ComeHome(10);
+            UIDialogGiftCode dialog = EnterGiftCode();
             int gold = Gold;
-            home.btnService.onClick.Invoke();
-            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
-            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
-            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
-            dialog._InputFiled.text = "SPACE2026";
             using (Answer(new UseGiftCodeResponse { award = award }))
             {
                 dialog.checkcode();
@@ -147,13 +153,8 @@ namespace Game.Tests.Progress
         [Fact]
         public void AGiftCodeWithoutAnAwardShowsTheErrorAndCreditsNothing()
         {
-            HomeController home = ComeHome(10);
+            UIDialogGiftCode dialog = EnterGiftCode();
             int gold = Gold;
-            home.btnService.onClick.Invoke();
-            ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
-            ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
-            UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
-            dialog._InputFiled.text = "SPACE2026";
             dialog.checkcode();
             Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
             Frames(30);

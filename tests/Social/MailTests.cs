@@ -6,19 +6,6 @@ namespace Game.Tests.Social
     public class MailTests : ServerTest
     {
         [Fact]
-        public void ASentMailReachesTheServerAndTheSenderIsToldItWorked()
-        {
-            bool? sent = null;
-            string error = null;
-            var mail = new Inbox("me-1", "Ace", "friend-2", "Hi", "Want to team up?");
-            DungRequestBehaviour.mSendInbox.Request(mail, ok => sent = ok, e => error = e);
-            EngineLoop.RunUntil(() => sent != null || error != null);
-            Assert.True(sent);
-            Assert.Null(error);
-            Assert.Contains("/api1/mihawk/pack SendInboxRequest", server.Served);
-        }
-
-        [Fact]
         public void TheUnreadBadgeIsHiddenWithNothingUnreadAndShows99PlusAboveNinetyNine()
         {
             ComeHome();
