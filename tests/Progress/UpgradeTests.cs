@@ -14,6 +14,7 @@ namespace Game.Tests.Progress
         {
             IconPickUpgrade screen = null;
             UpgradeWP unlock = null;
+            Host.Scenes.Register();
             SceneTable.Register("Upgrade", () =>
             {
                 Inactive<SoundManager>();

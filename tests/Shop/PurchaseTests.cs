@@ -12,6 +12,7 @@ namespace Game.Tests.Shop
         static InappBestSale OpenBestSale(int pack, string sku)
         {
             InappBestSale screen = null;
+            Host.Scenes.Register();
             SceneTable.Register("Shop", () =>
             {
                 var confirm = Inactive<DialogConfirm>();
