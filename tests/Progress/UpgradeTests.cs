@@ -9,7 +9,7 @@ namespace Game.Tests.Progress
     {
         static readonly int[] Prices = { 1000, 2000, 4000, 6000, 8000, 10000, 12000, 14000, 16000, 18000 };
 
-        // The upgrade screen with the power and limit panels of every ship, its skin panels closed and its popups hidden.
+        // The upgrade screen with the power and limit panels of every ship and its skin panels closed.
         static IconPickUpgrade OpenUpgrade(out UpgradeWP unlockShip4)
         {
             IconPickUpgrade screen = null;
@@ -17,14 +17,8 @@ namespace Game.Tests.Progress
             Host.Scenes.Register();
             SceneTable.Register("Upgrade", () =>
             {
-                Inactive<SoundManager>();
                 Inactive<UIUpgradeShip>();
                 Inactive<UIRewardAll>();
-                var canvas = new GameObject("Canvas").transform;
-                var confirm = Inactive<DialogConfirm>();
-                confirm.transform.SetParent(canvas, false);
-                confirm.textContent = new GameObject("content").AddComponent<Text>();
-                Inactive<DialogInapp>().transform.SetParent(canvas, false);
                 screen = Inactive<IconPickUpgrade>();
                 var closed = new GameObject("skin");
                 closed.SetActive(false);

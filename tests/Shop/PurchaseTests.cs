@@ -8,19 +8,13 @@ namespace Game.Tests.Shop
 {
     public class PurchaseTests : ServerTest
     {
-        // The best-sale shop screen with its reward panel and popups, and the store product list that the scene sets.
+        // The best-sale shop screen with its reward panel, and the store product list that the scene sets.
         static InappBestSale OpenBestSale(int pack, string sku)
         {
             InappBestSale screen = null;
             Host.Scenes.Register();
             SceneTable.Register("Shop", () =>
             {
-                var confirm = Inactive<DialogConfirm>();
-                var vip = Inactive<DialogGetVipPoint>();
-                var canvas = new GameObject("Canvas").transform;
-                confirm.transform.SetParent(canvas, false);
-                vip.transform.SetParent(canvas, false);
-                Inactive<SoundManager>();
                 Inactive<InAppManager>().skuListAndroid.AddRange(new[] { "item199", sku });
                 Inactive<UIRewardAll>();
                 screen = Inactive<InappBestSale>();

@@ -22,13 +22,6 @@ namespace Game.Tests.Social
 
         readonly LocalizationManager Words;
 
-        static DialogConfirm DialogWithItsOwnText()
-        {
-            var dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
-            dialog.textContent = new GameObject("content").AddComponent<UnityEngine.UI.Text>();
-            return dialog;
-        }
-
         int Count(string served) { return server.Served.Count(s => s == served); }
 
         static string ProgressWithGold(int gold)
@@ -52,7 +45,7 @@ namespace Game.Tests.Social
             Assert.Equal(500, Gold);
 
             string newer = ProgressWithGold(900);
-            DialogConfirm dialog = DialogWithItsOwnText();
+            DialogConfirm dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
             using (Answer(new SaveGameVersionedResponse { accepted = false, data = newer, version = 7 }))
             {
                 sync.SaveData();
@@ -93,7 +86,7 @@ namespace Game.Tests.Social
         public void ACancelledFacebookSignInLeavesThePlayerSignedOutAndUnlinked()
         {
             bool? reported = null;
-            DialogConfirm dialog = DialogWithItsOwnText();
+            DialogConfirm dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
             var fb = SingletonGame<FBManager>.Instance;
             fb.OnLoginClick(ok => reported = ok);
             var sync = Singleton<SyncGameManager>.Instance;
