@@ -58,7 +58,11 @@ namespace Game.Tests.Pvp
                 flow.QuickPlay(config);
             });
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPVP2"));
-            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 2));
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null));
+            Assert.Equal(config.roomFilters[0], PhotonNetwork.room.CustomProperties["a2"]);
+            Assert.Equal(1, PhotonNetwork.room.PlayerCount);
+            Assert.True(PhotonNetwork.isMasterClient);
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room.PlayerCount == 2));
             MatchEndsByTheWaitingTimeout("MultiPlayerGame", 1000);
         }
 

@@ -31,25 +31,6 @@ namespace Game.Tests.Pvp
         }
 
         [Fact]
-        public void QuickPlayWithNoOpenRoomCreatesAFilteredRoomWithTheLocalPlayer()
-        {
-            PvPGameFlowHandler flow = Flow();
-            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold);
-            UIQuickPlay1vs1.GetQuickRoomFilter(config, ItemManager.combatPower, filter =>
-            {
-                ItemManager.ParsePvPRandomConfig(ref config);
-                config.roomFilters = filter;
-                flow.QuickPlay(config);
-            });
-            EnterWaitingRoom();
-
-            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null));
-            Assert.Equal(config.roomFilters[0], PhotonNetwork.room.CustomProperties["a2"]);
-            Assert.Equal(1, PhotonNetwork.room.PlayerCount);
-            Assert.True(PhotonNetwork.isMasterClient);
-        }
-
-        [Fact]
         public void ARoomCreatedByCodeHoldsThePlayerAndAnUnknownCodeFailsWithTheGamesDialog()
         {
             PvPGameFlowHandler flow = Flow();
