@@ -18,7 +18,6 @@ namespace Game.Tests.Progress
             PlayerPrefs.SetInt("YearNew", yesterday.Year);
             PlayerPrefs.SetInt("DayReturn", lastDay);
             ComeHome(10);
-            Frames(3);
             return ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance;
         }
 
