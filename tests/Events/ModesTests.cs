@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message;
@@ -13,20 +10,18 @@ using BraroTo.Message.Impl.Tournament;
 using BraroTo.Message.Impl.WorldBoss;
 using ElbeRix;
 using GameDevWare.Serialization;
+using Game.Tests.Net;
 using GameServer;
-using Host;
 using MessagePack;
 using MessagePack.Resolvers;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Events
 {
-    public class ModesTests : EngineTest
+    public class ModesTests : ServerTest
     {
-        readonly GameServerStandIn server = new GameServerStandIn();
         readonly Answers answers;
 
         public ModesTests()
@@ -37,9 +32,7 @@ namespace Game.Tests.Events
 
         public override void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER", null);
             answers.Dispose();
-            server.Dispose();
             GAMESTATE.nameEvent = string.Empty;
             GAMESTATE.EV = new List<UserEndless>();
             GAMESTATE.user_id = string.Empty;
@@ -51,17 +44,10 @@ namespace Game.Tests.Events
             base.Dispose();
         }
 
-        static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
-
         // A player past the tutorial at the given level comes from the first scene to Home, then opens the asked scene.
         static void Open(string scene, int level = 20)
         {
-            Player.PassFirstToutorial();
-            DecodeData.Set(GAMESTATE.LEVEL, level);
-            Scenes.Register();
-            SceneManager.LoadScene(Scenes.First);
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
-            Frames(2);
+            ComeHome(level);
             Singleton<WaitScene>.Instance.LoadScene(scene);
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == scene));
             Frames(2);
@@ -222,16 +208,28 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void AnEventThatIsOnShowsItsButtonOnHome()
+        public void EventButtonFollowsTheScheduleBeforeDuringRewardingAndAfterTheEvent()
         {
             Open("Home");
-            Schedule(-24, 10 * 24 + 1, 12 * 24);
             EventController home = EventController.instance;
+            Image image = home.btnEvent.GetComponent<Image>();
+            Schedule(1, 50, 60);
+            Assert.Equal(1, TimeEvent.status);
+            Assert.Same(home.BeforeEvent, image.sprite);
+            Assert.Equal("00:59", home.txtMinute.text);
+
+            Schedule(-24, 10 * 24 + 1, 12 * 24);
+            Assert.Equal(2, TimeEvent.status);
             Assert.True(home.btnEvent.gameObject.activeSelf);
-            Assert.Same(home.Eventstart, home.btnEvent.GetComponent<Image>().sprite);
+            Assert.Same(home.Eventstart, image.sprite);
             Assert.Equal("10Event day", home.txtDay.text);
 
+            Schedule(-48, -0.5, 10);
+            Assert.Same(home.AfterEvent, image.sprite);
+            Assert.True(home.btnEvent.gameObject.activeSelf);
+
             Schedule(-48, -24, -1);
+            Assert.Equal(0, TimeEvent.status);
             Assert.False(home.btnEvent.gameObject.activeSelf);
         }
 
@@ -279,6 +277,10 @@ namespace Game.Tests.Events
             Assert.Equal("500", manager.framecoin.text);
             Assert.Equal(power + 1, ItemManager.numPower);
             Assert.True(Singleton<GoldInapp>.Instance.CheckGold(1000));
+            Assert.Equal("x1", UIRewardAll.instance.itemReward[1].txtValue.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("PackEventXmas1000"));
+            Assert.True(offer.exchageDone.activeSelf);
+            Assert.False(offer.gameObject.activeSelf);
 
             manager.ButtonLeaderBoard();
             Assert.Equal("Ann", manager.topeventleader[0].Name.text);
@@ -289,6 +291,20 @@ namespace Game.Tests.Events
             Assert.Equal(GamePlayMode.Event, ItemManager.PlayMode);
             Assert.True(GameManager.Instance.isEvent);
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
+        }
+
+        [Fact]
+        public void ExchangeIsRefusedWithoutEnoughEventCoins()
+        {
+            Manager manager = OpenEvent(999, -24, 48, 72);
+            ExchangeAward offer = manager.exchange[0];
+            offer.acoinexchange = 1000;
+            manager.ButtonExchange();
+            Assert.True(offer.deactive.activeSelf);
+            offer.ClickExchange();
+            Assert.False(DialogConfirm.Instance.gameObject.activeSelf);
+            Assert.Equal(999, DecodeData.Get("coinXmas", 0));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(1));
         }
 
         [Fact]
@@ -313,44 +329,26 @@ namespace Game.Tests.Events
     // responses given, and hands every other request on to the stand-in.
     sealed class Answers : IDisposable
     {
-        readonly HttpListener listener = new HttpListener();
         readonly HttpClient client = new HttpClient();
         readonly Dictionary<long, byte[]> answers = new Dictionary<long, byte[]>();
+        readonly ScriptedServer front;
 
         public Answers(string standIn)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            listener.Prefixes.Add(Url + "/");
-            listener.Start();
-            Task.Run(async () =>
+            front = new ScriptedServer(200, async (path, body) =>
             {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = await listener.GetContextAsync(); }
-                    catch (Exception) { return; }
-                    var body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    var request = MessagePackSerializer.Deserialize<object>(body.ToArray(), ContractlessStandardResolver.Options) as IDictionary;
-                    byte[] answer;
-                    long type = context.Request.Url.AbsolutePath == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
-                    lock (answers)
-                        if (answers.TryGetValue(type, out answer)) answered.Add(type);
-                    if (answer == null)
-                    {
-                        HttpResponseMessage forwarded = await client.PostAsync(standIn + context.Request.Url.AbsolutePath, new ByteArrayContent(body.ToArray()));
-                        answer = await forwarded.Content.ReadAsByteArrayAsync();
-                    }
-                    context.Response.OutputStream.Write(answer, 0, answer.Length);
-                    context.Response.Close();
-                }
+                var request = MessagePackSerializer.Deserialize<object>(body, ContractlessStandardResolver.Options) as IDictionary;
+                byte[] answer;
+                long type = path == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
+                lock (answers)
+                    if (answers.TryGetValue(type, out answer)) answered.Add(type);
+                if (answer != null) return answer;
+                HttpResponseMessage forwarded = await client.PostAsync(standIn + path, new ByteArrayContent(body));
+                return await forwarded.Content.ReadAsByteArrayAsync();
             });
         }
 
-        public string Url { get; }
+        public string Url { get { return front.Url; } }
 
         readonly HashSet<long> answered = new HashSet<long>();
 
@@ -368,7 +366,7 @@ namespace Game.Tests.Events
 
         public void Dispose()
         {
-            listener.Close();
+            front.Dispose();
             client.Dispose();
         }
     }

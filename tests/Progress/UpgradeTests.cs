@@ -9,21 +9,16 @@ namespace Game.Tests.Progress
     {
         static readonly int[] Prices = { 1000, 2000, 4000, 6000, 8000, 10000, 12000, 14000, 16000, 18000 };
 
-        // The upgrade screen with the power and limit panels of every ship, its skin panels closed and its popups hidden.
+        // The upgrade screen with the power and limit panels of every ship and its skin panels closed.
         static IconPickUpgrade OpenUpgrade(out UpgradeWP unlockShip4)
         {
             IconPickUpgrade screen = null;
             UpgradeWP unlock = null;
+            Host.Scenes.Register();
             SceneTable.Register("Upgrade", () =>
             {
-                Inactive<SoundManager>();
                 Inactive<UIUpgradeShip>();
                 Inactive<UIRewardAll>();
-                var canvas = new GameObject("Canvas").transform;
-                var confirm = Inactive<DialogConfirm>();
-                confirm.transform.SetParent(canvas, false);
-                confirm.textContent = new GameObject("content").AddComponent<Text>();
-                Inactive<DialogInapp>().transform.SetParent(canvas, false);
                 screen = Inactive<IconPickUpgrade>();
                 var closed = new GameObject("skin");
                 closed.SetActive(false);
@@ -32,10 +27,6 @@ namespace Game.Tests.Progress
                 screen.skin6 = screen.skin7 = screen.skin8 = screen.skin9 = screen.skin10 = closed;
                 for (int ship = 1; ship <= 10; ship++)
                 {
-                    screen.listCostUnlock.Add(50000);
-                    screen.listNotiGun.Add(new GameObject("noti"));
-                    screen.listNotiNewGun.Add(new GameObject("new"));
-                    screen.listNotiUnlock.Add(new GameObject("unlock"));
                     screen.upgradePower.Add(Panel(screen, ship, false));
                     screen.upgradeLimit.Add(Panel(screen, ship, true));
                 }
@@ -68,15 +59,6 @@ namespace Game.Tests.Progress
             wp.txtCoin = new GameObject("coin").AddComponent<Text>();
             return wp;
         }
-
-        static T Inactive<T>() where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            return go.AddComponent<T>();
-        }
-
-        static int Gold { get { return DecodeData.Get(GAMESTATE.GOLD, 0); } }
 
         static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }
 
