@@ -17,6 +17,7 @@ namespace Game.Tests.Shop
             {
                 Inactive<InAppManager>().skuListAndroid.AddRange(new[] { "item199", sku });
                 Inactive<UIRewardAll>();
+                Inactive<SoundManager>(); // kept from the first scene in the game
                 screen = Inactive<InappBestSale>();
                 screen.sku = screen.skuSale = sku;
                 screen.type = pack;
