@@ -193,8 +193,8 @@ namespace UnityEngine
         // of one of the game's scripts shares one per scene, so that FindObjectOfType and the fields agree.
         internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders)
         {
-            if (type.Assembly == engine) placeholders = new Dictionary<Type, Object>(placeholders);
-            else if (placeholders.TryGetValue(type, out Object found) && found != null) return found;
+            bool shared = type.Assembly != engine;
+            if (shared && placeholders.TryGetValue(type, out Object found) && found != null) return found;
             if (type.IsAbstract && type != typeof(Object) || type.ContainsGenericParameters) return null;
             Object made;
             if (type == typeof(GameObject) || type == typeof(Object))
@@ -210,7 +210,7 @@ namespace UnityEngine
             {
                 var go = new GameObject(name) { autoComponents = true };
                 made = go.AddComponent(type, false);
-                placeholders[type] = made;
+                if (shared) placeholders[type] = made;
                 FillReferences(made, placeholders);
                 ApplyLayout((Component)made, placeholders);
                 go.ActivateNew();
@@ -219,7 +219,7 @@ namespace UnityEngine
             else if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 made = ScriptableObject.CreateInstance(type);
-                placeholders[type] = made;
+                if (shared) placeholders[type] = made;
                 FillReferences(made, placeholders);
                 return made;
             }
@@ -229,7 +229,7 @@ namespace UnityEngine
                 made = (Object)Activator.CreateInstance(type, true);
                 made.name = name;
             }
-            placeholders[type] = made;
+            if (shared) placeholders[type] = made;
             return made;
         }
     }
