@@ -53,17 +53,6 @@ namespace Game.Tests.Events
             Frames(2);
         }
 
-        // The player clears the wave on screen: its object goes, as a spawner's wave goes when its last enemy is gone.
-        static int ClearWave()
-        {
-            Transform wave = null;
-            EngineLoop.RunUntil(() => (wave = Array.Find(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("(Clone)") && t.parent == null)) != null, 600);
-            if (wave == null) return 0;
-            UnityEngine.Object.Destroy(wave.gameObject);
-            Frames(1);
-            return 1;
-        }
-
         [Fact]
         public void EndlessRunStartsThroughLoadingEndLessWithGeneratedWavesAndItsWinShowsTheMilestone()
         {
@@ -77,10 +66,8 @@ namespace Game.Tests.Events
             Assert.True(EngineLoop.RunUntil(() => EndlessLevelGenerator.Instance.levels.Count > 0));
             Assert.Equal(10, EndlessLevelGenerator.Instance.levels.Count);
 
-            int cleared = 0;
-            while (GameManager.state != GameManager.State.Win && cleared < 12) cleared += ClearWave();
-            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogWin.activeSelf));
-            Assert.Equal(10, cleared);
+            Assert.True(Play.CampaignTests.Fight(() => UIGameplay.instance.dialogWin.activeSelf));
+            Assert.Equal(10, SingletonGame<LevelManager>.Instance.GetWave());
             Assert.Equal(2, EndlessLevelGenerator.GetSaveMileStone);
             var win = UIGameplay.instance.dialogWin.GetComponent<UIEndlessWin>();
             Assert.True(win.groupReward[(int)EndlessRewardType.Gold].activeSelf);
@@ -291,6 +278,7 @@ namespace Game.Tests.Events
             Assert.Equal(GamePlayMode.Event, ItemManager.PlayMode);
             Assert.True(GameManager.Instance.isEvent);
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
+            Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Exists(e => e.GetComponent<EnemyFly>() != null), 900));
         }
 
         [Fact]

@@ -1,39 +1,19 @@
-using System.Collections.Generic;
 using System.Linq;
 using ABIPlugins;
+using Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Play
 {
     public class CampaignTests : EngineTest
     {
-        // The level and bullet prefabs are blank; a test gives them what the game's prefabs hold (the ship's bullet; in
-        // each wave one enemy whose death takes its wave with it) and takes it back after.
-        readonly List<Object> added = new List<Object>();
-
         public override void Dispose()
         {
-            foreach (Object part in added) Object.DestroyImmediate(part);
-            Resources.Load<GameObject>("BullPlayer").tag = "Untagged";
             ItemManager.isSpecialMode = false;
             base.Dispose();
-        }
-
-        void Prefabs(params string[] waves)
-        {
-            GameObject bull = Resources.Load<GameObject>("BullPlayer");
-            bull.tag = "bull";
-            added.Add(bull.AddComponent<BoxCollider2D>());
-            added.Add(bull.AddComponent<BulletController>());
-            foreach (string path in waves)
-            {
-                var enemy = new GameObject("Enemy");
-                enemy.transform.SetParent(((GameObject)Resources.Load(path)).transform, false);
-                enemy.AddComponent<Enemy>().boss = true;
-                enemy.GetComponent<Enemy>().hp = 10f;
-                added.Add(enemy);
-            }
         }
 
         // A returning player at the given campaign level goes from the first scene to Home, then through Home's
@@ -53,15 +33,16 @@ namespace Game.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == countMove));
         }
 
-        // The ship's own bullets reach the enemies on screen (the physics stand-in raises no collisions by itself).
-        static bool Fight(System.Func<bool> until)
+        // The ship's own bullets reach the enemies on screen that can be hit (the physics stand-in raises no collisions by itself).
+        internal static bool Fight(System.Func<bool> until)
         {
             return EngineLoop.RunUntil(() =>
             {
                 BulletController bullet = Object.FindObjectsOfType<BulletController>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
                 if (bullet != null)
                     foreach (Enemy enemy in GameManager.aliveEnemies.ToArray())
-                        enemy.SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
+                        if (enemy.GetComponent<Collider2D>() is Collider2D body && body.enabled)
+                            enemy.SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
                 return until();
             }, 60 * 120);
         }
@@ -76,14 +57,50 @@ namespace Game.Tests.Play
             Frames(1);
         }
 
+        // A new player's first start opens the tutorial: its tap starts the waves and each of its pauses, the boss falls,
+        // and Home on the win dialog passes it, so that the next start opens Home.
+        [Fact]
+        public void ANewPlayersTutorialPlaysToItsEndAndTheNextStartOpensHome()
+        {
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && Object.FindObjectOfType<TutorialManager>() != null));
+            TutorialManager tutorial = Object.FindObjectOfType<TutorialManager>();
+            Assert.True(EngineLoop.RunUntil(() => tutorial.hand.activeSelf));
+            Button tap = tutorial.GetComponent<Button>();
+            tap.onClick.Invoke();
+            Assert.False(tutorial.hand.activeSelf);
+
+            Assert.True(Fight(() =>
+            {
+                if (GameContext.Instance.isPause) tap.onClick.Invoke();
+                return GameManager.state == GameManager.State.Win;
+            }));
+            Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogWin.activeSelf));
+            UIGameplay.instance.btnHomeWin.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel"));
+
+            SceneManager.LoadScene(Scenes.First);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+        }
+
         [Fact]
         public void LevelOneIsPlayedWithTheShipFiringItsWavesPassAndTheWinPaysGoldAndOpensLevelTwo()
         {
-            Prefabs("Level1-1", "Level1-2", "Level1-3", "Level1-4", "Level1-5");
             ChoseLevel(1);
             Play(1);
             Assert.Equal(GameManager.State.Playing, GameManager.state);
             Assert.True(EngineLoop.RunUntil(() => Object.FindObjectsOfType<BulletController>().Any(b => b.gameObject.activeInHierarchy)));
+            Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Any(e => e.GetComponent<EnemyFly>() != null)));
+
+            // The wave's enemy that drops a power-up leaves it falling; the ship collects it.
+            BonusController bonus = null;
+            Assert.True(Fight(() => (bonus = Object.FindObjectOfType<BonusController>()) != null));
+            var ship = PlayerController.Instance;
+            int level = ship.levelBull, type = ship.typeBull;
+            bonus.SendMessage("OnTriggerEnter2D", Player.Instance.GetComponent<Collider2D>());
+            Assert.True(ship.levelBull > level || ship.typeBull != type);
 
             Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
             Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
@@ -176,7 +193,6 @@ namespace Game.Tests.Play
         [Fact]
         public void ABossLevelChosenFromTheBossTabWinsWhenItsBossDies()
         {
-            Prefabs("DataBossCampaign/LevelBoss4-1");
             DecodeData.Set(GAMESTATE.LEVEL_BOSS, 4);
             ChoseLevel(5);
             UIChooseLevel.instance.btnBoss.onClick.Invoke();
@@ -189,6 +205,9 @@ namespace Game.Tests.Play
             Assert.EndsWith(" - I", NameBossView.Instance.nameBoss.text);
             Assert.Equal(1, NameBossView.Instance.levelBossNow);
 
+            MGBossController boss = null;
+            Assert.True(EngineLoop.RunUntil(() => (boss = GameObject.Find("LevelBoss4-1(Clone)/Boss")?.GetComponent<MGBossController>()) != null));
+            Assert.True(Fight(() => boss.currentPhase == 1));
             Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
             Assert.True(UIGameplay.instance.dialogWin.activeSelf);
             Assert.Equal(1, SingletonGame<LevelManager>.Instance.GetWave());
@@ -197,12 +216,11 @@ namespace Game.Tests.Play
         [Fact]
         public void ASpecialLevelWinsAndShowsTheSpecialResult()
         {
-            Prefabs("LevelSpecial1-1", "LevelSpecial1-2", "LevelSpecial1-3", "LevelSpecial1-4", "LevelSpecial1-5");
             DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(1), 1);
             ChoseLevel(7);
+            Object.FindObjectsOfType<UILevelSpecialItem>().First(item => item.level == 1).btnLevel.onClick.Invoke();
             var special = SingletonPopup<UILevelSpecial>.Instance;
-            special.disableShip.SetActive(false); // the popup's "ship missing" cover starts hidden, as in its prefab
-            special.Show(1);
+            Assert.True(special.gameObject.activeSelf);
             Frames(1);
             special.btnStart.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));

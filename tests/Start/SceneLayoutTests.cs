@@ -40,20 +40,5 @@ namespace Game.Tests.Start
             Assert.Equal("Card", ActiveScene);
             Assert.Empty(exceptions);
         }
-
-        [Fact]
-        public void ABlankWavePrefabPassesThroughTheLevelAsAnEmptyWave()
-        {
-            ComeHome();
-            GameManager.levelScene = 1; // the level ChoseLevel's first level item gives the play scene
-            SceneManager.LoadScene("Level");
-
-            Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1-1(Clone)") != null));
-            GameObject wave = GameObject.Find("Level1-1(Clone)");
-            Assert.Null(wave.GetComponent<SpawnEnemy>());
-            Assert.Null(wave.GetComponent<SpawnRock>());
-            Assert.Empty(Object.FindObjectsOfType<SpawnEnemy>());
-            Assert.Empty(exceptions);
-        }
     }
 }

@@ -103,7 +103,7 @@ namespace UnityEngine
             PlayerPrefs.Flush();
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.m_Destroyed).ToArray(); }
+        internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.m_Destroyed && g.InScene).ToArray(); }
 
         internal static void Register(GameObject go)
         {

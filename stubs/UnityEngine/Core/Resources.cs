@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset and ScriptableObject: text assets are real files from the game's
-// Assets/Resources folder; art, prefabs and sounds come back as blank placeholders of the asked type.
+// Assets/Resources folder; art, prefabs and sounds come back as blank placeholders of the asked type, a prefab with the
+// content the layout table gives its path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,6 +86,8 @@ namespace UnityEngine
                 var prefab = new GameObject("", true) { autoComponents = true };
                 if (SceneManagement.SceneTable.prefabs.TryGetValue(path, out Type[] scripts))
                     foreach (Type script in scripts) EngineLoop.FillPlaceholder(prefab.AddComponent(script, false));
+                foreach (var row in SceneManagement.SceneTable.contents)
+                    if (row.Key.IsMatch(path)) row.Value(prefab);
                 return prefab;
             }
             if (typeof(Component).IsAssignableFrom(type))

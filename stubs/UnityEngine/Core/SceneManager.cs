@@ -61,6 +61,12 @@ namespace UnityEngine.SceneManagement
 
         public static void Prefab(string path, params Type[] scripts) { prefabs[path] = scripts; }
 
+        // What a prefab holds (scripts, children, tag, serialized values), for every Resources path the pattern matches
+        // whole: `content` builds it on the blank prefab when Resources makes it.
+        internal static readonly List<KeyValuePair<System.Text.RegularExpressions.Regex, Action<GameObject>>> contents = new List<KeyValuePair<System.Text.RegularExpressions.Regex, Action<GameObject>>>();
+
+        public static void Prefab(System.Text.RegularExpressions.Regex paths, Action<GameObject> content) { contents.Add(new KeyValuePair<System.Text.RegularExpressions.Regex, Action<GameObject>>(paths, content)); }
+
         // The same for a prefab that a script's field names.
         internal static readonly List<KeyValuePair<Row, Type[]>> fieldPrefabs = new List<KeyValuePair<Row, Type[]>>();
 
@@ -94,6 +100,7 @@ namespace UnityEngine.SceneManagement
             builders.Clear();
             counts.Clear();
             prefabs.Clear();
+            contents.Clear();
             fieldPrefabs.Clear();
             values.Clear();
             companions.Clear();

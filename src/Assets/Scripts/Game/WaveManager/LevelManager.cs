@@ -41,7 +41,7 @@ public class LevelManager : SingletonGame<LevelManager> {
         mPlayMode = GameManager.Instance.GetGameMode();
         if (mPlayMode == GamePlayMode.Campaign || mPlayMode == GamePlayMode.BossCampaign) {
             level = ItemManager.isSpecialMode ? ItemManager.levelSpecial : GameManager.levelScene;
-            waveLength = mPlayMode == GamePlayMode.BossCampaign ? 1 : LoadLevelDesign.instance.listLevel[level - 1].listWave.Count;
+            waveLength = mPlayMode == GamePlayMode.BossCampaign ? 1 : level == 0 ? waveLength : LoadLevelDesign.instance.listLevel[level - 1].listWave.Count;
         }
         StartCoroutine(PreloadLevel(mPlayMode, 0, OnLoadDone));
     }
