@@ -47,12 +47,12 @@ namespace Game.Tests.Play
             }, 60 * 120);
         }
 
+        // A wave's enemy fires, and its bullet reaches the ship.
         static void HitTheShip()
         {
-            var shot = new GameObject("EBull");
-            shot.AddComponent<EBull>();
-            Player.Instance.SendMessage("OnTriggerEnter2D", shot.AddComponent<BoxCollider2D>());
-            Object.Destroy(shot);
+            EBull shot = null;
+            Assert.True(EngineLoop.RunUntil(() => (shot = Object.FindObjectOfType<EBull>()) != null && shot.GetComponentInParent<UbhBullet>() != null));
+            Player.Instance.SendMessage("OnTriggerEnter2D", shot.GetComponent<Collider2D>());
             Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogSaveMe.activeSelf));
             Frames(1);
         }

@@ -57,11 +57,24 @@ namespace UnityEngine
                     if (f.IsStatic || f.IsInitOnly || f.IsLiteral) continue;
                     object value = f.GetValue(copy);
                     if (value == null || value is Object || value is string || value is Delegate || f.FieldType.IsValueType) continue;
-                    if (value is Array a) f.SetValue(copy, a.Clone());
-                    else if (value is IList list && value.GetType().IsGenericType) f.SetValue(copy, Activator.CreateInstance(value.GetType(), list));
+                    if (value is Array a) f.SetValue(copy, OwnElements((IList)a.Clone()));
+                    else if (value is IList list && value.GetType().IsGenericType) f.SetValue(copy, OwnElements((IList)Activator.CreateInstance(value.GetType(), list)));
                     else if (value is Events.UnityEventBase) f.SetValue(copy, Activator.CreateInstance(value.GetType(), true));
                     else if (value.GetType().Assembly == engine) f.SetValue(copy, CloneHolder(value));
                 }
+        }
+
+        // A copied list's elements of a plain serializable class are the copy's own, as Unity's serializer copies them.
+        static IList OwnElements(IList list)
+        {
+            for (int i = 0; i < list.Count; i++)
+                if (IsPlain(list[i])) list[i] = memberwiseClone.Invoke(list[i], null);
+            return list;
+        }
+
+        static bool IsPlain(object value)
+        {
+            return value != null && !(value is Object) && !(value is string) && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false);
         }
 
         static object CloneHolder(object value)
@@ -80,6 +93,11 @@ namespace UnityEngine
         public static void Remap(Object target, Dictionary<Object, Object> map)
         {
             if (target is GameObject) return;
+            RemapFields(target, map);
+        }
+
+        static void RemapFields(object target, Dictionary<Object, Object> map)
+        {
             for (Type t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
@@ -89,6 +107,7 @@ namespace UnityEngine
                     else if (value is IList list && !(value is string))
                         for (int i = 0; i < list.Count; i++)
                             if (list[i] is Object e && map.TryGetValue(e, out Object m)) list[i] = m;
+                            else if (IsPlain(list[i])) RemapFields(list[i], map);
                 }
         }
 
