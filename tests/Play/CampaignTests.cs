@@ -12,7 +12,8 @@ namespace Game.Tests.Play
     {
         public override void Dispose()
         {
-            ItemManager.isSpecialMode = false;
+            ItemManager.isSpecialMode = ItemManager.activeBoom = false;
+            ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
             base.Dispose();
         }
 
@@ -108,6 +109,17 @@ namespace Game.Tests.Play
             Assert.True(Gold > 0);
             Assert.Equal(new EndGameGoldManager().TotalCampainGoldReward(1, GameManager.difficultLevelCampaign, 1, ItemManager.vip), Gold);
             Assert.Equal(2, DecodeData.Get(GAMESTATE.LEVEL, 0));
+        }
+
+        // Home's "try now" bomb plays level 0, the Level scene's own five waves.
+        [Fact]
+        public void TheTryNowLevelFromHomePlaysItsWaves()
+        {
+            ComeHome(5).ClickTryNowBomb();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.Equal(5, SingletonGame<LevelManager>.Instance.waveLength);
+            Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Exists(e => e.GetComponent<EnemyFly>() != null)));
+            Assert.Equal(1, SingletonGame<LevelManager>.Instance.GetWave());
         }
 
         [Fact]
