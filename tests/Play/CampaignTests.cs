@@ -14,6 +14,7 @@ namespace Game.Tests.Play
         {
             ItemManager.isSpecialMode = ItemManager.activeBoom = false;
             ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
+            GameManager.levelScene = 1;
             base.Dispose();
         }
 
