@@ -94,29 +94,35 @@ namespace UnityEngine
 
         public static void FillReferences(object target, Dictionary<Type, Object> placeholders)
         {
+            if (target is Component component) Companions(component, placeholders);
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 if (f.GetValue(target) is Object current && current != null) continue;
-                Object value = Placeholder(f.FieldType, f.Name, placeholders);
+                Object value = Placeholder(f.FieldType, f.Name, placeholders, (target as Component)?.transform);
                 if (value != null) f.SetValue(target, value);
             }
+        }
+
+        // The scripts beside a script on its object come first, so that its fields of their types name them, as a scene's do.
+        static void Companions(Component component, Dictionary<Type, Object> placeholders)
+        {
+            foreach (var row in SceneManagement.SceneTable.companions)
+                if (row.Key.IsInstanceOfType(component))
+                    foreach (Type script in row.Value)
+                        if (component.gameObject.GetComponent(script) == null)
+                        {
+                            Component beside = component.gameObject.AddComponent(script, false);
+                            if (!placeholders.ContainsKey(script)) placeholders[script] = beside;
+                            FillReferences(beside, placeholders);
+                            ApplyLayout(beside, placeholders);
+                        }
         }
 
         public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders) { ApplyLayout(target, target.transform, placeholders); }
 
         static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
-            if (target is Component component)
-                foreach (var row in SceneManagement.SceneTable.companions)
-                    if (row.Key.IsInstanceOfType(component))
-                        foreach (Type script in row.Value)
-                            if (component.gameObject.GetComponent(script) == null)
-                            {
-                                Component beside = component.gameObject.AddComponent(script, false);
-                                FillReferences(beside, placeholders);
-                                ApplyLayout(beside, placeholders);
-                            }
             foreach (var prefab in SceneManagement.SceneTable.fieldPrefabs)
             {
                 if (!prefab.Key.script.IsInstanceOfType(target)) continue;
@@ -140,7 +146,8 @@ namespace UnityEngine
                 Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                 var list = new List<object>(((IEnumerable)value).Cast<object>());
                 if (list.Count >= count) continue;
-                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, owner, placeholders));
+                Transform content = list.Count < count ? Content(owner, f.Name) : null;
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, content, placeholders));
                 if (f.FieldType.IsArray)
                 {
                     Array array = Array.CreateInstance(element, count);
@@ -160,6 +167,14 @@ namespace UnityEngine
                 var l = (IList)f.GetValue(target);
                 if (l.Count == 0) foreach (object item in row.Value.Value) l.Add(item);
             }
+        }
+
+        // The object a list's elements sit under, as a scene's list rows sit under their content, apart from the holder's other parts.
+        static Transform Content(Transform owner, string field)
+        {
+            var content = new GameObject(field) { autoComponents = true }.transform;
+            content.SetParent(owner, false);
+            return content;
         }
 
         // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
@@ -191,7 +206,7 @@ namespace UnityEngine
 
         // A field of an engine type gets a blank object of its own, as a scene file gives each field its own object; a field
         // of one of the game's scripts shares one per scene, so that FindObjectOfType and the fields agree.
-        internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders)
+        internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders, Transform owner = null)
         {
             bool shared = type.Assembly != engine;
             if (shared && placeholders.TryGetValue(type, out Object found) && found != null) return found;
@@ -201,14 +216,17 @@ namespace UnityEngine
             {
                 made = new GameObject(name) { autoComponents = true };
                 ((GameObject)made).SetActive(false);
+                ((GameObject)made).transform.SetParent(owner, false);
             }
             else if (typeof(Transform).IsAssignableFrom(type))
             {
                 made = new GameObject(name) { autoComponents = true }.transform;
+                ((Transform)made).SetParent(owner, false);
             }
             else if (typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name) { autoComponents = true };
+                var go = new GameObject(name, shared) { autoComponents = true };
+                if (!shared) go.transform.SetParent(owner, false);
                 made = go.AddComponent(type, false);
                 if (shared) placeholders[type] = made;
                 FillReferences(made, placeholders);
