@@ -1,5 +1,6 @@
 // Stand-in for the maker's plug-in kit ABIPlugins: SingletonPopup<T>, a popup that is found in the scene (or created
-// hidden, as its prefab would be) and really shows and hides, calling back when it has.
+// hidden, as its prefab would be) and really shows and hides, calling back when it has. A hidden popup is destroyed, as the
+// kit's are, so the next Instance is a fresh one.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -17,7 +18,7 @@ namespace ABIPlugins
             get
             {
                 if (instance == null)
-                    instance = EngineLoop.SceneObjects().SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
+                    instance = EngineLoop.SceneObjects().SelectMany(g => g.components.OfType<T>()).FirstOrDefault(p => !EngineLoop.Destroying(p.gameObject));
                 if (instance == null)
                 {
                     var go = new GameObject(typeof(T).Name);
@@ -51,6 +52,8 @@ namespace ABIPlugins
             onHidden = null;
             PopupManager.Instance.Remove(this);
             gameObject.SetActive(false);
+            if (instance == this) instance = null;
+            Destroy(gameObject);
             stored?.Invoke();
             callback?.Invoke();
         }

@@ -17,9 +17,9 @@ namespace Game.Tests.Progress
         }
 
         // Home's service button, the gift button of the service popup, and a code typed into the gift-code dialog.
-        static UIDialogGiftCode EnterGiftCode()
+        static UIDialogGiftCode EnterGiftCode(HomeController home)
         {
-            ComeHome(10).btnService.onClick.Invoke();
+            home.btnService.onClick.Invoke();
             ABIPlugins.SingletonPopup<UIService>.Instance.btnGift.onClick.Invoke();
             ABIPlugins.SingletonPopup<UIFirstOpenGiftCode>.Instance.GiftCode();
             UIDialogGiftCode dialog = ABIPlugins.SingletonPopup<UIDialogGiftCode>.Instance;
@@ -75,7 +75,7 @@ namespace Game.Tests.Progress
         public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
         {
             var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
-            UIDialogGiftCode dialog = EnterGiftCode();
+            UIDialogGiftCode dialog = EnterGiftCode(ComeHome(10));
             int gold = Gold;
             using (Answer(new UseGiftCodeResponse { award = award }))
             {
@@ -151,15 +151,23 @@ namespace Game.Tests.Progress
         }
 
         [Fact]
-        public void AGiftCodeWithoutAnAwardShowsTheErrorAndCreditsNothing()
+        public void AGiftCodeWithoutAnAwardShowsTheErrorCreditsNothingAndTheNextCodeIsSent()
         {
-            UIDialogGiftCode dialog = EnterGiftCode();
+            HomeController home = ComeHome(10);
+            UIDialogGiftCode dialog = EnterGiftCode(home);
             int gold = Gold;
             dialog.checkcode();
             Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
             Frames(30);
             Assert.Equal("Home", ActiveScene);
             Assert.Equal(gold, Gold);
+
+            // Closed and opened again, the dialog sends the next code.
+            dialog.btnClose.onClick.Invoke();
+            Frames(1);
+            int sent = Array.FindAll(server.Served, s => s.EndsWith("UseGiftCodeRequest")).Length;
+            EnterGiftCode(home).checkcode();
+            Assert.True(EngineLoop.RunUntil(() => Array.FindAll(server.Served, s => s.EndsWith("UseGiftCodeRequest")).Length == sent + 1));
         }
     }
 }

@@ -174,6 +174,8 @@ namespace UnityEngine
             destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
+        internal static bool Destroying(Object obj) { return destroyQueue.Exists(p => p.Key == obj); }
+
         static void RunDestroyQueue()
         {
             var due = destroyQueue.Where(p => p.Value <= Time.time).ToList();
