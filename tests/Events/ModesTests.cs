@@ -267,9 +267,8 @@ namespace Game.Tests.Events
             Assert.Equal("1500", manager.framecoin.text);
 
             ExchangeAward offer = manager.exchange[0];
-            offer.acoinexchange = 1000;
-            offer.task = 1;
             manager.ButtonExchange();
+            Assert.Equal("6000", manager.exchange[5].AcoinExchange.text);
             int power = ItemManager.numPower;
             offer.ClickExchange();
             DialogConfirm.Instance.OnClickYes();
@@ -283,6 +282,7 @@ namespace Game.Tests.Events
             Assert.False(offer.gameObject.activeSelf);
 
             manager.ButtonLeaderBoard();
+            Assert.Equal(GAMESTATE.EV.Count, Array.FindAll(manager.topeventleader, r => r.gameObject.activeSelf).Length);
             Assert.Equal("Ann", manager.topeventleader[0].Name.text);
             Assert.Equal("700", manager.topeventleader[1].Acoin.text);
 
@@ -298,7 +298,6 @@ namespace Game.Tests.Events
         {
             Manager manager = OpenEvent(999, -24, 48, 72);
             ExchangeAward offer = manager.exchange[0];
-            offer.acoinexchange = 1000;
             manager.ButtonExchange();
             Assert.True(offer.deactive.activeSelf);
             offer.ClickExchange();

@@ -50,7 +50,7 @@ namespace UnityEngine.SceneManagement
 
         public static void Count(Type script, string field, int count) { Count(script, field, count, null); }
 
-        // A transform field's children each hold the script `child`, as the rows of a list in a scene do.
+        // A transform field's children (or a list's GameObjects) each hold the script `child`, as the rows of a list in a scene do.
         public static void Count(Type script, string field, int count, Type child)
         {
             counts.Add(new Row { script = script, field = field, count = count, child = child });
@@ -75,12 +75,25 @@ namespace UnityEngine.SceneManagement
             counts.Add(new Row { script = script, field = field, count = count, scene = sceneName });
         }
 
-        // The values of a serialized list of data (strings, numbers) that a scene or prefab sets on a script, applied as the counts are.
+        // The values of a serialized list of data (strings, numbers) that a scene or prefab sets on a script, or the one value
+        // of a string field, applied as the counts are.
         internal static readonly List<KeyValuePair<Type, KeyValuePair<string, object[]>>> values = new List<KeyValuePair<Type, KeyValuePair<string, object[]>>>();
 
         public static void Set(Type script, string field, params object[] items)
         {
             values.Add(new KeyValuePair<Type, KeyValuePair<string, object[]>>(script, new KeyValuePair<string, object[]>(field, items)));
+        }
+
+        // One value a list element each: element i of the script's list `field` gets values[i] as its `member` (a field or
+        // property of the element, or of the element's script that has it; "activeSelf" shows or hides the element's object),
+        // as a scene sets each row of a list.
+        internal sealed class EachRow { internal Type script; internal string field; internal string member; internal object[] values; }
+
+        internal static readonly List<EachRow> each = new List<EachRow>();
+
+        public static void Each(Type script, string field, string member, params object[] values)
+        {
+            each.Add(new EachRow { script = script, field = field, member = member, values = values });
         }
 
         // The game's scripts that sit beside a script on its object in a scene or prefab, added when that script is laid out.
@@ -96,6 +109,7 @@ namespace UnityEngine.SceneManagement
             prefabs.Clear();
             fieldPrefabs.Clear();
             values.Clear();
+            each.Clear();
             companions.Clear();
         }
 

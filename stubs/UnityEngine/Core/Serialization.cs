@@ -147,7 +147,7 @@ namespace UnityEngine
                 var list = new List<object>(((IEnumerable)value).Cast<object>());
                 if (list.Count >= count) continue;
                 Transform content = list.Count < count ? Content(owner, f.Name) : null;
-                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, content, placeholders));
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, content, placeholders, row.child));
                 if (f.FieldType.IsArray)
                 {
                     Array array = Array.CreateInstance(element, count);
@@ -164,8 +164,37 @@ namespace UnityEngine
             {
                 if (!row.Key.IsInstanceOfType(target)) continue;
                 FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
+                if (f.GetValue(target) is string text)
+                {
+                    if (text == "") f.SetValue(target, row.Value.Value[0]);
+                    continue;
+                }
                 var l = (IList)f.GetValue(target);
                 if (l.Count == 0) foreach (object item in row.Value.Value) l.Add(item);
+            }
+            foreach (var row in SceneManagement.SceneTable.each)
+            {
+                if (!row.script.IsInstanceOfType(target)) continue;
+                var l = (IList)Fields(target.GetType()).First(x => x.Name == row.field).GetValue(target);
+                for (int i = 0; i < l.Count && i < row.values.Length; i++) SetMember(l[i], row.member, row.values[i]);
+            }
+        }
+
+        static void SetMember(object element, string member, object value)
+        {
+            if (member == "activeSelf")
+            {
+                (element as GameObject ?? ((Component)element).gameObject).SetActive((bool)value);
+                return;
+            }
+            var holders = new List<object> { element };
+            if (element is GameObject go) holders.AddRange(go.components);
+            foreach (object holder in holders)
+            {
+                FieldInfo f = holder.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) { f.SetValue(holder, value); return; }
+                PropertyInfo p = holder.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
+                if (p != null && p.CanWrite) { p.SetValue(holder, value); return; }
             }
         }
 
@@ -178,7 +207,7 @@ namespace UnityEngine
         }
 
         // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
-        static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders)
+        static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders, Type script = null)
         {
             if (!typeof(Object).IsAssignableFrom(type))
             {
@@ -195,6 +224,7 @@ namespace UnityEngine
             var go = new GameObject(name) { autoComponents = true };
             go.SetActive(false);
             go.transform.SetParent(owner, false);
+            if (script != null && (type == typeof(GameObject) || type == typeof(Object))) EngineLoop.FillPlaceholder(go.AddComponent(script, false));
             if (type == typeof(GameObject) || type == typeof(Object)) return go; // off, as the marks and panels such lists hold are until the code turns one on
             Object made = go;
             if (typeof(Transform).IsAssignableFrom(type)) made = go.transform;
