@@ -51,18 +51,42 @@ namespace Game.Tests.Start
             var pack = SingletonPopup<UIRecommendStartpack>.Instance;
             Assert.Same(pack, Shown);
             pack.btnBuy.onClick.Invoke();
+            PaymentFailed();
+        }
+
+        static void PaymentFailed()
+        {
             Assert.True(EngineLoop.RunUntil(() => Shown == SingletonPopup<DialogConfirm>.Instance));
             Assert.Equal(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), SingletonPopup<DialogConfirm>.Instance.textContent.text);
         }
 
         [Fact]
-        public void TheSubscriptionOfferStaysShown()
+        public void TheSubscriptionOfferStaysShownAndItsBuyEndsInThePaymentFailedMessage()
         {
             ComeHome(5);
             UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnSubscription.onClick.Invoke();
             Frames(5);
-            Assert.Same(SingletonPopup<UiSubscription>.Instance, Shown);
+            UiSubscription offer = SingletonPopup<UiSubscription>.Instance;
+            Assert.Same(offer, Shown);
             Assert.Equal(SubscriptionState.GoldenSubscription, SubscriptionManager.showSubscription);
+            offer.ClickBuy();
+            PaymentFailed();
+        }
+
+        [Fact]
+        public void TheSalePackOfAVipPastTheStarterPackDaysEndsInThePaymentFailedMessage()
+        {
+            DecodeData.Set(GAMESTATE.VIP, 1);
+            PlayerPrefs.SetInt("DayTotalPlay", 100);
+            PlayerPrefs.SetInt("ItemSale", (int)SalePackType.PackSupply);
+            ComeHome(10).btnFirsttime.onClick.Invoke();
+            DialogSaleItem sale = SingletonPopup<DialogSaleItem>.Instance;
+            Assert.Same(sale, Shown);
+            Frames(1);
+            InappSaleController pack = sale.pack[(int)SalePackType.PackSupply].GetComponent<InappSaleController>();
+            Assert.True(pack.gameObject.activeSelf);
+            pack.btnBuy.onClick.Invoke();
+            PaymentFailed();
         }
 
         [Fact]
