@@ -63,6 +63,18 @@ namespace Game.Tests.Clan
         }
 
         [Fact]
+        public void TheClanMarketOpensWithItsPricesAndCountdown()
+        {
+            EnterClanHome();
+            var market = Object.FindObjectOfType<ClanHomeManager>().GetComponentsInChildren<SpecialPackClanMarketManager>(true).Single();
+            market.gameObject.SetActive(true);
+            Frames(2);
+            Assert.NotEqual("", market.ojPack2.pricePack.text);
+            Assert.NotEqual("", market.ojPack3.pricePack.text);
+            Assert.Matches(@"^09:59:5\d$", market.txtTimeCountDown.text);
+        }
+
+        [Fact]
         public void ExpandingTheClanAsksTheServerAndReloadsClanHome()
         {
             EnterClanHome();

@@ -78,5 +78,18 @@ namespace Game.Tests.Progress
             Assert.Equal("7 / 6", vip.txtProgress.text);
             Assert.Equal(1f, vip.progressVip.fillAmount);
         }
+    
+
+        [Fact]
+        public void CardScreenShowsEachCardsLevel()
+        {
+            DecodeData.Set(GAMESTATE.CARD_POWER, 2);
+            ComeHome(10).btnCard.onClick.Invoke();
+            CardManager cards = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Card" && (cards = UnityEngine.Object.FindObjectOfType<CardManager>()) != null));
+            Frames(2);
+            ImageChange power = cards.changeList[3];
+            Assert.Same(power.listSprite[2], power.GetComponent<UnityEngine.UI.Image>().sprite);
+        }
     }
 }
