@@ -32,6 +32,17 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void TheLeaderboardShowsThePlayersCountryByName()
+        {
+            PlayerPrefs.SetString("countryCode", "vn"); // found earlier from the player's address
+            ComeHome(10).btnLeader.onClick.Invoke();
+            ManagerLeaderBoard board = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "NewLeaderBoard" && (board = UnityEngine.Object.FindObjectOfType<ManagerLeaderBoard>()) != null));
+            Frames(2);
+            Assert.Equal("Vietnam", board.Country.text);
+        }
+
+        [Fact]
         public void OpeningANormalChestUsesItAndPaysThreeItems()
         {
             Singleton<ItemManager>.Instance.AddNormalChest(1);
