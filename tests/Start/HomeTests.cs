@@ -43,6 +43,20 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void ComingBackHomeWithinTheSyncDurationSendsNoSecondBatchSave()
+        {
+            ComeHome(10);
+            Func<int> saves = () => Array.FindAll(server.Served, s => s.EndsWith("SaveGameVersionedBatchRequest")).Length;
+            Assert.True(EngineLoop.RunUntil(() => saves() == 1));
+            Singleton<WaitScene>.Instance.LoadScene("Vip");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Vip"));
+            Singleton<WaitScene>.Instance.LoadScene("Home");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(120);
+            Assert.Equal(1, saves());
+        }
+
+        [Fact]
         public void OpeningANormalChestUsesItAndPaysThreeItems()
         {
             Singleton<ItemManager>.Instance.AddNormalChest(1);

@@ -83,6 +83,7 @@ public class HomeController : Singleton<HomeController>
         ItemManager.typeStarterPack1 = TSingleton<FBRemoteConfigManager>.Instance.GetIntValue(RemoteConfigKey.starter_pack1_type);
 
         //Get RemoteConfig
+        TSingleton<GameContext>.Instance.syncGameProgessDuration = TSingleton<FBRemoteConfigManager>.Instance.GetIntValue(RemoteConfigKey.min_sync_game_progress_durarion_in_seconds);
         ItemManager.rate_Slow_Motion = TSingleton<FBRemoteConfigManager>.Instance.GetFloatValue(RemoteConfigKey.slow_motion_ratio);
         ItemManager.showLogicReviveGold = TSingleton<FBRemoteConfigManager>.Instance.GetIntValue(RemoteConfigKey.show_logic_button_gold_revive);
         ItemManager.showVideoTurn2Rivive = TSingleton<FBRemoteConfigManager>.Instance.GetIntValue(RemoteConfigKey.show_video_turn2_revive);
