@@ -72,6 +72,7 @@ namespace Game.Tests.Pvp
             ItemManager.combatPower = 70000;
             UIQickPlay2vs2 popup = SingletonPopup<UIQickPlay2vs2>.Instance;
             popup.Show();
+            Frames(1);
             popup.btnGold20000.onClick.Invoke();
         }
 

@@ -9,14 +9,14 @@ public class UIQickPlay2vs2 : ABIPlugins.SingletonPopup<UIQickPlay2vs2>
     {
         btnClose.onClick.AddListener(delegate () { ClickClose(); });
         txtTitle.text = Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.btn_quick_play);
-    }
-    public void Show()
-    {
         btnGold20000.onClick.AddListener(delegate () { ClickGoldQuickPlay(20000, 10); });
         btnCrystal2.onClick.AddListener(delegate () { ClickOnlineCrystal(2); });
         btnCrystal7.onClick.AddListener(delegate () { ClickOnlineCrystal(7); });
         btnHelp.onClick.AddListener(delegate () { ClickHelpPvPCrazy(); });
         btnHelpOK.onClick.AddListener(delegate () { OnClickHelpOK(); });
+    }
+    public void Show()
+    {
         Show(null);
     }
     private void ClickClose()
