@@ -86,6 +86,14 @@ namespace Game.Tests.Progress
             }
             Frames(30);
             Assert.Equal(gold + 5000, Gold);
+
+            // Home's gift button opens the gift scene again, with nothing more to credit.
+            Singleton<WaitScene>.Instance.LoadScene("Home");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(2);
+            UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnGift.onClick.Invoke();
+            Open<ManagerGift>("Gift");
+            Assert.Equal(gold + 5000, Gold);
         }
 
         [Fact]

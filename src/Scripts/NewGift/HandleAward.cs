@@ -8,7 +8,7 @@ public class HandleAward : Singleton<HandleAward>
 {
     public static int ID_Set2, ID_Set3;
     public static List<Infor1> ID_Set1 = new List<Infor1>();
-    public static Set1 set1;
+    public static Set1 set1 = new Set1();
     public static string Tit;
     public void OK_Start()
     {
@@ -424,5 +424,6 @@ public class HandleAward : Singleton<HandleAward>
         {
             Singleton<ItemManager>.Instance.AddEpicChest(set1.epicChest);
         }
+        set1 = new Set1();
     }
 }
