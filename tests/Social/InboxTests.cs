@@ -48,6 +48,18 @@ namespace Game.Tests.Social
             }
         }
 
+        [Fact]
+        public void APlayerWithASavedIdOpensTheInboxWithoutBeingAskedTheirName()
+        {
+            GAMESTATE.user_id = null;
+            PlayerPrefs.SetString("currentID", "player-1");
+            ComeHome();
+            Object.FindObjectOfType<MailHome>().btnOpenMail.onClick.Invoke();
+            Assert.True(SingletonPopup<PopupBoxInbox>.Instance.gameObject.activeSelf);
+            Assert.False(SingletonPopup<UIInputName>.Instance.gameObject.activeSelf);
+            Assert.Equal("player-1", GAMESTATE.user_id);
+        }
+
         // A profile's mail button opens the mail form addressed to that player.
         [Fact]
         public void AMailIsSentButNotEmptyNorToAnUnknownPlayer()

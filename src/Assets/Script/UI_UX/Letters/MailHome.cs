@@ -27,6 +27,10 @@ public class MailHome : MonoBehaviour
 		}
 		else if (! string.IsNullOrEmpty ( GAMESTATE.user_id)) {
             ABIPlugins.SingletonPopup<PopupBoxInbox>.Instance.Show(countUser, countGlobal);
+        } else if (! string.IsNullOrEmpty (PlayerPrefs.GetString ("currentID"))) {
+			GAMESTATE.user_id = PlayerPrefs.GetString ("currentID");
+			GAMESTATE.name = PlayerPrefs.GetString ("NameUser", string.Empty);
+			ABIPlugins.SingletonPopup<PopupBoxInbox>.Instance.Show(countUser, countGlobal);
         } else {
 			ABIPlugins.SingletonPopup<UIInputName>.Instance.Show (null);
 		}
