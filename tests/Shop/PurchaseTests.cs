@@ -1,63 +1,59 @@
 using System;
+using System.Linq;
+using ABIPlugins;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests.Shop
 {
     public class PurchaseTests : ServerTest
     {
-        // The best-sale shop screen with its reward panel, and the store product list that the scene sets.
-        static InappBestSale OpenBestSale(int pack, string sku)
+        static bool Shown<T>() where T : SingletonPopup<T> { return SingletonPopup<T>.Instance.gameObject.activeSelf; }
+
+        [Fact]
+        public void ThePaidSalePackCreditsItsItemsShowsThemAndTheVipPointsAndValidatesTheReceipt()
         {
-            InappBestSale screen = null;
-            Host.Scenes.Register();
-            SceneTable.Register("Shop", () =>
-            {
-                Inactive<InAppManager>().skuListAndroid.AddRange(new[] { "item199", sku });
-                Inactive<UIRewardAll>();
-                Inactive<SoundManager>(); // kept from the first scene in the game
-                screen = Inactive<InappBestSale>();
-                screen.sku = screen.skuSale = sku;
-                screen.type = pack;
-            });
-            Assert.NotNull(Localization.LocalizationManager.Instance);
+            DecodeData.Set(GAMESTATE.VIP, 1);
+            PlayerPrefs.SetInt("DayTotalPlay", 100);
+            PlayerPrefs.SetInt("ItemSale", (int)SalePackType.PackSupply);
+            ComeHome(10).btnFirsttime.onClick.Invoke();
             Frames(1);
-            SceneManager.LoadScene("Shop");
-            EngineLoop.RunUntil(() => screen != null && UIRewardAll.instance != null);
-            Frames(2);
-            return screen;
-        }
-
-        static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }
-
-        [Fact]
-        public void UnpaidPurchaseCreditsNothingAndTellsThePlayerThePaymentFailed()
-        {
-            InappBestSale screen = OpenBestSale(5, "bestsale5");
-            screen.btnBuy.onClick.Invoke();
-            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(1));
-            Assert.True(Shown<DialogConfirm>());
-            Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail),
-                DialogConfirm.Instance.textContent.text);
-            Assert.False(Shown<DialogGetVipPoint>());
-            Assert.DoesNotContain(server.Served, s => s.EndsWith("ValidateIAPGoogleRequest"));
-        }
-
-        [Fact]
-        public void PaidGoldPackCreditsGoldShowsTheRewardAndVipPointsAndValidatesTheReceipt()
-        {
-            InappBestSale screen = OpenBestSale(5, "bestsale5");
+            int power = ItemManager.numPower, vip = DecodeData.Get(GAMESTATE.VIP_POINT);
             TestStore.PayNextPurchase();
-            screen.btnBuy.onClick.Invoke();
-            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(200000));
-            Assert.False(Singleton<GoldInapp>.Instance.CheckGold(200001));
-            Assert.Equal(200000.ToString("n0"), UIRewardAll.instance.itemReward[0].txtValue.text);
+            SingletonPopup<DialogSaleItem>.Instance.pack[(int)SalePackType.PackSupply].GetComponent<InappSaleController>().btnBuy.onClick.Invoke();
+            Assert.Equal(power + 10, ItemManager.numPower);
+            Assert.Equal("x10", UIRewardAll.instance.itemReward[0].txtValue.text);
             Assert.True(Shown<DialogGetVipPoint>());
-            Assert.Equal("+20", DialogGetVipPoint.Instance.txtVipPoint.text);
-            Assert.Equal(20, DecodeData.Get(GAMESTATE.VIP_POINT));
+            Assert.True(DecodeData.Get(GAMESTATE.VIP_POINT) > vip);
             Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("ValidateIAPGoogleRequest"))));
+        }
+
+        // ClanHome's new clan costs more gold than a new player has; the game offers its gold shop.
+        [Fact]
+        public void TheGoldShopOfferedForAClanTooDearSellsItsPacksThroughTheStoreWhichRefuses()
+        {
+            PlayerPrefs.SetString("currentID", "player-1");
+            ComeHome(30).ClickClan();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
+            Frames(2);
+            var create = UnityEngine.Object.FindObjectOfType<ClanHomeManager>().GetComponentsInChildren<PopupCreatClan>(true).Single();
+            create.gameObject.SetActive(true);
+            create.Show();
+            Frames(2);
+            create.clanName.text = "Stars";
+            create.btnCreat.onClick.Invoke();
+            DialogConfirm.Instance.OnClickYes();
+            DialogInapp shop = SingletonPopup<DialogInapp>.Instance;
+            Assert.True(shop.listTab[0].activeSelf && !shop.listTab[3].activeSelf);
+            Frames(1);
+            InappSaleController pack = shop.listTab[0].GetComponentsInChildren<InappSaleController>()[0];
+            Assert.Equal("item199", pack.sku);
+            pack.btnBuy.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Shown<DialogConfirm>()));
+            Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), DialogConfirm.Instance.textContent.text);
+            Assert.Equal(0, Gold);
+            Assert.DoesNotContain(server.Served, s => s.EndsWith("ValidateIAPGoogleRequest"));
         }
     }
 }

@@ -118,7 +118,7 @@ public class InappSaleController : MonoBehaviour
 			SingletonPopup<DialogConfirm>.Instance.Show (LocalizationManager.Instance.GetLocalizedValue (LocalizationKey.msg_check_internet), null);
 			return;
 		}
-		Singleton<InAppManager>.Instance.PurchaseProduct (sku, type, IapStatus.Sale, shop => {
+		Singleton<InAppManager>.Instance.PurchaseProduct (sku, type, IapStatus.BuyItem, shop => {
 			if (shop.success) {
 				Dictionary<string, object> parameters = new Dictionary<string, object> ();
 				parameters ["fb_num_items"] = type;

@@ -134,9 +134,8 @@ namespace UnityEngine
             foreach (var row in SceneManagement.SceneTable.counts.Where(r => r.scene == null || r.scene == scene))
             {
                 if (!row.script.IsInstanceOfType(target)) continue;
-                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.field);
+                object value = Value(target, row.field, out FieldInfo f);
                 int count = row.count;
-                object value = f.GetValue(target);
                 if (value is Transform parent)
                 {
                     while (parent.childCount < count)
@@ -175,9 +174,21 @@ namespace UnityEngine
             foreach (var row in SceneManagement.SceneTable.each)
             {
                 if (!row.script.IsInstanceOfType(target)) continue;
-                var l = (IList)Fields(target.GetType()).First(x => x.Name == row.field).GetValue(target);
+                object value = Value(target, row.field, out FieldInfo _);
+                var l = value is Transform parent ? parent.children.Select(c => (object)c.gameObject).ToList() : (IList)value;
                 for (int i = 0; i < l.Count && i < row.values.Length; i++) SetMember(l[i], row.member, row.values[i]);
             }
+        }
+
+        // A row's field, or one element of its list ("listTab[0]"); an object stands for its transform, whose children the row counts.
+        static object Value(object target, string field, out FieldInfo f)
+        {
+            int open = field.IndexOf('[');
+            string name = open < 0 ? field : field.Substring(0, open);
+            f = Fields(target.GetType()).First(x => x.Name == name);
+            object value = f.GetValue(target);
+            if (open >= 0) value = ((IList)value)[int.Parse(field.Substring(open + 1, field.Length - open - 2))];
+            return open >= 0 && value is GameObject go ? go.transform : value;
         }
 
         static void SetMember(object element, string member, object value)
