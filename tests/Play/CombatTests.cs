@@ -35,6 +35,7 @@ namespace Game.Tests.Play
         public void PlayerBulletsWearAnEnemyDownThenItIsDespawnedCountedAndScored()
         {
             Play("EndLess");
+            Assert.DoesNotContain(GameManager.Instance.clanBossController, GameManager.aliveEnemies); // a part this scene leaves empty
             var enemy = Attach<Enemy>("Enemy");
             enemy.hp = 30f;
             enemy.pointForDie = 50;
