@@ -27,6 +27,18 @@ namespace Game.Tests.Social
         }
 
         [Fact]
+        public void SwitchingToTheWorldTabReachesNoChatHeadButTheShownOnes()
+        {
+            UIChatChannel world = OpenChatAndGetWorldTab();
+            var failures = new System.Collections.Generic.List<string>();
+            Application.LogCallback failed = (text, stack, type) => { if (type == LogType.Exception) failures.Add(text); };
+            Application.logMessageReceived += failed;
+            world.OnToggleValueChange(true);
+            Application.logMessageReceived -= failed;
+            Assert.Empty(failures);
+        }
+
+        [Fact]
         public void AMessageTypedInTheWorldTabComesBackIntoThatTab()
         {
             UIChatChannel world = OpenChatAndGetWorldTab();
