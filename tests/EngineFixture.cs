@@ -50,6 +50,17 @@ namespace Game.Tests
         // The text of the game's dialog while it is shown.
         protected static string Dialog { get { return ABIPlugins.SingletonPopup<DialogConfirm>.Instance.gameObject.activeSelf ? ABIPlugins.SingletonPopup<DialogConfirm>.Instance.textContent.text : null; } }
 
+        // The exceptions the game logs while it runs an action.
+        protected static System.Collections.Generic.List<string> Failures(Action action)
+        {
+            var failures = new System.Collections.Generic.List<string>();
+            Application.LogCallback failed = (text, stack, type) => { if (type == LogType.Exception) failures.Add(text); };
+            Application.logMessageReceived += failed;
+            action();
+            Application.logMessageReceived -= failed;
+            return failures;
+        }
+
         // A player past the tutorial at the given level comes from the first scene to Home.
         protected static HomeController ComeHome(int level = 0)
         {

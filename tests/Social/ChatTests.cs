@@ -30,12 +30,7 @@ namespace Game.Tests.Social
         public void SwitchingToTheWorldTabReachesNoChatHeadButTheShownOnes()
         {
             UIChatChannel world = OpenChatAndGetWorldTab();
-            var failures = new System.Collections.Generic.List<string>();
-            Application.LogCallback failed = (text, stack, type) => { if (type == LogType.Exception) failures.Add(text); };
-            Application.logMessageReceived += failed;
-            world.OnToggleValueChange(true);
-            Application.logMessageReceived -= failed;
-            Assert.Empty(failures);
+            Assert.Empty(Failures(() => world.OnToggleValueChange(true)));
         }
 
         [Fact]

@@ -57,6 +57,20 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void TheProfilesAccountDialogOffersEachSignIn()
+        {
+            ComeHome();
+            DialogAccount account = null;
+            Assert.Empty(Failures(() =>
+            {
+                SingletonPopup<UIFriendLeaderboard>.Instance.ClickAccount();
+                account = SingletonPopup<DialogAccount>.Instance;
+                Frames(12);
+            }));
+            Assert.Same(account, Shown);
+        }
+
+        [Fact]
         public void OpeningANormalChestUsesItAndPaysThreeItems()
         {
             Singleton<ItemManager>.Instance.AddNormalChest(1);
