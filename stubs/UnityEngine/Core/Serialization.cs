@@ -217,7 +217,7 @@ namespace UnityEngine
             return content;
         }
 
-        // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
+        // One element of a list that the layout sets: a blank object of its own, under the list's content.
         static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders, Type script = null)
         {
             if (!typeof(Object).IsAssignableFrom(type))
@@ -245,8 +245,9 @@ namespace UnityEngine
             return made;
         }
 
-        // A field of an engine type gets a blank object of its own, as a scene file gives each field its own object; a field
-        // of one of the game's scripts shares one per scene, so that FindObjectOfType and the fields agree.
+        // A field of an engine type gets a blank object of its own under the script's object, as a scene file gives each field
+        // its own object; a field of one of the game's scripts shares one per scene, an asset as a blank prefab is: such a
+        // field names a prefab or a part the scene leaves empty (the parts a scene holds live come from the scene table).
         internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders, Transform owner = null)
         {
             bool shared = type.Assembly != engine;
