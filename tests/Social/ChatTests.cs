@@ -27,6 +27,13 @@ namespace Game.Tests.Social
         }
 
         [Fact]
+        public void SwitchingToTheWorldTabReachesNoChatHeadButTheShownOnes()
+        {
+            UIChatChannel world = OpenChatAndGetWorldTab();
+            Assert.Empty(Failures(() => world.OnToggleValueChange(true)));
+        }
+
+        [Fact]
         public void AMessageTypedInTheWorldTabComesBackIntoThatTab()
         {
             UIChatChannel world = OpenChatAndGetWorldTab();

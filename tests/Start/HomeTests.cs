@@ -32,6 +32,45 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void TheLeaderboardShowsThePlayersCountryByName()
+        {
+            PlayerPrefs.SetString("countryCode", "vn"); // found earlier from the player's address
+            ComeHome(10).btnLeader.onClick.Invoke();
+            ManagerLeaderBoard board = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "NewLeaderBoard" && (board = UnityEngine.Object.FindObjectOfType<ManagerLeaderBoard>()) != null));
+            Frames(2);
+            Assert.Equal("Vietnam", board.Country.text);
+        }
+
+        [Fact]
+        public void ComingBackHomeWithinTheSyncDurationSendsNoSecondBatchSave()
+        {
+            ComeHome(10);
+            Func<int> saves = () => Array.FindAll(server.Served, s => s.EndsWith("SaveGameVersionedBatchRequest")).Length;
+            Assert.True(EngineLoop.RunUntil(() => saves() == 1));
+            Singleton<WaitScene>.Instance.LoadScene("Vip");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Vip"));
+            Singleton<WaitScene>.Instance.LoadScene("Home");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(120);
+            Assert.Equal(1, saves());
+        }
+
+        [Fact]
+        public void TheProfilesAccountDialogOffersEachSignIn()
+        {
+            ComeHome();
+            DialogAccount account = null;
+            Assert.Empty(Failures(() =>
+            {
+                SingletonPopup<UIFriendLeaderboard>.Instance.ClickAccount();
+                account = SingletonPopup<DialogAccount>.Instance;
+                Frames(12);
+            }));
+            Assert.Same(account, Shown);
+        }
+
+        [Fact]
         public void OpeningANormalChestUsesItAndPaysThreeItems()
         {
             Singleton<ItemManager>.Instance.AddNormalChest(1);
@@ -51,18 +90,42 @@ namespace Game.Tests.Start
             var pack = SingletonPopup<UIRecommendStartpack>.Instance;
             Assert.Same(pack, Shown);
             pack.btnBuy.onClick.Invoke();
+            PaymentFailed();
+        }
+
+        static void PaymentFailed()
+        {
             Assert.True(EngineLoop.RunUntil(() => Shown == SingletonPopup<DialogConfirm>.Instance));
             Assert.Equal(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_payment_fail), SingletonPopup<DialogConfirm>.Instance.textContent.text);
         }
 
         [Fact]
-        public void TheSubscriptionOfferStaysShown()
+        public void TheSubscriptionOfferStaysShownAndItsBuyEndsInThePaymentFailedMessage()
         {
             ComeHome(5);
             UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnSubscription.onClick.Invoke();
             Frames(5);
-            Assert.Same(SingletonPopup<UiSubscription>.Instance, Shown);
+            UiSubscription offer = SingletonPopup<UiSubscription>.Instance;
+            Assert.Same(offer, Shown);
             Assert.Equal(SubscriptionState.GoldenSubscription, SubscriptionManager.showSubscription);
+            offer.ClickBuy();
+            PaymentFailed();
+        }
+
+        [Fact]
+        public void TheSalePackOfAVipPastTheStarterPackDaysEndsInThePaymentFailedMessage()
+        {
+            DecodeData.Set(GAMESTATE.VIP, 1);
+            PlayerPrefs.SetInt("DayTotalPlay", 100);
+            PlayerPrefs.SetInt("ItemSale", (int)SalePackType.PackSupply);
+            ComeHome(10).btnFirsttime.onClick.Invoke();
+            DialogSaleItem sale = SingletonPopup<DialogSaleItem>.Instance;
+            Assert.Same(sale, Shown);
+            Frames(1);
+            InappSaleController pack = sale.pack[(int)SalePackType.PackSupply].GetComponent<InappSaleController>();
+            Assert.True(pack.gameObject.activeSelf);
+            pack.btnBuy.onClick.Invoke();
+            PaymentFailed();
         }
 
         [Fact]

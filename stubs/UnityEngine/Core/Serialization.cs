@@ -113,29 +113,35 @@ namespace UnityEngine
 
         public static void FillReferences(object target, Dictionary<Type, Object> placeholders)
         {
+            if (target is Component component) Companions(component, placeholders);
             foreach (FieldInfo f in Fields(target.GetType()))
             {
                 if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 if (f.GetValue(target) is Object current && current != null) continue;
-                Object value = Placeholder(f.FieldType, f.Name, placeholders);
+                Object value = Placeholder(f.FieldType, f.Name, placeholders, (target as Component)?.transform);
                 if (value != null) f.SetValue(target, value);
             }
+        }
+
+        // The scripts beside a script on its object come first, so that its fields of their types name them, as a scene's do.
+        static void Companions(Component component, Dictionary<Type, Object> placeholders)
+        {
+            foreach (var row in SceneManagement.SceneTable.companions)
+                if (row.Key.IsInstanceOfType(component))
+                    foreach (Type script in row.Value)
+                        if (component.gameObject.GetComponent(script) == null)
+                        {
+                            Component beside = component.gameObject.AddComponent(script, false);
+                            if (!placeholders.ContainsKey(script)) placeholders[script] = beside;
+                            FillReferences(beside, placeholders);
+                            ApplyLayout(beside, placeholders);
+                        }
         }
 
         public static void ApplyLayout(Component target, Dictionary<Type, Object> placeholders) { ApplyLayout(target, target.transform, placeholders); }
 
         static void ApplyLayout(object target, Transform owner, Dictionary<Type, Object> placeholders)
         {
-            if (target is Component component)
-                foreach (var row in SceneManagement.SceneTable.companions)
-                    if (row.Key.IsInstanceOfType(component))
-                        foreach (Type script in row.Value)
-                            if (component.gameObject.GetComponent(script) == null)
-                            {
-                                Component beside = component.gameObject.AddComponent(script, false);
-                                FillReferences(beside, placeholders);
-                                ApplyLayout(beside, placeholders);
-                            }
             foreach (var prefab in SceneManagement.SceneTable.fieldPrefabs)
             {
                 if (!prefab.Key.script.IsInstanceOfType(target)) continue;
@@ -147,9 +153,8 @@ namespace UnityEngine
             foreach (var row in SceneManagement.SceneTable.counts.Where(r => r.scene == null || r.scene == scene))
             {
                 if (!row.script.IsInstanceOfType(target)) continue;
-                FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.field);
+                object value = Value(target, row.field, out FieldInfo f);
                 int count = row.count;
-                object value = f.GetValue(target);
                 if (value is Transform parent)
                 {
                     while (parent.childCount < count)
@@ -159,7 +164,8 @@ namespace UnityEngine
                 Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                 var list = new List<object>(((IEnumerable)value).Cast<object>());
                 if (list.Count >= count) continue;
-                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, owner, placeholders));
+                Transform content = list.Count < count ? Content(owner, f.Name) : null;
+                while (list.Count < count) list.Add(Blank(element, f.Name + list.Count, content, placeholders, row.child));
                 if (f.FieldType.IsArray)
                 {
                     Array array = Array.CreateInstance(element, count);
@@ -176,13 +182,62 @@ namespace UnityEngine
             {
                 if (!row.Key.IsInstanceOfType(target)) continue;
                 FieldInfo f = Fields(target.GetType()).First(x => x.Name == row.Value.Key);
+                if (f.GetValue(target) is string text)
+                {
+                    if (text == "") f.SetValue(target, row.Value.Value[0]);
+                    continue;
+                }
                 var l = (IList)f.GetValue(target);
                 if (l.Count == 0) foreach (object item in row.Value.Value) l.Add(item);
             }
+            foreach (var row in SceneManagement.SceneTable.each)
+            {
+                if (!row.script.IsInstanceOfType(target)) continue;
+                object value = Value(target, row.field, out FieldInfo _);
+                var l = value is Transform parent ? parent.children.Select(c => (object)c.gameObject).ToList() : (IList)value;
+                for (int i = 0; i < l.Count && i < row.values.Length; i++) SetMember(l[i], row.member, row.values[i]);
+            }
         }
 
-        // One element of a list that the layout sets: a blank object of its own, under the script that holds the list.
-        static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders)
+        // A row's field, or one element of its list ("listTab[0]"); an object stands for its transform, whose children the row counts.
+        static object Value(object target, string field, out FieldInfo f)
+        {
+            int open = field.IndexOf('[');
+            string name = open < 0 ? field : field.Substring(0, open);
+            f = Fields(target.GetType()).First(x => x.Name == name);
+            object value = f.GetValue(target);
+            if (open >= 0) value = ((IList)value)[int.Parse(field.Substring(open + 1, field.Length - open - 2))];
+            return open >= 0 && value is GameObject go ? go.transform : value;
+        }
+
+        static void SetMember(object element, string member, object value)
+        {
+            if (member == "activeSelf")
+            {
+                (element as GameObject ?? ((Component)element).gameObject).SetActive((bool)value);
+                return;
+            }
+            var holders = new List<object> { element };
+            if (element is GameObject go) holders.AddRange(go.components);
+            foreach (object holder in holders)
+            {
+                FieldInfo f = holder.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) { f.SetValue(holder, value); return; }
+                PropertyInfo p = holder.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
+                if (p != null && p.CanWrite) { p.SetValue(holder, value); return; }
+            }
+        }
+
+        // The object a list's elements sit under, as a scene's list rows sit under their content, apart from the holder's other parts.
+        static Transform Content(Transform owner, string field)
+        {
+            var content = new GameObject(field) { autoComponents = true }.transform;
+            content.SetParent(owner, false);
+            return content;
+        }
+
+        // One element of a list that the layout sets: a blank object of its own, under the list's content.
+        static object Blank(Type type, string name, Transform owner, Dictionary<Type, Object> placeholders, Type script = null)
         {
             if (!typeof(Object).IsAssignableFrom(type))
             {
@@ -199,6 +254,7 @@ namespace UnityEngine
             var go = new GameObject(name) { autoComponents = true };
             go.SetActive(false);
             go.transform.SetParent(owner, false);
+            if (script != null && (type == typeof(GameObject) || type == typeof(Object))) EngineLoop.FillPlaceholder(go.AddComponent(script, false));
             if (type == typeof(GameObject) || type == typeof(Object)) return go; // off, as the marks and panels such lists hold are until the code turns one on
             Object made = go;
             if (typeof(Transform).IsAssignableFrom(type)) made = go.transform;
@@ -208,9 +264,10 @@ namespace UnityEngine
             return made;
         }
 
-        // A field of an engine type gets a blank object of its own, as a scene file gives each field its own object; a field
-        // of one of the game's scripts shares one per scene, so that FindObjectOfType and the fields agree.
-        internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders)
+        // A field of an engine type gets a blank object of its own under the script's object, as a scene file gives each field
+        // its own object; a field of one of the game's scripts shares one per scene, an asset as a blank prefab is: such a
+        // field names a prefab or a part the scene leaves empty (the parts a scene holds live come from the scene table).
+        internal static Object Placeholder(Type type, string name, Dictionary<Type, Object> placeholders, Transform owner = null)
         {
             bool shared = type.Assembly != engine;
             if (shared && placeholders.TryGetValue(type, out Object found) && found != null) return found;
@@ -220,14 +277,17 @@ namespace UnityEngine
             {
                 made = new GameObject(name) { autoComponents = true };
                 ((GameObject)made).SetActive(false);
+                ((GameObject)made).transform.SetParent(owner, false);
             }
             else if (typeof(Transform).IsAssignableFrom(type))
             {
                 made = new GameObject(name) { autoComponents = true }.transform;
+                ((Transform)made).SetParent(owner, false);
             }
             else if (typeof(Component).IsAssignableFrom(type))
             {
-                var go = new GameObject(name) { autoComponents = true };
+                var go = new GameObject(name, shared) { autoComponents = true };
+                if (!shared) go.transform.SetParent(owner, false);
                 made = go.AddComponent(type, false);
                 if (shared) placeholders[type] = made;
                 FillReferences(made, placeholders);
