@@ -22,6 +22,7 @@ namespace Localization
         private void Awake()
         {
             Application.targetFrameRate = 60;
+            new SwipPrefShip().CheckSwipShip();
         }
 
         IEnumerator Start ()

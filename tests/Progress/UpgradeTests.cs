@@ -1,113 +1,71 @@
+using System.Linq;
+using Localization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Progress
 {
     public class UpgradeTests : EngineTest
     {
-        static readonly int[] Prices = { 1000, 2000, 4000, 6000, 8000, 10000, 12000, 14000, 16000, 18000 };
-
-        // The upgrade screen with the power and limit panels of every ship and its skin panels closed.
-        static IconPickUpgrade OpenUpgrade(out UpgradeWP unlockShip4)
+        // Home's upgrade button at level 10 with the given gold: the Upgrade scene as its row builds it.
+        static IconPickUpgrade OpenUpgrade(int gold)
         {
-            IconPickUpgrade screen = null;
-            UpgradeWP unlock = null;
-            Host.Scenes.Register();
-            SceneTable.Register("Upgrade", () =>
-            {
-                Inactive<UIUpgradeShip>();
-                Inactive<UIRewardAll>();
-                screen = Inactive<IconPickUpgrade>();
-                var closed = new GameObject("skin");
-                closed.SetActive(false);
-                closed.transform.SetParent(screen.transform, false);
-                screen.skin1 = screen.skin2 = screen.skin3 = screen.skin4 = screen.skin5 = closed;
-                screen.skin6 = screen.skin7 = screen.skin8 = screen.skin9 = screen.skin10 = closed;
-                for (int ship = 1; ship <= 10; ship++)
-                {
-                    screen.upgradePower.Add(Panel(screen, ship, false));
-                    screen.upgradeLimit.Add(Panel(screen, ship, true));
-                }
-                unlock = Panel(screen, 4, false);
-                unlock.unlock = true;
-                unlock.coinUnlock = 50000;
-            });
-            Assert.NotNull(Localization.LocalizationManager.Instance);
-            Frames(1);
-            SceneManager.LoadScene("Upgrade");
-            EngineLoop.RunUntil(() => screen != null && screen.gameObject.activeInHierarchy);
-            Frames(2);
-            unlockShip4 = unlock;
-            return screen;
+            HomeController home = ComeHome(10);
+            Singleton<GoldInapp>.Instance.UpdateGold(gold, CollectGold.Campaign);
+            home.btnUpgrade.onClick.Invoke();
+            IconPickUpgrade upgrade = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Upgrade" && (upgrade = Object.FindObjectOfType<IconPickUpgrade>()) != null));
+            Frames(5);
+            return upgrade;
         }
 
-        static UpgradeWP Panel(IconPickUpgrade screen, int ship, bool limit)
-        {
-            var group = new GameObject("group" + ship);
-            group.transform.SetParent(screen.transform, false);
-            var panel = new GameObject("UpgradeWP" + ship);
-            panel.transform.SetParent(group.transform, false);
-            panel.AddComponent<Button>();
-            UpgradeWP wp = panel.AddComponent<UpgradeWP>();
-            wp.typeSpaceship = ship;
-            wp.isLimit = limit;
-            wp.coin = Prices;
-            wp.listImgIndex = new Image[limit ? 4 : 10];
-            for (int i = 0; i < wp.listImgIndex.Length; i++) wp.listImgIndex[i] = new GameObject("index").AddComponent<Image>();
-            wp.txtCoin = new GameObject("coin").AddComponent<Text>();
-            return wp;
-        }
+        static string Words(LocalizationKey key, object value = null) { return LocalizationManager.Instance.GetLocalizedValue(key, value); }
 
-        static bool Shown<T>() where T : ABIPlugins.SingletonPopup<T> { return ABIPlugins.SingletonPopup<T>.Instance.gameObject.activeSelf; }
-
-        [Fact]
-        public void UpgradingAShipsPowerSpendsThePriceAndSavesTheNextLevel()
+        // A tap on the panel, then the upgrade effect's two seconds.
+        static void Upgrade(UpgradeWP panel)
         {
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
-            Singleton<GoldInapp>.Instance.UpdateGold(2500, CollectGold.Campaign);
-            IconPickUpgrade screen = OpenUpgrade(out _);
-            screen.upgradePower[0].ClickUpgrade();
-            Assert.Equal(1500, Gold);
-            Assert.Equal(1, DecodeData.Get(GAMESTATE.POWER_UP_SHIP + 1, 0));
-            Assert.Equal(Prices[1].ToString("n0"), screen.upgradePower[0].txtCoin.text);
-            Assert.False(Shown<DialogConfirm>());
+            panel.ClickUpgrade();
+            Frames(150);
         }
 
         [Fact]
-        public void UpgradeWithoutEnoughGoldIsRefusedAndOffersTheGoldShop()
+        public void UpgradeTakesItsPriceAndRaisesPowerAndTheThirdWithoutGoldIsRefused()
         {
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
-            Singleton<GoldInapp>.Instance.UpdateGold(999, CollectGold.Campaign);
-            IconPickUpgrade screen = OpenUpgrade(out _);
-            screen.upgradePower[0].ClickUpgrade();
-            Assert.Equal(999, Gold);
-            Assert.Equal(0, DecodeData.Get(GAMESTATE.POWER_UP_SHIP + 1, 0));
-            Assert.True(Shown<DialogConfirm>());
-            Assert.Equal(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold),
-                DialogConfirm.Instance.textContent.text);
+            UpgradeWP power = OpenUpgrade(4500).upgradePower[0];
+            Assert.Equal("1,000", power.txtCoin.text);
+            Upgrade(power);
+            Upgrade(power);
+            Assert.Equal(500, Gold);
+            Assert.Equal(2, DecodeData.Get(GAMESTATE.POWER_UP_SHIP + 1, 0));
+            Assert.Equal("8,000", power.txtCoin.text);
 
+            Upgrade(power);
+            Assert.Equal(500, Gold);
+            Assert.Equal(2, DecodeData.Get(GAMESTATE.POWER_UP_SHIP + 1, 0));
+            Assert.Equal(Words(LocalizationKey.msg_not_enough_gold), Dialog);
             DialogConfirm.Instance.OnClickYes();
-            Assert.True(Shown<DialogInapp>());
+            Assert.True(DialogInapp.Instance.gameObject.activeSelf);
             Assert.Equal(0, DialogInapp.Instance.currentTab);
         }
 
         [Fact]
-        public void UnlockingAShipWithGoldAsksFirstThenSpendsTheCostAndSavesTheShip()
+        public void Ship4UnlocksForItsPriceAndShip5IsRefusedBelowItsLevel()
         {
-            DecodeData.Set(GAMESTATE.LEVEL, 10);
-            Singleton<GoldInapp>.Instance.UpdateGold(60000, CollectGold.Campaign);
-            OpenUpgrade(out UpgradeWP buy);
-            buy.ClickUpgrade();
-            Assert.True(Shown<DialogConfirm>());
-            Assert.Equal(60000, Gold);
-
+            IconPickUpgrade upgrade = OpenUpgrade(25000);
+            UpgradeWP[] unlocks = upgrade.GetComponentsInChildren<UpgradeWP>(true).Where(p => p.unlock).ToArray();
+            UpgradeWP ship4 = unlocks.Single(p => p.typeSpaceship == 4);
+            ship4.ClickUpgrade();
+            Assert.Equal(Words(LocalizationKey.txt_do_you_buy_item), Dialog);
+            Assert.Equal(25000, Gold);
             DialogConfirm.Instance.OnClickYes();
-            Assert.Equal(10000, Gold);
+            Assert.Equal(15000, Gold);
             Assert.Equal(1, DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(4), 0));
-            Assert.False(buy.unlock);
-            Assert.False(buy.transform.parent.gameObject.activeSelf);
+            Assert.False(ship4.transform.parent.gameObject.activeSelf);
+
+            unlocks.Single(p => p.typeSpaceship == 5).ClickUpgrade();
+            Assert.Equal(Words(LocalizationKey.msg_pass_x_lv_campaign_first, 13), Dialog);
+            Assert.Equal(15000, Gold);
+            Assert.Equal(0, DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(5), 0));
         }
     }
 }

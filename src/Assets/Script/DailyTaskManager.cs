@@ -16,9 +16,7 @@ public class DailyTaskManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if(PlayerPrefs.GetInt("Day",0) != 0){
-            StartCheck();
-        }
+        StartCheck();
     }
     private void StartCheck()
     {
@@ -55,6 +53,7 @@ public class DailyTaskManager : MonoBehaviour
         PlayerPrefs.SetInt("ClickThree",0);
         PlayerPrefs.SetInt("ClickFour",0);
         PlayerPrefs.SetInt("CoutMake",0);
+        PlayerPrefs.SetInt("Day", System.DateTime.Now.DayOfYear);
      }
 
      public static void UpdateValue()
