@@ -89,33 +89,34 @@ namespace Game.Tests.Progress
         }
 
         [Fact]
-        public void TheShipAndSkinChosenInUpgradeAreTheOnesTheNextLevelPlays()
+        public void AnOwnedSkinOfAStarterShipEquipsInUpgradeAndIsTheOneTheNextLevelPlays()
         {
-            DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(4), 1);
-            DecodeData.Set(GAMESTATE.SKIN + 4 + 2, 1);
             HomeController home = ComeHome(10);
+            DecodeData.Set(GAMESTATE.SKIN + 2 + 2, 1);
             home.btnUpgrade.onClick.Invoke();
             IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
-            upgrade.spaceship4.onClick.Invoke();
+            upgrade.spaceship2.onClick.Invoke();
             upgrade.btnSkin.onClick.Invoke();
-            SkinController skins = upgrade.skin4.GetComponent<SkinController>();
+            SkinController skins = upgrade.skin2.GetComponent<SkinController>();
             Assert.True(skins.isActiveAndEnabled);
             skins.next.onClick.Invoke();
             skins.next.onClick.Invoke();
             Assert.Equal(Words("title_equip"), skins.txtBuy.text);
+            Assert.True(skins.btnBuy.interactable);
             skins.btnBuy.onClick.Invoke();
             Assert.Equal(Words("title_inuse"), skins.txtBuy.text);
-            Assert.Equal(2, PlayerPrefs.GetInt("SkinActive4"));
+            Assert.Equal(2, PlayerPrefs.GetInt("SkinActive2"));
 
             skins.tryNow.onClick.Invoke();
             Player player = Open<Player>("Level");
-            Assert.Equal(3, player.GetTypeShip());
-            Assert.Equal(2, ItemManager.indexSkinSpaceship4);
+            Assert.Equal(1, player.GetTypeShip());
+            Assert.Equal(2, ItemManager.indexSkinSpaceship2);
         }
 
         [Fact]
-        public void AShipCardWonOnTheSpinRaisesThatShipsCountAndIsSpentToPickItForALevel()
+        public void AShipCardWonOnTheSpinIsPickedBeforeALevelAndIsTheShipThatFlies()
         {
+            ItemManager.startShip = 0; // as a new run of the program has it, whatever ship an earlier test tried
             PlayerPrefs.SetInt("NumSpin", 1);
             HomeController home = ComeHome(10);
             home.btnSpin.onClick.Invoke();
@@ -125,15 +126,20 @@ namespace Game.Tests.Progress
             EngineLoop.RunUntil(() => !home.isSpinning);
             Assert.Equal("x1", UIRewardAll.instance.itemReward[0].txtValue.text);
 
-            UIChooseSpaceship chooser = TordeFen.SingletonPopup<UIChooseSpaceship>.Instance;
-            chooser.Show();
+            home.btnSingleplayer.onClick.Invoke();
+            Open<UIChooseLevel>("ChoseLevel").listLevel[0].btnLevel.onClick.Invoke();
+            UICustomItem prePlay = ABIPlugins.SingletonPopup<UICustomItem>.Instance;
+            prePlay.ClickSpaceship();
             Frames(2);
+            UIChooseSpaceship chooser = TordeFen.SingletonPopup<UIChooseSpaceship>.Instance;
             int won = Array.FindIndex(chooser.txtCountSpaceship, t => t.text == "x1");
             Assert.True(won >= 0);
             Assert.Single(chooser.txtCountSpaceship, t => t.text != "x0");
             chooser.btnSpaceship[won].onClick.Invoke();
             Assert.Equal("x0", chooser.txtCountSpaceship[won].text);
-            Assert.Equal(won + 1, ItemManager.startShip);
+
+            prePlay.PlayCampaign();
+            Assert.Equal(won + 1, Open<Player>("Level").GetTypeShip());
         }
     
         [Fact]

@@ -26,6 +26,11 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 		fxSelectSpaceship.SetActive(isSelect);
 	}
 
+	public void ClickSpaceship()
+	{
+		TordeFen.SingletonPopup<UIChooseSpaceship>.Instance.Show();
+	}
+
 	public void PlayCampaign()
 	{
 		Hide(() =>
