@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,15 +9,24 @@ namespace Game.Tests.Progress
     {
         static readonly int[] EndlessQuests = { 15, 16, 20 };
 
-        // The quest data and manager as the first scene holds them, with a new day's quests drawn as the home screen does.
+        // A new day's quests, drawn as Home draws them on a player's arrival.
         static int StartNewDay()
         {
-            Attach<LoadDataJson>();
-            Attach<DailyQuestManager>();
-            Frames(1);
-            DailyQuestManager.instance.ActiveDailyQuest();
+            ComeHome(10);
             return DailyQuestManager.endless_Quest;
         }
+
+        // The DailyTask screen, from Home's button.
+        static DailyTaskView OpenDailyTask(HomeController home)
+        {
+            home.btnDailyTask.onClick.Invoke();
+            DailyTaskView tasks = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "DailyTask" && (tasks = UnityEngine.Object.FindObjectOfType<DailyTaskView>()) != null));
+            Frames(2);
+            return tasks;
+        }
+
+        static string Words(LocalizationKey key) { return Localization.LocalizationManager.Instance.GetLocalizedValue(key); }
 
         static int Require(int quest) { return LoadDataJson.instance.listDailyQuest[quest - 1].require; }
 
@@ -52,6 +62,50 @@ namespace Game.Tests.Progress
             DailyQuestManager.UpdateData(5, TypeDailyQuest.ENDLESS, quest);
             Assert.Equal(Require(quest), PlayerPrefs.GetInt("endless_Value"));
             Assert.Equal(1, ClaimState(3));
+        }
+
+        [Fact]
+        public void DailyTasksShowTheDaysGoldAndPayEachStepOnceUntilANewDay()
+        {
+            // 1,000 campaign and 1,000 boss gold made today, saved by an earlier run of the program.
+            PlayerPrefs.SetInt("DTCampaign", 1000);
+            PlayerPrefs.SetInt("DTBoss", 1000);
+            PlayerPrefs.SetInt("Day", DateTime.Now.DayOfYear);
+            PlayerPrefs.SetInt("Year", DateTime.Now.Year);
+            HomeController home = ComeHome(10);
+            ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance.ClickGetDailyGift(0); // the day's gift, offered on arrival
+            Assert.True(EngineLoop.RunUntil(() => UIRewardAll.instance.uiRewardResult.activeSelf));
+            UIRewardAll.instance.ClickClaim();
+            DailyTaskView tasks = OpenDailyTask(home);
+            Assert.Equal(1f, tasks.viewCampaign.fillAmount);
+            Assert.Equal(0.5f, tasks.viewAllCollection.fillAmount);
+            int gold = Gold;
+            tasks.btn1000.onClick.Invoke();
+            tasks.btn1000.onClick.Invoke();
+            tasks.btn2000.onClick.Invoke();
+            tasks.btn3000.onClick.Invoke();
+            Assert.Equal(gold + 1500, Gold);
+
+            Singleton<EventBackButton>.Instance.HandlerClick();
+            tasks = OpenDailyTask(Home());
+            Assert.Equal(Words(LocalizationKey.btn_done), tasks.txtClaim1.text);
+            tasks.btn1000.onClick.Invoke();
+            Assert.Equal(gold + 1500, Gold);
+
+            PlayerPrefs.SetInt("Day", DateTime.Now.DayOfYear - 1); // the marker of yesterday's visit
+            Singleton<EventBackButton>.Instance.HandlerClick();
+            tasks = OpenDailyTask(Home());
+            Assert.Equal(0f, tasks.viewAllCollection.fillAmount);
+            Assert.Equal(0, PlayerPrefs.GetInt("ClickOne"));
+            Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("Day"));
+        }
+
+        static HomeController Home()
+        {
+            HomeController home = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && (home = UnityEngine.Object.FindObjectOfType<HomeController>()) != null));
+            Frames(2);
+            return home;
         }
     }
 }

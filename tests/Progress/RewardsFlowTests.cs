@@ -64,7 +64,7 @@ namespace Game.Tests.Progress
             int gold = Gold;
 
             choose.btnClaimQuest.onClick.Invoke();
-            Frames(2);
+            Assert.True(EngineLoop.RunUntil(() => UIRewardAll.instance.uiRewardResult.activeInHierarchy));
             Assert.Equal(gold + 1000, Gold);
             Assert.Equal(2, Singleton<ItemManager>.Instance.GetCurrentWeekyQuest());
             Assert.Equal("0/10", choose.txtQuest.text);

@@ -10,6 +10,7 @@ namespace Game.Tests.Progress
         // Home's upgrade button at level 10 with the given gold: the Upgrade scene as its row builds it.
         static IconPickUpgrade OpenUpgrade(int gold)
         {
+            ItemManager.shipTryNow = ItemManager.skinTryNow = 0; // as a new run of the program has them, whatever an earlier test tried
             HomeController home = ComeHome(10);
             Singleton<GoldInapp>.Instance.UpdateGold(gold, CollectGold.Campaign);
             home.btnUpgrade.onClick.Invoke();

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    public class BackButtonTests : EngineTest
+    {
+        [Fact]
+        public void EachScreensBackButtonReturnsHome()
+        {
+            ItemManager.shipRecommend = ItemManager.shipTryNow = ItemManager.skinTryNow = 0; // as a new run of the program has them
+            HomeController home = ComeHome(10);
+            ABIPlugins.SingletonPopup<UIDailyGiftNew>.Instance.ClickGetDailyGift(0); // the day's gift, offered on arrival
+            Assert.True(EngineLoop.RunUntil(() => UIRewardAll.instance.uiRewardResult.activeSelf));
+            UIRewardAll.instance.ClickClaim();
+            var screens = new (string scene, Func<HomeController, Button> button)[]
+            {
+                ("ChoseLevel", h => h.btnSingleplayer), ("Upgrade", h => h.btnUpgrade), ("DailyTask", h => h.btnDailyTask),
+                ("Card", h => h.btnCard), ("Vip", h => h.btnVip)
+            };
+            foreach (var screen in screens)
+            {
+                screen.button(home).onClick.Invoke();
+                Assert.True(EngineLoop.RunUntil(() => ActiveScene == screen.scene));
+                Frames(5);
+                Singleton<EventBackButton>.Instance.HandlerClick();
+                Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && (home = UnityEngine.Object.FindObjectOfType<HomeController>()) != null), screen.scene);
+                Frames(2);
+            }
+        }
+    }
+}
