@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Progress
 {
-    public class QuestTests : EngineTest
+    public class QuestTests : ServerTest
     {
         static readonly int[] EndlessQuests = { 15, 16, 20 };
 

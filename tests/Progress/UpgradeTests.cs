@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Progress
 {
-    public class UpgradeTests : EngineTest
+    public class UpgradeTests : ServerTest
     {
         // Home's upgrade button at level 10 with the given gold: the Upgrade scene as its row builds it.
         static IconPickUpgrade OpenUpgrade(int gold)

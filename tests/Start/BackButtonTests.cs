@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
-    public class BackButtonTests : EngineTest
+    public class BackButtonTests : ServerTest
     {
         [Fact]
         public void EachScreensBackButtonReturnsHome()
