@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK's result types (Facebook.Unity.IResult, ILoginResult, IGraphResult, IAppRequestResult,
-// IShareResult): one result class that is either cancelled by the user or failed with an error.
+// IShareResult): one result class that succeeded (with its data and, for a picture, its texture), was cancelled by the user
+// or failed with an error.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,8 +34,9 @@ namespace Facebook.Unity
 
     internal sealed class FacebookResult : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
     {
-        private FacebookResult(string error, IDictionary<string, object> resultDictionary, string rawResult)
+        private FacebookResult(string error, IDictionary<string, object> resultDictionary, string rawResult, Texture2D texture = null)
         {
+            Texture = texture;
             Error = error;
             ResultDictionary = resultDictionary;
             RawResult = rawResult;
@@ -46,9 +48,11 @@ namespace Facebook.Unity
 
         public string RawResult { get; }
 
-        public Texture2D Texture
+        public Texture2D Texture { get; }
+
+        internal static FacebookResult Succeeded(IDictionary<string, object> resultDictionary, Texture2D texture)
         {
-            get { return null; }
+            return new FacebookResult(null, resultDictionary, Newtonsoft.Json.JsonConvert.SerializeObject(resultDictionary), texture);
         }
 
         internal static FacebookResult Cancelled()

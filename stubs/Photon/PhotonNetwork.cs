@@ -1,4 +1,4 @@
-// Stand-in for PUN classic's PhotonNetwork: a local, offline-style network where connecting succeeds, rooms live in this process and hold the local player (and, in a room open to random matchmaking, the other players the server puts there), and every result and callback arrives through the frame loop.
+// Stand-in for PUN classic's PhotonNetwork: a local, offline-style network where connecting succeeds, rooms live in this process and hold the local player (and, in a room open to random matchmaking, the other players the server puts there, who report their match loaded when the local player's has), and every result and callback arrives through the frame loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -245,7 +245,8 @@ public static class PhotonNetwork
     }
 
     // The matchmaking server: other players looking for a random room with the same lobby properties are put, one a
-    // second, into the open, listed room the local player is in until it is full. They send nothing by themselves.
+    // second, into the open, listed room the local player is in until it is full, each with its player data. Of themselves they only report their
+    // match loaded (OthersReportMatchLoaded).
     internal static void PlaceWaitingPlayers()
     {
         Room target = room;
@@ -256,8 +257,48 @@ public static class PhotonNetwork
         target.nextPlacement = Time.realtimeSinceStartup + 1f;
         var other = new PhotonPlayer();
         other.actorId = ++target.lastActorId;
+        var published = localPlayer.CustomProperties["g"] as Hashtable;
+        if (published != null) other.CustomProperties["g"] = JoiningPlayerData(published, other.actorId);
         target.players.Add(other);
         Send("OnPhotonPlayerConnected", other);
+    }
+
+    // A matchmade player joins with the player data its game publishes (the game's "g" property), of the local player's
+    // kind, under its own id and name.
+    static Hashtable JoiningPlayerData(Hashtable published, int actorId)
+    {
+        var data = new Hashtable();
+        foreach (KeyValuePair<object, object> pair in published) data[pair.Key] = pair.Value;
+        data[PvPConst.ID_KEY] = "player" + actorId;
+        data[PvPConst.NAME_KEY] = "Player " + actorId;
+        return data;
+    }
+
+    // The game's players report their match loaded with the player property "d" set to 1. When the local player's match
+    // has loaded, each matchmade player in the room reports its own, under the same event code: the one message the
+    // match waits for. They send nothing else.
+    internal static bool HasLoadedMatch(PhotonPlayer player)
+    {
+        object loaded = player.CustomProperties["d"];
+        return loaded != null && loaded.ToString() == "1";
+    }
+
+    internal static void OthersReportMatchLoaded(Hashtable localChanges)
+    {
+        Room target = room;
+        if (target == null) return;
+        foreach (PhotonPlayer other in target.players.Where(p => p != localPlayer).ToArray())
+        {
+            var report = new Hashtable();
+            report["c"] = localChanges["c"];
+            report["d"] = 1;
+            Enqueue(() =>
+            {
+                if (room != target || !target.players.Contains(other)) return;
+                Room.Merge(other.CustomProperties, report);
+                Send("OnPhotonPlayerPropertiesChanged", (object)new object[] { other, report });
+            });
+        }
     }
 
     static void EnterRoom(Room target, bool created, int actorId)

@@ -1,4 +1,5 @@
-// Stand-in for PUN classic's PhotonPlayer: the local player, with custom properties that are kept and reported to the room.
+// Stand-in for PUN classic's PhotonPlayer: the local player or a matchmade one, with custom properties that are kept and
+// reported to the room.
 using System;
 using ExitGames.Client.Photon;
 
@@ -21,9 +22,11 @@ public class PhotonPlayer
     {
         if (propertiesToSet == null) return;
         Hashtable changes = RoomInfo.StringKeys(propertiesToSet);
+        bool loadedBefore = PhotonNetwork.HasLoadedMatch(this);
         RoomInfo.Merge(customProperties, changes);
         Room room = PhotonNetwork.room;
         if (room != null && room.players.Contains(this))
             PhotonNetwork.Enqueue(() => PhotonHandler.SendMonoMessage("OnPhotonPlayerPropertiesChanged", (object)new object[] { this, changes }));
+        if (this == PhotonNetwork.player && !loadedBefore && PhotonNetwork.HasLoadedMatch(this)) PhotonNetwork.OthersReportMatchLoaded(changes);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using ABIPlugins;
 using UnityEngine;
 using Xunit;
@@ -28,22 +29,20 @@ namespace Game.Tests.Pvp
             Assert.Equal("Owl League", UnityEngine.Object.FindObjectOfType<UIPvPModeManager>().status.text);
         }
 
-        // The match scene loads, no opponent reports its match loaded, and the game's own waiting timeout ends the match:
-        // the bet comes back and the game's dialog offers another opponent or the way back to the PvP home.
-        static void MatchEndsByTheWaitingTimeout(string matchScene, int bet)
+        // The match scene loads and the matchmade opponents report their match loaded, so the match starts: the game's
+        // waiting timeout does not end it.
+        static void MatchStarts(string matchScene, int bet)
         {
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == matchScene, 1800));
             Assert.False(Singleton<GoldInapp>.Instance.CheckGold(bet));
-            DialogConfirm dialog = SingletonPopup<DialogConfirm>.Instance;
-            Assert.True(EngineLoop.RunUntil(() => dialog.gameObject.activeSelf, 1800));
-            Assert.Equal("Wait one player timeout find.", dialog.textContent.text);
-            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(bet));
-            dialog.OnClickNo();
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+            Assert.True(EngineLoop.RunUntil(() => Array.TrueForAll(PhotonNetwork.playerList, p => Equals(p.CustomProperties["d"], 1)), 1800));
+            Frames(16 * 60);
+            Assert.Null(Dialog);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
         }
 
         [Fact]
-        public void OneVersusOneQuickPlayWaitsInItsRoomThenTheMatchEndsByTheWaitingTimeout()
+        public void OneVersusOneQuickPlayFillsItsRoomStartsTheMatchAndEndsItAfterThePlayersDeath()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
             OpenPvPHome();
@@ -63,7 +62,15 @@ namespace Game.Tests.Pvp
             Assert.Equal(1, PhotonNetwork.room.PlayerCount);
             Assert.True(PhotonNetwork.isMasterClient);
             Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room.PlayerCount == 2));
-            MatchEndsByTheWaitingTimeout("MultiPlayerGame", 1000);
+            MatchStarts("MultiPlayerGame", 1000);
+
+            // The player's ship dies ahead of an opponent who never moves on, so the game's 45 s countdown ends the
+            // match with the win, its PvP points and history requests.
+            Player ship = UnityEngine.Object.FindObjectOfType<Player>();
+            Assert.True(EngineLoop.RunUntil(() => { ship.TakeHit(); return ship.isDie; }));
+            Assert.True(EngineLoop.RunUntil(() => GameManager.state == GameManager.State.WinMulti, 50 * 60));
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("StorePvPUserHistoryRequest"))));
+            Assert.Contains("/api1/as/pack StorePvPHistoryRequest", server.Served);
         }
 
         static void TapTwoVersusTwoGold()
@@ -76,13 +83,13 @@ namespace Game.Tests.Pvp
         }
 
         [Fact]
-        public void TwoVersusTwoQuickPlayWaitsInTheTeamRoomThenTheTeamMatchEndsByTheWaitingTimeout()
+        public void TwoVersusTwoQuickPlayFillsTheTeamRoomAndStartsTheTeamMatch()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(20000, CollectGold.Campaign);
             TapTwoVersusTwoGold();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPvPTeam"));
             Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 4));
-            MatchEndsByTheWaitingTimeout("4PlayerTeamGame", 20000);
+            MatchStarts("4PlayerTeamGame", 20000);
         }
 
         [Fact]

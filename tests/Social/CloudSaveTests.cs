@@ -82,24 +82,31 @@ namespace Game.Tests.Social
             Assert.Equal(900, Gold);
         }
 
+        // Facebook signs in the device's local player: the game takes their id and name, tells the player and, once
+        // told, links the device to that id; Google Play signs in the same player.
         [Fact]
-        public void ACancelledFacebookSignInLeavesThePlayerSignedOutAndUnlinked()
+        public void SignInGivesTheDevicesPlayerWhomTheDeviceIsLinkedTo()
         {
+            PlayerPrefs.SetString("NameUser", "Rosa");
             bool? reported = null;
-            DialogConfirm dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
             var fb = SingletonGame<FBManager>.Instance;
             fb.OnLoginClick(ok => reported = ok);
+            Frames(2);
+            Assert.True(FB.IsLoggedIn);
+            Assert.True(fb.isLogin);
+            Assert.True(reported);
+            Assert.Equal(AccessToken.CurrentAccessToken.UserId, GAMESTATE.user_id);
+            Assert.Equal("Rosa", GAMESTATE.name);
+            DialogConfirm dialog = ABIPlugins.SingletonPopup<DialogConfirm>.Instance;
+            Assert.Equal(Words.GetLocalizedValue("txt_login_success"), dialog.textContent.text);
+            dialog.OnClickOk();
             var sync = Singleton<SyncGameManager>.Instance;
-            sync.facebook.LogIn();
-            Frames(120);
+            Assert.Equal(AccountType.Facebook, sync.GetLoggedInAccount());
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/as/pack LinkDeviceToSocialRequest")));
 
-            Assert.False(FB.IsLoggedIn);
-            Assert.False(fb.isLogin);
-            Assert.Null(reported);
-            Assert.Equal(AccountType.None, sync.GetLoggedInAccount());
-            Assert.Same(dialog, ABIPlugins.PopupManager.Instance.popupStacks.Peek());
-            Assert.Equal(Words.GetLocalizedValue("txt_login_faild"), dialog.textContent.text);
-            Assert.DoesNotContain(server.Served, s => s.Contains("LinkDeviceToSocialRequest"));
+            sync.google.LogIn();
+            Assert.True(sync.google.IsLoggedIn() || dialog.gameObject.activeSelf);
+            Assert.Equal(GAMESTATE.user_id, sync.google.GetId());
         }
     }
 }
