@@ -1,4 +1,4 @@
-// Stand-in for the game's own servers (/api1/as, robin, bs and mihawk packs): an HttpListener on loopback that answers each MessagePack request with a well-formed response of the game's matching class.
+// Stand-in for the game's own servers (/api1/as, robin, bs and mihawk packs): an HttpListener on loopback that answers each MessagePack request with a well-formed response of the game's matching class, with the records of Records.json merged over it.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -171,6 +171,7 @@ namespace GameServer
             }
             Members.Set(response, "status", 0);
             Members.Set(response, "ok", true); // a response's own success flag goes with status 0
+            Records.MergeInto(response);
             return Encode(response);
         }
 

@@ -93,10 +93,7 @@ namespace Game.Tests.Events
         {
             Open("Home");
             GAMESTATE.user_id = "u1";
-            var response = new ReadWorldBossConfigResponse();
-            response.boss = new WorldBossConfig { id = 7, startHp = 1000000, currHp = 900000 };
-            answers.Answer(AbiRequestType.READ_WORLD_BOSS_CONFIG, response);
-            BossWorldHomeController.instance.AddActionBtn();
+            BossWorldHomeController.instance.AddActionBtn(); // the server's live boss (its records)
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
             Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
             Assert.True(GAMESTATE.isBossWorldGoing);

@@ -19,16 +19,24 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void EventDuringTheEventAsksASignedOutPlayerToSignIn()
+        public void EventDuringTheEventAsksASignedOutPlayerToSignInThenOpensWithItsNameAndAward()
         {
-            ComeHome();
+            ComeHome(5);
             TimeEvent clock = UnityEngine.Object.FindObjectOfType<TimeEvent>();
             Assert.NotNull(clock);
             clock.startTime = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
             clock.endTime = DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
             Frames(2);
             EventController.instance.btnEvent.onClick.Invoke();
-            Assert.Same(SingletonPopup<PopupLoginFB>.Instance, Shown);
+            PopupLoginFB login = SingletonPopup<PopupLoginFB>.Instance;
+            Assert.Same(login, Shown);
+
+            Frames(1);
+            login.btnLogin.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => SingletonGame<FBManager>.Instance.isLogin));
+            EventController.instance.btnEvent.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Event"));
+            Assert.Equal("Xmas", GAMESTATE.nameEvent); // the server's event (its records)
         }
 
         [Fact]

@@ -1,0 +1,35 @@
+// Stand-in for what the game's servers hold: the records of Records.json beside this file, one entry a response class
+// (by its class name), merged over the blank answer the stand-in builds for that class. Records, not rules.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    internal static class Records
+    {
+        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+        static readonly Lazy<Dictionary<string, string>> ByResponse = new Lazy<Dictionary<string, string>>(Load);
+
+        internal static string File
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Records.json"); }
+        }
+
+        static Dictionary<string, string> Load()
+        {
+            var records = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, JToken> entry in JObject.Parse(System.IO.File.ReadAllText(File)))
+                records[entry.Key] = entry.Value.ToString();
+            return records;
+        }
+
+        internal static void MergeInto(object response)
+        {
+            string json;
+            if (ByResponse.Value.TryGetValue(response.GetType().Name, out json)) JsonConvert.PopulateObject(json, response, Settings);
+        }
+    }
+}
