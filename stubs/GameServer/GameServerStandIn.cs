@@ -63,6 +63,7 @@ namespace GameServer
                 break;
             }
             HttpListener running = listener;
+            Records.WriteChat();
             Task.Run(() => Serve(running));
             return BaseUrl;
         }

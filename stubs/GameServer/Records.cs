@@ -1,5 +1,6 @@
 // Stand-in for what the game's servers hold: the records of Records.json beside this file, one entry a response class
-// (by its class name), merged over the blank answer the stand-in builds for that class. Records, not rules.
+// (by its class name), merged over the blank answer the stand-in builds for that class, and the lines other players
+// wrote in chat (an entry named by its Firebase Database path, written there when the stand-in starts). Records, not rules.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,16 @@ namespace GameServer
             foreach (KeyValuePair<string, JToken> entry in JObject.Parse(System.IO.File.ReadAllText(File)))
                 records[entry.Key] = entry.Value.ToString();
             return records;
+        }
+
+        internal static void WriteChat()
+        {
+            foreach (KeyValuePair<string, string> entry in ByResponse.Value)
+            {
+                if (!entry.Key.StartsWith("chat/")) continue;
+                foreach (KeyValuePair<string, JToken> line in JObject.Parse(entry.Value))
+                    Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference(entry.Key + "/" + line.Key).SetRawJsonValueAsync(line.Value.ToString());
+            }
         }
 
         internal static void MergeInto(object response)

@@ -27,6 +27,16 @@ namespace Game.Tests.Social
         }
 
         [Fact]
+        public void TheWorldTabHoldsAnotherPlayersLine()
+        {
+            UIChatChannel world = OpenChatAndGetWorldTab();
+            Assert.True(EngineLoop.RunUntil(() => world.mMessages.Count > 0));
+            var line = (UIMessageItem)world.mMessages[0];
+            Assert.EndsWith("Anyone up for a match?", line.chatMessage.text);
+            Assert.False(ChatHandler.Instance.IsItMe(line.info));
+        }
+
+        [Fact]
         public void AMessageTypedInTheWorldTabComesBackIntoThatTab()
         {
             UIChatChannel world = OpenChatAndGetWorldTab();
