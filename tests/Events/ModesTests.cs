@@ -116,17 +116,23 @@ namespace Game.Tests.Events
         // A tournament of the player's league that is on: it started 55 s ago, its play time ends in 5 s.
         void TournamentOn(int entryGold)
         {
+            TournamentConfigOn(entryGold);
+            var detail = new ReadTournamentDetailResponse();
+            detail.detail = new TournamentDetail { players = 12, rewards = 6000, records = new List<TournamentUserScore>() };
+            answers.Answer(AbiRequestType.READ_TOURNAMENT_DETAIL, detail);
+            ItemManager.tournamentLeague = (int)RoomManager.CalcCPRange();
+            ItemManager.activeTourCP = RoomManager.CalcCPRange();
+        }
+
+        // The game's tournament config holds one day: this one is today's, as the server would send it.
+        void TournamentConfigOn(int entryGold)
+        {
             DateTime start = AsynDateTime.Now.AddSeconds(-55);
             var config = new ReadTournamentConfigResponse();
             config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = start.ToString("yyyy/MM/dd"),
                 numTour = 1, startTime = start.ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
             config.rankRewards = new List<TournamentReward> { new TournamentReward { rewards = new List<Reward>() } };
             answers.Answer(AbiRequestType.READ_TOURNAMENT_CONFIG, config);
-            var detail = new ReadTournamentDetailResponse();
-            detail.detail = new TournamentDetail { players = 12, rewards = 6000, records = new List<TournamentUserScore>() };
-            answers.Answer(AbiRequestType.READ_TOURNAMENT_DETAIL, detail);
-            ItemManager.tournamentLeague = (int)RoomManager.CalcCPRange();
-            ItemManager.activeTourCP = RoomManager.CalcCPRange();
         }
 
         static OnGoingTournament OpenTournament()
@@ -152,7 +158,7 @@ namespace Game.Tests.Events
             Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament" && UIGameplay.instance != null));
             Assert.Equal(GamePlayMode.Tournament, ItemManager.PlayMode);
-            Assert.Contains("/api1/as/pack PlayTournamentRequest", server.Served);
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack PlayTournamentRequest") >= 0));
 
             Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack UpdateTopTournamentRequest") >= 0, 900));
             Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
@@ -160,6 +166,29 @@ namespace Game.Tests.Events
             Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
             DialogConfirm.Instance.OnClickOk();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament"));
+        }
+
+        // The tournament button signs the player in, then today's tournament shows with the server's detail and top list
+        // (its records), and its entry fee is paid on joining.
+        [Fact]
+        public void TournamentButtonSignsInThenTheServersTournamentShowsAndItsEntryIsPaid()
+        {
+            TournamentConfigOn(500);
+            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
+            Open("ChoseLevel");
+            UIChooseLevel.instance.btnTournament.onClick.Invoke();
+            Frames(1);
+            ABIPlugins.SingletonPopup<PopupLoginFB>.Instance.btnLogin.onClick.Invoke();
+            OnGoingTournament panel = null;
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament" && (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.playButton.activeSelf));
+            Assert.Equal("3", panel.players.text);
+            Assert.Equal("1,500", panel.rewards.text);
+            Assert.Equal("500", panel.playButtonText.text);
+            Assert.Equal("Mira", panel.layoutGroupTrans.GetChild(0).GetComponent<TourUserRankItem>().nickname.text);
+
+            panel.OnPlayNowButtonClick();
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament"));
         }
 
         [Fact]
