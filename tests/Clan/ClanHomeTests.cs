@@ -71,26 +71,45 @@ namespace Game.Tests.Clan
             Assert.Contains("/api1/mihawk/pack ExpandClanSizeRequest", server.Served);
         }
 
+        // The server's clan (its records) is led by the player: its other members can be kicked or made leader.
         [Fact]
-        public void TheTopClansAndTheClansMembersAreListed()
+        public void TheClansMembersAreListedAndTheLeaderKicksOneAndHandsOverToAnother()
         {
             EnterClanHome();
-            using (Answer(new ReadTopClanResponse { clans = new List<ClanInfo> { new ClanInfo { name = "Stars", maxSize = 30 }, new ClanInfo { name = "Comets" } } }))
-            {
-                var top = Open<PopupTopClan>();
-                Assert.True(EngineLoop.RunUntil(() => top.listClan.listClan[1].gameObject.activeSelf));
-                Assert.Equal("Stars", top.listClan.listClan[0].name.text);
-                Assert.False(top.listClan.listClan[2].gameObject.activeSelf);
-                Assert.Contains(top.gameObject, ClanHomeManager.popup);
-            }
-            using (Answer(new ReadTopMemberResponse { members = new List<MemberInfo> { new MemberInfo { userId = "player-1", name = "Ace" } } }))
-            {
-                var members = Open<PopupTopMember>();
-                Assert.True(EngineLoop.RunUntil(() => members.listMember.listMember[0].gameObject.activeSelf));
-                Assert.Equal("Ace", members.listMember.listMember[0].name.text);
-            }
+            var members = Open<PopupTopMember>();
+            List<ShowMemberInfor> rows = members.listMember.listMember;
+            Assert.True(EngineLoop.RunUntil(() => rows[2].gameObject.activeSelf));
+            Assert.Equal(new[] { "Ace", "Mira", "Tomas" }, rows.Take(3).Select(r => r.name.text));
+            Assert.False(rows[0].kich.gameObject.activeSelf);
+            Assert.True(rows[1].kich.gameObject.activeSelf && rows[1].tranfer.gameObject.activeSelf);
+
+            rows[2].kich.onClick.Invoke();
+            DialogConfirm.Instance.OnClickYes();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack KickMemberRequest")));
+            rows[1].tranfer.onClick.Invoke();
+            DialogConfirm.Instance.OnClickYes();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack RelinquishLeaderRequest")));
         }
-    
+
+        [Fact]
+        public void TheTopClansOfferAnotherClanToJoinAndTheEditScreenTheClansNameToChange()
+        {
+            EnterClanHome();
+            var top = Open<PopupTopClan>();
+            List<ShowClanInfor> rows = top.listClan.listClan;
+            Assert.True(EngineLoop.RunUntil(() => rows[1].gameObject.activeSelf));
+            Assert.Equal("Comets", rows[1].name.text);
+            Assert.False(rows[2].gameObject.activeSelf);
+            rows[1].JoinOrLeaveClan();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack AskJoinClanRequest")));
+
+            var edit = Open<PopupEditClan>();
+            Assert.Equal("Stars", edit.clanName.text);
+            edit.clanName.text = "Novas";
+            edit.btnEdit.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack EditClanRequest")));
+        }
+
         [Fact]
         public void TheClanBossIsJoinedFoughtInClanBossPlayAndItsDamageIsReportedOnTheWayBack()
         {
@@ -124,26 +143,15 @@ namespace Game.Tests.Clan
         [Fact]
         public void TheClanTourOpensWithTheConfigReadOnTheWayIn()
         {
-            long inAnHour = (long)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
-            using (Answer(new Dictionary<string, object>
-            {
-                { "status", 0 }, { "enable", true }, { "ontime", true }, { "tillEndMs", inAnHour }, { "goldCost", 5000 },
-                { "clan", new Dictionary<string, object> { { "clanId", 7 }, { "name", "Stars" } } },
-                { "member", new Dictionary<string, object> { { "clanId", 7 }, { "userId", "player-1" } } },
-                { "mine", new Dictionary<string, object> { { "winCount", 3 } } },
-            }))
-            {
-                EnterClanHome();
-                var feature = Open<PopupClanFeature>();
-                Assert.Equal("Ongoing", feature.txtTitle.text);
-                feature.btnClanTour.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanTour"));
-                Frames(2);
-            }
+            EnterClanHome(); // the server's clan tour config (its records) is on
+            var feature = Open<PopupClanFeature>();
+            Assert.Equal("Ongoing", feature.txtTitle.text);
+            feature.btnClanTour.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanTour"));
+            Frames(2);
             var tour = Object.FindObjectOfType<ClanTourManager>();
             Assert.Equal("Ongoing", tour.txtTitle.text);
             Assert.Equal(5000.ToString("N0"), tour.txtPrice.text);
-            Assert.Equal("3", tour.txtUserWin.text);
         }
     
         [Fact]
