@@ -10,7 +10,7 @@ namespace Game.Tests.Social
     public class InboxTests : ServerTest
     {
         [Fact]
-        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsAMailThatIsReadAndDeleted()
+        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsTheServersMailsOneReadAndDeleted()
         {
             GAMESTATE.user_id = null;
             ComeHome();
@@ -23,29 +23,22 @@ namespace Game.Tests.Social
             input.btnOk.onClick.Invoke();
             Assert.False(string.IsNullOrEmpty(GAMESTATE.user_id));
 
-            var answer = new Dictionary<string, object>
-            {
-                { "status", 0 },
-                { "records", new[] { new Dictionary<string, object> { { "ibId", "ib-1" }, { "name", "Bo" }, { "title", "Hi" }, { "text", "Team up?" } } } },
-            };
-            var box = SingletonPopup<PopupBoxInbox>.Instance;
-            using (Answer(answer))
-            {
-                mail.btnOpenMail.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf && box.listMessage[0].gameObject.activeSelf));
-                OverViewMessage row = box.listMessage[0];
-                Assert.Equal("Bo", row.from.text);
-                Assert.False(box.listMessage[1].gameObject.activeSelf);
-                Frames(1);
+            var box = SingletonPopup<PopupBoxInbox>.Instance; // the server's mails (its records)
+            mail.btnOpenMail.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf && box.listMessage[0].gameObject.activeSelf));
+            OverViewMessage row = box.listMessage[0];
+            Assert.Equal("Mira", row.from.text);
+            Assert.True(box.listMessage[1].gameObject.activeSelf);
+            Assert.False(box.listMessage[2].gameObject.activeSelf);
+            Frames(1);
 
-                row.btnDetail.onClick.Invoke();
-                var open = SingletonPopup<PopupOpenMail>.Instance;
-                Assert.True(EngineLoop.RunUntil(() => open.gameObject.activeSelf));
-                Assert.Equal("Team up?", open.txtContent.text);
+            row.btnDetail.onClick.Invoke();
+            var open = SingletonPopup<PopupOpenMail>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => open.gameObject.activeSelf));
+            Assert.Equal("Team up?", open.txtContent.text);
 
-                row.btnDel.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
-            }
+            row.btnDel.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
         }
 
         // A profile's mail button opens the mail form addressed to that player.
