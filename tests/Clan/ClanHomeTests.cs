@@ -78,7 +78,7 @@ namespace Game.Tests.Clan
             EnterClanHome();
             var members = Open<PopupTopMember>();
             List<ShowMemberInfor> rows = members.listMember.listMember;
-            Assert.True(EngineLoop.RunUntil(() => rows[2].gameObject.activeSelf));
+            Assert.True(EngineLoop.RunUntil(() => rows[2].gameObject.activeSelf && rows[2].name.text != ""));
             Assert.Equal(new[] { "Ace", "Mira", "Tomas" }, rows.Take(3).Select(r => r.name.text));
             Assert.False(rows[0].kich.gameObject.activeSelf);
             Assert.True(rows[1].kich.gameObject.activeSelf && rows[1].tranfer.gameObject.activeSelf);
@@ -97,7 +97,7 @@ namespace Game.Tests.Clan
             EnterClanHome();
             var top = Open<PopupTopClan>();
             List<ShowClanInfor> rows = top.listClan.listClan;
-            Assert.True(EngineLoop.RunUntil(() => rows[1].gameObject.activeSelf));
+            Assert.True(EngineLoop.RunUntil(() => rows[1].gameObject.activeSelf && rows[1].name.text != ""));
             Assert.Equal("Comets", rows[1].name.text);
             Assert.False(rows[2].gameObject.activeSelf);
             rows[1].JoinOrLeaveClan();
