@@ -91,6 +91,36 @@ namespace Game.Tests.Clan
             Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack RelinquishLeaderRequest")));
         }
 
+        // A member row opens that player's profile (the server's records): its PvP history lists their matches, and its
+        // mail button sends them a mail.
+        [Fact]
+        public void AMembersRowOpensTheirProfileWithTheirPvPHistoryAndItsMailButtonSendsThemAMail()
+        {
+            EnterClanHome();
+            List<ShowMemberInfor> rows = Open<PopupTopMember>().listMember.listMember;
+            Assert.True(EngineLoop.RunUntil(() => rows[1].name.text == "Mira"));
+            rows[1].ClicKAvatar();
+            var profile = SingletonPopup<UIFriendLeaderboard>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => profile.gameObject.activeSelf));
+            Assert.Equal("Mira", profile.txtName.text);
+            Assert.Equal("Lv <color=Yellow>42</color>", profile.txtLevel.text);
+            Frames(1);
+
+            profile.btnHistoryPvP.onClick.Invoke();
+            var history = SingletonPopup<UiUserPvPHistory>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => history.gameObject.activeSelf));
+            Assert.Equal(new[] { "Tomas", "Lena" }, history.listShow.Take(2).Select(r => r.txtName.text));
+            history.Hide();
+
+            profile.btnMail.onClick.Invoke();
+            var send = SingletonPopup<PopupSentMail>.Instance;
+            Assert.Equal("Mira", send.txtTo.text);
+            Frames(1);
+            send.inputContent.text = "Team up?";
+            send.btnSend.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack SendInboxRequest")));
+        }
+
         [Fact]
         public void TheTopClansOfferAnotherClanToJoinAndTheEditScreenTheClansNameToChange()
         {
