@@ -74,16 +74,12 @@ namespace Game.Tests.Progress
         [Fact]
         public void AGiftCodesAwardIsCreditedOnceInTheGiftScene()
         {
-            var award = new Award { Set1 = "{\"coin\":5000}", Set2 = "{\"Data\":0}", Set3 = "{\"Data\":0}", Tit = "Welcome" };
             UIDialogGiftCode dialog = EnterGiftCode();
             int gold = Gold;
-            using (Answer(new UseGiftCodeResponse { award = award }))
-            {
-                dialog.checkcode();
-                ManagerGift gift = Open<ManagerGift>("Gift");
-                Assert.Equal("Welcome", gift.Tit.text);
-                Assert.Equal("5000", gift.data1[0].text);
-            }
+            dialog.checkcode(); // the server's award for the code (its records)
+            ManagerGift gift = Open<ManagerGift>("Gift");
+            Assert.Equal("Welcome", gift.Tit.text);
+            Assert.Equal("5000", gift.data1[0].text);
             Frames(30);
             Assert.Equal(gold + 5000, Gold);
         }
@@ -155,8 +151,11 @@ namespace Game.Tests.Progress
         {
             UIDialogGiftCode dialog = EnterGiftCode();
             int gold = Gold;
-            dialog.checkcode();
-            Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
+            using (Answer(new UseGiftCodeResponse()))
+            {
+                dialog.checkcode();
+                Assert.True(EngineLoop.RunUntil(() => dialog.TextEr.activeSelf));
+            }
             Frames(30);
             Assert.Equal("Home", ActiveScene);
             Assert.Equal(gold, Gold);
