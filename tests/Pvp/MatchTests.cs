@@ -103,7 +103,7 @@ namespace Game.Tests.Pvp
         }
 
         [Fact]
-        public void PlayWithMeFromChatIsRefusedBelowLevelFiveAndRaisesTheChallengeAtLevelFive()
+        public void PlayWithMeFromChatIsRefusedBelowLevelFiveAndAtLevelFiveRaisesTheChallengeAndOpensItsRoom()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(1000, CollectGold.Campaign);
             ComeHome();
@@ -127,6 +127,7 @@ namespace Game.Tests.Pvp
             SingletonPopup<PWMModePopup>.Instance.button1k.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ItemManager.pwmData != null && ItemManager.pwmData.bet == 1000));
             Assert.Contains("/api1/as/pack ValidatePvPPrivilegeRequest", server.Served);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPVP2"));
         }
     }
 }
