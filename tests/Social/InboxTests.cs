@@ -9,17 +9,24 @@ namespace Game.Tests.Social
 {
     public class InboxTests : ServerTest
     {
-        [Fact]
-        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsTheServersMailsOneReadAndDeleted()
+        // A player without an id taps Home's mail button, which asks for their name first.
+        static UIInputName AskedForTheirName(out MailHome mail)
         {
             GAMESTATE.user_id = null;
             ComeHome();
-            MailHome mail = Object.FindObjectOfType<MailHome>();
+            mail = Object.FindObjectOfType<MailHome>();
             mail.btnOpenMail.onClick.Invoke();
             var input = SingletonPopup<UIInputName>.Instance;
             Assert.True(input.gameObject.activeSelf);
-            input.inputName.text = "Ace1";
             Frames(1);
+            return input;
+        }
+
+        [Fact]
+        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsTheServersMailsOneReadAndDeleted()
+        {
+            UIInputName input = AskedForTheirName(out MailHome mail);
+            input.inputName.text = "Ace1";
             input.btnOk.onClick.Invoke();
             Assert.False(string.IsNullOrEmpty(GAMESTATE.user_id));
 
@@ -39,6 +46,18 @@ namespace Game.Tests.Social
 
             row.btnDel.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void ThePlayerWithoutAnIdSignsInWithFacebookFromTheNamePopupAndTheInboxOpens()
+        {
+            UIInputName input = AskedForTheirName(out MailHome mail);
+            input.btnFacebook.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => !input.gameObject.activeSelf));
+            Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.UserId, GAMESTATE.user_id);
+
+            mail.btnOpenMail.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => SingletonPopup<PopupBoxInbox>.Instance.gameObject.activeSelf));
         }
 
         // A profile's mail button opens the mail form addressed to that player.
