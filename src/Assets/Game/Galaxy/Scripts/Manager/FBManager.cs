@@ -334,6 +334,7 @@ public class FBManager : SingletonGame<FBManager>
             {
                 if (callBack.user != null)
                 {
+                    GAMESTATE.Us = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(callBack.user);
                     GAMESTATE.rankGlobal = callBack.rankGlobal;
                     GAMESTATE.rankCountry = callBack.rankCountry;
                 }
