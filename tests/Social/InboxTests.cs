@@ -9,43 +9,55 @@ namespace Game.Tests.Social
 {
     public class InboxTests : ServerTest
     {
-        [Fact]
-        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsAMailThatIsReadAndDeleted()
+        // A player without an id taps Home's mail button, which asks for their name first.
+        static UIInputName AskedForTheirName(out MailHome mail)
         {
             GAMESTATE.user_id = null;
             ComeHome();
-            MailHome mail = Object.FindObjectOfType<MailHome>();
+            mail = Object.FindObjectOfType<MailHome>();
             mail.btnOpenMail.onClick.Invoke();
             var input = SingletonPopup<UIInputName>.Instance;
             Assert.True(input.gameObject.activeSelf);
-            input.inputName.text = "Ace1";
             Frames(1);
+            return input;
+        }
+
+        [Fact]
+        public void APlayerWithoutAnIdNamesThemselvesThenTheInboxListsTheServersMailsOneReadAndDeleted()
+        {
+            UIInputName input = AskedForTheirName(out MailHome mail);
+            input.inputName.text = "Ace1";
             input.btnOk.onClick.Invoke();
             Assert.False(string.IsNullOrEmpty(GAMESTATE.user_id));
 
-            var answer = new Dictionary<string, object>
-            {
-                { "status", 0 },
-                { "records", new[] { new Dictionary<string, object> { { "ibId", "ib-1" }, { "name", "Bo" }, { "title", "Hi" }, { "text", "Team up?" } } } },
-            };
-            var box = SingletonPopup<PopupBoxInbox>.Instance;
-            using (Answer(answer))
-            {
-                mail.btnOpenMail.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf && box.listMessage[0].gameObject.activeSelf));
-                OverViewMessage row = box.listMessage[0];
-                Assert.Equal("Bo", row.from.text);
-                Assert.False(box.listMessage[1].gameObject.activeSelf);
-                Frames(1);
+            var box = SingletonPopup<PopupBoxInbox>.Instance; // the server's mails (its records)
+            mail.btnOpenMail.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => box.gameObject.activeSelf && box.listMessage[0].gameObject.activeSelf));
+            OverViewMessage row = box.listMessage[0];
+            Assert.Equal("Mira", row.from.text);
+            Assert.True(box.listMessage[1].gameObject.activeSelf);
+            Assert.False(box.listMessage[2].gameObject.activeSelf);
+            Frames(1);
 
-                row.btnDetail.onClick.Invoke();
-                var open = SingletonPopup<PopupOpenMail>.Instance;
-                Assert.True(EngineLoop.RunUntil(() => open.gameObject.activeSelf));
-                Assert.Equal("Team up?", open.txtContent.text);
+            row.btnDetail.onClick.Invoke();
+            var open = SingletonPopup<PopupOpenMail>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => open.gameObject.activeSelf));
+            Assert.Equal("Team up?", open.txtContent.text);
 
-                row.btnDel.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
-            }
+            row.btnDel.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => !row.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void ThePlayerWithoutAnIdSignsInWithFacebookFromTheNamePopupAndTheInboxOpens()
+        {
+            UIInputName input = AskedForTheirName(out MailHome mail);
+            input.btnFacebook.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => !input.gameObject.activeSelf));
+            Assert.Equal(Facebook.Unity.AccessToken.CurrentAccessToken.UserId, GAMESTATE.user_id);
+
+            mail.btnOpenMail.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => SingletonPopup<PopupBoxInbox>.Instance.gameObject.activeSelf));
         }
 
         [Fact]
