@@ -11,6 +11,7 @@ namespace Game.Tests.Net
     public sealed class ScriptedServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
+        readonly string before = Environment.GetEnvironmentVariable("GAME_SERVER");
 
         public ScriptedServer(int status, byte[] body) : this(status, (path, request) => Task.FromResult(body)) { }
 
@@ -41,6 +42,11 @@ namespace Game.Tests.Net
 
         public string Url { get; }
 
-        public void Dispose() { listener.Close(); }
+        // Closed, it gives the game back the server it had before.
+        public void Dispose()
+        {
+            listener.Close();
+            Environment.SetEnvironmentVariable("GAME_SERVER", before);
+        }
     }
 }

@@ -105,7 +105,7 @@ namespace Game.Tests.Social
             Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/as/pack LinkDeviceToSocialRequest")));
 
             sync.google.LogIn();
-            Assert.True(sync.google.IsLoggedIn() || dialog.gameObject.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => Dialog == Words.GetLocalizedValue("txt_login_success")));
             Assert.Equal(GAMESTATE.user_id, sync.google.GetId());
         }
     }

@@ -107,6 +107,12 @@ namespace UnityEngine.SceneManagement
 
         public static void With(Type script, params Type[] scripts) { companions.Add(new KeyValuePair<Type, Type[]>(script, scripts)); }
 
+        // A field of one of the game's scripts that names a part the scene or prefab holds under the script (a popup's list
+        // handler): the field gets a live object of its own under the script's, in place of the shared blank asset.
+        internal static readonly List<Row> parts = new List<Row>();
+
+        public static void Part(Type script, string field) { parts.Add(new Row { script = script, field = field }); }
+
         public static void Clear()
         {
             scenes.Clear();
@@ -118,6 +124,7 @@ namespace UnityEngine.SceneManagement
             values.Clear();
             each.Clear();
             companions.Clear();
+            parts.Clear();
         }
 
         internal static int IndexOf(string name) { return scenes.FindIndex(s => s.Key == name); }

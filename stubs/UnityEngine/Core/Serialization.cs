@@ -118,7 +118,9 @@ namespace UnityEngine
             {
                 if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 if (f.GetValue(target) is Object current && current != null) continue;
-                Object value = Placeholder(f.FieldType, f.Name, placeholders, (target as Component)?.transform);
+                Object value = target is Component holder && SceneManagement.SceneTable.parts.Any(r => r.script.IsInstanceOfType(target) && r.field == f.Name)
+                    ? (Object)Blank(f.FieldType, f.Name, holder.transform, placeholders)
+                    : Placeholder(f.FieldType, f.Name, placeholders, (target as Component)?.transform);
                 if (value != null) f.SetValue(target, value);
             }
         }
