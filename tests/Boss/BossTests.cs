@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Boss
 {
-    public class BossTests : EngineTest
+    public class BossTests : ServerTest
     {
         // From Home on to BossCampaign, whose boss wave comes on as its prefab holds it.
         static MGBossController Boss()

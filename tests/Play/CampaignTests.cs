@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests.Play
 {
-    public class CampaignTests : EngineTest
+    public class CampaignTests : ServerTest
     {
         public override void Dispose()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Play
 {
-    public class CombatTests : EngineTest
+    public class CombatTests : ServerTest
     {
         // From the game's start (language, sound and managers), which opens the first level, on to the asked scene.
         static void Play(string scene)

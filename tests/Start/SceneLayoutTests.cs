@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
-    public class SceneLayoutTests : EngineTest
+    public class SceneLayoutTests : ServerTest
     {
         readonly List<string> exceptions = new List<string>();
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
-    public class StartTests : EngineTest
+    public class StartTests : ServerTest
     {
         [Fact]
         public void FirstSceneWaitsForTheLanguageThenSwitchesTheManagersOnAndOpensTutorialOrHome()
