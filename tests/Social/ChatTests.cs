@@ -21,9 +21,14 @@ namespace Game.Tests.Social
             channel.InputFieldChat.onEndEdit.Invoke(text);
         }
 
+        static UIMessageItem Last(UIChatChannel channel)
+        {
+            return channel.mMessages.Count == 0 ? null : (UIMessageItem)channel.mMessages[channel.mMessages.Count - 1];
+        }
+
         static string Shown(UIChatChannel channel)
         {
-            return channel.mMessages.Count == 0 ? "" : ((UIMessageItem)channel.mMessages[channel.mMessages.Count - 1]).chatMessage.text;
+            return Last(channel)?.chatMessage.text ?? "";
         }
 
         [Fact]
@@ -41,6 +46,40 @@ namespace Game.Tests.Social
             var line = (UIMessageItem)world.mMessages[0];
             Assert.EndsWith("Anyone up for a match?", line.chatMessage.text);
             Assert.False(ChatHandler.Instance.IsItMe(line.info));
+        }
+
+        // Tapping another player's line opens a private chat with them (its tab and chat head), whose lines come back into
+        // it; the chat head's add-friend makes them a friend.
+        [Fact]
+        public void AnotherPlayersLineOpensAPrivateChatWhoseLinesComeBack()
+        {
+            UIChatChannel world = OpenChatAndGetWorldTab();
+            Assert.True(EngineLoop.RunUntil(() => world.mMessages.Count > 0));
+            world.mMessages[0].OnAvatarClick();
+            UIChannelManager channels = Object.FindObjectOfType<UIChannelManager>();
+            var head = channels.chatHeadContent.GetChild(0).GetComponent<UIChatHeadItem>();
+            Assert.Equal("Mira", head.nickNameText.text);
+
+            UIChatChannel mira = channels.privateChannelParent.GetChild(0).GetComponent<UIChatChannel>();
+            Type(mira, "hi Mira");
+            Assert.True(EngineLoop.RunUntil(() => Shown(mira) == "hi Mira"));
+            head.OnAddFriendClick();
+            Assert.True(ChatHandler.Instance.IsFriend(head.info));
+            Assert.False(head.addFriendButton.activeSelf);
+        }
+
+        [Fact]
+        public void AnEmotionTappedInTheWorldTabComesBackAsThatEmotion()
+        {
+            UIChatChannel world = OpenChatAndGetWorldTab();
+            world.emotionButton.onClick.Invoke();
+            EmotionManager emotions = Object.FindObjectOfType<EmotionManager>();
+            Assert.True(emotions.panel.activeSelf);
+
+            emotions.emontionList[2].button.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Last(world) != null && Last(world).isEmotionMsg));
+            Assert.Same(emotions.emontionList[2].sprite, Last(world).emotion.sprite);
+            Assert.True(ChatHandler.Instance.IsItMe(Last(world).info));
         }
 
         [Fact]

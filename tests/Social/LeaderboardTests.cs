@@ -14,8 +14,8 @@ namespace Game.Tests.Social
             base.Dispose();
         }
 
-        // Home's leaderboard button reads the global and the country boards (the server's records), then the board's rows
-        // hold their players and the player's rank shows.
+        // Home's leaderboard button reads the global and the country boards (the server's records), then the board shows
+        // their players' rows (the others stay hidden) and the player's rank.
         [Fact]
         public void TheLeaderboardButtonShowsTheServersGlobalAndCountryRows()
         {
@@ -24,13 +24,13 @@ namespace Game.Tests.Social
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "NewLeaderBoard"));
             Frames(2);
             ManagerLeaderBoard board = Object.FindObjectOfType<ManagerLeaderBoard>();
-            Assert.Equal("Mira", board.ListGloabal[0].user.n);
-            Assert.Equal("Tomas", board.ListGloabal[1].user.n);
-            Assert.True(string.IsNullOrEmpty(board.ListGloabal[2].user.n));
+            Assert.Equal("Mira", board.ListGloabal[0].txtName.text);
+            Assert.Equal("Tomas", board.ListGloabal[1].txtName.text);
+            Assert.False(board.ListGloabal[2].gameObject.activeSelf);
             Assert.Equal("12", board.txtRank.text);
 
             board.ButtonFre();
-            Assert.Equal("Mira", board.ListFre[0].user.n);
+            Assert.Equal("Mira", board.ListFre[0].txtName.text);
         }
 
         // Signing in reads the player's own profile (here answered with theirs: the server's records hold another

@@ -91,8 +91,9 @@ namespace UnityEngine.SceneManagement
         }
 
         // One value a list element each: element i of the script's list `field` gets values[i] as its `member` (a field or
-        // property of the element, or of the element's script that has it; "activeSelf" shows or hides the element's object),
-        // as a scene sets each row of a list.
+        // property of the element, or of the element's script that has it; "Part.member" that of the part of that type on the
+        // element's object; "activeSelf" shows or hides the element's object), as a scene sets each row of a list. A field
+        // that names one object (a prefab) is a list of one.
         internal sealed class EachRow { internal Type script; internal string field; internal string member; internal object[] values; }
 
         internal static readonly List<EachRow> each = new List<EachRow>();

@@ -196,7 +196,7 @@ namespace UnityEngine
             {
                 if (!row.script.IsInstanceOfType(target)) continue;
                 object value = Value(target, row.field, out FieldInfo _);
-                var l = value is Transform parent ? parent.children.Select(c => (object)c.gameObject).ToList() : (IList)value;
+                var l = value is Transform parent ? parent.children.Select(c => (object)c.gameObject).ToList() : value as IList ?? new List<object> { value };
                 for (int i = 0; i < l.Count && i < row.values.Length; i++) SetMember(l[i], row.member, row.values[i]);
             }
         }
@@ -221,6 +221,13 @@ namespace UnityEngine
             }
             var holders = new List<object> { element };
             if (element is GameObject go) holders.AddRange(go.components);
+            int dot = member.IndexOf('.');
+            if (dot > 0)
+            {
+                string part = member.Substring(0, dot);
+                holders = (element as GameObject ?? ((Component)element).gameObject).components.Where(c => c.GetType().Name == part).Cast<object>().ToList();
+                member = member.Substring(dot + 1);
+            }
             foreach (object holder in holders)
             {
                 FieldInfo f = holder.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
