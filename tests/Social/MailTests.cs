@@ -10,8 +10,9 @@ namespace Game.Tests.Social
         {
             ComeHome();
             MailHome home = Object.FindObjectOfType<MailHome>();
-            Assert.True(EngineLoop.RunUntil(() => !home.ojNoti.activeSelf));
-            Assert.Contains("/api1/mihawk/pack CountUnreadInboxRequest", server.Served);
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack CountUnreadInboxRequest")));
+            Frames(2);
+            Assert.False(home.ojNoti.activeSelf);
 
             using (Answer(new CountUnreadInboxResponse { unreadInbox = 80, unreadGlobal = 25 }))
             {
