@@ -164,19 +164,13 @@ namespace Game.Tests.Clan
             GameManager game = GameManager.Instance;
             Assert.True(game.isClanBoss && game.clanBoss.activeSelf);
 
-            // The boss as its prefab holds it: one module, hit for 250 before the player falls.
-            var module = new GameObject("Core").AddComponent<MGBaseModule>();
-            module.transform.SetParent(game.clanBossController.transform, false);
-            module.boss = true;
-            module.hp = 1000f;
-            module.parentBossController = game.clanBossController;
-            game.clanBossController.childModules = new[] { module };
-            module.TakeDame(250);
+            // The boss the scene holds (its rows): one of its shield generators is hit for 25 before the player falls.
+            game.clanBossController.childModules[0].TakeDame(25);
             Player.Instance.TakeHit();
 
             UiLoseClanBoss lose = null;
             Assert.True(EngineLoop.RunUntil(() => (lose = Object.FindObjectOfType<UiLoseClanBoss>()) != null && lose.txtTotalDame.text != ""));
-            Assert.Equal(250.ToString("N0"), lose.txtTotalDame.text);
+            Assert.Equal("25", lose.txtTotalDame.text);
             Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack DamageClanBossRequest")));
             lose.Home.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
