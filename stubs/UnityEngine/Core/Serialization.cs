@@ -111,12 +111,13 @@ namespace UnityEngine
                 }
         }
 
+        // A field the inspector hides is one no scene file sets: it stays empty for the code to set.
         public static void FillReferences(object target, Dictionary<Type, Object> placeholders)
         {
             if (target is Component component) Companions(component, placeholders);
             foreach (FieldInfo f in Fields(target.GetType()))
             {
-                if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(HideInInspector), false)) continue;
                 if (f.GetValue(target) is Object current && current != null) continue;
                 Object value = target is Component holder && SceneManagement.SceneTable.parts.Any(r => r.script.IsInstanceOfType(target) && r.field == f.Name)
                     ? (Object)Blank(f.FieldType, f.Name, holder.transform, placeholders)
