@@ -163,6 +163,7 @@ namespace Game.Tests.Clan
             Assert.Contains("/api1/mihawk/pack JoinClanBossRequest", server.Served);
             GameManager game = GameManager.Instance;
             Assert.True(game.isClanBoss && game.clanBoss.activeSelf);
+            Assert.Equal(2000, game.clanBossController.maxHp); // the server's boss (its records)
 
             // The boss the scene holds (its rows): one of its shield generators is hit for 25 before the player falls.
             game.clanBossController.childModules[0].TakeDame(25);
