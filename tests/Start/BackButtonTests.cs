@@ -30,5 +30,27 @@ namespace Game.Tests.Start
                 Frames(2);
             }
         }
+   
+        // The waiting room's back button leaves the room for the PvP home.
+        [Fact]
+        public void TheWaitingRoomsBackButtonLeavesTheRoomForThePvPHome()
+        {
+            RoomManager.isCanLeaveRoom = true; // as a new run of the program has it
+            ComeHome(10).btnMultiplayer.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+            ItemManager.maxPlayer = 2;
+            PvPGameFlowHandler flow = TSingleton<PvPGameFlowHandler>.Instance;
+            flow.SetPhotoEventCallback(PVPMode.PVPSingle);
+            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold, "123456", PVPType.PvP1vs1Chat);
+            config.roomFilters = UIQuickPlay1vs1.GetCreateRoomFilter();
+            flow.CreateRoomWithCode(config);
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPVP2" && PhotonNetwork.room != null));
+            Frames(5);
+
+            Singleton<EventBackButton>.Instance.HandlerClick();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLessChose"));
+            Assert.Null(PhotonNetwork.room);
+            PhotonNetwork.Disconnect();
+        }
     }
 }
