@@ -273,7 +273,7 @@ namespace Game.Tests.Events
         }
 
         [Fact]
-        public void EventExchangeTradesCoinsForAnItemItsTopListShowsAndItsLevelPlays()
+        public void EventExchangeTradesCoinsForAnItemItsTopListShowsAndItsLevelsWinCreditsCoins()
         {
             Manager manager = OpenEvent(1500, -24, 48, 72);
             Assert.Equal("Xmas", GAMESTATE.nameEvent);
@@ -305,6 +305,15 @@ namespace Game.Tests.Events
             Assert.True(GameManager.Instance.isEvent);
             Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Level1(Clone)") != null));
             Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Exists(e => e.GetComponent<EnemyFly>() != null), 900));
+
+            // The level's win (its waves and boss down) credits its event coins, 10 for the level and its first-pass
+            // bonus of 100, and pushes the new score.
+            int pushes = Array.FindAll(server.Served, s => s.EndsWith("PushEventScoreRequest")).Length;
+            Assert.True(Play.CampaignTests.Fight(() => UIGameplay.instance.dialogWin.activeSelf));
+            Assert.Equal("110", UIGameplay.instance.dialogWin.GetComponent<DialogEventGAme>().total.text);
+            Assert.Equal(610, DecodeData.Get("coinXmas", 0));
+            Assert.Equal(2, DecodeData.Get("LevelXmas", 0));
+            Assert.True(EngineLoop.RunUntil(() => Array.FindAll(server.Served, s => s.EndsWith("PushEventScoreRequest")).Length == pushes + 1));
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Game.Tests.Play
         {
             ItemManager.isSpecialMode = ItemManager.activeBoom = false;
             ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
-            GameManager.levelScene = 1;
+            GameManager.levelScene = GameManager.difficultLevelBoss = 1;
             base.Dispose();
         }
 
@@ -87,24 +87,32 @@ namespace Game.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
         }
 
+        // The level's enemies fly their paths in and the power-up one drops is taken, with no exception logged.
         [Fact]
         public void LevelOneIsPlayedWithTheShipFiringItsWavesPassAndTheWinPaysGoldAndOpensLevelTwo()
         {
             ChoseLevel(1);
             Play(1);
             Assert.Equal(GameManager.State.Playing, GameManager.state);
-            Assert.True(EngineLoop.RunUntil(() => Object.FindObjectsOfType<BulletController>().Any(b => b.gameObject.activeInHierarchy)));
-            Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Any(e => e.GetComponent<EnemyFly>() != null)));
+            Assert.Empty(Failures(() =>
+            {
+                Assert.True(EngineLoop.RunUntil(() => Object.FindObjectsOfType<BulletController>().Any(b => b.gameObject.activeInHierarchy)));
+                Assert.True(EngineLoop.RunUntil(() => GameManager.aliveEnemies.Any(e => e.GetComponent<EnemyFly>() != null)));
+                Frames(60 * 5); // the first enemies end their path in, unhit
 
-            // The wave's enemy that drops a power-up leaves it falling; the ship collects it.
-            BonusController bonus = null;
-            Assert.True(Fight(() => (bonus = Object.FindObjectOfType<BonusController>()) != null));
-            var ship = PlayerController.Instance;
-            int level = ship.levelBull, type = ship.typeBull;
-            bonus.SendMessage("OnTriggerEnter2D", Player.Instance.GetComponent<Collider2D>());
-            Assert.True(ship.levelBull > level || ship.typeBull != type);
+                // The wave's enemy that drops a power-up leaves it falling; the ship collects it and its power shows.
+                BonusController bonus = null;
+                Assert.True(Fight(() => (bonus = Object.FindObjectOfType<BonusController>()) != null));
+                var ship = PlayerController.Instance;
+                int level = ship.levelBull, type = ship.typeBull;
+                bonus.SendMessage("OnTriggerEnter2D", Player.Instance.GetComponent<Collider2D>());
+                Assert.True(ship.levelBull > level || ship.typeBull != type);
+                Assert.False(bonus.gameObject.activeSelf);
+                Assert.Equal((ship.levelBull + 1).ToString(), SingletonGame<PowerController>.Instance.mesh.text);
+                Assert.True(SingletonGame<PowerController>.Instance.powerIndex[ship.levelBull].activeSelf);
 
-            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+                Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            }));
             Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
             Assert.True(UIGameplay.instance.dialogWin.activeSelf);
             Assert.True(Gold > 0);
@@ -203,8 +211,9 @@ namespace Game.Tests.Play
             Assert.Equal(1, DecodeData.Get(GAMESTATE.LEVEL, 1));
         }
 
+        // The boss's win dialog pays the boss's gold and its first star, which opens Medium on the boss tab.
         [Fact]
-        public void ABossLevelChosenFromTheBossTabWinsWhenItsBossDies()
+        public void ABossLevelChosenFromTheBossTabWinsWhenItsBossDiesPaysItsStarAndOpensMedium()
         {
             DecodeData.Set(GAMESTATE.LEVEL_BOSS, 4);
             ChoseLevel(5);
@@ -224,10 +233,23 @@ namespace Game.Tests.Play
             Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
             Assert.True(UIGameplay.instance.dialogWin.activeSelf);
             Assert.Equal(1, SingletonGame<LevelManager>.Instance.GetWave());
+            Assert.Equal(1, PlayerPrefs.GetInt("StarBoss4"));
+            int gold = new EndGameGoldManager().LevelBossToGoldReward(1, 1, 0);
+            Assert.True(EngineLoop.RunUntil(() => Gold == gold));
+            Assert.Equal("+" + gold.ToString("n0"), UIGameplay.instance.dialogWin.GetComponent<DialogBossCampaign>().gold.text);
+
+            UIGameplay.instance.btnNext.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null && UIChooseLevel.instance.groupBoss.activeSelf));
+            Frames(2);
+            Assert.True(OnlyBossTypeManager.instance.stars[0].activeSelf);
+            UIChooseBoss.instance.btnMedium.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossCampaign"));
+            Assert.Equal((int)BossType.Medium, GameManager.difficultLevelBoss);
         }
 
+        // Special level 1 won from the board pays its first reward (2,000 gold) in its result, and the board shows its star.
         [Fact]
-        public void ASpecialLevelWinsAndShowsTheSpecialResult()
+        public void ASpecialLevelWonFromTheBoardPaysItsRewardAndTheBoardShowsItsStar()
         {
             DecodeData.Set(UpgradeWP.GetSpaceShipPrefsNew(1), 1);
             ChoseLevel(7);
@@ -242,6 +264,19 @@ namespace Game.Tests.Play
             Assert.True(GameManager.Instance.isWinSpecialMode);
             Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
             Assert.False(UIGameplay.instance.dialogWin.activeSelf);
+            var result = UIGameplay.instance.dialogSpecialResult.GetComponent<UIEndSpecialMode>();
+            Assert.True(EngineLoop.RunUntil(() => Gold == 2000));
+            Assert.Equal("2,000", result.txtAward.text);
+            Assert.Equal("2,000", UIRewardAll.instance.itemReward[0].txtValue.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("PassLevelSpecial1"));
+
+            result.btnHome.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home" && Object.FindObjectOfType<HomeController>() != null));
+            Frames(2);
+            Object.FindObjectOfType<HomeController>().btnSingleplayer.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
+            Frames(2);
+            Assert.True(Object.FindObjectsOfType<UILevelSpecialItem>().First(item => item.level == 1).star.activeSelf);
         }
     }
 }
