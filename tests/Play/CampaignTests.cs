@@ -12,7 +12,7 @@ namespace Game.Tests.Play
     {
         public override void Dispose()
         {
-            ItemManager.isSpecialMode = ItemManager.activeBoom = false;
+            ItemManager.isSpecialMode = ItemManager.isSpecialDrone = ItemManager.activeBoom = false;
             ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
             GameManager.levelScene = 1;
             base.Dispose();
@@ -242,6 +242,92 @@ namespace Game.Tests.Play
             Assert.True(GameManager.Instance.isWinSpecialMode);
             Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
             Assert.False(UIGameplay.instance.dialogWin.activeSelf);
+        }
+
+        static UILevelSpecialDrone Drone(int level)
+        {
+            return Object.FindObjectsOfType<UILevelSpecialDrone>().First(drone => drone.level == level);
+        }
+
+        // A returning player who owns drone 1 (and the starter ship 1) flies drone mission 1 from the drone board on Medium,
+        // the mode it opens with: the mission's waves with its traps; the win pays its coins and ticket and marks the pass,
+        // and the mission's popup, opened again from the result, offers Hard next.
+        [Fact]
+        public void DroneMissionOneOnMediumFliesItsWavesWithTrapsAndTheWinPaysAndMarksThePass()
+        {
+            DecodeData.Set(GAMESTATE.MINI_SHIP + 1, 1);
+            ChoseLevel(11);
+            Drone(1).btnLevel.onClick.Invoke();
+            var mission = SingletonPopup<UIPopupSpecialDrone>.Instance;
+            Assert.True(mission.gameObject.activeSelf);
+            Assert.Equal("Mission D1", mission.txtNameMission.text);
+            Assert.True(mission.selectState[0].activeSelf);
+            Assert.False(mission.btnHard.interactable);
+            Assert.Equal("2,000", mission.txtCoin.text);
+            Assert.Equal("x1", mission.txtTicket.text);
+            Frames(1);
+            mission.btnStart.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.Equal(5, SingletonGame<LevelManager>.Instance.waveLength);
+            Assert.True(GameManager.Instance.trapManager.gameObject.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => TrapShown(), 60 * 60));
+
+            int gold = Gold;
+            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.Equal(5, SingletonGame<LevelManager>.Instance.GetWave());
+            Assert.True(UIGameplay.instance.dialogSpecialDroneResult.activeSelf);
+            Frames(1);
+            var result = UIGameplay.instance.dialogSpecialDroneResult.GetComponent<UIEndDroneSpecial>();
+            Assert.Equal("Victory", result.txtTitle.text);
+            Assert.Equal("2,000", result.txtAward.text);
+            Assert.Equal(gold + 2000, Gold);
+            Assert.Equal(1, ItemManager.Instance.GetTicketMiniship());
+            Assert.Equal(1, ItemManager.Instance.GetPassDroneSpecial(1));
+
+            result.btnReplay.onClick.Invoke();
+            mission = SingletonPopup<UIPopupSpecialDrone>.Instance;
+            Assert.True(mission.gameObject.activeSelf);
+            Assert.True(mission.selectState[1].activeSelf);
+            Assert.Equal(0.33f, mission.imgProgress.fillAmount);
+            Assert.Equal("x2", mission.txtTicket.text);
+        }
+
+        // A trap of the mission (one of the first six) shows: its warning (a mark of its list, the poison) or what it drops.
+        static bool TrapShown()
+        {
+            TrapManager traps = TrapManager.instance;
+            Transform pool = PoolManager.Pools[PoolUtils.POOL_KEY].transform;
+            return traps.trapPoison.poisonFx.activeSelf
+                || traps.GetComponentsInChildren<Transform>().Any(t => t.parent.parent != null && t.parent.parent.parent == traps.transform)
+                || pool.GetComponentsInChildren<Transform>().Any(t => t.parent == pool && (t.name.StartsWith("BlackHole") || t.name.StartsWith("TrapTotem")));
+        }
+
+        // Drone mission 2 opens past campaign level 20; mission 1, passed in all three modes (its star on the board), opens
+        // every mode, but without its drone it does not start: the game's own messages.
+        [Fact]
+        public void ADroneMissionBelowItsLevelOrWithoutItsDroneIsRefused()
+        {
+            PlayerPrefs.SetInt("PassDroneSpecial1", 3);
+            ChoseLevel(11);
+            Drone(2).btnLevel.onClick.Invoke();
+            Assert.Equal("Pass level 20.", Dialog);
+            Assert.False(SingletonPopup<UIPopupSpecialDrone>.Instance.gameObject.activeSelf);
+            SingletonPopup<DialogConfirm>.Instance.Hide();
+
+            Assert.True(Drone(1).star.activeSelf);
+            Drone(1).btnLevel.onClick.Invoke();
+            var mission = SingletonPopup<UIPopupSpecialDrone>.Instance;
+            Assert.True(mission.disableDrone.activeSelf);
+            Assert.True(mission.btnHard.interactable);
+            mission.btnHard.onClick.Invoke();
+            Assert.True(mission.selectState[1].activeSelf);
+            Assert.False(mission.selectState[0].activeSelf);
+            Frames(1);
+            mission.btnStart.onClick.Invoke();
+            Assert.Equal("Require unlock \n<Color=yellow>Drone1</Color>", Dialog);
+            Frames(60);
+            Assert.Equal("ChoseLevel", ActiveScene);
+            Assert.False(ItemManager.isSpecialDrone);
         }
     }
 }
