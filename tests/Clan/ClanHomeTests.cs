@@ -153,7 +153,7 @@ namespace Game.Tests.Clan
         }
 
         [Fact]
-        public void TheClanBossIsJoinedFoughtInClanBossPlayAndItsDamageIsReportedOnTheWayBack()
+        public void TheClanBossIsJoinedAndShotDownInClanBossPlayAndItsDamageIsReportedOnTheWayBack()
         {
             EnterClanHome();
             Open<PopupClanFeature>().btnClanBoss.onClick.Invoke();
@@ -165,13 +165,26 @@ namespace Game.Tests.Clan
             Assert.True(game.isClanBoss && game.clanBoss.activeSelf);
             Assert.Equal(2000, game.clanBossController.maxHp); // the server's boss (its records)
 
-            // The boss the scene holds (its rows): one of its shield generators is hit for 25 before the player falls.
-            game.clanBossController.childModules[0].TakeDame(25);
+            // The boss the scene holds (its rows), with the server's hp: a shield generator's fall leaves the other one and
+            // the boss on; both down bring on the core, whose fall is the boss's, with no result; then the player falls.
+            MGBossController boss = game.clanBossController;
+            MGBaseModule left = boss.phase0Objs[0], right = boss.phase0Objs[1], core = boss.phase1Objs[0];
+            left.TakeDame(500);
+            Frames(1);
+            Assert.True(left.isDead && right.gameObject.activeInHierarchy && right.hitBox.enabled);
+            Assert.False(core.gameObject.activeSelf);
+            right.TakeDame(500);
+            Frames(1);
+            Assert.True(core.gameObject.activeInHierarchy);
+            core.TakeDame(1000);
+            Frames(2);
+            Assert.False(boss.gameObject.activeSelf);
+            Assert.Equal(GameManager.State.Playing, GameManager.state);
             Player.Instance.TakeHit();
 
             UiLoseClanBoss lose = null;
             Assert.True(EngineLoop.RunUntil(() => (lose = Object.FindObjectOfType<UiLoseClanBoss>()) != null && lose.txtTotalDame.text != ""));
-            Assert.Equal("25", lose.txtTotalDame.text);
+            Assert.Equal(2000.ToString("N0"), lose.txtTotalDame.text);
             Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack DamageClanBossRequest")));
             lose.Home.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
