@@ -208,6 +208,21 @@ namespace Game.Tests.Events
             Assert.DoesNotContain("/api1/as/pack PlayTournamentRequest", server.Served);
         }
 
+        // A player of another league sees its tournament without their own wave and time, and without the play button.
+        [Fact]
+        public void AnotherLeaguesTournamentStaysShownWithoutThePlayersOwnWaveAndTime()
+        {
+            TournamentOn(500);
+            ItemManager.activeTourCP = ItemManager.tournamentLeague == 1 ? CPRange.Range_2 : CPRange.Range_1;
+            Open("ChoseLevel");
+            Singleton<WaitScene>.Instance.LoadScene("Tournament");
+            OnGoingTournament panel = null;
+            Assert.True(EngineLoop.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.players.text == "12"));
+            Frames(2);
+            Assert.True(panel.gameObject.activeSelf);
+            Assert.False(panel.playButton.activeSelf || panel.myWave.gameObject.activeInHierarchy || panel.myTime.gameObject.activeInHierarchy);
+        }
+
         static string At(double hoursFromNow) { return AsynDateTime.Now.AddHours(hoursFromNow).ToString("yyyy-MM-dd HH:mm:ss"); }
 
         // The event schedule that the first scene holds, set to the given times from now.

@@ -64,8 +64,9 @@ namespace Game.Tests.Start
             Assert.Equal(1, saves());
         }
 
+        // The dialog hides the Game Center row only; its Google log-in signs the player in.
         [Fact]
-        public void TheProfilesAccountDialogOffersEachSignIn()
+        public void TheProfilesAccountDialogOffersEachSignInAndGoogleSignsIn()
         {
             ComeHome();
             DialogAccount account = null;
@@ -76,6 +77,13 @@ namespace Game.Tests.Start
                 Frames(12);
             }));
             Assert.Same(account, Shown);
+            Assert.True(account.gameObject.activeSelf && account.GoogleBtn.gameObject.activeInHierarchy);
+            Assert.False(account.GameCenterBtn.gameObject.activeInHierarchy);
+
+            account.GoogleBtn.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == LocalizationManager.Instance.GetLocalizedValue("txt_login_success")));
+            SingletonPopup<DialogConfirm>.Instance.OnClickOk();
+            Assert.Equal(AccountType.Google, Singleton<SyncGameManager>.Instance.GetLoggedInAccount());
         }
 
         [Fact]

@@ -119,9 +119,10 @@ namespace UnityEngine
             {
                 if (!IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(HideInInspector), false)) continue;
                 if (f.GetValue(target) is Object current && current != null) continue;
-                Object value = target is Component holder && SceneManagement.SceneTable.parts.Any(r => r.script.IsInstanceOfType(target) && r.field == f.Name)
-                    ? (Object)Blank(f.FieldType, f.Name, holder.transform, placeholders)
-                    : Placeholder(f.FieldType, f.Name, placeholders, (target as Component)?.transform);
+                bool part = target is Component && SceneManagement.SceneTable.parts.Any(r => r.script.IsInstanceOfType(target) && r.field == f.Name);
+                Transform row = target is Component holder && (part || f.FieldType.Assembly == engine && (typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(GameObject) || f.FieldType == typeof(Object)))
+                    ? Content(holder.transform, f.Name + " row") : null; // a row of its own, so that hiding the field's parent hides that row only
+                Object value = part ? (Object)Blank(f.FieldType, f.Name, row, placeholders) : Placeholder(f.FieldType, f.Name, placeholders, row);
                 if (value != null) f.SetValue(target, value);
             }
         }
@@ -238,7 +239,7 @@ namespace UnityEngine
             }
         }
 
-        // The object a list's elements sit under, as a scene's list rows sit under their content, apart from the holder's other parts.
+        // The object a list's elements (or a field's blank) sit under, as a scene's rows sit under their content, apart from the holder's other parts.
         static Transform Content(Transform owner, string field)
         {
             var content = new GameObject(field) { autoComponents = true }.transform;
