@@ -425,5 +425,6 @@ public class HandleAward : Singleton<HandleAward>
             Singleton<ItemManager>.Instance.AddEpicChest(set1.epicChest);
         }
         set1 = new Set1();
+        ID_Set1.Clear();
     }
 }
