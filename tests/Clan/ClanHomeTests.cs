@@ -121,7 +121,20 @@ namespace Game.Tests.Clan
             profile.btnHistoryPvP.onClick.Invoke();
             var history = SingletonPopup<UiUserPvPHistory>.Instance;
             Assert.True(EngineLoop.RunUntil(() => history.gameObject.activeSelf));
-            Assert.Equal(new[] { "Tomas", "Lena" }, history.listShow.Take(2).Select(r => r.txtName.text));
+            Assert.Equal(new[] { "Tomas", "Lena" }, history.listShow.Where(r => r.gameObject.activeSelf).Select(r => r.txtName.text));
+            Frames(1);
+
+            // A row's detail lists the match's players; the opponent's avatar opens their profile.
+            history.listShow[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            var detail = SingletonPopup<UiDetailPvPHistory>.Instance;
+            Assert.True(EngineLoop.RunUntil(() => detail.gameObject.activeSelf));
+            Assert.Equal(new[] { "Mira", "Tomas" }, detail.listUser.Where(r => r.gameObject.activeSelf).Select(r => r.txtName.text));
+            Frames(1);
+            int asked = server.Served.Count(s => s.EndsWith(" GetUserScoreRequest"));
+            detail.listUser[1].avatar.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Count(s => s.EndsWith(" GetUserScoreRequest")) == asked + 1));
+            Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance.popupStacks.Peek() == profile));
+            detail.Close();
             history.Hide();
 
             profile.btnMail.onClick.Invoke();

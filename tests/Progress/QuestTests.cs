@@ -100,6 +100,32 @@ namespace Game.Tests.Progress
             Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("Day"));
         }
 
+        // Gold won in a level on a new day, before DailyTask is first opened, shows there and is claimed; yesterday's is gone.
+        [Fact]
+        public void GoldWonBeforeTheDaysFirstDailyTaskVisitShowsThereAndIsClaimed()
+        {
+            PlayerPrefs.SetInt("DTBoss", 1000); // made yesterday, saved by an earlier run of the program
+            PlayerPrefs.SetInt("Day", DateTime.Now.DayOfYear - 1);
+            PlayerPrefs.SetInt("Year", DateTime.Now.Year);
+            DailyTaskManager.goldCampaign = DailyTaskManager.goldBoss = DailyTaskManager.goldEndless = DailyTaskManager.goldPVP = 0; // as a new run starts
+            ComeHome(1).btnSingleplayer.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
+            Frames(2);
+            UIChooseLevel.instance.listLevel[0].btnLevel.onClick.Invoke();
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.PlayCampaign();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.True(Play.CampaignTests.Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogWin.activeSelf));
+            UIGameplay.instance.btnHomeWin.onClick.Invoke();
+
+            DailyTaskView tasks = OpenDailyTask(Home());
+            Assert.Equal(1f, tasks.viewCampaign.fillAmount); // level 1's 1,100 gold, at the task's 1,000
+            Assert.Equal(0f, tasks.viewBoss.fillAmount);
+            int gold = Gold;
+            tasks.btn1000.onClick.Invoke();
+            Assert.Equal(gold + 500, Gold);
+        }
+
         static HomeController Home()
         {
             HomeController home = null;

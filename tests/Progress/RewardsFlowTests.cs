@@ -90,6 +90,16 @@ namespace Game.Tests.Progress
             UnityEngine.Object.FindObjectOfType<Giftcontrol>().btnGift.onClick.Invoke();
             Open<ManagerGift>("Gift");
             Assert.Equal(gold + 5000, Gold);
+
+            // A second code's award lists its own rows only.
+            Singleton<WaitScene>.Instance.LoadScene("Home");
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
+            Frames(2);
+            EnterGiftCode(UnityEngine.Object.FindObjectOfType<HomeController>()).checkcode();
+            gift = Open<ManagerGift>("Gift");
+            Assert.Equal(new[] { "5000", "" }, new[] { gift.data1[0].text, gift.data1[1].text });
+            Frames(30);
+            Assert.Equal(gold + 10000, Gold);
         }
 
         [Fact]
@@ -115,6 +125,35 @@ namespace Game.Tests.Progress
             Player player = Open<Player>("Level");
             Assert.Equal(1, player.GetTypeShip());
             Assert.Equal(2, ItemManager.indexSkinSpaceship2);
+        }
+
+        // A ship's skin on sale (skin 1, at 200 crystals) is refused without the crystals, then bought with them and worn.
+        [Fact]
+        public void ASkinOnSaleIsRefusedWithoutTheCrystalsThenBoughtWithThem()
+        {
+            ItemManager.skinTryNow = ItemManager.shipTryNow = 0; // as a new run of the program has them, whatever skin an earlier test tried
+            HomeController home = ComeHome(10);
+            Singleton<GoldInapp>.Instance.UpdateCrystal(199, CollectCrystal.Achievement);
+            home.btnUpgrade.onClick.Invoke();
+            IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
+            upgrade.spaceship2.onClick.Invoke();
+            upgrade.btnSkin.onClick.Invoke();
+            SkinController skins = upgrade.skin2.GetComponent<SkinController>();
+            skins.next.onClick.Invoke();
+            Assert.Equal("200", skins.txtPrice.text);
+            skins.btnBuy.onClick.Invoke();
+            Assert.Equal(Words("msg_not_enough_crystal"), Dialog);
+            DialogConfirm.Instance.OnClickNo();
+            Frames(30);
+
+            Singleton<GoldInapp>.Instance.UpdateCrystal(1, CollectCrystal.Achievement);
+            skins.btnBuy.onClick.Invoke();
+            Assert.Equal(Words("txt_do_you_buy_item"), Dialog);
+            DialogConfirm.Instance.OnClickYes();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == Words("title_congratulation")));
+            Assert.False(Singleton<GoldInapp>.Instance.CheckCrystal(1));
+            Assert.Equal(1, DecodeData.Get(GAMESTATE.SKIN + 2 + 1, 0));
+            Assert.Equal(1, PlayerPrefs.GetInt("SkinActive2"));
         }
 
         [Fact]
