@@ -245,8 +245,8 @@ public static class PhotonNetwork
     }
 
     // The matchmaking server: other players looking for a random room with the same lobby properties are put, one a
-    // second, into the open, listed room the local player is in until it is full, each with its player data. Of themselves they only report their
-    // match loaded (OthersReportMatchLoaded).
+    // second, into the open, listed room the local player is in until it is full, each with its player data, which it
+    // publishes once joined (PublishJoiningPlayerData). Of themselves they only report their match loaded (OthersReportMatchLoaded).
     internal static void PlaceWaitingPlayers()
     {
         Room target = room;
@@ -261,6 +261,22 @@ public static class PhotonNetwork
         if (published != null) other.CustomProperties["g"] = JoiningPlayerData(published, other.actorId);
         target.players.Add(other);
         Send("OnPhotonPlayerConnected", other);
+        if (published != null) PublishJoiningPlayerData(target, other);
+    }
+
+    // As a joining client of the game does, a matchmade player publishes its player data once in the room: its "g"
+    // property with the room-data-change code ("c"), which the room's players read as an opponent's data.
+    static void PublishJoiningPlayerData(Room target, PhotonPlayer other)
+    {
+        var report = new Hashtable();
+        report["c"] = (byte)PvPSyncDataCode.RoomDataChange;
+        report["g"] = other.CustomProperties["g"];
+        Enqueue(() =>
+        {
+            if (room != target || !target.players.Contains(other)) return;
+            Room.Merge(other.CustomProperties, report);
+            Send("OnPhotonPlayerPropertiesChanged", (object)new object[] { other, report });
+        });
     }
 
     // A matchmade player joins with the player data its game publishes (the game's "g" property), of the local player's

@@ -69,8 +69,8 @@ namespace Game.Tests.Pvp
             Player ship = UnityEngine.Object.FindObjectOfType<Player>();
             Assert.True(EngineLoop.RunUntil(() => { ship.TakeHit(); return ship.isDie; }));
             Assert.True(EngineLoop.RunUntil(() => GameManager.state == GameManager.State.WinMulti, 50 * 60));
-            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("StorePvPUserHistoryRequest"))));
-            Assert.Contains("/api1/as/pack StorePvPHistoryRequest", server.Served);
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("StorePvPUserHistoryRequest"))
+                && Array.IndexOf(server.Served, "/api1/as/pack StorePvPHistoryRequest") >= 0));
         }
 
         static void TapTwoVersusTwoGold()
@@ -83,14 +83,19 @@ namespace Game.Tests.Pvp
             popup.btnGold20000.onClick.Invoke();
         }
 
+        // The matchmade players publish their player data on joining, so the room reckons the match's PvP points
+        // against them; the game's 5-minute match clock gives the win to the player's team, ahead on waves.
         [Fact]
-        public void TwoVersusTwoQuickPlayFillsTheTeamRoomAndStartsTheTeamMatch()
+        public void TwoVersusTwoQuickPlayFillsTheTeamRoomStartsTheTeamMatchAndItsClockWinsItsPvPPoints()
         {
             Singleton<GoldInapp>.Instance.UpdateGold(20000, CollectGold.Campaign);
             TapTwoVersusTwoGold();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "RoomPvPTeam"));
             Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 4));
             MatchStarts("4PlayerTeamGame", 20000);
+
+            Assert.True(EngineLoop.RunUntil(() => GameManager.state == GameManager.State.Win4Pvp, 5 * 60 * 60));
+            Assert.True(EngineLoop.RunUntil(() => DecodeData.Get(GAMESTATE.PVP_POINT, 0) > 0, 5 * 60));
         }
 
         [Fact]
