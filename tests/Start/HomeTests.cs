@@ -21,12 +21,7 @@ namespace Game.Tests.Start
         [Fact]
         public void EventDuringTheEventAsksASignedOutPlayerToSignInThenOpensWithItsNameAndAward()
         {
-            ComeHome(5);
-            TimeEvent clock = UnityEngine.Object.FindObjectOfType<TimeEvent>();
-            Assert.NotNull(clock);
-            clock.startTime = DateTime.UtcNow.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
-            clock.endTime = DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
-            Frames(2);
+            ComeHome(5); // the event schedule the first scene holds (to 2031)
             EventController.instance.btnEvent.onClick.Invoke();
             PopupLoginFB login = SingletonPopup<PopupLoginFB>.Instance;
             Assert.Same(login, Shown);
