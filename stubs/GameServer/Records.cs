@@ -1,8 +1,10 @@
 // Stand-in for what the game's servers hold: the records of Records.json beside this file, one entry a response class
 // (by its class name), merged over the blank answer the stand-in builds for that class, and the lines other players
-// wrote in chat (an entry named by its Firebase Database path, written there when the stand-in starts). Records, not rules.
+// wrote in chat (an entry named by its Firebase Database path, written there when the stand-in starts). Records, not rules,
+// except that a record's "{today}" is the day of the request (UTC), for a dated record that must be current (the daily tournament).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -40,7 +42,8 @@ namespace GameServer
         internal static void MergeInto(object response)
         {
             string json;
-            if (ByResponse.Value.TryGetValue(response.GetType().Name, out json)) JsonConvert.PopulateObject(json, response, Settings);
+            if (ByResponse.Value.TryGetValue(response.GetType().Name, out json))
+                JsonConvert.PopulateObject(json.Replace("{today}", DateTime.UtcNow.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)), response, Settings);
         }
     }
 }

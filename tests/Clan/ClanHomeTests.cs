@@ -48,18 +48,24 @@ namespace Game.Tests.Clan
             Assert.Contains("/api1/mihawk/pack CreateClanRequest", server.Served);
         }
     
+        // The donation's answer holds the clan (the server's records), so the clan keeps its name and gold, and its
+        // expansion is then asked of the server.
         [Fact]
-        public void ADonationPaysGoldAndACrystalAndShowsTheClansNewGold()
+        public void ADonationPaysGoldAndACrystalKeepsTheClanAndTheClanIsThenExpanded()
         {
             EnterClanHome();
             var donate = Open<PopupDonate>();
-            using (Answer(new DonateClanResponse { clan = new ClanInfo { name = "Stars", clanGold = 30000 } }))
-            {
-                donate.Donate.onClick.Invoke();
-                Assert.True(EngineLoop.RunUntil(() => Dialog == "Success"));
-            }
+            donate.Donate.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == "Success"));
             Assert.True(Balance(140000, 29));
-            Assert.Equal(30000.ToString("N0"), Object.FindObjectOfType<ClanHomeManager>().txtClanGold.text);
+            Assert.Equal(25000.ToString("N0"), Object.FindObjectOfType<ClanHomeManager>().txtClanGold.text);
+            Assert.Equal("Stars", Open<PopupEditClan>().clanName.text);
+
+            var expand = Open<PopupExpandClan>();
+            Assert.Equal("30", expand.currentMember.text);
+            expand.btnExpand.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => server.Served.Count(s => s.EndsWith(" ReadClanInfoRequest")) == 2));
+            Assert.Contains("/api1/mihawk/pack ExpandClanSizeRequest", server.Served);
         }
 
         [Fact]
@@ -72,15 +78,6 @@ namespace Game.Tests.Clan
             Assert.NotEqual("", market.ojPack2.pricePack.text);
             Assert.NotEqual("", market.ojPack3.pricePack.text);
             Assert.Matches(@"^09:59:5\d$", market.txtTimeCountDown.text);
-        }
-
-        [Fact]
-        public void ExpandingTheClanAsksTheServerAndReloadsClanHome()
-        {
-            EnterClanHome();
-            Open<PopupExpandClan>().btnExpand.onClick.Invoke();
-            Assert.True(EngineLoop.RunUntil(() => server.Served.Count(s => s.EndsWith(" ReadClanInfoRequest")) == 2));
-            Assert.Contains("/api1/mihawk/pack ExpandClanSizeRequest", server.Served);
         }
 
         // The server's clan (its records) is led by the player: its other members can be kicked or made leader.
@@ -175,6 +172,21 @@ namespace Game.Tests.Clan
             Assert.True(EngineLoop.RunUntil(() => server.Served.Contains("/api1/mihawk/pack DamageClanBossRequest")));
             lose.Home.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanHome"));
+        }
+
+        // The clan's PvP match (the server's records) runs until 2031: its fight opens ClanFightHome against the other
+        // clan, which stays open while the match's clock runs.
+        [Fact]
+        public void TheClansRunningPvPMatchOpensClanFightHomeAndStaysThere()
+        {
+            EnterClanHome();
+            Open<PopupPvPClan>().fight.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ClanFightHome"));
+            Frames(5 * 60);
+            Assert.Equal("ClanFightHome", ActiveScene);
+            var fight = Object.FindObjectOfType<ClanPvPManager>();
+            Assert.Equal("Comets", fight.opNameClan.text);
+            Assert.Matches(@"^\d\d:\d\d:\d\d$", fight.timeRemaing.text);
         }
 
         [Fact]

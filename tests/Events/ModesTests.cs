@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Threading;
 using BraroTo;
 using BraroTo.Data;
 using BraroTo.Message;
@@ -100,93 +101,98 @@ namespace Game.Tests.Events
             Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
         }
 
-        // A tournament of the player's league that is on: it started 55 s ago, its play time ends in 5 s.
-        void TournamentOn(int entryGold)
+        // The game keeps a tournament's times on its config's date (UTC), and the server's tournament of the day (its
+        // records) plays until 23:58: a test run in the last minutes of a day, or in the first minute of the next, waits
+        // until the next day's tournament has been on for a minute.
+        static void AwayFromMidnight()
         {
-            TournamentConfigOn(entryGold);
-            var detail = new ReadTournamentDetailResponse();
-            detail.detail = new TournamentDetail { players = 12, rewards = 6000, records = new List<TournamentUserScore>() };
-            answers.Answer(AbiRequestType.READ_TOURNAMENT_DETAIL, detail);
-            ItemManager.tournamentLeague = (int)RoomManager.CalcCPRange();
-            ItemManager.activeTourCP = RoomManager.CalcCPRange();
+            TimeSpan time = DateTime.UtcNow.TimeOfDay;
+            if (time > new TimeSpan(23, 56, 0)) Thread.Sleep(TimeSpan.FromDays(1) - time + TimeSpan.FromMinutes(1));
+            else if (time < TimeSpan.FromMinutes(1)) Thread.Sleep(TimeSpan.FromMinutes(1) - time);
         }
 
-        // The game's tournament config holds one day: this one is today's, as the server would send it.
-        void TournamentConfigOn(int entryGold)
+        // A tournament that is on: it started 55 s ago, its play time ends in 5 s.
+        void TournamentEndingSoon()
         {
+            AwayFromMidnight();
             DateTime start = AsynDateTime.Now.AddSeconds(-55);
             var config = new ReadTournamentConfigResponse();
-            config.config = new TournamentConfig { req = entryGold, bonusType = BonusType.Gold.ToString(), date = start.ToString("yyyy/MM/dd"),
-                numTour = 1, startTime = start.ToString("HH:mm:ss"), playDur = 1, rewardDur = 5, waitDur = 5 };
+            config.config = new TournamentConfig { req = 500, bonusType = BonusType.Gold.ToString(), date = start.ToString("yyyy/MM/dd"),
+                numTour = 1, startTime = start.ToString("HH:mm:ss"), playDur = 1, rewardDur = 1, waitDur = 0 };
             config.rankRewards = new List<TournamentReward> { new TournamentReward { rewards = new List<Reward>() } };
             answers.Answer(AbiRequestType.READ_TOURNAMENT_CONFIG, config);
         }
 
+        // ChoseLevel's tournament button signs the player in, then the Tournament scene shows the tournament that is on.
         static OnGoingTournament OpenTournament()
         {
-            Open("ChoseLevel");
-            Singleton<WaitScene>.Instance.LoadScene("Tournament");
-            OnGoingTournament panel = null;
-            Assert.True(EngineLoop.RunUntil(() => (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.playButton.activeSelf));
-            return panel;
-        }
-
-        [Fact]
-        public void TournamentIsReadJoinedForItsEntryPlayedAndItsScoreUploaded()
-        {
-            TournamentOn(500);
-            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
-            OnGoingTournament panel = OpenTournament();
-            Assert.Equal("12", panel.players.text);
-            Assert.Equal("6,000", panel.rewards.text);
-            Assert.Equal("500", panel.playButtonText.text);
-
-            panel.OnPlayNowButtonClick();
-            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament" && UIGameplay.instance != null));
-            Assert.Equal(GamePlayMode.Tournament, ItemManager.PlayMode);
-            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack PlayTournamentRequest") >= 0));
-
-            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack UpdateTopTournamentRequest") >= 0, 900));
-            Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
-            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_TOURNAMENT));
-            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
-            DialogConfirm.Instance.OnClickOk();
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament"));
-        }
-
-        // The tournament button signs the player in, then today's tournament shows with the server's detail and top list
-        // (its records), and its entry fee is paid on joining.
-        [Fact]
-        public void TournamentButtonSignsInThenTheServersTournamentShowsAndItsEntryIsPaid()
-        {
-            TournamentConfigOn(500);
-            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
             Open("ChoseLevel");
             UIChooseLevel.instance.btnTournament.onClick.Invoke();
             Frames(1);
             ABIPlugins.SingletonPopup<PopupLoginFB>.Instance.btnLogin.onClick.Invoke();
             OnGoingTournament panel = null;
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament" && (panel = UnityEngine.Object.FindObjectOfType<OnGoingTournament>()) != null && panel.playButton.activeSelf));
+            return panel;
+        }
+
+        static void EnterGameTournament(OnGoingTournament panel)
+        {
+            panel.OnPlayNowButtonClick();
+            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament" && UIGameplay.instance != null));
+            Assert.Equal(GamePlayMode.Tournament, ItemManager.PlayMode);
+        }
+
+        // The server's tournament of the day shows with its detail and top list (its records); its entry fee is paid on
+        // joining, and the run, played until the ship has lost its lives and the revive is declined, ends in its result,
+        // and its record is uploaded.
+        [Fact]
+        public void TheServersTournamentIsJoinedForItsEntryPlayedToItsResultAndItsRecordUploaded()
+        {
+            AwayFromMidnight();
+            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
+            OnGoingTournament panel = OpenTournament();
             Assert.Equal("3", panel.players.text);
             Assert.Equal("1,500", panel.rewards.text);
             Assert.Equal("500", panel.playButtonText.text);
             Assert.Equal("Mira", panel.layoutGroupTrans.GetChild(0).GetComponent<TourUserRankItem>().nickname.text);
 
-            panel.OnPlayNowButtonClick();
-            Assert.True(Singleton<GoldInapp>.Instance.CheckGold(300) && !Singleton<GoldInapp>.Instance.CheckGold(301));
-            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "GameTournament"));
+            EnterGameTournament(panel);
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack PlayTournamentRequest") >= 0));
+            Assert.True(Play.CampaignTests.Fight(() => SingletonGame<LevelManager>.Instance.GetWave() >= 2));
+            Assert.True(EngineLoop.RunUntil(() => { if (!Player.Instance.IsDeath) Player.Instance.TakeHit(); return UIGameplay.instance.dialogSaveMe.activeSelf; }, 3600));
+            Frames(1);
+            UISaveMe.instance.btnSkip.onClick.Invoke();
+            Assert.True(UIGameplay.instance.dialogEndless.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
+            Assert.Contains("/api1/as/pack UpdateTopTournamentRequest", server.Served);
+            Assert.Equal(SingletonGame<LevelManager>.Instance.GetWave(), PlayerPrefs.GetInt("HighWaveCurrentTournament"));
+            Assert.Equal(1, PlayerPrefs.GetInt(GAMESTATE.FIRST_PLAY_TOURNAMENT));
+        }
+
+        // A tournament whose play time ends during the run uploads the score and goes back to the Tournament scene.
+        [Fact]
+        public void ATournamentEndingDuringTheRunUploadsItsScoreAndGoesBackToTheTournament()
+        {
+            TournamentEndingSoon();
+            Singleton<GoldInapp>.Instance.UpdateGold(800, CollectGold.Campaign);
+            EnterGameTournament(OpenTournament());
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack UpdateTopTournamentRequest") >= 0, 900));
+            Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
+            Assert.True(DialogConfirm.Instance.gameObject.activeSelf);
+            DialogConfirm.Instance.OnClickOk();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Tournament"));
         }
 
         [Fact]
         public void AFailedScoreUploadStillCallsTheGameBack()
         {
-            TournamentOn(500);
+            AwayFromMidnight();
             var refused = new UpdateTopTournamentResponse();
             refused.status = GameServerStandIn.ErrorStatus;
             answers.Answer(AbiRequestType.UPDATE_TOP_TOURNAMENT, refused);
             Open("ChoseLevel");
-            Assert.True(EngineLoop.RunUntil(() => answers.WasAnswered(AbiRequestType.READ_TOURNAMENT_DETAIL)));
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack ReadTournamentDetailRequest") >= 0));
             Frames(5);
             bool called = false;
             TournamentHandler.Instance.SendUserMatchInfo(12, "01:05", () => called = true);
@@ -197,7 +203,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TournamentEntryIsRefusedWithoutTheGold()
         {
-            TournamentOn(500);
+            AwayFromMidnight();
             Singleton<GoldInapp>.Instance.UpdateGold(499, CollectGold.Campaign);
             OnGoingTournament panel = OpenTournament();
             panel.OnPlayNowButtonClick();
@@ -353,8 +359,7 @@ namespace Game.Tests.Events
                 var request = MessagePackSerializer.Deserialize<object>(body, ContractlessStandardResolver.Options) as IDictionary;
                 byte[] answer;
                 long type = path == "/api1/as/pack" && request != null ? Convert.ToInt64(request["type"]) : -1;
-                lock (answers)
-                    if (answers.TryGetValue(type, out answer)) answered.Add(type);
+                lock (answers) answers.TryGetValue(type, out answer);
                 if (answer != null) return answer;
                 HttpResponseMessage forwarded = await client.PostAsync(standIn + path, new ByteArrayContent(body));
                 return await forwarded.Content.ReadAsByteArrayAsync();
@@ -362,13 +367,6 @@ namespace Game.Tests.Events
         }
 
         public string Url { get { return front.Url; } }
-
-        readonly HashSet<long> answered = new HashSet<long>();
-
-        public bool WasAnswered(AbiRequestType type)
-        {
-            lock (answers) return answered.Contains((long)type);
-        }
 
         public void Answer(AbiRequestType type, object response)
         {
