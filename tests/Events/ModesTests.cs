@@ -164,6 +164,9 @@ namespace Game.Tests.Events
             Frames(1);
             UISaveMe.instance.btnSkip.onClick.Invoke();
             Assert.True(UIGameplay.instance.dialogEndless.activeSelf);
+            DialogEndTour result = UIGameplay.instance.dialogEndless.GetComponent<DialogEndTour>();
+            Assert.Equal(SingletonGame<LevelManager>.Instance.GetWave().ToString(), result.txtWave.text);
+            Assert.Equal(GameManager.Instance.timeController.timebonus.ToString(), result.txtTime.text);
             Assert.True(EngineLoop.RunUntil(() => TournamentHandler.Instance.checkUpdate));
             Assert.Contains("/api1/as/pack UpdateTopTournamentRequest", server.Served);
             Assert.Equal(SingletonGame<LevelManager>.Instance.GetWave(), PlayerPrefs.GetInt("HighWaveCurrentTournament"));
