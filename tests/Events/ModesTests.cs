@@ -54,8 +54,8 @@ namespace Game.Tests.Events
             Frames(2);
         }
 
-        [Fact]
-        public void EndlessRunStartsThroughLoadingEndLessWithGeneratedWavesAndItsWinShowsTheMilestone()
+        // ChoseLevel's endless tab, its play button and the ship-and-items popup's Play, through LoadingEndLess.
+        static void PlayEndless()
         {
             Open("ChoseLevel");
             UIChooseLevel choose = UIChooseLevel.instance;
@@ -65,6 +65,12 @@ namespace Game.Tests.Events
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "LoadingEndLess"));
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "EndLess"));
             Assert.True(EngineLoop.RunUntil(() => EndlessLevelGenerator.Instance.levels.Count > 0));
+        }
+
+        [Fact]
+        public void EndlessRunStartsThroughLoadingEndLessWithGeneratedWavesAndItsWinShowsTheMilestone()
+        {
+            PlayEndless();
             Assert.Equal(10, EndlessLevelGenerator.Instance.levels.Count);
 
             Assert.True(Play.CampaignTests.Fight(() => UIGameplay.instance.dialogWin.activeSelf));
@@ -74,6 +80,28 @@ namespace Game.Tests.Events
             Assert.True(win.groupReward[(int)EndlessRewardType.Gold].activeSelf);
             Assert.Equal("x5,000", win.rewardQualityTexts[(int)EndlessRewardType.Gold].text);
             Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
+        }
+
+        // The ship is hit until it has lost its lives, and the revive is declined: the run's end dialog shows.
+        static void EndByDeath()
+        {
+            Assert.True(EngineLoop.RunUntil(() => { if (!Player.Instance.IsDeath) Player.Instance.TakeHit(); return UIGameplay.instance.dialogSaveMe.activeSelf; }, 3600));
+            Frames(1);
+            UISaveMe.instance.btnSkip.onClick.Invoke();
+            Assert.True(UIGameplay.instance.dialogEndless.activeSelf);
+        }
+
+        // An endless run ended by the ship's death, the revive declined, with today's endless quest 16 (endless runs): its
+        // dialog shows the wave and counts the quest.
+        [Fact]
+        public void AnEndlessRunEndedByDeathShowsItsWaveAndCountsTodaysEndlessQuest()
+        {
+            PlayEndless();
+            PlayerPrefs.SetInt("endless_Quest", 16);
+            DailyQuestManager.GetCurrentValue();
+            EndByDeath();
+            Assert.Equal("1", UIGameplay.instance.dialogEndless.GetComponent<DialogEndless>().txtWave.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("endless_Value"));
         }
 
         [Fact]
@@ -160,10 +188,7 @@ namespace Game.Tests.Events
             EnterGameTournament(panel);
             Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack PlayTournamentRequest") >= 0));
             Assert.True(Play.CampaignTests.Fight(() => SingletonGame<LevelManager>.Instance.GetWave() >= 2));
-            Assert.True(EngineLoop.RunUntil(() => { if (!Player.Instance.IsDeath) Player.Instance.TakeHit(); return UIGameplay.instance.dialogSaveMe.activeSelf; }, 3600));
-            Frames(1);
-            UISaveMe.instance.btnSkip.onClick.Invoke();
-            Assert.True(UIGameplay.instance.dialogEndless.activeSelf);
+            EndByDeath();
             DialogEndTour result = UIGameplay.instance.dialogEndless.GetComponent<DialogEndTour>();
             Assert.Equal(SingletonGame<LevelManager>.Instance.GetWave().ToString(), result.txtWave.text);
             Assert.Equal(GameManager.Instance.timeController.timebonus.ToString(), result.txtTime.text);

@@ -87,6 +87,28 @@ namespace Game.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Home"));
         }
 
+        // Level 3 won with today's campaign quest 2 (campaign wins): the win dialog shows the level and counts the quest
+        // and the campaign victories achievement.
+        [Fact]
+        public void ACampaignWinShowsItsLevelAndCountsTodaysCampaignQuestAndTheVictories()
+        {
+            ChoseLevel(3);
+            PlayerPrefs.SetInt("campain_Quest", 2);
+            DailyQuestManager.GetCurrentValue();
+            Play(3);
+            Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogWin.activeSelf));
+            Frames(1);
+            Assert.Equal(LevelTitle(3), UIGameplay.instance.dialogWin.GetComponent<UIEndgameController>().txtLevel.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("campain_Value"));
+            Assert.Equal(1, PlayerPrefs.GetInt("timesVictoryCampaign"));
+        }
+
+        static string LevelTitle(int level)
+        {
+            return Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.title_level) + " " + level;
+        }
+
         // The level's enemies fly their paths in and the power-up one drops is taken, with no exception logged.
         [Fact]
         public void LevelOneIsPlayedWithTheShipFiringItsWavesPassAndTheWinPaysGoldAndOpensLevelTwo()
@@ -208,6 +230,7 @@ namespace Game.Tests.Play
             UISaveMe.instance.btnSkip.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogLose.activeSelf));
             Assert.False(UIGameplay.instance.dialogWin.activeSelf);
+            Assert.Equal(LevelTitle(1), UIGameplay.instance.dialogLose.GetComponent<UIEndgameController>().txtLevel.text);
             Assert.Equal(1, DecodeData.Get(GAMESTATE.LEVEL, 1));
         }
 
