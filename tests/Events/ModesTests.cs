@@ -76,12 +76,12 @@ namespace Game.Tests.Events
             Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
         }
 
-        [Fact]
-        public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
+        // Home's world boss button reads the server's live boss (its records) and opens BossWorldLoopy, whose play opens the fight.
+        static void EnterWorldBossFight()
         {
             Open("Home");
             GAMESTATE.user_id = "u1";
-            BossWorldHomeController.instance.AddActionBtn(); // the server's live boss (its records)
+            BossWorldHomeController.instance.AddActionBtn();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldLoopy"));
             Assert.True(EngineLoop.RunUntil(() => GAMESTATE.bossWorld.id == 7));
             Assert.True(GAMESTATE.isBossWorldGoing);
@@ -90,6 +90,12 @@ namespace Game.Tests.Events
             GameManagerBossWord.instance.btnPlay.onClick.Invoke();
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "BossWorldPlay" && UIGameplay.instance != null));
             Frames(60);
+        }
+
+        [Fact]
+        public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
+        {
+            EnterWorldBossFight();
             Assert.False(UIGameplay.instance.dialogOutOfTime.activeSelf);
 
             // The fight's last ten seconds (of its ten minutes), with the damage the player has dealt.
@@ -99,6 +105,19 @@ namespace Game.Tests.Events
             Assert.True(GameManager.Instance.timeController.timebonus >= 600);
             Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
             Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
+        }
+
+        // The player's death ends the fight (no revive in a world boss fight) in its lose dialog, which reports the damage.
+        [Fact]
+        public void AWorldBossFightEndedByDeathShowsAndPushesItsDamage()
+        {
+            EnterWorldBossFight();
+            ItemManager.totalDameInTurn = 1234;
+            Player.Instance.TakeHit();
+            Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogLose.activeSelf));
+            Assert.False(UIGameplay.instance.dialogSaveMe.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
+            Assert.Equal("1,234", UIGameplay.instance.dialogLose.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
         }
 
         // The game keeps a tournament's times on its config's date (UTC), and the server's tournament of the day (its

@@ -12,7 +12,7 @@ namespace Game.Tests.Play
     {
         public override void Dispose()
         {
-            ItemManager.isSpecialMode = ItemManager.isSpecialDrone = ItemManager.activeBoom = false;
+            ItemManager.isSpecialMode = ItemManager.isSpecialDrone = ItemManager.isSpecialSkin = ItemManager.activeBoom = false;
             ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
             GameManager.levelScene = GameManager.difficultLevelBoss = 1;
             base.Dispose();
@@ -277,6 +277,33 @@ namespace Game.Tests.Play
             Assert.True(EngineLoop.RunUntil(() => ActiveScene == "ChoseLevel" && UIChooseLevel.instance != null));
             Frames(2);
             Assert.True(Object.FindObjectsOfType<UILevelSpecialItem>().First(item => item.level == 1).star.activeSelf);
+        }
+
+        // Special level 1 passed, its board opens on the skin quest (ship 1's skin 1 owned): bombs fall from the top of the
+        // screen while the waves are fought, and the win pays the quest's first reward (3,000 gold) and marks its pass.
+        [Fact]
+        public void ASpecialLevelsSkinQuestDropsBombsAndItsWinPaysAndMarksThePass()
+        {
+            PlayerPrefs.SetInt("PassLevelSpecial1", 1);
+            DecodeData.Set(GAMESTATE.SKIN + 11, 1);
+            ChoseLevel(7);
+            Object.FindObjectsOfType<UILevelSpecialItem>().First(item => item.level == 1).btnLevel.onClick.Invoke();
+            var special = SingletonPopup<UILevelSpecial>.Instance;
+            Frames(1);
+            Assert.True(special.skinQuest.activeSelf);
+            special.btnStart.onClick.Invoke();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Level" && GameManager.Instance != null && GameManager.Instance.countMove == 2));
+            Assert.True(ItemManager.isSpecialSkin);
+
+            Assert.Empty(Failures(() =>
+            {
+                Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<Ebomb>() != null, 60 * 10));
+                Assert.True(Fight(() => GameManager.state == GameManager.State.Win));
+                Assert.True(UIGameplay.instance.dialogSpecialResult.activeSelf);
+                Assert.True(EngineLoop.RunUntil(() => Gold == 3000));
+            }));
+            Assert.Equal("3,000", UIGameplay.instance.dialogSpecialResult.GetComponent<UIEndSpecialMode>().txtAward.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("PassSkinSpecial1"));
         }
 
         static UILevelSpecialDrone Drone(int level)
