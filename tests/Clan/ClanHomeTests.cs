@@ -80,6 +80,32 @@ namespace Game.Tests.Clan
             Assert.Matches(@"^09:59:5\d$", market.txtTimeCountDown.text);
         }
 
+        // The clan shop's tabs hold its rows (ExchangeIteClan): an owned skin's row is sold out, and the 500-gold row, once
+        // confirmed, spends the member's clan gold on the server and pays the gold; declined, it buys nothing.
+        [Fact]
+        public void TheClanShopsTabsSwitchAnOwnedSkinIsSoldOutAndTheGoldRowPaysOnceConfirmed()
+        {
+            DecodeData.Set(GAMESTATE.SKIN + 11, 1);
+            EnterClanHome();
+            var shop = Open<PopupShop>();
+            shop.btnSkin.onClick.Invoke();
+            Assert.Equal(new[] { false, true, false, false }, shop.ListMarket.Select(tab => tab.activeSelf));
+            ExchangeIteClan[] skins = shop.ListMarket[1].GetComponentsInChildren<ExchangeIteClan>();
+            Assert.Equal(new[] { true, false }, skins.Take(2).Select(row => row.inActice.activeSelf));
+
+            shop.btnOther.onClick.Invoke();
+            ExchangeIteClan gold = shop.ListMarket[3].GetComponentsInChildren<ExchangeIteClan>()[0];
+            gold.btnBuy.onClick.Invoke();
+            DialogConfirm.Instance.OnClickNo();
+            Frames(10);
+            Assert.True(Balance(150000, 30));
+            gold.btnBuy.onClick.Invoke();
+            DialogConfirm.Instance.OnClickYes();
+            Assert.True(EngineLoop.RunUntil(() => Gold == 150500));
+            Assert.Equal(1, server.Served.Count(s => s.EndsWith(" ConsumeClanGoldRequest")));
+            Assert.Equal(4900.ToString("N0"), shop.txtMyClanGold.text);
+        }
+
         // The server's clan (its records) is led by the player: its other members can be kicked or made leader.
         [Fact]
         public void TheClansMembersAreListedAndTheLeaderKicksOneAndHandsOverToAnother()
