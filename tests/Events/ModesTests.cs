@@ -76,6 +76,21 @@ namespace Game.Tests.Events
             Assert.True(DecodeData.Get(GAMESTATE.GOLD, 0) >= 5000);
         }
 
+        // ChoseLevel's endless tab (UIEndlessManager): the first stage, its target wave and its milestone's reward.
+        [Fact]
+        public void TheEndlessTabShowsTheStageItsTargetAndItsReward()
+        {
+            Open("ChoseLevel", 12);
+            UIChooseLevel.instance.btnEndless.onClick.Invoke();
+            var endless = UIChooseLevel.instance.groupEndless.GetComponent<UIEndlessManager>();
+            Assert.True(endless.gameObject.activeSelf);
+            Assert.Equal("Stage. 1", endless.stateButtonText.text);
+            Assert.Equal("10", endless.targetPoint.text);
+            Assert.True(endless.groupReward[(int)EndlessRewardType.Gold].activeSelf);
+            Assert.Equal("5,000", endless.rewardQualityTexts[(int)EndlessRewardType.Gold].text);
+            Assert.Null(Dialog);
+        }
+
         [Fact]
         public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
         {

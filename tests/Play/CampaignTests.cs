@@ -14,6 +14,7 @@ namespace Game.Tests.Play
         {
             ItemManager.isSpecialMode = ItemManager.isSpecialDrone = ItemManager.activeBoom = false;
             ItemManager.typeActiveBomb = ItemManager.startShip = ItemManager.shipTryNow = 0;
+            ItemManager.isBackSelectLV = false;
             GameManager.levelScene = GameManager.difficultLevelBoss = 1;
             base.Dispose();
         }
@@ -337,20 +338,22 @@ namespace Game.Tests.Play
                 || pool.GetComponentsInChildren<Transform>().Any(t => t.parent == pool && (t.name.StartsWith("BlackHole") || t.name.StartsWith("TrapTotem")));
         }
 
-        // Drone mission 2 opens past campaign level 20; mission 1, passed in all three modes (its star on the board), opens
-        // every mode, but without its drone it does not start: the game's own messages.
+        // Drone mission 3 opens past campaign level 30; mission 2, passed in all three modes (its star on the board), opens
+        // every mode, but without its drone it does not start: the game's own messages. The message's OK opens Upgrade's
+        // drone tab on drone 2, locked, with the player's tickets.
         [Fact]
-        public void ADroneMissionBelowItsLevelOrWithoutItsDroneIsRefused()
+        public void ADroneMissionBelowItsLevelOrWithoutItsDroneIsRefusedAndItsDroneOpensInUpgrade()
         {
-            PlayerPrefs.SetInt("PassDroneSpecial1", 3);
-            ChoseLevel(11);
-            Drone(2).btnLevel.onClick.Invoke();
-            Assert.Equal("Pass level 20.", Dialog);
+            PlayerPrefs.SetInt("PassDroneSpecial2", 3);
+            PlayerPrefs.SetInt("TicketMiniship", 3);
+            ChoseLevel(21);
+            Drone(3).btnLevel.onClick.Invoke();
+            Assert.Equal("Pass level 30.", Dialog);
             Assert.False(SingletonPopup<UIPopupSpecialDrone>.Instance.gameObject.activeSelf);
             SingletonPopup<DialogConfirm>.Instance.Hide();
 
-            Assert.True(Drone(1).star.activeSelf);
-            Drone(1).btnLevel.onClick.Invoke();
+            Assert.True(Drone(2).star.activeSelf);
+            Drone(2).btnLevel.onClick.Invoke();
             var mission = SingletonPopup<UIPopupSpecialDrone>.Instance;
             Assert.True(mission.disableDrone.activeSelf);
             Assert.True(mission.btnHard.interactable);
@@ -359,10 +362,17 @@ namespace Game.Tests.Play
             Assert.False(mission.selectState[0].activeSelf);
             Frames(1);
             mission.btnStart.onClick.Invoke();
-            Assert.Equal("Require unlock \n<Color=yellow>Drone1</Color>", Dialog);
+            Assert.Equal("Require unlock \n<Color=yellow>Drone2</Color>", Dialog);
             Frames(60);
             Assert.Equal("ChoseLevel", ActiveScene);
             Assert.False(ItemManager.isSpecialDrone);
+
+            SingletonPopup<DialogConfirm>.Instance.OnClickYes();
+            Assert.True(EngineLoop.RunUntil(() => ActiveScene == "Upgrade" && UIMiniShip.instance != null));
+            Assert.True(UIUpgradeShip.instance.groupMini.activeSelf);
+            Assert.Equal(1, UIMiniShip.instance.indexMini);
+            Assert.True(UIMiniShip.instance.objLock.activeSelf);
+            Assert.Equal("3", UIMiniShip.instance.txtTicket.text);
         }
     }
 }
