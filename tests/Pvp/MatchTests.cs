@@ -84,7 +84,8 @@ namespace Game.Tests.Pvp
         }
 
         // The matchmade players publish their player data on joining, so the room reckons the match's PvP points
-        // against them; the game's 5-minute match clock gives the win to the player's team, ahead on waves.
+        // against them; the game's 5-minute match clock gives the win to the player's team, ahead on waves, and the win
+        // dialog (MultiDialogWinLose) shows the player's wave and counts the PvP play.
         [Fact]
         public void TwoVersusTwoQuickPlayFillsTheTeamRoomStartsTheTeamMatchAndItsClockWinsItsPvPPoints()
         {
@@ -96,6 +97,9 @@ namespace Game.Tests.Pvp
 
             Assert.True(EngineLoop.RunUntil(() => GameManager.state == GameManager.State.Win4Pvp, 5 * 60 * 60));
             Assert.True(EngineLoop.RunUntil(() => DecodeData.Get(GAMESTATE.PVP_POINT, 0) > 0, 5 * 60));
+            Assert.True(EngineLoop.RunUntil(() => PlayerPrefs.GetInt("timesPlayPVP") == 1));
+            MultiDialogWinLose result = UIGameplay.instance.dialogWin.GetComponent<MultiDialogWinLose>();
+            Assert.Equal(SingletonGame<LevelManager>.Instance.GetWave().ToString(), result.wave.text);
         }
 
         [Fact]
