@@ -215,6 +215,7 @@ namespace Game.Tests.Clan
             core.TakeDame(1000);
             Frames(2);
             Assert.False(boss.gameObject.activeSelf);
+            Assert.Equal(2000.ToString("N0"), Object.FindObjectOfType<DameInTurn>().txtTotalDame.text); // the HUD's damage text
             Assert.Equal(GameManager.State.Playing, GameManager.state);
             Player.Instance.TakeHit();
 

@@ -135,19 +135,28 @@ namespace Game.Tests.Events
             Frames(60);
         }
 
+        // The ship's bullets hit the live boss (boss2, the kind the server's boss is) until the fight's damage text shows it.
+        static string HitTheBoss()
+        {
+            Assert.True(GameManager.Instance.boss2.activeSelf);
+            Text damage = UnityEngine.Object.FindObjectOfType<DameInTurn>().txtTotalDame;
+            Assert.True(Play.CampaignTests.Fight(() => damage.text != "0"));
+            return damage.text;
+        }
+
         [Fact]
         public void WorldBossIsReadFoughtInBossWorldPlayUntilItsTimerEndsAndTheDamageIsPushed()
         {
             EnterWorldBossFight();
+            string damage = HitTheBoss();
             Assert.False(UIGameplay.instance.dialogOutOfTime.activeSelf);
 
-            // The fight's last ten seconds (of its ten minutes), with the damage the player has dealt.
+            // The fight's last ten seconds (of its ten minutes).
             GameManager.Instance.timeController.timebonus = 590;
-            ItemManager.totalDameInTurn = 1234;
             Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogOutOfTime.activeSelf, 1200));
             Assert.True(GameManager.Instance.timeController.timebonus >= 600);
             Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
-            Assert.Equal("1,234", UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
+            Assert.Equal(damage, UIGameplay.instance.dialogOutOfTime.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
         }
 
         // The player's death ends the fight (no revive in a world boss fight) in its lose dialog, which reports the damage.
@@ -155,12 +164,12 @@ namespace Game.Tests.Events
         public void AWorldBossFightEndedByDeathShowsAndPushesItsDamage()
         {
             EnterWorldBossFight();
-            ItemManager.totalDameInTurn = 1234;
+            string damage = HitTheBoss();
             Player.Instance.TakeHit();
             Assert.True(EngineLoop.RunUntil(() => UIGameplay.instance.dialogLose.activeSelf));
             Assert.False(UIGameplay.instance.dialogSaveMe.activeSelf);
             Assert.True(EngineLoop.RunUntil(() => Array.Exists(server.Served, s => s.EndsWith("DamageWorldBossRequest"))));
-            Assert.Equal("1,234", UIGameplay.instance.dialogLose.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
+            Assert.Equal(damage, UIGameplay.instance.dialogLose.GetComponent<UiLoseBossWorld>().txtTotalDame.text);
         }
 
         // The game keeps a tournament's times on its config's date (UTC), and the server's tournament of the day (its
