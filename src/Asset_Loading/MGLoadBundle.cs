@@ -186,6 +186,11 @@ public class MGLoadBundle : MonoBehaviour {
         int doneAll = 1;
         while (doneAll == 1) {
             doneAll = 2; // initial check, if all downloaded, then doneAll == 2 by default
+            foreach (string bundleId in this.bundleNames) {
+                if (!this._bundlesDownloaded.ContainsKey(bundleId)) {
+                    doneAll = 1; // not started yet
+                }
+            }
             foreach (KeyValuePair<string, int> kv in this._bundlesDownloaded) {
                 if (kv.Value == 1) {
                     doneAll = 1; // has unloaded file
@@ -259,6 +264,7 @@ public class MGLoadBundle : MonoBehaviour {
             this.loadedAsset = this.cache[key];
             callback(this.loadedAsset);
         } else {
+            this.loadedAsset = null;
             if (this.cacheBundles.ContainsKey(bundleId)) {
                 this.loadedAsset = this.cacheBundles[bundleId].LoadAsset<GameObject>(prefabId);
             } else {
