@@ -53,12 +53,12 @@ public class GamePref : MonoBehaviour
 
     private static int DecodeInt(int value)
     {
-        float temp = (float)value / 2 / 3;
-        int temp2 = (int)Mathf.CeilToInt(temp);
-        if (temp2 != temp)
+        int temp = value / 2 / 3;
+        int temp2 = temp * 2 * 3;
+        if (temp2 != value)
         {
             return -1;
         }
-        return (int)temp;
+        return temp;
     }
 }
