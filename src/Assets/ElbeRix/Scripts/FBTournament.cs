@@ -156,7 +156,7 @@ namespace ElbeRix {
             mAsynPlayerInfo = new PlayerInfo(id, nickname, GetLocalSaveWave(), GetLocalSaveMatchTime());
             mAsynTopUserInfo = ParseLeaderUser(mAsynPlayerInfo);
 
-            for (int i = 0; i < rewardPercentage.Length; i++) {
+            for (int i = 0; !isInited && i < rewardPercentage.Length; i++) {
                 rewardPercentage[i] = rewardPercentage[i] * DEGREASE_REWARD_PERCENTAGE;
                 rewardPercentage[i] = Mathf.Round(rewardPercentage[i]);
             }
@@ -403,7 +403,7 @@ namespace ElbeRix {
                     if (wave >= newestMinTopWave) {
                         SavePlayerGetOnTop(true);
                     }
-                    minBestWave = newestMinTopWave;
+                    if (newestMinTopWave != int.MaxValue) minBestWave = newestMinTopWave;
                     if (callback != null) {
                         callback();
                     }
@@ -419,13 +419,23 @@ namespace ElbeRix {
         private void UpdateTournamentDetail(TournamentDetail tournamentDetail, Action callback = null) {
             DatabaseReference mDatabase = FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_DETAIL)
                 .Child(mTournamentConfig.date).Child(mTournamentTimeInfo.start).Child(KEY_TOTAL_PLAYERS);
-            mDatabase.SetValueAsync(tournamentDetail.players).ContinueWith(task => {
+            mDatabase.RunTransaction(mutableData => {
+                mutableData.Value = Convert.ToInt32(mutableData.Value ?? 0) + 1;
+                return TransactionResult.Success(mutableData);
+            }).ContinueWith(task => {
                 if (task.IsFaulted) {
+                    if (callback != null) {
+                        callback();
+                    }
+                    IsTournamentDetailUpdated = false;
                 } else if (task.Exception != null) {
                 } else if (task.IsCompleted) {
                     DatabaseReference mDatabaseCopy = FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_DETAIL)
                         .Child(mTournamentConfig.date).Child(mTournamentTimeInfo.start).Child(KEY_TOTAL_REWARDS);
-                    mDatabaseCopy.SetValueAsync(tournamentDetail.rewards).ContinueWith(task2 => {
+                    mDatabaseCopy.RunTransaction(mutableData => {
+                        mutableData.Value = Convert.ToInt32(mutableData.Value ?? 0) + mTournamentConfig.req;
+                        return TransactionResult.Success(mutableData);
+                    }).ContinueWith(task2 => {
                         if (callback != null) {
                             callback();
                         }
@@ -562,7 +572,7 @@ namespace ElbeRix {
                     return;
                 }
                 if (callback != null) {
-                    callback(0);
+                    callback(int.MaxValue);
                 }
             });
         }
@@ -1089,7 +1099,7 @@ namespace ElbeRix {
 
         private void ResetAllPlayerState() {
             ResetClaimState();
-            mRewardInfo = null;
+            mRewardInfo = new RewardInfo();
             SavePlayerGetOnTop(false);
             rewardInfos.Clear();
             ResetMyWave();
