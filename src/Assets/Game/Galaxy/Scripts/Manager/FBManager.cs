@@ -181,7 +181,7 @@ public class FBManager : SingletonGame<FBManager>
             c = a[i];
             int d = int.Parse(c.ToString());
             if (d != 0)
-                b += (int) Mathf.Pow(2, a.Length - 1 - i);
+                b += 1 << (a.Length - 1 - i);
         }
 
         return b;
@@ -323,6 +323,14 @@ public class FBManager : SingletonGame<FBManager>
 
     public void GetInfoCallback(IGraphResult result)
     {
+        if (result.Error != null || string.IsNullOrEmpty(result.RawResult))
+        {
+            Debug.LogError(result.Error);
+            isLogin = false;
+            if (actionOnClick != null) actionOnClick(false);
+            return;
+        }
+
         Debug.Log(result.RawResult);
         JSONNode data = JSON.Parse(result.RawResult);
         GAMESTATE.user_id = data["id"];
@@ -530,9 +538,9 @@ public class FBManager : SingletonGame<FBManager>
             Friends f = new Friends();
             f.name = userName;
             f.id = userId;
-            if (scoreValue > 0)
+            if (scoreValue != 0)
             {
-                string dode10 = Convert10to2(scoreValue, 32);
+                string dode10 = Convert.ToString(scoreValue, 2).PadLeft(32, '0');
                 f.bestSpaceship = Convert2to10(dode10.Substring(0, 4));
                 f.power = Convert2to10(dode10.Substring(4, 3));
                 f.limit = Convert2to10(dode10.Substring(7, 2));
