@@ -132,7 +132,10 @@ public class TournamentHandler : TSingleton<TournamentHandler>
                         mTourDetail.playerInfos[i].maTime = user.maTime;
                         mTourDetail.playerInfos[i].nickname = user.nickname;
                         mTourDetail.playerInfos[i].wave = user.wave;
-                        minWave = user.wave;
+                        if (i < rewardScore.Length)
+                        {
+                            minWave = Math.Min(minWave, user.wave);
+                        }
                     }
                     CheckSetLocalPlayerInfo(mTourDetail.playerInfos);
                     UpdateRewardInfo(mTourDetail.playerInfos, mTourDetail.rewards);
@@ -358,7 +361,7 @@ public class TournamentHandler : TSingleton<TournamentHandler>
     {
         PlayerPrefs.SetInt("HighWaveCurrentTournament", 0);
         PlayerPrefs.SetInt("claim" + (int)myLeague, 0);
-        mLocalPlayerRewardInfo = null;
+        mLocalPlayerRewardInfo = new RewardInfo();
         SavePlayerGetOnTop(false);
         rewardInfos.Clear();
         ResetMyWave();
