@@ -23,7 +23,7 @@ public class Util
             yield return null;
         }
 
-        if (www.text != null)
+        if (string.IsNullOrEmpty(www.error))
         {
             try
             {
