@@ -254,6 +254,9 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     public override void OnPhotonCreateRoomFailed(object[] codeAndMsg)
     {
         Debug.Log("OnPhotonCreateRoomFailed");
+        isJoiningRoom = false;
+        isJoiningRoomWithCode = false;
+        PvPGameFlowHandler.Instance.JoinRoomFaild();
     }
 
     public override void OnPhotonJoinRoomFailed(object[] codeAndMsg)
@@ -266,6 +269,15 @@ public class PvPPhotonEventHandler : PvPSington<PvPPhotonEventHandler>
     public override void OnFailedToConnectToPhoton(DisconnectCause cause)
     {
         Debug.Log("OnFailedToConnectToPhoton" + cause);
+        if (isJoiningRoom)
+        {
+            CheckStopCorountine(ref mIJoinRandomRoom);
+            CheckStopCorountine(ref mICreateRoomWithCode);
+            CheckStopCorountine(ref mIJoinRoomWithCode);
+            isJoiningRoom = false;
+            isJoiningRoomWithCode = false;
+            PvPGameFlowHandler.Instance.JoinRoomFaild();
+        }
     }
 
     public override void OnCreatedRoom()
