@@ -90,6 +90,7 @@ public class RollNumber : MonoBehaviour
 	public void UpdateHighScore()
 	{
 		mesh.text = PlayerPrefs.GetInt("HighScore" + GameManager.levelScene, 0) + string.Empty;
+		fadeCout = 5;
 		Fade();
 	}
 
@@ -113,7 +114,7 @@ public class RollNumber : MonoBehaviour
 		{
 			mTransform.GetChild(i).gameObject.SetActive(true);
 		}
-		if (fadeCout != 0)
+		if (fadeCout > 0)
 		{
 			Invoke("Fade", 0.15f);
 		}
