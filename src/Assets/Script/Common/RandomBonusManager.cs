@@ -20,6 +20,8 @@ public class RandomBonusManager
     public ShipType GetRandomShip(int currentShip)
     {
         mSortedShipList = GetSortedOwnedShipList();
+        mOwnedShipList.Clear();
+        mTotalPercent = 0f;
         float mTotalPercentPlain = GetTotalNotOwnedShipPercent(ref mOwnedShipList);
         RecalculateOwnedShipsPercentage(ref mOwnedShipList, mTotalPercentPlain, currentShip);
         RemoveCurrentShipPercent(ref mOwnedShipList, currentShip);
