@@ -6,6 +6,8 @@ namespace Firebase.Analytics
 {
     public sealed class FirebaseAnalytics
     {
+        public const string ParameterValue = "value";
+
         private static readonly object sync = new object();
 
         private FirebaseAnalytics()

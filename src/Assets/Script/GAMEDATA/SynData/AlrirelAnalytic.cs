@@ -90,14 +90,14 @@ public class AlriRelAnalytic : MonoBehaviour
     {
         if (AlriRelAnalytic.IsMobilePlatform)
         {
-            FirebaseAnalytics.LogEvent(name.ToString(), "", value);
+            FirebaseAnalytics.LogEvent(name.ToString(), FirebaseAnalytics.ParameterValue, value);
         }
     }
     public static void LogEvent(GameEvent name, float value)
     {
         if (AlriRelAnalytic.IsMobilePlatform)
         {
-            FirebaseAnalytics.LogEvent(name.ToString(), "", (double)value);
+            FirebaseAnalytics.LogEvent(name.ToString(), FirebaseAnalytics.ParameterValue, (double)value);
         }
     }
 }
