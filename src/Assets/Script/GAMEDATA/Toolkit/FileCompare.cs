@@ -26,8 +26,8 @@ public class FileCompare : MonoBehaviour
         {
             if (pathFile)
             {
-                string[] oldkey = { "loopPath", "isCuver", "delayTimeStart", "durationMove", "hitToFly", "durationHit", "jumpToChar", "delayJump", "moveToChar", "durationMoveToChar", "newType", "totalPaths" };
-                string[] newkey = { "a", "b", "c", "d", "e", "f", "g", "h", "i", "j", "k", "l" };
+                string[] oldkey = { "loopPath", "isCuver", "delayTimeStart", "durationMoveToChar", "hitToFly", "durationHit", "jumpToChar", "delayJump", "moveToChar", "durationMove", "newType", "totalPaths" };
+                string[] newkey = { "a", "b", "c", "j", "e", "f", "g", "h", "i", "d", "k", "l" };
                 Replace(file, oldkey, newkey);
             }
             else
