@@ -35,6 +35,7 @@ public class BallRequestBehaviour<Req, Res> : MonoBehaviour where Req : BallClie
             }
         }
 
+        loading = true;
         StartCoroutine(IPostRequest(url, request, timeout));
     }
 
@@ -71,6 +72,7 @@ public class BallRequestBehaviour<Req, Res> : MonoBehaviour where Req : BallClie
             uwr.SetRequestHeader("Content-Type", "application/json");
 
             yield return uwr.Send();
+            loading = false;
 
             if (uwr.isNetworkError)
             {
