@@ -162,17 +162,21 @@ public class SavedGameManager : TSingleton<SavedGameManager>
                                 data.reinstallSyncCounter++;
                                 SyncDataUtil.SetAllPlayerPrefData(data);
                             }
+                            MarkSysnedOnNewOrReInstallSuccess();
                         });
                     }
+                    else
+                        MarkSysnedOnNewOrReInstallSuccess();
                 }
                 else
                 {
                     if(haveError)
                         PlayerPrefs.SetInt("firstOpen", 1);
+                    else
+                        MarkSysnedOnNewOrReInstallSuccess();
                     if (sysnDataEvent != null)
                         sysnDataEvent(null, false, null);
                 }
-                MarkSysnedOnNewOrReInstallSuccess();
                 isSyncing = false;
             }, 10);
         }
