@@ -140,5 +140,6 @@ public class UIChatHeadItem : UIChatUser
 	{
 		ForceToggleState = true;
 		toggle.isOn = isOn;
+		ForceToggleState = false;
 	}
 }
