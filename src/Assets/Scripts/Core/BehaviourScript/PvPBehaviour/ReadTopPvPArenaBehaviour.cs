@@ -22,6 +22,8 @@ namespace BraroTo
         public override void OnError(string OnError)
         {
             base.OnError(OnError);
+            if (this.callback != null)
+                this.callback(null, null);
         }
 
         public override void Process(ReadTopPvPArenaResponse data)
