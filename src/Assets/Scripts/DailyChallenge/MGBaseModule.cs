@@ -173,7 +173,7 @@ public class MGBaseModule : Enemy {
 
     public void FlashOnHit() {
         if (hitFlash == null) return;
-        if (parentBossController.cloak != null && parentBossController.cloak.isCloaked) return;
+        if (parentBossController != null && parentBossController.cloak != null && parentBossController.cloak.isCloaked) return;
 
         if (twnFlash != null) {
             twnFlash.Kill();
