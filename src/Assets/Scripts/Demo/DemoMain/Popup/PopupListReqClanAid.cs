@@ -21,6 +21,8 @@ public class PopupListReqClanAid : SingletonPopup<PopupListReqClanAid>
             noReq.SetActive(false);
             hasReq.SetActive(true);
             var count = data.Count;
+            foreach (var pack in listAidPack)
+                pack.gameObject.SetActive(false);
             for (int index = 0; index < count; index++)
             {
                 if (!string.Equals(data[index].userId, GAMESTATE.user_id))
