@@ -25,6 +25,10 @@ public class PopupListSendClanAid : SingletonPopup<PopupListSendClanAid>
             {
                 listAidPack[index].Show(data[index]);
             }
+            for (int index = count; index < listAidPack.Count; index++)
+            {
+                listAidPack[index].gameObject.SetActive(false);
+            }
         }
         else
         {
