@@ -44,6 +44,7 @@ public class DialogConfirm : SingletonPopup<DialogConfirm>
             OkButton.gameObject.SetActive(true);
 
         this.YesAction = OnYesAction;
+        this.NoAction = null;
 
         this.Show(null, true);
     }
