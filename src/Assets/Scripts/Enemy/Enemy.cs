@@ -300,6 +300,7 @@ public class Enemy : MonoBehaviour
     {
         this.hp = hp;
         maxHp = hp;
+        baseMaxHp = 0f;
         isMaxHPInitted = true;
         this.percentBonus = percentBonus;
         dropBonus = Random.Range(0, 100) < percentBonus;
@@ -320,6 +321,7 @@ public class Enemy : MonoBehaviour
         checkFrozen = false;
         died = false;
         goneFromWave = false;
+        enableDamage = true;
         if (frozenObj != null)
         {
             frozenObj.SetActive(false);
