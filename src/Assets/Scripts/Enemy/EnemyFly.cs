@@ -204,6 +204,7 @@ public class EnemyFly : MonoBehaviour
         this.durationMoveTele = durationMoveTele;
 
         currentSwapp = 0;
+        nextPosision = 1;
         delayFlyEndless = timedelayFlyEndless;
         startCheckStun = false;
         isHaveFire = false;
