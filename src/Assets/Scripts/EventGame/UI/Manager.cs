@@ -458,6 +458,7 @@ public class Manager : Singleton<Manager>
 
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK_GETCOINDAILY);
         int coinCurrent = DecodeData.Get("coin" + GAMESTATE.nameEvent, 0) + coinRandom;
+        Acoin = coinCurrent;
 
         DecodeData.Set("coin" + GAMESTATE.nameEvent, coinCurrent);
         framecoin.text = coinCurrent.ToString();
