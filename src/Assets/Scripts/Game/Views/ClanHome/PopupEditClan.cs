@@ -92,7 +92,7 @@ public class PopupEditClan : PopupClan
             if (this.reqLevelValue <= 0)
             {
                 this.btnTraiLevel.gameObject.SetActive(false);
-                this.btnPhaiLevel.gameObject.SetActive(true);
+                this.btnPhaiLevel.gameObject.SetActive(max > 1);
             }
             else if (this.reqLevelValue >= max - 1)
             {
