@@ -15,6 +15,9 @@ public class PopupNotification : PopupClan
         this.txtNotification.text = notification;
 
         this.btnYes.gameObject.SetActive(true);
+        this.btnNo.gameObject.SetActive(onNoAction != null);
+        this.actionYes = onYesAction;
+        this.actionNo = onNoAction;
         if (onYesAction != null)
         {
             this.actionYes = onYesAction;
