@@ -45,8 +45,11 @@ public class PopupSentListAskJoinClan : PopupClan
         {
             if (joinClanReqs[i].status == JoinClanReqStatus.PENDING)
             {
-                this.listJoinClanRequest[i].gameObject.SetActive(true);
-                this.listJoinClanRequest[i].ShowInfor(joinClanReqs[i]);
+                if (i < listMax)
+                {
+                    this.listJoinClanRequest[i].gameObject.SetActive(true);
+                    this.listJoinClanRequest[i].ShowInfor(joinClanReqs[i]);
+                }
             }
             else
             {
