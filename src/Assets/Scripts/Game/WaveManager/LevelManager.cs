@@ -472,7 +472,8 @@ public class LevelManager : SingletonGame<LevelManager> {
         GameObject prefab = (GameObject)Resources.Load(levelPaths);
         if (prefab == null) {
             Debug.Log("TRY LOAD IN BUNDLE: " + levelPaths);
-            int level = int.Parse(levelPaths.Substring(5, levelPaths.IndexOf("-") - 5));
+            int start = levelPaths.LastIndexOf("LevelBoss") >= 0 ? levelPaths.LastIndexOf("LevelBoss") + 9 : 5;
+            int level = int.Parse(levelPaths.Substring(start, levelPaths.IndexOf("-", start) - start));
             MGLoadBundle.instance.GetPrefab(level <= 80 ? "levelboss1plus" : "levelboss84plus", levelPaths, (GameObject go) => {
                 _HandleLoadLevel(levelPaths, isBossLevel, go);
             }, level <= 80);
