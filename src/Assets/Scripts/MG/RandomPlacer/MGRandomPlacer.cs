@@ -39,7 +39,7 @@ public class MGRandomPlacer
         List<Vector2> nearCells = new List<Vector2>();
         foreach (Vector2 pos in posCells)
         {
-            if ((plyPos - pos).sqrMagnitude < minDistanceToPlayer) nearCells.Add(pos);
+            if ((plyPos - pos).sqrMagnitude < minDistanceToPlayer * minDistanceToPlayer) nearCells.Add(pos);
         }
         foreach (Vector2 pos in nearCells)
         {
