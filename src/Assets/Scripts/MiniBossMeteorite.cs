@@ -26,7 +26,7 @@ public class MiniBossMeteorite : MonoBehaviour
     IEnumerator CheckState()
     {
         yield return waitCheck;
-        if (enemy.hp <= hpCheck * 5 && enemy.hp >= hpCheck * 4 && totalPiece == 6)
+        if (enemy.hp <= hpCheck * 5 && totalPiece == 6)
         {
             BulletController.SpawnImpact("EffDie", mTrans.position, Quaternion.identity, ImpactType.BulletImpact);
             pieceMeteorite[0].SetActive(false);
@@ -35,7 +35,7 @@ public class MiniBossMeteorite : MonoBehaviour
             circle2._BulletNum = 6;
             circle3._BulletNum = 6;
         }
-        else if (enemy.hp < hpCheck * 4 && enemy.hp >= hpCheck * 3 && totalPiece == 5)
+        else if (enemy.hp < hpCheck * 4 && totalPiece == 5)
         {
             BulletController.SpawnImpact("EffDie", mTrans.position, Quaternion.identity, ImpactType.BulletImpact);
             pieceMeteorite[1].SetActive(false);
@@ -44,7 +44,7 @@ public class MiniBossMeteorite : MonoBehaviour
             circle2._BulletNum = 7;
             circle3._BulletNum = 7;
         }
-        else if (enemy.hp < hpCheck * 3 && enemy.hp >= hpCheck * 2 && totalPiece == 4)
+        else if (enemy.hp < hpCheck * 3 && totalPiece == 4)
         {
             BulletController.SpawnImpact("EffDie", mTrans.position, Quaternion.identity, ImpactType.BulletImpact);
             pieceMeteorite[2].SetActive(false);
@@ -54,7 +54,7 @@ public class MiniBossMeteorite : MonoBehaviour
             circle3._BulletNum = 8;
             gun2.SetActive(true);
         }
-        else if (enemy.hp < hpCheck * 2 && enemy.hp >= hpCheck && totalPiece == 3)
+        else if (enemy.hp < hpCheck * 2 && totalPiece == 3)
         {
             BulletController.SpawnImpact("EffDie", mTrans.position, Quaternion.identity, ImpactType.BulletImpact);
             pieceMeteorite[3].SetActive(false);
