@@ -106,6 +106,8 @@ public class MiniBossTwin : MonoBehaviour
                     }
                     lineThunder.gameObject.SetActive(false);
                     StopAllCoroutines();
+                    if(enemy1 != null) enemy1.DOKill();
+                    if(enemy2 != null) enemy2.DOKill();
                     isCheck = true;
                 }
             }
