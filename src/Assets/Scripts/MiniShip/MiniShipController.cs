@@ -789,6 +789,7 @@ public class MiniShipController : MonoBehaviour
 
     IEnumerator FireMiniShip4()
     {
+        shootDelay = 5f - (float)levelPower / 10;
         yield return new WaitForSeconds(1f);
         SoundManager.Instance.PlaySoundFx(GAMESTATE.SOUND_MINI_4);
         laserObj.SetActive(true);
