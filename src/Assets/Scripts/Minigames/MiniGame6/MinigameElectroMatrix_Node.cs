@@ -79,7 +79,7 @@ public class MGElectroMatrix_Node : MonoBehaviour
 
     public IEnumerator Link()
     {
-        if (nextNode == null)
+        if (nextNode == null || !nextNode.gameObject.activeInHierarchy)
         {
             owner.OnLinkComplete();
             yield break;
