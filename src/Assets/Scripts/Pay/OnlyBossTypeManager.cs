@@ -81,7 +81,7 @@ public class OnlyBossTypeManager : MonoBehaviour
             back.gameObject.SetActive(false);
         if (indexBossView == bossListView.Length - 1)
             next.gameObject.SetActive(false);
-        UpdateListBoss(isStart, isNext);
+        UpdateListBoss(isStart || change == 0, isNext);
 
         UpdateStar();
         for (int i = 0; i < 3; i++)
@@ -281,7 +281,7 @@ public class OnlyBossTypeManager : MonoBehaviour
                         boss.gameObject.SetActive(false);
                     }
                 }
-                ChangeBossView(delta, true);
+                ChangeBossView(delta, delta > 0);
             }
             else
             {
@@ -293,6 +293,13 @@ public class OnlyBossTypeManager : MonoBehaviour
     private void FallbackToSafeIndex()
     {
         int maxUnlocked = 0;
+        foreach (var boss in bossListView)
+        {
+            if (boss != null)
+            {
+                boss.gameObject.SetActive(false);
+            }
+        }
         for (int i = 0; i < bossListView.Length; i++)
         {
             if (bossListView[i] == null)
