@@ -38,10 +38,6 @@ public class StoneBullet : MonoBehaviour
         {
             target.Set(Random.Range(-5f, 5f), -9f, 0);
             isFire = true;
-        }
-        
-        if (isFire)
-        {
             mTrans.DOMove(target, 1.6f);
         }
     }
