@@ -1300,17 +1300,17 @@ public class UIGameplay : MonoBehaviour
 			{
 				if (countRelife == 0)
 				{
-					txtRelifeCrystal.text = "x1";
+					txtRelifeCrystal.text = "x" + GetCrystalRelife();
 				}
 				else
 				if (countRelife == 1)
 				{
-					txtRelifeCrystal.text = "x2";
+					txtRelifeCrystal.text = "x" + GetCrystalRelife();
 				}
 				else
 				if (countRelife == 2)
 				{
-					txtRelifeCrystal.text = "x4";
+					txtRelifeCrystal.text = "x" + GetCrystalRelife();
 				}
 			}
 			dialogSaveMe.SetActive(true);
@@ -1451,6 +1451,10 @@ public class UIGameplay : MonoBehaviour
 						CheckShowPopupAfterSale(uiClick);
 					}, false);
 					ItemManager.Instance.SetCountNotSaleShow((int)ItemManager.showedPack, false);
+				}
+				else
+				{
+					CheckShowPopupAfterSale(uiClick);
 				}
 				break;
 		}
