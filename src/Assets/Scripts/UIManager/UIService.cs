@@ -178,6 +178,7 @@ public class UIService : SingletonPopup<UIService>
 
 	private IEnumerator OpenTwitter ()
 	{
+		mIsAppLeft = false;
 		Application.OpenURL ("twitter:///user?screen_name=ExampleGameStudio");
 		yield return new WaitForSeconds (1f);
 		if (mIsAppLeft) {
