@@ -27,6 +27,7 @@ public class PopupShowListSendClanPvPReq : PopupClan
                 {
                     if (data[i].status == JoinClanReqStatus.REJECTED)
                     {
+                        listSend[i].gameObject.SetActive(false);
                         DeleteReq(data[i].reqId);
                     }
                     else
@@ -56,11 +57,11 @@ public class PopupShowListSendClanPvPReq : PopupClan
 
     private void CallBack(bool result)
     {
-        gameObject.SetActive(false);
+        Debug.Log("Cancel Send - " + result);
     }
 
     private void CallBack(string result)
     {
-        gameObject.SetActive(false);
+        Debug.Log("Cancel Send - " + result);
     }
 }
