@@ -276,7 +276,7 @@ public class MGDataTool : MonoBehaviour
                             for (int l = 1; l <= 3; l++)
                             {
                                 string itemInList = (GAMESTATE.SKIN + k + l);
-                                if(skinfind.Equals(itemInList))
+                                if(skinfind.Equals(itemInList) && i == (k - 1) * 3 + (l - 1))
                                 {
                                     DecodeData.Set(skinfind, 1);
                                     data.skinDC[i] = PlayerPrefs.GetString(skinfind);
