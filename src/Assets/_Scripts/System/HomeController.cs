@@ -954,6 +954,7 @@ public class HomeController : Singleton<HomeController>
         }
         else
         {            
+            SingletonPopup<UIWating>.Instance.Hide();
             return;
         }
     }
@@ -972,6 +973,7 @@ public class HomeController : Singleton<HomeController>
         }
         else
         {
+            SingletonPopup<UIWating>.Instance.Hide();
             return;
         }
     }
