@@ -39,7 +39,7 @@ public class DateTimeUtils
             min = min + 60;
             hour--;
         }
-        hour = hour + nextTime.Hour - now.Hour;
+        hour = hour + nextTime.Hour - now.Hour + (int)(nextTime.Date - now.Date).TotalDays * 24;
         if (hour < 0)
         {
             hour = 0;
@@ -79,9 +79,10 @@ public class DateTimeUtils
 
     public static string ConvertOnlyTimeToStringAfter(System.DateTime dateTime, int afterHours, int afterMinutes, int afterSeconds)
     {
-        var hours = dateTime.Hour + afterHours;
-        var mins = dateTime.Minute + afterMinutes;
-        var secs = dateTime.Second + afterSeconds;
+        var after = dateTime.AddHours(afterHours).AddMinutes(afterMinutes).AddSeconds(afterSeconds);
+        var hours = after.Hour;
+        var mins = after.Minute;
+        var secs = after.Second;
         if (secs > 59)
         {
             secs -= 60;
