@@ -16,6 +16,7 @@ public class PopupChooseAvatar : PopupClan
 
     int                        idAvatar;
     int                        typeAvatar;
+    int                        selectedTypeAvatar;
 
     public List<Button>     btnChooserAvatar       = new List<Button>();
     public List<GameObject> isChoose               = new List<GameObject>();
@@ -48,6 +49,7 @@ public class PopupChooseAvatar : PopupClan
     {
         idAvatar = currentAvatar;
         typeAvatar = currentType;
+        selectedTypeAvatar = currentType;
 
         int total = isChoose.Count;
         int totalPremium = isChoosePremium.Count;
@@ -126,6 +128,7 @@ public class PopupChooseAvatar : PopupClan
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         idAvatar = avatar;
+        selectedTypeAvatar = typeAvatar;
         Debug.Log(avatar);
         int total = isChoose.Count;
 
@@ -164,13 +167,13 @@ public class PopupChooseAvatar : PopupClan
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
         if (creatClan.gameObject.activeInHierarchy)
         {
-            creatClan.ChangeAvatar(idAvatar, typeAvatar);
+            creatClan.ChangeAvatar(idAvatar, selectedTypeAvatar);
             Singleton<ClanHomeManager>.Instance.BackAction();
         }
 
         if (editClan.gameObject.activeInHierarchy)
         {
-            editClan.ChangeAvatar(idAvatar, typeAvatar);
+            editClan.ChangeAvatar(idAvatar, selectedTypeAvatar);
             Singleton<ClanHomeManager>.Instance.BackAction();
         }
     }
