@@ -29,7 +29,7 @@ public class MGCanvasHUD : MonoBehaviour {
 		{
 			twnFadeTemp = cgTemperature.DOFade(0, 0.3f).SetDelay(3);
 		}
-		else
+		else if(_temperature != 50 || twnFadeTemp == null || !twnFadeTemp.IsActive())
 		{
 			if(twnFadeTemp != null && twnFadeTemp.IsActive())
 			{
