@@ -57,6 +57,11 @@ public class MGCloaking : MonoBehaviour {
 			alpha = 1;
 		}
 
+		if(isCloaked && autoDisengage > 0)
+		{
+			StartCoroutine(DelayDisengage());
+		}
+
 		if(randomAutoCloak.Length == 2)
 		{
 			StartCoroutine(AutoCloak(UnityEngine.Random.Range(randomAutoCloak[0], randomAutoCloak[1])));
