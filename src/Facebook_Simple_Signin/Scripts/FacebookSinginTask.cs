@@ -8,7 +8,7 @@ public class FacebookSinginTask : SignInTask
 	{
 		FB.Init(OnInitComplete);
 		accountType = AccountType.Facebook;
-		if (IsLoggedIn() && !FB.IsLoggedIn)
+		if (FB.IsInitialized && IsLoggedIn() && !FB.IsLoggedIn)
 		{
 			base.Logout(true);
 		}
@@ -18,7 +18,7 @@ public class FacebookSinginTask : SignInTask
 	{
 		FB.Init(OnInitComplete);
 		accountType = AccountType.Facebook;
-		if (IsLoggedIn() && !FB.IsLoggedIn)
+		if (FB.IsInitialized && IsLoggedIn() && !FB.IsLoggedIn)
 		{
 			base.Logout(true);
 		}
@@ -73,6 +73,11 @@ public class FacebookSinginTask : SignInTask
 
 	public void GetInfoCallback(IGraphResult result)
 	{
+		if (!string.IsNullOrEmpty(result.Error))
+		{
+			OnLoginFaild();
+			return;
+		}
 		JSONNode json = JSON.Parse(result.RawResult);
 		string id = (string)json["id"];
 		string name = (string)json["name"];
