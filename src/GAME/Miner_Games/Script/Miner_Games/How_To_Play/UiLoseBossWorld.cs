@@ -86,7 +86,7 @@ public class UiLoseBossWorld : MonoBehaviour
 
     public void HomeBossWorld()
     {
-        CheckShowAdClickHome();
+        ShowAdClickHome();
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             GAMESTATE.isBossWorld = false;
@@ -111,6 +111,23 @@ public class UiLoseBossWorld : MonoBehaviour
                 },
                 Error);
 
+        }
+    }
+
+    private void ShowAdClickHome()
+    {
+        if (Singleton<ItemManager>.Instance.CheckSpamInter() &&
+            TSingleton<FBRemoteConfigManager>.Instance.GetIntValue(RemoteConfigKey.is_accept_spam_show_inter) == 1)
+        {
+            if (TSingleton<AdmobManager>.Instance.IsInterAvailable)
+            {
+                Singleton<AnalysticManager>.Instance.LoadInter(1);
+                TSingleton<AdmobManager>.Instance.ShowInterstitial(delegate { });
+            }
+            else
+            {
+                Singleton<AnalysticManager>.Instance.LoadInter(0);
+            }
         }
     }
 
