@@ -22,6 +22,7 @@ public class UiWinBossWorld : MonoBehaviour {
     {
         ShowTotalDame();
         ShowTotalTime();
+        StartCoroutine(WaitShowUi());
         GAMESTATE.isBossWorld = false;
 
         if (GAMESTATE.bossWorld.bossType == 1)
