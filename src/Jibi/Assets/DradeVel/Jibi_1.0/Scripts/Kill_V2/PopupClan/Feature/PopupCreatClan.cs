@@ -85,7 +85,7 @@ public class PopupCreatClan : PopupClan
         else if (reqLevelValue <= 0)
         {
             btnTraiLevel.gameObject.SetActive(false);
-            btnPhaiLevel.gameObject.SetActive(true);
+            btnPhaiLevel.gameObject.SetActive(lenght > 1);
         }
         else if (reqLevelValue >= lenght - 1)
         {
