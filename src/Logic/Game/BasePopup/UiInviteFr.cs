@@ -24,7 +24,7 @@ public class UiInviteFr : SingletonPopup<UiInviteFr>
 	    n = 50;
 	  }
 
-	  for (int i = 0; i < n - 1; i++)
+	  for (int i = 0; i < n; i++)
 	  {
 	    listtop[i].SetActive(true);
 	  }
