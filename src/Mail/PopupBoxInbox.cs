@@ -35,6 +35,7 @@ public class PopupBoxInbox : SingletonPopup<PopupBoxInbox>
             notiGlobal.SetActive(false);
         }
         Show(null);
+        crTypeIb = typeIb.System;
         ClickUser();
     }
 	void ClickSystem()
