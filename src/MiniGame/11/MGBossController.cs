@@ -1422,7 +1422,7 @@ public class MGBossController : MGBaseModule
             {
                 if (phaseObjects.Count > i && phaseAngry[i])
                 {
-                    float ratio = currentHP / totalHP;
+                    float ratio = currentHP / (totalHP > 0 ? totalHP : maxHp);
                     foreach (var module in phaseObjects[i])
                     {
                         module.hp = module.maxHp * Mathf.Clamp(ratio * UnityEngine.Random.Range(0.9f, 1.1f), 0f, 1f);
