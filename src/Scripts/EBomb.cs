@@ -13,10 +13,12 @@ public class Ebomb : MonoBehaviour
 
     private Transform mTransform, mTransformChar;
     private bool isActiveBomd;
+    private float initSpeed;
 
     private void Awake()
     {
         mTransform = transform;
+        initSpeed = speed;
         mTransformChar = PlayerController.Instance.TransformPref;
     }
     private void OnEnable()
@@ -31,6 +33,7 @@ public class Ebomb : MonoBehaviour
         bomb2.color = new Color(1, 1, 1, 0);
         effect.gameObject.SetActive(false);
         isActiveBomd = false;
+        speed = initSpeed;
     }
 
 
