@@ -195,6 +195,7 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
         {
             user.h = 2;
         }
+        foreach (GameObject ship in listSpaceshipObject) ship.SetActive(false);
         listSpaceshipObject[user.h].SetActive(true);
 
         txtLimit.text = (user.f + 10).ToString();
@@ -271,6 +272,7 @@ public class UIFriendLeaderboard : SingletonPopup<UIFriendLeaderboard>
         {
             temp = listMiniShip;
         }
+        foreach (Image img in _MiniShip) img.color = Color.black;
         if (temp == 0)
         {
             return;
