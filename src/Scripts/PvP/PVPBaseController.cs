@@ -191,6 +191,8 @@ public class PVPBaseController : MonoBehaviour, IPvPEventInterface
         if (isMatchEnded || isDeath)
             return;
 
+        if (data == null)
+            return;
         data.matchTime = this.MatchTime;
         TSingleton<PvPPlayerEventHandler>.Instance.SendSyncData(PvPSyncDataCode.GameDataChange,
             PvPPlayerData.CreateData(data));
