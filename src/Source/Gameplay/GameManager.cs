@@ -1239,9 +1239,6 @@ public class GameManager : PvPGameMonoBehaviour
 																EndlessLevelGenerator.SaveHighestWave(SingletonGame<LevelManager>.Instance.GetWave() - 1);
 																AchivermentManager.timesPlayEndless++;
 																AchivermentManager.Instance.UpdateData();
-																DailyTaskManager.UpdateData(0, goldMake, 0, 0);
-
-																AnalysticManager.Instance.EndLess(SingletonGame<LevelManager>.Instance.GetWave());
 																uiGameplayController.dialogEndless.SetActive(true);
 												}
 
@@ -1577,7 +1574,7 @@ public class GameManager : PvPGameMonoBehaviour
 								}
 								else if (endless)
 								{
-												if (difficultLevelCampaign == 1 && percentDrop >= 30)
+												if (percentDrop >= 30)
 												{
 																return false;
 												}
