@@ -56,6 +56,16 @@ public static class SyncDataUtil
         data.cardDroneTimeDC = PlayerPrefs.GetString(GAMESTATE.CARD_DRONE_TIME);
         data.cardQuesrDropDC = PlayerPrefs.GetString(GAMESTATE.CARD_QUEST_DROP);
         data.cardLuckyShipDC = PlayerPrefs.GetString(GAMESTATE.CARD_LUCKY_SHIP);
+        data.superTimeCard = DecodeData.Get(GAMESTATE.CARD_SUPER_TIME, 0);
+        data.damageCard = DecodeData.Get(GAMESTATE.CARD_DAMAGE, 0);
+        data.powerCard = DecodeData.Get(GAMESTATE.CARD_POWER, 0);
+        data.slowBulletCard = DecodeData.Get(GAMESTATE.CARD_SLOW_BULLET, 0);
+        data.slowEnemyCard = DecodeData.Get(GAMESTATE.CARD_SLOW_ENEMY, 0);
+        data.sheildTimeCard = DecodeData.Get(GAMESTATE.CARD_SHEILD_TIME, 0);
+        data.bomdamageCard = DecodeData.Get(GAMESTATE.CARD_BOMB_DAME, 0);
+        data.cardDroneTime = DecodeData.Get(GAMESTATE.CARD_DRONE_TIME, 0);
+        data.cardQuestDrop = DecodeData.Get(GAMESTATE.CARD_QUEST_DROP, 0);
+        data.luckyShipCard = DecodeData.Get(GAMESTATE.CARD_LUCKY_SHIP, 0);
 
         for (int i = 0; i < MAX_LEVEL; i++)
         {
@@ -67,6 +77,7 @@ public static class SyncDataUtil
             data.miniShipDC[i] = PlayerPrefs.GetString(GAMESTATE.MINI_SHIP + (i + 1));
             data.powerMiniShipDC[i] = PlayerPrefs.GetString(GAMESTATE.POWER_MINI_SHIP + (i + 1));
             data.ownedMiniships[i] = DecodeData.Get(GAMESTATE.MINI_SHIP + (i + 1), 0);
+            data.powerMiniships[i] = DecodeData.Get(GAMESTATE.POWER_MINI_SHIP + (i + 1), 0);
         }
         for (int i = 0; i < 10; i++)
         {
@@ -74,6 +85,8 @@ public static class SyncDataUtil
             data.limitPowerDC[i] = PlayerPrefs.GetString(GAMESTATE.LIMIT_POWER + (i + 1));
             data.powerUpDC[i] = PlayerPrefs.GetString(GAMESTATE.POWER_UP_SHIP + (i + 1));
             data.ownedShips[i] = DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(i + 1), 0);
+            data.litmitPowers[i] = DecodeData.Get(GAMESTATE.LIMIT_POWER + (i + 1), 0);
+            data.powerUpSpaceships[i] = DecodeData.Get(GAMESTATE.POWER_UP_SHIP + (i + 1), 0);
             for (int j = 0; j < 3; j++)
             {
                 data.skinDC[i * 3 + j] = PlayerPrefs.GetString(GAMESTATE.SKIN + (i + 1) + (j + 1));
