@@ -41,6 +41,7 @@ public class MGBossVariant : MonoBehaviour
 
         if (disabledShots != null)
         {
+            bossController = obj.GetComponentInChildren<MGBossController>();
             bossController.InitTmpDisabledShots();
 
             for (int i = 0; i < disabledShots.Count; i++)
