@@ -16,7 +16,6 @@ public class UIPVPReward : SingletonPopup<UIPVPReward>
             groupRight.localPosition = new Vector2(150, 0);
         }
 
-        DecodeData.Set(GAMESTATE.PVP_POINT, 100000);
         SetInfo();
     }
 
@@ -55,7 +54,8 @@ public class UIPVPReward : SingletonPopup<UIPVPReward>
         float posNew = 0f;
         if (levelRank < 15)
         {
-            float value = (float)rankData.pvpPoint / (float)(PVPPointCalculator.PointDatas[levelRank + 1] - PVPPointCalculator.PointDatas[levelRank]);
+            int lv = levelRank > 0 ? levelRank : 1;
+            float value = (float)(rankData.pvpPoint - PVPPointCalculator.PointDatas[lv - 1]) / (float)(PVPPointCalculator.PointDatas[lv] - PVPPointCalculator.PointDatas[lv - 1]);
             Debug.Log("value:" + value);
             posNew = 150 * (levelRank - 1) + 150 * (value - 1);
         }
