@@ -45,7 +45,7 @@ public class SkinController : MonoBehaviour
         next.onClick.AddListener(Next);
         back.onClick.AddListener(Back);
 
-        if (ItemManager.skinTryNow != 0)
+        if (ItemManager.skinTryNow != 0 && ItemManager.shipTryNow == typeSpaceship)
         {
             indexShow = inActive = ItemManager.skinTryNow;
             
