@@ -113,6 +113,7 @@ public class demo : MonoBehaviour
                     }
                 }
             }
+            loadlistfre();
         }        
     }
   
