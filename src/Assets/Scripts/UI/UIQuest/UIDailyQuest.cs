@@ -299,6 +299,7 @@ public class UIDailyQuest : MonoBehaviour
 
     IEnumerator OpenTwitter()
     {
+        mIsAppLeft = false;
         Application.OpenURL("twitter:///user?screen_name=ExampleGamePage");//open page twitter in app
         yield return new WaitForSeconds(1f);
         if (mIsAppLeft)
