@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 
 public class UILevelSpecial : SingletonPopup<UILevelSpecial>

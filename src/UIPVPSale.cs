@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using Localization;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using UnityEngine.UI;
 

@@ -118,12 +118,12 @@ public class UIClanAidItem : UIMessageBase
 	{
 		if (Singleton<DungRequestBehaviour>.Instance.CheckValidAcceptClanAid(data.aidType))
 		{
-			TordeFen.SingletonPopup<UIWating>.Instance.Show();
+			ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
 			DungRequestBehaviour.mAcceptClanAid.Request(data.aidId, CallbackAccept, CallbackCancel);
 		}
 		else
 		{
-			TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(
+			ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(
                 TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue("market_3"), null, null, string.Empty);
 		}
 	}
@@ -138,7 +138,7 @@ public class UIClanAidItem : UIMessageBase
 
 	void CallbackCancel(string result)
 	{
-		TordeFen.SingletonPopup<UIWating>.Instance.Hide(result, null, string.Empty);
+		ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(result, null, string.Empty);
 
 		btnSent.gameObject.SetActive(false);
 	}
@@ -146,7 +146,7 @@ public class UIClanAidItem : UIMessageBase
 	void CallbackAccept(int result)
 	{
 		Singleton<DungRequestBehaviour>.Instance.MinusClanAid(data.aidType);
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue("txt_give_done", result, null), null, string.Empty);
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue("txt_give_done", result, null), null, string.Empty);
         
         btnSent.gameObject.SetActive(false);
 

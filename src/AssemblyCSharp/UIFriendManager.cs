@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;

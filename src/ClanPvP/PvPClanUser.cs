@@ -63,7 +63,7 @@ public class PvPClanUser : MonoBehaviour {
            Singleton<ClanPvPChat>.Instance.privateMessage.ShowWaitingEnemyAccept(user);
         }else
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(user.name + TSingleton<LocalizationManager>.Instance.GetLocalizedValue("clan_txt86"), null);
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(user.name + TSingleton<LocalizationManager>.Instance.GetLocalizedValue("clan_txt86"), null);
             
         }
 
@@ -71,7 +71,7 @@ public class PvPClanUser : MonoBehaviour {
     private void ClickAvatar()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-        TordeFen.SingletonPopup<UIWating>.Instance.Show();
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
         DungRequestBehaviour.mProfileBehaviour.RequestData(user.id, new Action<GetUserScoreResponse>(CallbackClickAvatar), new Action<bool>(CallbackClickAvatar));
     }
 
@@ -80,15 +80,15 @@ public class PvPClanUser : MonoBehaviour {
         User to = Singleton<DungRequestBehaviour>.Instance.ConvertToUser(result.user);
         
 
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(() =>
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(() =>
         {
-            TordeFen.SingletonPopup<UIFriendLeaderboard>.Instance.Show(to, this.avatar.sprite, false, result.rankGlobal, result.rankCountry);
+            ABIPlugins.SingletonPopup<UIFriendLeaderboard>.Instance.Show(to, this.avatar.sprite, false, result.rankGlobal, result.rankCountry);
         }, string.Empty);
     }
 
      private void CallbackClickAvatar(bool result)
     {
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(null, string.Empty);
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(null, string.Empty);
     }
 
 

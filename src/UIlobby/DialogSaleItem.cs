@@ -1,5 +1,5 @@
 using System;
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -174,7 +174,7 @@ namespace Game.Tests.Progress
             UICustomItem prePlay = ABIPlugins.SingletonPopup<UICustomItem>.Instance;
             prePlay.ClickSpaceship();
             Frames(2);
-            UIChooseSpaceship chooser = TordeFen.SingletonPopup<UIChooseSpaceship>.Instance;
+            UIChooseSpaceship chooser = ABIPlugins.SingletonPopup<UIChooseSpaceship>.Instance;
             int won = Array.FindIndex(chooser.txtCountSpaceship, t => t.text == "x1");
             Assert.True(won >= 0);
             Assert.Single(chooser.txtCountSpaceship, t => t.text != "x0");

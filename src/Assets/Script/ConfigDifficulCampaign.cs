@@ -40,20 +40,20 @@ public class ConfigDifficulCampaign : MonoBehaviour
         int passCamp = DecodeData.Get(GAMESTATE.PASS_CAMPAIGN + level, 1);
         if (index == 2 && passCamp < 2)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_hard_mode_first),
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_pass_hard_mode_first),
                 null, null, string.Empty);
             return;
         }
         else if (index == 1 && passCamp < 1)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue("msg_pass_medium"),
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue("msg_pass_medium"),
                 null, null, string.Empty);
             return;
         }
         int starAmount = (level / (8 - index * 2) + 1 + index / 2)*10;
         if (coutStar < starAmount && index != 0)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_star),
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_star),
                 null, null, string.Empty);
             return;
         }

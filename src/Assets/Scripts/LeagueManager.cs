@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using Facebook.Unity;
 using Newtonsoft.Json;

@@ -28,7 +28,7 @@ public class UICustomItem : SingletonPopup<UICustomItem>
 
 	public void ClickSpaceship()
 	{
-		TordeFen.SingletonPopup<UIChooseSpaceship>.Instance.Show();
+		ABIPlugins.SingletonPopup<UIChooseSpaceship>.Instance.Show();
 	}
 
 	public void PlayCampaign()

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
+public class UIChooseSpaceship : ABIPlugins.SingletonPopup<UIChooseSpaceship>
 {
     public Button[] btnSpaceship;
     public Text[] txtCountSpaceship;
@@ -29,7 +29,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         PlayerPrefs.SetInt("NumSpaceship" + (ItemManager.startShip + 1), PlayerPrefs.GetInt("NumSpaceship" + (ItemManager.startShip + 1)) + 1);
         ItemManager.startShip = 0;
 
-        TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0, false);
+        ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0, false);
         UpdateItem();
 
         float ratio = 1;
@@ -104,7 +104,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
 
     void UpdateValue(int index)
     {
-        TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(index + 1, true);
+        ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(index + 1, true);
         UpdateItem();
         Hide();
     }
@@ -125,7 +125,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship2", PlayerPrefs.GetInt("NumSpaceship2", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
    
             return;
         }
@@ -136,7 +136,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             SetStartSpaceShip(0);
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(5, costShip[0], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(5, costShip[0], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[0]))
             {
@@ -147,7 +147,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -163,7 +163,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship3", PlayerPrefs.GetInt("NumSpaceship3", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -174,7 +174,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             SetStartSpaceShip(1);
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(6, costShip[1], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(6, costShip[1], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[1]))
             {
@@ -185,7 +185,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -201,7 +201,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship4", PlayerPrefs.GetInt("NumSpaceship4", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -214,7 +214,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(4), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(7, costShipUnlock[2], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(7, costShipUnlock[2], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[2]))
                 {
@@ -226,14 +226,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(7, costShip[2], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(7, costShip[2], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[2]))
             {
@@ -245,7 +245,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -261,7 +261,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship5", PlayerPrefs.GetInt("NumSpaceship5", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -274,7 +274,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(5), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(8, costShipUnlock[3], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(8, costShipUnlock[3], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[3]))
                 {
@@ -286,14 +286,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(8, costShip[3], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(8, costShip[3], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[3]))
             {
@@ -305,7 +305,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -321,7 +321,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship6", PlayerPrefs.GetInt("NumSpaceship6", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -334,7 +334,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(6), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(9, costShipUnlock[4], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(9, costShipUnlock[4], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[4]))
                 {
@@ -346,14 +346,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(9, costShip[4], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(9, costShip[4], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[4]))
             {
@@ -365,7 +365,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -381,7 +381,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship7", PlayerPrefs.GetInt("NumSpaceship7", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -394,7 +394,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(7), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(10, costShipUnlock[5], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(10, costShipUnlock[5], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[5]))
                 {
@@ -406,14 +406,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(10, costShip[5], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(10, costShip[5], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[5]))
             {
@@ -425,7 +425,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -441,7 +441,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship8", PlayerPrefs.GetInt("NumSpaceship8", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -454,7 +454,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(8), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(11, costShipUnlock[6], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(11, costShipUnlock[6], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[6]))
                 {
@@ -466,14 +466,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(11, costShip[6], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(11, costShip[6], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[6]))
             {
@@ -485,7 +485,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -501,7 +501,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship9", PlayerPrefs.GetInt("NumSpaceship9", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -514,7 +514,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(9), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(12, costShipUnlock[7], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(12, costShipUnlock[7], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[7]))
                 {
@@ -526,14 +526,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(12, costShip[7], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(12, costShip[7], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[7]))
             {
@@ -545,7 +545,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -561,7 +561,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             ItemManager.startShip = 0;
             PlayerPrefs.SetInt("NumSpaceship10", PlayerPrefs.GetInt("NumSpaceship10", 0) + 1);
             UpdateItem();
-            TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+            ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
 
             return;
         }
@@ -574,7 +574,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
         else
             if (DecodeData.Get(UpgradeWP.GetSpaceShipPrefsNew(10), 0) == 1)
         {
-            TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(13, costShipUnlock[8], () =>
+            ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(13, costShipUnlock[8], () =>
             {
                 if (Singleton<GoldInapp>.Instance.CheckGold(costShipUnlock[8]))
                 {
@@ -586,14 +586,14 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
                 {
                     ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                     {
-                        TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                        ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                     });
 
                 }
             });
         }
         else
-        TordeFen.SingletonPopup<UIDialogBuyItem>.Instance.Show(13, costShip[8], () =>
+        ABIPlugins.SingletonPopup<UIDialogBuyItem>.Instance.Show(13, costShip[8], () =>
         {
             if (Singleton<GoldInapp>.Instance.CheckGold(costShip[8]))
             {
@@ -605,7 +605,7 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
             {
                 ShowDialog(Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                 {
-                    TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                    ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                 });
 
             }
@@ -615,12 +615,12 @@ public class UIChooseSpaceship : TordeFen.SingletonPopup<UIChooseSpaceship>
     void ClickClose()
     {
         Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
-        TordeFen.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
+        ABIPlugins.SingletonPopup<UICustomItem>.Instance.ChangeImageSpaceship(0);
         Hide();
     }
 
     public void ShowDialog(string mes, Action YesAction, Action NoAction = null)
     {
-        TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction, NoAction);
+        ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction, NoAction);
     }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using Firebase.Analytics;
 using UnityEngine;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class DialogRateGame : TordeFen.SingletonPopup<DialogRateGame>
+public class DialogRateGame : ABIPlugins.SingletonPopup<DialogRateGame>
 {
 	System.Action RateAction;
 

@@ -18,6 +18,6 @@ public class SubscriptionInShop : MonoBehaviour
 	public void ClickSubscription ()
 	{
 		Singleton<SoundManager>.Instance.PlaySoundUI (GAMESTATE.SOUND_CLICK);
-		TordeFen.SingletonPopup<UiSubscription>.Instance.Show (null);		
+		ABIPlugins.SingletonPopup<UiSubscription>.Instance.Show (null);		
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class UIBestSale : TordeFen.SingletonPopup<UIBestSale>
+public class UIBestSale : ABIPlugins.SingletonPopup<UIBestSale>
 {
 	public GameObject[] listPack;
 	public Button btnClose;

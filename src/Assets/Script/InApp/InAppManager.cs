@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using Facebook.MiniJSON;
 using Firebase.Analytics;
 using Localization;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using TordeFen;
+using ABIPlugins;
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using System;
-using TordeFen;
+using ABIPlugins;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;

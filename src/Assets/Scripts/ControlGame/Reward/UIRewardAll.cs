@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Facebook.Unity;
 using MoreMountains.NiceVibrations;
 using Firebase.Analytics;
-using TordeFen;
+using ABIPlugins;
 
 public class UIRewardAll : MonoBehaviour
 {

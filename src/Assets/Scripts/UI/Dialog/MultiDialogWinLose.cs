@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
@@ -175,13 +175,13 @@ public class MultiDialogWinLose : MonoBehaviour
 	{
 	    int lvDecode = DecodeData.Get(GAMESTATE.LEVEL, 1);
 	    if(lvDecode > 3)
-	        TordeFen.Singleton<CrossAdsManager>.Instance.ShowFloatAds();
+	        ABIPlugins.Singleton<CrossAdsManager>.Instance.ShowFloatAds();
 	}
 
 	void OnDisable()
 	{
 		UIGameplay.instance.bgDark.SetActive(false);
-		TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+		ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
 	}
 
 

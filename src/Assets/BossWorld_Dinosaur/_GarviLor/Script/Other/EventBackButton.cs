@@ -1,5 +1,5 @@
 using System;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine;
 
 public class EventBackButton : Singleton<EventBackButton>

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Firebase.Analytics;
-using TordeFen;
+using ABIPlugins;
 
 public class UIRecommnedGun : SingletonPopup<UIRecommnedGun>
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Firebase.Analytics;
-using TordeFen;
+using ABIPlugins;
 
 public class UIRentGun : SingletonPopup<UIRentGun>
 {
@@ -47,7 +47,7 @@ public class UIRentGun : SingletonPopup<UIRentGun>
 					Rentmanager.instance.Action_Rent(time);
 					FirebaseAnalytics.LogEvent("RentGun","parameter",0);
 					Hide(()=>
-						TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.txt_success)));
+						ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(TSingleton<Localization.LocalizationManager>.Instance.GetLocalizedValue(LocalizationKey.txt_success)));
 				});
 		}
 		else
@@ -61,10 +61,10 @@ public class UIRentGun : SingletonPopup<UIRentGun>
 	}
 	public void ShowDialog(string mes, System.Action YesAction)
 	{
-		TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction, null);
+		ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(mes, YesAction, null);
 	}
 	public void InApp()
 	{
-		TordeFen.SingletonPopup<DialogInapp>.Instance.Show(3);
+		ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(3);
 	}
 }

@@ -176,7 +176,7 @@ public class PopupEditClan : PopupClan
 
         if (string.IsNullOrEmpty(clanname))
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("clan_txt68"),null,null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("clan_txt68"),null,null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
             return;
         }
 
@@ -188,9 +188,9 @@ public class PopupEditClan : PopupClan
                 {
                     if (!GoldInapp.Instance.CheckCrystal(10))
                     {
-                        TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), () =>
+                        ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_crystal), () =>
                         {
-                            TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                            ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                         }, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
                         return;
                     }
@@ -201,9 +201,9 @@ public class PopupEditClan : PopupClan
                 {
                     if (!GoldInapp.Instance.CheckGold(10000))
                     {
-                        TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
+                        ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_not_enough_gold), () =>
                         {
-                            TordeFen.SingletonPopup<DialogInapp>.Instance.Show(0, true);
+                            ABIPlugins.SingletonPopup<DialogInapp>.Instance.Show(0, true);
                         }, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
                         return;
                     }

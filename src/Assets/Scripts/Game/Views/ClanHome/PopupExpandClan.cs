@@ -36,24 +36,24 @@ public class PopupExpandClan : PopupClan
         SoundManager.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK);
         if (GAMESTATE.expandCost > GAMESTATE.clanInfo.clanGold)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("res_stt16"), null, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("res_stt16"), null, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
             return;
         }
 
-        TordeFen.SingletonPopup<UIWating>.Instance.Show();
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Show();
         DungRequestBehaviour.mExpandClan.Request(this.CallBack, this.CallBack);
     }
 
     void CallBack(string result)
     {
-        TordeFen.SingletonPopup<UIWating>.Instance.Hide(result, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
+        ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(result, null, LocalizationManager.Instance.GetLocalizedValue("clan_txt120"));
     }
 
     void CallBack(bool result)
     {
         if (result)
         {
-            TordeFen.SingletonPopup<UIWating>.Instance.Hide(() =>
+            ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(() =>
             {
                 DungRequestBehaviour.Instance.InitClan();
             }, string.Empty);

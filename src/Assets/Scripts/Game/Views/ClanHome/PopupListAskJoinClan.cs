@@ -8,7 +8,7 @@ public class PopupListAskJoinClan : PopupClan
 
     public override void Show()
     {
-        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FetchJoinClan>().Request(result => { }, error => TordeFen.SingletonPopup<UIWating>.Instance.Hide(error), Show);
+        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FetchJoinClan>().Request(result => { }, error => ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(error), Show);
     }
 
     public void Show(List<Clan.JoinClanReq> joinClanReqs)

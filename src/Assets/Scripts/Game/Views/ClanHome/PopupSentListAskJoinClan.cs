@@ -18,7 +18,7 @@ public class PopupSentListAskJoinClan : PopupClan
 
     public override void Show()
     {
-        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FethSentJoinClan>().Request(result => { }, error => TordeFen.SingletonPopup<UIWating>.Instance.Hide(error), Show);
+        Singleton<DungRequestBehaviour>.Instance.gameObject.GetOrAddComponent<FethSentJoinClan>().Request(result => { }, error => ABIPlugins.SingletonPopup<UIWating>.Instance.Hide(error), Show);
     }
 
     public void Show(List<Clan.JoinClanReq> joinClanReqs)
@@ -65,7 +65,7 @@ public class PopupSentListAskJoinClan : PopupClan
 
         if (feeRefun > 0)
         {
-            TordeFen.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("clan_txt127", feeRefun), null, null, string.Empty);
+            ABIPlugins.SingletonPopup<DialogConfirm>.Instance.Show(LocalizationManager.Instance.GetLocalizedValue("clan_txt127", feeRefun), null, null, string.Empty);
         }
     }
 }

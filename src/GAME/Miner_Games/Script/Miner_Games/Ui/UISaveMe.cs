@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using TordeFen;
+using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -42,9 +42,9 @@ public class UISaveMe : MonoBehaviour
 			SpawnEnemyBomb.instance.StopAction();
 		}
 		Singleton<AnalysticManager>.Instance.ShowSaveMe();
-		if (TordeFen.Singleton<CrossAdsManager>.Instance.Config != null)
+		if (ABIPlugins.Singleton<CrossAdsManager>.Instance.Config != null)
 		{
-			if (TordeFen.Singleton<CrossAdsManager>.Instance.Config.offCountSaveMe)
+			if (ABIPlugins.Singleton<CrossAdsManager>.Instance.Config.offCountSaveMe)
 			{
 				txtResurrect.SetActive(true);
 				obCountSave.gameObject.SetActive(false);

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +18,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
         {
             if (GameManager.Instance.firstWinLevelBoss)
             {
-                TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+                ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
                 btnShare.gameObject.SetActive(true);
                 btnShare.onClick.AddListener(() =>
                 {
@@ -94,7 +94,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
             {
                 if (DecodeData.Get(GAMESTATE.LEVEL, 0) > 3)
                 {
-                    TordeFen.Singleton<CrossAdsManager>.Instance.ShowFloatAds();
+                    ABIPlugins.Singleton<CrossAdsManager>.Instance.ShowFloatAds();
                     if (isWin)
                     {
                         btnShare.gameObject.SetActive(false);
@@ -107,7 +107,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
             }
             else
             {
-                TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+                ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
                 UIGameplay.instance.uiRecommend.ShowRecommend((int)typeRecommend);
                 ItemManager.shipRecommend = (int)typeRecommend;
             }
@@ -117,7 +117,7 @@ public class UIEndgameController : Singleton<UIEndgameController>
     void OnDisable()
     {
         DeactiveAll();
-        TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+        ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
     }
 
     void DeactiveAll()

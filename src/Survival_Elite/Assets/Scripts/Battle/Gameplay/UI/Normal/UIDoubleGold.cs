@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using TordeFen;
+using ABIPlugins;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -215,7 +215,7 @@ public class UIEndDroneSpecial : MonoBehaviour
     void DeactiveAll()
     {
         UIGameplay.instance.bgDark.SetActive(false);
-        TordeFen.Singleton<CrossAdsManager>.Instance.HideFloatAds();
+        ABIPlugins.Singleton<CrossAdsManager>.Instance.HideFloatAds();
     }
 
     private void ClickHome()
