@@ -59,6 +59,41 @@ namespace Game.Tests.Play
             Assert.Equal((points + 50).ToString(), score.mesh.text);
         }
 
+        // An enemy cleared from the screen while its shield is up comes back from the pool and takes the bullets.
+        [Fact]
+        public void AnEnemyReleasedWhileShieldedIsHitWhenThePoolSpawnsItAgain()
+        {
+            Play("EndLess");
+            var enemy = PoolUtils.Spawn<Enemy>("EnemyNew", Vector3.zero);
+            enemy.SetInfo(30, 0, 0, 50, 0, 0, false, false, false, 0, true, 0.5f, false, 0, 0);
+            enemy.StartNew(0, 0);
+            Assert.True(EngineLoop.RunUntil(() => !enemy.enableDamage));
+            enemy.SendMessage("OnTriggerEnter2D", Tagged("destroyall"));
+            Assert.False(enemy.gameObject.activeSelf);
+
+            Assert.Same(enemy, PoolUtils.Spawn<Enemy>("EnemyNew", Vector3.zero));
+            enemy.SetInfo(30, 0, 0, 50, 0, 0, false, false, false, 0, false, 0, false, 0, 0);
+            enemy.SendMessage("OnTriggerEnter2D", PlayerBullet(20f));
+            Assert.Equal(10f, enemy.hp);
+        }
+
+        // A teleporting enemy that went round its two points, cleared and spawned again, flies its path again.
+        [Fact]
+        public void ATeleEnemySpawnedAgainAfterGoingRoundItsPathFliesAgain()
+        {
+            Play("Level");
+            var paths = new[] { new Vector3(-1, 2, 0), new Vector3(1, 2, 0) };
+            System.Action<EnemyFly> fly = enemy => enemy.StartFly(paths, false, false, 0, false, 0, false, 0, false, 0, false, 0, false, 0, 0, 0, false,
+                false, 0, 0, 0, false, false, 0, 0, 0, 0, null, 0, false, 0, 0, null, 0, true, 0, 10f);
+            var tele = PoolUtils.Spawn<EnemyFly>("EnemyGun", Vector3.zero);
+            fly(tele);
+            Frames(30);
+            tele.SendMessage("OnTriggerEnter2D", Tagged("destroyall"));
+
+            Assert.Same(tele, PoolUtils.Spawn<EnemyFly>("EnemyGun", Vector3.zero));
+            Assert.Empty(Failures(() => { fly(tele); Frames(30); }));
+        }
+
         static void PickUp(int type, Collider2D by)
         {
             var bonus = Attach<BonusController>("Bonus");
