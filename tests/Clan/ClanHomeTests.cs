@@ -48,6 +48,20 @@ namespace Game.Tests.Clan
             Assert.Contains("/api1/mihawk/pack CreateClanRequest", server.Served);
         }
     
+        // A player below level 20 has one required level to pick: neither the create nor the edit screen offers a higher one.
+        [Fact]
+        public void BelowLevel20TheCreateAndEditScreensOfferNoHigherRequiredLevel()
+        {
+            EnterClanHome();
+            DecodeData.Set(GAMESTATE.LEVEL, 10);
+            Assert.False(Open<PopupCreatClan>().btnPhaiLevel.gameObject.activeSelf);
+
+            var edit = Open<PopupEditClan>();
+            edit.btnTraiLevel.onClick.Invoke();
+            Assert.Equal("0", edit.requirelevel.text);
+            Assert.False(edit.btnPhaiLevel.gameObject.activeSelf);
+        }
+
         // The donation's answer holds the clan (the server's records), so the clan keeps its name and gold, and its
         // expansion is then asked of the server.
         [Fact]
