@@ -271,6 +271,46 @@ namespace Game.Tests.Events
             Assert.Equal(12, PlayerPrefs.GetInt("wave"));
         }
 
+        // The score upload answered with a top list of the given waves (players p2, p3...), after the tournament is read.
+        void SendScore(int wave, params int[] top)
+        {
+            var detail = new TournamentDetail { players = top.Length, rewards = 1500, records = new List<TournamentUserScore>() };
+            for (int i = 0; i < top.Length; i++) detail.records.Add(new TournamentUserScore { id = "p" + (i + 2), nickname = "P" + (i + 2), wave = top[i], maTime = "02:00" });
+            var answer = new UpdateTopTournamentResponse();
+            answer.detail = detail;
+            answers.Answer(AbiRequestType.UPDATE_TOP_TOURNAMENT, answer);
+            bool called = false;
+            TournamentHandler.Instance.SendUserMatchInfo(wave, "01:05", () => called = true);
+            Assert.True(EngineLoop.RunUntil(() => called));
+        }
+
+        void ReadTournament()
+        {
+            AwayFromMidnight();
+            Open("ChoseLevel");
+            Assert.True(EngineLoop.RunUntil(() => Array.IndexOf(server.Served, "/api1/as/pack ReadTournamentDetailRequest") >= 0));
+            Frames(5);
+        }
+
+        [Fact]
+        public void AWaveBelowTheRewardedPlacesDoesNotPutThePlayerOnTop()
+        {
+            ReadTournament();
+            SendScore(6, 14, 9, 5);
+            Assert.False(TournamentHandler.Instance.IsPlayerGetOnTop());
+        }
+
+        [Fact]
+        public void AClaimAfterAnEarlierClaimAndANewTopScoreDoesNotFail()
+        {
+            ReadTournament();
+            TournamentHandler.Instance.Claim();
+            SendScore(20, 14, 9);
+            Assert.True(TournamentHandler.Instance.IsPlayerGetOnTop());
+            Assert.Empty(Failures(() => TournamentHandler.Instance.Claim()));
+            Assert.False(TournamentHandler.Instance.IsPlayerGetOnTop());
+        }
+
         [Fact]
         public void TournamentEntryIsRefusedWithoutTheGold()
         {
