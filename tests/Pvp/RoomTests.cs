@@ -53,5 +53,33 @@ namespace Game.Tests.Pvp
             Assert.Same(SingletonPopup<DialogConfirm>.Instance, PopupManager.Instance.popupStacks.Peek());
             Assert.Null(PhotonNetwork.room);
         }
+
+        [Fact]
+        public void ACodeRoomThatAlreadyExistsOrAConnectionThatFailsWhileJoiningEndsWithTheGamesDialog()
+        {
+            PvPGameFlowHandler flow = Flow();
+            PvPGameConfig config = PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold, "123456", PVPType.PvP1vs1Chat);
+            config.roomFilters = UIQuickPlay1vs1.GetCreateRoomFilter();
+            flow.CreateRoomWithCode(config);
+            EnterWaitingRoom();
+            Assert.True(EngineLoop.RunUntil(() => PhotonNetwork.room != null));
+            bool left = false;
+            flow.LeaveRoom(() => left = true);
+            Assert.True(EngineLoop.RunUntil(() => left));
+            string failed = Localization.LocalizationManager.Instance.GetLocalizedValue(LocalizationKey.msg_join_room_failed);
+
+            flow.CreateRoomWithCode(config);
+            EnterWaitingRoom();
+            Assert.True(EngineLoop.RunUntil(() => Dialog == failed));
+            SingletonPopup<DialogConfirm>.Instance.OnClickOk();
+
+            PhotonNetwork.Disconnect();
+            Frames(2);
+            flow.JoinRoomWithCode(PvPGameConfig.CreateGameConfig(2, 1000, BetType.Gold, "654321"));
+            flow.FireGameEvent(PvPSyncDataCode.LoadRoomCompleted);
+            PhotonNetwork.Disconnect();
+            PvPSington<PvPPhotonEventHandler>.Instance.OnFailedToConnectToPhoton(default(DisconnectCause));
+            Assert.True(EngineLoop.RunUntil(() => Dialog == failed));
+        }
     }
 }
