@@ -272,9 +272,9 @@ public class PvPGameManager : GameManager
                     if(ItemManager.pvpMode == PvPMode.PVPArena)
                     {
                         PVPArenaControler ac = new PVPArenaControler();
+                        ac.LoseArena();
                         var record = GetArenaUserData(ac);
                         mPushPvPArenaBehaviour.Request(record, null);
-                        ac.LoseArena();
 
                         DailyQuestManager.countPVPWin = 0;
                         AchivermentManager.timeWinPVPConsecutive = 0;
@@ -313,9 +313,9 @@ public class PvPGameManager : GameManager
                     if (ItemManager.pvpMode == PvPMode.PVPArena)
                     {
                         PVPArenaControler ac = new PVPArenaControler();
+                        ac.WinArena();
                         var record = GetArenaUserData(ac);
                         mPushPvPArenaBehaviour.Request(record, null);
-                        ac.WinArena();
                         DailyQuestManager.countPVPWin++;
                         AchivermentManager.timeWinPVPConsecutive++;
                         Singleton<AchivermentManager>.Instance.UpdateData();
