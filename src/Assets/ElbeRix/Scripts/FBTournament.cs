@@ -1,4 +1,5 @@
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using System;
 using System.Collections;
@@ -422,7 +423,7 @@ namespace ElbeRix {
             mDatabase.RunTransaction(mutableData => {
                 mutableData.Value = Convert.ToInt32(mutableData.Value ?? 0) + 1;
                 return TransactionResult.Success(mutableData);
-            }).ContinueWith(task => {
+            }).ContinueWithOnMainThread(task => {
                 if (task.IsFaulted) {
                     if (callback != null) {
                         callback();
@@ -435,7 +436,7 @@ namespace ElbeRix {
                     mDatabaseCopy.RunTransaction(mutableData => {
                         mutableData.Value = Convert.ToInt32(mutableData.Value ?? 0) + mTournamentConfig.req;
                         return TransactionResult.Success(mutableData);
-                    }).ContinueWith(task2 => {
+                    }).ContinueWithOnMainThread(task2 => {
                         if (callback != null) {
                             callback();
                         }
@@ -555,7 +556,7 @@ namespace ElbeRix {
                 mutableData.Value = dataDict;
                 return TransactionResult.Success(mutableData);
 
-            }).ContinueWith(task => {
+            }).ContinueWithOnMainThread(task => {
                 if (task.IsFaulted) {
                 } else if (task.Exception != null) {
                 } else if (task.IsCompleted) {
@@ -586,7 +587,7 @@ namespace ElbeRix {
                     return;
                 }
             }
-            FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_TOP_ALL).GetValueAsync().ContinueWith(task => {
+            FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_TOP_ALL).GetValueAsync().ContinueWithOnMainThread(task => {
                 if (task.IsFaulted) {
                 } else if (task.IsCompleted) {
                     Dictionary<string, object> data = task.Result.Value as Dictionary<string, object>;
@@ -682,7 +683,7 @@ namespace ElbeRix {
                 mutableData.Value = dataDict;
                 return TransactionResult.Success(mutableData);
 
-            }).ContinueWith(task => {
+            }).ContinueWithOnMainThread(task => {
                 if (task.IsFaulted) {
                 } else if (task.Exception != null) {
                 } else if (task.IsCompleted) {
@@ -730,7 +731,7 @@ namespace ElbeRix {
             DateTime dateTimeTaret = AsynDateTime.Now;
             dateTimeTaret = dateTimeTaret + (new TimeSpan(0, 0, 0, 10));
             string dateTargetStr = DateTimeUtils.ConvertOnlyDateString(dateTimeTaret);
-            FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_INFO).Child(dateTargetStr).GetValueAsync().ContinueWith(task => {
+            FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_INFO).Child(dateTargetStr).GetValueAsync().ContinueWithOnMainThread(task => {
                 if (task.IsFaulted) {
                 } else if (task.IsCompleted) {
                     Dictionary<string, object> data = task.Result.Value as Dictionary<string, object>;
@@ -754,7 +755,7 @@ namespace ElbeRix {
 
         public void ReadTournamentDetail(Action<bool> callback) {
             FirebaseDatabase.DefaultInstance.GetReference(NODE_TOURNAMENT_DETAIL)
-                .Child(mTournamentConfig.date).Child(mTournamentTimeInfo.start).GetValueAsync().ContinueWith(task => {
+                .Child(mTournamentConfig.date).Child(mTournamentTimeInfo.start).GetValueAsync().ContinueWithOnMainThread(task => {
                     if (task.IsFaulted) {
                     } else if (task.IsCompleted) {
                         Dictionary<string, object> data = task.Result.Value as Dictionary<string, object>;
