@@ -131,7 +131,7 @@ public class Util
         lock (syncLock)
         { // synchronize
             var a = Mathf.CeilToInt(min);
-            var b = Mathf.CeilToInt(max + 1);
+            var b = Mathf.FloorToInt(max) + 1;
             return rand.Next(a, b) + rand.Next(0, 100) * 0.01f;
         }
     }
