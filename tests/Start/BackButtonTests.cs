@@ -31,6 +31,20 @@ namespace Game.Tests.Start
             }
         }
    
+        // Back at Home asks whether to quit; back again closes the question without quitting.
+        [Fact]
+        public void BackOnHomesQuitQuestionClosesItWithoutQuitting()
+        {
+            ComeHome(10);
+            while (ABIPlugins.PopupManager.Instance.SequenceHidePopup()) { } // the popups offered on arrival
+            Singleton<EventBackButton>.Instance.HandlerClick();
+            Assert.Equal("Quit game", Dialog);
+            Singleton<EventBackButton>.Instance.HandlerClick();
+            Frames(2);
+            Assert.False(EngineLoop.QuitRequested);
+            Assert.Null(Dialog);
+        }
+
         // The waiting room's back button leaves the room for the PvP home.
         [Fact]
         public void TheWaitingRoomsBackButtonLeavesTheRoomForThePvPHome()

@@ -81,7 +81,7 @@ public class DialogConfirm : SingletonPopup<DialogConfirm>
 
     public override void Hide()
     {
-        if (this.YesAction != null) this.YesAction();
+        if (this.YesAction != null && OkButton.gameObject.activeSelf) this.YesAction();
         if (this.NoAction != null) this.NoAction();
         base.Hide();
     }
