@@ -83,7 +83,7 @@ public class gamstate
    
    public string GetJson()
    {
-      return JsonUtility.ToJson(this);
+      return Newtonsoft.Json.JsonConvert.SerializeObject(this);
    }
    
 }
