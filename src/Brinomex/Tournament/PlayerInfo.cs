@@ -250,6 +250,7 @@ public class TopPlayerInfo : UserBase
             {TourConst.KEY_ID, id},
             {TourConst.KEY_NICKNAME, nickname},
             {TourConst.KEY_SCORE , score},
+            {TourConst.KEY_TOTAL_MATCHS, totalMatchs},
         };
     }
 

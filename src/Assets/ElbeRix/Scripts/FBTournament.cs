@@ -905,6 +905,7 @@ namespace ElbeRix {
             result[KEY_ID] = user.id;
             result[KEY_NICKNAME] = user.nickname;
             result[KEY_SCORE] = user.score;
+            result[KEY_TOTAL_MATCHS] = user.totalMatchs;
             return result;
         }
 
