@@ -81,7 +81,7 @@ public class UiWinBossWorld : MonoBehaviour {
                 {
                     GAMESTATE.isBossWorld = false;
                     Singleton<SoundManager>.Instance.PlaySoundUI(GAMESTATE.SOUND_CLICK, false);
-                    Singleton<WaitScene>.Instance.LoadScene("BossWorldLoopy");
+                    Singleton<WaitScene>.Instance.LoadScene("Home");
                 }
             },
             Error);
