@@ -110,9 +110,11 @@ namespace Game.Tests.Progress
             home.btnUpgrade.onClick.Invoke();
             IconPickUpgrade upgrade = Open<IconPickUpgrade>("Upgrade");
             upgrade.spaceship2.onClick.Invoke();
+            Assert.False(upgrade.mgShipSkinCtrls[1].gameObject.activeInHierarchy); // the ship's pictures show with its skin panel
             upgrade.btnSkin.onClick.Invoke();
             SkinController skins = upgrade.skin2.GetComponent<SkinController>();
             Assert.True(skins.isActiveAndEnabled);
+            Assert.True(upgrade.mgShipSkinCtrls[1].gameObject.activeInHierarchy);
             skins.next.onClick.Invoke();
             skins.next.onClick.Invoke();
             Assert.Equal(Words("title_equip"), skins.txtBuy.text);
