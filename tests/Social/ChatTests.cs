@@ -21,6 +21,16 @@ namespace Game.Tests.Social
             channel.InputFieldChat.onEndEdit.Invoke(text);
         }
 
+        // A line another player writes with a key from a clock behind this device's.
+        static void Late(string path, string sender)
+        {
+            var entry = new System.Collections.Generic.Dictionary<string, object>
+            {
+                { "sender", sender }, { "message", "{\"cmd\":\"Chat\",\"msg\":\"late line\",\"time\":\"09:01:00 AM\",\"fbId\":\"\"}" }
+            };
+            Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference("chat/" + path + "/0000000000000000002").SetValueAsync(entry);
+        }
+
         static UIMessageItem Last(UIChatChannel channel)
         {
             return channel.mMessages.Count == 0 ? null : (UIMessageItem)channel.mMessages[channel.mMessages.Count - 1];
@@ -63,6 +73,8 @@ namespace Game.Tests.Social
             UIChatChannel mira = channels.privateChannelParent.GetChild(0).GetComponent<UIChatChannel>();
             Type(mira, "hi Mira");
             Assert.True(EngineLoop.RunUntil(() => Shown(mira) == "hi Mira"));
+            Late("private/" + Last(mira).info.id, "{\"id\":\"p2\",\"Nickname\":\"Mira\",\"fbId\":\"\"}"); // her line, keyed by a clock behind this device's
+            Assert.True(EngineLoop.RunUntil(() => Shown(mira) == "late line"));
             head.OnAddFriendClick();
             Assert.True(ChatHandler.Instance.IsFriend(head.info));
             Assert.False(head.addFriendButton.activeSelf);
@@ -91,6 +103,10 @@ namespace Game.Tests.Social
             Type(world, "hello there");
             Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("hello there")));
             Assert.True(ChatHandler.Instance.IsItMe(world.mMessages[world.mMessages.Count - 1].info));
+
+            // Another player's line keyed by a clock behind this device's comes after it, and still shows.
+            Late("channels/world", "{\"id\":\"p3\",\"Nickname\":\"Tao\",\"fbId\":\"\"}");
+            Assert.True(EngineLoop.RunUntil(() => Shown(world).EndsWith("late line")));
         }
 
         [Fact]

@@ -32,12 +32,13 @@ public class ChatHandler : Singleton<ChatHandler>
     private bool connected;
     private string connectedId;
     private string lastPrivateKey = string.Empty;
+    private HashSet<string> privateKeys;
     private bool replayFriendRequests;
     private float pollTimer;
     private FriendListData friendListData;
     private FriendListData friendRequestData;
     private readonly Dictionary<string, ChannelData> subscribedChannels = new Dictionary<string, ChannelData>();
-    private readonly Dictionary<string, string> channelLastKeys = new Dictionary<string, string>();
+    private readonly Dictionary<string, HashSet<string>> channelLastKeys = new Dictionary<string, HashSet<string>>();
     private readonly Dictionary<string, int> friendStatuses = new Dictionary<string, int>();
     private readonly List<KeyValuePair<Task<DataSnapshot>, Action<object>>> pendingReads = new List<KeyValuePair<Task<DataSnapshot>, Action<object>>>();
 
@@ -102,6 +103,7 @@ public class ChatHandler : Singleton<ChatHandler>
         }
         connectedId = MyId();
         lastPrivateKey = PlayerPrefs.GetString(LastPrivateKey + connectedId, string.Empty);
+        privateKeys = null;
         friendStatuses.Clear();
         replayFriendRequests = true;
         pollTimer = 0f;
@@ -203,7 +205,7 @@ public class ChatHandler : Singleton<ChatHandler>
                 return;
             }
             List<string> keys = SortedKeys(value);
-            channelLastKeys[channel.id] = keys.Count > historyLength ? keys[keys.Count - historyLength - 1] : string.Empty;
+            channelLastKeys[channel.id] = new HashSet<string>(keys.GetRange(0, Math.Max(0, keys.Count - historyLength)));
         });
     }
 
@@ -285,8 +287,8 @@ public class ChatHandler : Singleton<ChatHandler>
 
     private void OnPublicMessages(ChannelData channel, object value)
     {
-        string lastKey;
-        if (!subscribedChannels.ContainsKey(channel.id) || !channelLastKeys.TryGetValue(channel.id, out lastKey) || lastKey == null)
+        HashSet<string> lastKeys;
+        if (!subscribedChannels.ContainsKey(channel.id) || !channelLastKeys.TryGetValue(channel.id, out lastKeys) || lastKeys == null)
         {
             return;
         }
@@ -296,11 +298,10 @@ public class ChatHandler : Singleton<ChatHandler>
         List<MessageData> messages = new List<MessageData>();
         for (int i = 0; i < keys.Count; i++)
         {
-            if (string.CompareOrdinal(keys[i], lastKey) <= 0)
+            if (lastKeys.Contains(keys[i]))
             {
                 continue;
             }
-            lastKey = keys[i];
             ChatUserData sender;
             MessageData message;
             if (ReadEntry(entries[keys[i]], out sender, out message))
@@ -309,7 +310,7 @@ public class ChatHandler : Singleton<ChatHandler>
                 messages.Add(message);
             }
         }
-        channelLastKeys[channel.id] = lastKey;
+        channelLastKeys[channel.id] = new HashSet<string>(keys);
         if (senders.Count == 0 || PublishMessagesDelegate == null)
         {
             return;
@@ -328,11 +329,11 @@ public class ChatHandler : Singleton<ChatHandler>
         List<string> keys = SortedKeys(value);
         for (int i = 0; i < keys.Count; i++)
         {
-            if (string.CompareOrdinal(keys[i], lastPrivateKey) <= 0)
+            if (privateKeys != null ? privateKeys.Contains(keys[i]) : string.CompareOrdinal(keys[i], lastPrivateKey) <= 0)
             {
                 continue;
             }
-            lastPrivateKey = keys[i];
+            if (string.CompareOrdinal(keys[i], lastPrivateKey) > 0) lastPrivateKey = keys[i];
             PlayerPrefs.SetString(LastPrivateKey + connectedId, lastPrivateKey);
             ChatUserData sender;
             MessageData message;
@@ -359,6 +360,7 @@ public class ChatHandler : Singleton<ChatHandler>
                 }
             }
         }
+        privateKeys = new HashSet<string>(keys);
     }
 
     private static bool ReadEntry(object entryValue, out ChatUserData sender, out MessageData message)
