@@ -36,11 +36,11 @@ namespace Game.Tests.Start
         public void BackOnHomesQuitQuestionClosesItWithoutQuitting()
         {
             ComeHome(10);
+            Frames(60);
             while (ABIPlugins.PopupManager.Instance.SequenceHidePopup()) { } // the popups offered on arrival
             Singleton<EventBackButton>.Instance.HandlerClick();
             Assert.Equal("Quit game", Dialog);
             Singleton<EventBackButton>.Instance.HandlerClick();
-            Frames(2);
             Assert.False(EngineLoop.QuitRequested);
             Assert.Null(Dialog);
         }
